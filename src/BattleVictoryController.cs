@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[NoStaticTop]
+[PrefabAttr("BattleVictory/Prefab_BattleVictory")]
+public class BattleVictoryController : EasyBaseController<BattleVictoryView>
+{
+	public BattleResult battleResult;
+}

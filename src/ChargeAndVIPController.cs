@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public class ChargeAndVIPController : EasyBaseController<ChargeAndVIPView>
+{
+    public ChargeAndVIPView.PanelType gotoPanel = ChargeAndVIPView.PanelType.VIP;
+}

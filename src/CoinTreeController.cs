@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class CoinTreeController : EasySmallController<CoinTreeView>
+{
+    public CoinTreeController()
+    {
+
+    }
+
+    public void Show()
+    {
+        goView = CreateView();
+        goView.InitData();
+
+        ShowWindow();
+    }
+
+    public override CoinTreeView CreateView()
+    {
+        GameObject goParent = UIManager.getGameObject();
+
+        // With no UI root the view is null and the InitData call in Show throws.
+        if (goParent == null)
+        {
+            return null;
+        }
+        GameObject ancientRelic = GameTool.LoadPrefabByPath("UIPrefab/DollHouse/CoinTree/Prefab_CoinTree");
+
+        return NGUITools.AddChild(goParent, ancientRelic).GetComponent<CoinTreeView>();
+    }
+}

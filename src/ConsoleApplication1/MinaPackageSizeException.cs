@@ -1,0 +1,11 @@
+using System;
+
+namespace ConsoleApplication1
+{
+	class MinaPackageSizeException : Exception
+	{
+		public MinaPackageSizeException ()
+		{
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace ConsoleApplication1
+{
+    class ServerConnectionException : Exception
+    {
+        public ServerConnectionException()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace ConsoleApplication1
+{
+    public class SocketConnectionReadException : Exception
+    {
+        public SocketConnectionReadException()
+        {
+        }
+    }
+}

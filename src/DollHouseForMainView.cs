@@ -1,0 +1,11 @@
+using CnControls;
+using UnityEngine;
+using Random = System.Random;
+
+/// <summary>
+/// Empty behaviour; it carries no state or logic of its own.
+/// </summary>
+public class DollHouseForMainView : MonoBehaviour
+{
+
+}

@@ -1,0 +1,10 @@
+[NoLoadingShow]
+[PrefabAttr("Login/Prefab_Load")]
+[NoStaticTop]
+public class LoadingButtonController : EasyBaseController<LoadingButtonView>
+{
+    public LoadingButtonController()
+        : base()
+    {
+    }
+}

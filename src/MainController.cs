@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MainController : EasyBaseController<BaseView> {
+    public MainController()
+    {
+    }
+}

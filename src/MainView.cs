@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MainView : BaseView {
+    public MainView()
+    {
+    }
+}

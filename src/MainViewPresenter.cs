@@ -1,0 +1,9 @@
+using UnityEngine;
+using com.nucleus.extensions;
+
+public class MainViewPresenter : MonoBehaviour {	
+	public MainViewPresenter()
+	{
+
+	}
+}

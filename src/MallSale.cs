@@ -1,0 +1,17 @@
+public class MallSale : ConsoleApplication1.Complex {
+
+    public MallSale():base(){
+
+    }
+
+    /// <summary>
+    /// Holds no fields, so nothing is read or written.
+    /// </summary>
+    public override void Read(ReceiveMsg rm) {
+
+    }
+					
+	public override void Write (Message msg) {
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System;
+
+public class NewbieAction
+{
+	public Action clickEvent;
+}

@@ -1,0 +1,17 @@
+public class PlayerChallenge : ConsoleApplication1.Complex {
+
+    public PlayerChallenge():base(){
+
+    }
+
+    /// <summary>
+    /// Holds no fields, so nothing is read or written.
+    /// </summary>
+    public override void Read(ReceiveMsg rm) {
+
+    }
+					
+	public override void Write (Message msg) {
+
+    }
+}

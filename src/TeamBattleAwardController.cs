@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Opens the rank reward list window.
+/// </summary>
+public class TeamBattleAwardController : EasySmallController<TeamBattleAwardView>
+{
+    public TeamBattleAwardController()
+    {
+    }
+
+    public void Show()
+    {
+        this.goView = this.CreateView();
+        this.goView.InitData();
+        this.ShowWindow();
+    }
+
+    /// <summary>
+    /// Returns null when there is no UI root, which Show does not check before calling InitData.
+    /// </summary>
+    public override TeamBattleAwardView CreateView()
+    {
+        GameObject gameObject = UIManager.getGameObject();
+        if (gameObject == null)
+        {
+            return null;
+        }
+        GameObject prefab = GameTool.LoadPrefabByPath("UIPrefab/TeamBattle/Prefab_TeamBattle_Award");
+        return NGUITools.AddChild(gameObject, prefab).GetComponent<TeamBattleAwardView>();
+    }
+}

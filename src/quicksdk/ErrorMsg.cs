@@ -1,0 +1,7 @@
+namespace quicksdk
+{
+    public class ErrorMsg
+    {
+        public string errMsg;
+    }
+}
