@@ -1,4 +1,3 @@
-using Ini;
 using UnityEngine;
 
 /// <summary>

@@ -5,8 +5,6 @@ using System.Linq;
 using Assets.Script.Battle.Other.Closeup;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// 弹道（魔法）施法器

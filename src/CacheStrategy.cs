@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Lemon.Role;
 using System.Net.Sockets;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using DataEye.Unity3D;
 
 /// <summary>
 /// Rank-up tab. It shows the current and next rank stats, the material and gold cost, and a success

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using DG.Tweening;
-using RApi;
 
 public class Charactor : MonoBehaviour {
     public static Vector3 HpUiDestroyedPos = Vector3.one * 500;

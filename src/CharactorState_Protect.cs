@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using Assets.Script.Serialize.DataProvider.Config;
 /// <summary>
 /// Reaction of a defender to an attack: a miss dodges, none ends at once, and any other state plays
 /// that hurt clip, or dies when the attacker snapshot says it is no longer alive.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Assets.Script.Serialize.DataProvider.Config;
 /// <summary>
 /// Ranged or buff skill: on round 0 the attacker plays the buff clip unless its roleId is 9999;
 /// otherwise the skill clip with tips. The artPlayType values 9 and 5 end on the over event after

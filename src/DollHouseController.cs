@@ -35,7 +35,7 @@ public class WallSubGrid
 	}
 }
 
-[NoStaticTopAttribute]
+[NoStaticTop]
 [PrefabAttr("DollHouse/Prefab_DollHouse")]
 public class DollHouseController : EasyBaseController<DollHouseView>
 {

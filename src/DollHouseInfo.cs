@@ -1,4 +1,3 @@
-using Character;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using DG.Tweening;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Linq;
-using PaperLoliGame;
 using System;
 
 /// <summary>

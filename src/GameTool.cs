@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using AssemblyCSharp;
-using AssemblyCSharp.Res.Analysis;
-using AssemblyCSharp.Res.MyPlugin;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

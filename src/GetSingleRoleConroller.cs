@@ -1,4 +1,3 @@
-using GflProtocalManager;
 using System;
 
 /// <summary>

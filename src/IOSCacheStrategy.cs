@@ -1,5 +1,4 @@
 using System;
-using Lemon.Role;
 using System.Net.Sockets;
 
 public class IOSCacheStrategy : CacheStrategy {

@@ -1,5 +1,4 @@
 using System;
-using Ini;
 
 /// <summary>
 /// iOS never blocks on the first connection and runs the iOS action.

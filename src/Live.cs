@@ -5,7 +5,6 @@ using Assets.Script.Battle.Other.Closeup;
 using UnityEngine;
 using DG.Tweening;
 using System.Collections;
-using Assets.Script.Mgr.Guide;
 
 public class Live : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using quicksdk;
-using quicksdk.Api;
 
 /// <summary>
 /// Base payment and login channel. Its Pay overloads call Android Java classes directly, so they

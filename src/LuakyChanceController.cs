@@ -1,4 +1,3 @@
-using com.nucleus.extensions;
 
 [PrefabAttr("LuckyChance/Prefab_luckyChance")]
 public class LuakyChanceController : EasyBaseController<LuckyChanceView>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using com.nucleus.extensions;
 
 public class LuckyChanceView : EasyBaseView<LuakyChanceController>
 {

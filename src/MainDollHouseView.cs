@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using LitJson;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 public class MainDollHouseView : EasyBaseView<MainDollHouseController>
 {

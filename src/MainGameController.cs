@@ -1,4 +1,3 @@
-using com.nucleus.extensions;
 using System;
 
 [PrefabAttr("GameView/Prefab_MainPage")]

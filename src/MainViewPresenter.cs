@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.nucleus.extensions;
 
 public class MainViewPresenter : MonoBehaviour {	
 	public MainViewPresenter()

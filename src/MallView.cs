@@ -2,11 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Script.UI.Mgr;
-using Assets.Script.Managers;
 using Assets.Script.UI.Model;
-using Assets.Script.Common.Contents;
-using Assets.Script.Common;
 using Assets.Script;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ProtoBuf;
-using PUtils;
 using System;
 using System.IO;
 

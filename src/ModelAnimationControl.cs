@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using Global;
-using ModelAnim;
 
 /// <summary>
 /// Cycles a preview model through shift, attack and skill animations; OnOver is expected to be

@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
-using Assets.Script.UI.View.Battle;
-using Assets.Script.UI.Mgr;
-using Assets.Script.Managers;
 using Assets.Script.UI.Model;
-using Assets.Script.Common.Contents;
-using Assets.Script.Common;
 using Assets.Script;
-using Assets.Script.UI.View.BattleCore;
 using System;
 using System.Reflection;
 

@@ -1,5 +1,3 @@
-using GameDataModel;
-using LuaFramework;
 using UnityEngine;
 
 /// <summary>

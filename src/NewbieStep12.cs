@@ -1,4 +1,3 @@
-using GameDataModel;
 using UnityEngine;
 
 /// <summary>

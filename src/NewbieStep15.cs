@@ -1,4 +1,3 @@
-using GameDataModel;
 
 public class NewbieStep15 : NewbieBigStep
 {

@@ -1,4 +1,3 @@
-using GameDataModel;
 
 /// <summary>
 /// Big step 19: a message callback, stage 10 and the help-battle picker.

@@ -1,4 +1,3 @@
-using GameDataModel;
 
 /// <summary>
 /// Big step 20: a role reward, the return to the main scene and the lucky-chance panel.

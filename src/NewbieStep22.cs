@@ -1,4 +1,3 @@
-using GameDataModel;
 using System;
 
 public class NewbieStep22 : NewbieBigStep

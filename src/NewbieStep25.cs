@@ -1,4 +1,3 @@
-using GameDataModel;
 
 /// <summary>
 /// Big step 25: touches star cards 0 and 1 and closes the message window between them.

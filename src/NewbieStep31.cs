@@ -1,4 +1,3 @@
-using GameDataModel;
 
 /// <summary>
 /// Big step 31: clears post-battle popups, then saves the pet lineup.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameDataModel;
-using LuaFramework;
 /// <summary>
 /// Big step 34 opens the lucky-chance panel from the pre-fight view.
 /// </summary>

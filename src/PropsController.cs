@@ -1,4 +1,3 @@
-using operation;
 using UnityEngine;
 
 /// <summary>

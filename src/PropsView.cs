@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using XmlConfig;
-using MysticTreasure.Game.Module.RoleHouse;
 using System.Linq;
 
 /// <summary>

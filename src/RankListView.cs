@@ -1,4 +1,3 @@
-using Alone;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Global;
 
 /// <summary>
 /// Rebirth tab: previews refunds on Init and requests the actual rebirth on click.

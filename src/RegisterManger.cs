@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Kernel;
 using LitJson;
 using System;
 using ICSharpCode.SharpZipLib.Zip;

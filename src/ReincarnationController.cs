@@ -1,4 +1,3 @@
-using Kernel;
 using System;using System.Linq;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Kernel;
 
 /// <summary>
 /// Shows role stats before rebirth, just after it, and after it at the current level.

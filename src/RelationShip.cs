@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Global;
 
 /// <summary>
 /// Bond tab listing the relations of the current role, completed ones first.

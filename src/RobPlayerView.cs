@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Kernel;
 
 /// <summary>
 /// Lists players who can be raided for item fragments, together with the daily raid count.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Client;
 
 public class RoleController : EasyBaseController<RoleView> {
 

@@ -1,4 +1,3 @@
-using Kernel;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

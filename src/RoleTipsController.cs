@@ -1,4 +1,3 @@
-using Rednet.DynamicSizeScrollView;
 using System;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using UnityEngine;
 using System.Security.Cryptography;
 using DG.Tweening;
 using LitJson;
-using UnityEngine.UI;
 using ICSharpCode.SharpZipLib.Zip;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Threading;
-using UnityEngine.UI;
 
 /// <summary>
 /// Keeps everything needed to rebuild and resend one call: its handler, function name, arguments,

@@ -1,4 +1,3 @@
-using Rednet.DynamicSizeScrollView;
 using System;
 using System.Collections;
 using System.Collections.Generic;

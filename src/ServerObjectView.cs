@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Protocol;
 using System.Collections.Generic;
 using System;
 using System.Net.Sockets;

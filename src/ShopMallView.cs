@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-using AppearEffect = UIAppearEffect.AppearEffect;
 using Object = UnityEngine.Object;
 using DG.Tweening;
 

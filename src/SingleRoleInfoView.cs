@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 
-[AppearEffect(EasyBaseController.AppearType.SHRINK)]
+[AppearEffect(AppearType.SHRINK)]
 public class SingleRoleInfoView : EasyBaseView<SingleRoleInfoController>
 {
     public int roleId;

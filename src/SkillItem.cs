@@ -1,4 +1,3 @@
-using GamePool;
 using UnityEngine;
 using System;
 using System.Collections;

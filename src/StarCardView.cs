@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LuaInterface;
 
 /// <summary>
 /// One card in the star mini-game. Server states: 10 closed, 20 or 30 face up, 40 taken, 50

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[PrefabAttrAttribute("Starpve/Prefab_Starpve")]
+[PrefabAttr("Starpve/Prefab_Starpve")]
 public class StarpveController : EasyBaseController<StarpveView>
 {
     public bool successBack = false;

@@ -1,5 +1,4 @@
 using System;
-using com.nucleus.extensions;
 using System.Reflection;
 
 [PrefabAttr("StaticModel/Prefab_StaticTop")]

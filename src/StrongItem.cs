@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using AnimSpace;
 
 /// <summary>
 /// One guide row: icon, description and a button that either opens a feature or shows a tip panel.

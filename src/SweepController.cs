@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Protocol;
 using UnityEngine;
 [PrefabAttr("UIPrefab/Common/Prefab_Sweep")]
 public class SweepController : EasySmallController<SweepView>

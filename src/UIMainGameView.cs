@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Xml.Serialization;
 using System.Collections;
-using Module.Log;
 using DG.Tweening;
 using LitJson;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using LuaInterface;
 
 /// <summary>
 /// Input popup for the broadcast item. It sends the text with the chosen colour index and destroys

@@ -7,17 +7,7 @@ using LitJson;
 using Assets.Script.UI.Model;
 using DG.Tweening;
 using ConsoleApplication1;
-using Assets.Scripts.UI;
-using Assets.Mobile.Collect_And_Garden;
-using UnityEngine.UI;
-using Util;
-using Assets.Mobile.ManagerWindow;
-using Assets.Scripts.UI.Shared;
-using Assets.Mobile.Windows;
 using Object = System.Object;
-using Assets.Scripts.UI.Guider;
-using Assets.Scripts.Table;
-using Assets.Scripts.Talk;
 
 /// <summary>
 /// Static cache of config tables. Each property loads its table once on first read and keeps it;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 public class ZipUtils {
     private int totalCount;

@@ -1,4 +1,3 @@
-using Assets.Script.Common.Contents;
 using Assets.Script.UI.Model;
 namespace Assets.Script.UI.Model
 {

@@ -1,4 +1,3 @@
-using Assets.Script.Common.Protocol;
 
 namespace Assets.Script.UI.Model
 {

@@ -1,0 +1,2 @@
+using UnityEngine;
+namespace VacuumShaders.CurvedWorld { public class WaterBase : MonoBehaviour {} }

@@ -1,0 +1,3 @@
+using UnityEngine;
+public class tk2dSprite : MonoBehaviour {}
+public class tk2dClippedSprite : tk2dSprite {}

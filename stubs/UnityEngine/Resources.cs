@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.Resources. The game's prefabs, textures and sounds are not here: a load
+// gives a blank placeholder named after the path's last part, the same one for the same path and
+// type. A prefab placeholder is an object outside the scene; Instantiate copies it into the scene.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static Object Load(string path, Type type)
+        {
+            string key = type.FullName + ":" + path;
+            Object asset;
+            if (loaded.TryGetValue(key, out asset) && asset != null) return asset;
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                asset = new GameObject(name, false) { placeholder = true };
+            }
+            else
+            {
+                asset = (Object)Activator.CreateInstance(type, true);
+                asset.name = name;
+            }
+            loaded[key] = asset;
+            return asset;
+        }
+
+        /// <summary>All assets in a folder: the folder of a placeholder holds none.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+    }
+}
