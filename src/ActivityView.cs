@@ -119,7 +119,7 @@ public class ActivityView : EasyBaseView<ActivityController>
         else
         {
             ReqSignInData();
-            if (UserInstance.Guider.IsStep(28) && NewbieGuideView.Open())
+            if (UserInstance.Guider.IsBigStep(28) && NewbieGuideView.Open())
             {
                 NewbieGuideView.Instance.activityView = this;
             }

@@ -33,6 +33,22 @@ public class Award : Complex {
 	public const int TYPE_PVP_MATCH_TOKEN = 13;
 	
 	/// <summary>
+	/// Award and cost types by name, for the analytics reports: the values of the type codes above,
+	/// and further kinds after them.
+	/// </summary>
+	public enum AwardType
+	{
+		ATT_APPLE_COIN = TYPE_APPLE,
+		ATT_Diamond = TYPE_DIAMOND,
+		ATT_Gold = TYPE_GOLD,
+		ATT_SCOREA = TYPE_SCORE,
+		ATT_RMB = 14,
+		ATT_DailyQuest,
+		ATT_AchievetMent,
+		ATT_Chest
+	}
+
+	/// <summary>
 	/// Claim states for a reward, separate from the reward type codes above.
 	/// </summary>
 	public const int CANNOT_GET = 0;

@@ -32,7 +32,7 @@ public class BaseView : MonoBehaviour
 
     public virtual void ClickBack()
     {
-        controller.DoMoveBack();
+        controller.DoMoveBack(null);
     }
 
     public virtual void ClickHome()

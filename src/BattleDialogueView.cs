@@ -100,7 +100,7 @@ public class BattleDialogueView : EasyBaseView<BattleDialogueController>
         GetSingleRoleConroller tempController = new GetSingleRoleConroller();
         tempController.RoleId = 3010;
         tempController.isEnable = false;
-        UIManager.instance.NextMoudle(tempController, null);
+        UIManager.instance.NextMoudle(tempController);
     }
 
     public void Next()

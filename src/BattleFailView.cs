@@ -166,8 +166,8 @@ public class BattleFailView : EasyBaseView<BattleFailController>
         loadingController.onComplete = delegate
         {
             ABHleper.LoadLevel("Main");
-            UIManager.instance.ToMoudleNoShow(new MainGameController());
-            UIManager.instance.TurnNextMoudle(bc);
+            UIManager.instance.ToMoudleNoShow(new MainGameController(), null);
+            UIManager.instance.TurnNextMoudle(bc, null);
 
         };
         UIManager.instance.NextMoudle(loadingController);

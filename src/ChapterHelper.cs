@@ -9,6 +9,15 @@ using System.Linq;
 public class ChapterHelper
 {
     /// <summary>
+    /// Gate modes as BattleInstance.CURR_BATTLE_MODEL holds them for a gate battle: a normal gate
+    /// is 0, an elite gate 1 (GateSlectView, TranscriptButtonDescription).
+    /// </summary>
+    public class ChapterModel
+    {
+        public const int NORMAL = 0;
+    }
+
+    /// <summary>
     /// True when the career list holds any record for this gate, whatever its star count.
     /// </summary>
     public static bool IsFightCurGate(int gateId)
@@ -57,7 +66,7 @@ public class ChapterHelper
 		// eliteStar without a null check.
 		return new SectionInfo();
 	}
-    public static int FindGateStar(int gateId,bool isElite)
+    public static int FindGateStar(int gateId,bool isElite = false)
     {
         SectionInfo  section = FindSectionInfo(gateId);
 		return isElite ? section.eliteStar : section.star;

@@ -272,7 +272,7 @@ public class ChapterSelectView : EasyBaseView<ChapterSelectController>
 
             List<Type> curLayer = new List<Type>();
             curLayer.Add(typeof(ChapterSelectController));
-            UIManager.instance.ToNextModleAndRemoeModleByCnt(curLayer);
+            UIManager.instance.ToNextModleAndRemoeModleByCnt(curLayer, null);
 
             UIManager.instance.NextMoudle(new TranscriptSeasonController());
             return;

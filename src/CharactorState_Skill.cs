@@ -167,12 +167,12 @@ public class CharactorState_Skill : CharactorState
                         hitNum++;
                         if (hitNum == baseSkillCost.sc.attackNumber)
                         {
-                            this.runner.live.UpdateChara(runner.battleLine, this.runner, isHp: true, isSp: true);
+                            this.runner.live.UpdateChara(runner.battleLine, this.runner, true, true);
                         }
                     }
                     else
                     {
-                        this.runner.live.UpdateChara(runner.battleLine, this.runner, isHp: true, isSp: true);
+                        this.runner.live.UpdateChara(runner.battleLine, this.runner, true, true);
                     }
                 }
             }

@@ -453,7 +453,7 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
     {
         // The raycasts run only while this view is the current UI, so they stay off while the
         // detail window is on top.
-        UIBaseView tempView = UIManager.instance.getCurrUIController().GetView();
+        BaseView tempView = UIManager.instance.getCurrUIController().GetView();
         if (tempView is CollFurnCardsView)
         {
             if (Input.GetMouseButtonDown(0) && !GetController().isGuirder)

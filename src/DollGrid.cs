@@ -605,6 +605,25 @@ public partial class DollGrid : MonoBehaviour, VectorPosAdvisor
     }
 
     /// <summary>
+    /// Snaps pos to its cell key as GetGridPos(Vector3) does; true when that cell is in this grid.
+    /// </summary>
+    public bool GetGridPos(Vector3 pos, out Vector3 gridPos)
+    {
+        gridPos = GetGridPos(pos);
+        return gridList.ContainsKey(gridPos);
+    }
+
+    /// <summary>
+    /// Snaps pos as GetGridWordPos(Vector3) does; true when the cell is in this grid.
+    /// </summary>
+    public bool GetGridWordPos(Vector3 pos, out Vector3 worldPos)
+    {
+        Vector3 gridPos = GetGridPos(pos);
+        worldPos = transform.TransformPoint(gridPos);
+        return gridList.ContainsKey(gridPos);
+    }
+
+    /// <summary>
     /// Returns the room's cell x and y in result.x and result.y, and the room id in result.z. When
     /// no room matches, x and y stay 0 and z is -1.
     /// </summary>

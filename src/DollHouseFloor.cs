@@ -125,7 +125,7 @@ public class DollHouseFloor : MonoBehaviour
     /// </summary>
     private void IsMoveItemOrHouseInvokeMethod()
     {
-        if (DollHouseView.isMoveHouse == false)
+        if (DollHouseView.isMoveHouse != DollHouseView.MoveType.MoveHouse)
         {
             if (Input.touchCount > 1) { return; }// MoveItem
             MoveToItemOrHouse(curHitInfo);
@@ -518,7 +518,7 @@ public class DollHouseFloor : MonoBehaviour
 
     public void StartCallMoveToPosMethod()
     {
-        if (DollHouseView.isMoveHouse == false)
+        if (DollHouseView.isMoveHouse != DollHouseView.MoveType.MoveHouse)
         {
             if (Input.touchCount > 1) { return; }   // MoveItem
             MoveToNewPos(hitPos);
@@ -1329,7 +1329,7 @@ public class DollHouseFloor : MonoBehaviour
                 // When AutoRotate finds no fitting wall, the saved direction is applied. Original
                 // directions 1 and 2 are used as saved, because GetPosition swapped them through
                 // RealDirection. An angle of -1 means no rotation.
-                if (autoDir == GridDir.None)
+                if (autoDir == GridDir.NONE)
                 {
                     if (item.direction > 0)
                     {

@@ -1702,7 +1702,7 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 
 
 
-	public static string GetLoliRandomPos(bool isStand)
+	public static string GetLoliRandomPos(bool isStand = false)
 	{
 		return isStand ? "standPose1" : "sitPose1";
 	}
@@ -1757,8 +1757,8 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 	/// <summary>
 	/// 是否显示家私详情页按钮
 	/// </summary>
-	/// <param name="state">If set to <c>true</c> state.</param>
-	public static void UpDateButtonColorAndEnable(bool state)
+	/// <param name="_isDisable">If set to <c>true</c> state.</param>
+	public static void UpDateButtonColorAndEnable(bool _isDisable)
 	{
 		if(Instance == null)
 		{
@@ -1767,7 +1767,7 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 		if(GetCurItemControl())
 		{
 			AddControlToItem go_atc = GetCurItemControl().GetComponent<AddControlToItem>();
-			go_atc.ChangeButtonColorByType(state);
+			go_atc.ChangeButtonColorByType(_isDisable);
 
 		}
 	}

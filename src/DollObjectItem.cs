@@ -495,6 +495,38 @@ public partial class DollObjectItem : MonoBehaviour
 		DollHouseView.UpdataControlPosition(transform.position);
 	}
 
+	/// <summary>
+	/// The span of the item's cells that lie on the floor grid, in DollSubGrid cell numbers: vecX
+	/// holds the smallest and largest x, vecY the smallest and largest y. Both are zero when no
+	/// cell is on the grid.
+	/// </summary>
+	public void CheckOverGridCount(DollObjectItem item, out Vector2 vecX, out Vector2 vecY)
+	{
+		vecX = Vector2.zero;
+		vecY = Vector2.zero;
+		bool found = false;
+		foreach (Transform grid in item.grids)
+		{
+			Vector3 gridPos;
+			if (!belongFloor.grid.GetGridPos(grid.position, out gridPos))
+			{
+				continue;
+			}
+			DollSubGrid subGrid = belongFloor.grid.gridList[gridPos];
+			if (!found)
+			{
+				vecX = new Vector2(subGrid.x, subGrid.x);
+				vecY = new Vector2(subGrid.y, subGrid.y);
+				found = true;
+				continue;
+			}
+			vecX.x = Mathf.Min(vecX.x, subGrid.x);
+			vecX.y = Mathf.Max(vecX.y, subGrid.x);
+			vecY.x = Mathf.Min(vecY.x, subGrid.y);
+			vecY.y = Mathf.Max(vecY.y, subGrid.y);
+		}
+	}
+
 	//得到item保存position
 	public virtual Vector3 GetModelMinPosToSave()
 	{

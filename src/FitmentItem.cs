@@ -705,7 +705,7 @@ public class FitmentItem : DollObjectItem
 
 	private void DelayCallMoveToNewPosMethod()
 	{
-		if (DollHouseView.isMoveHouse == DollHouseMode.Init_Mode)
+		if (DollHouseView.isMoveHouse != DollHouseView.MoveType.MoveHouse)
 		{
 			MoveToNewPos(hitPos);
 		}
@@ -767,7 +767,7 @@ public class FitmentItem : DollObjectItem
 			position4 = UnityEngine.Camera.main.ScreenToWorldPoint(position4);
 			position4.y = base.transform.position.y;
 			hitPos = position4;
-			// The move is deferred through Invoke and runs only while the view is in Init_Mode.
+			// The move is deferred through Invoke and runs only while the house is not being moved.
 			Invoke("DelayCallMoveToNewPosMethod", 0.01f);
 		}
 	}

@@ -1290,7 +1290,7 @@ public class GateSlectView : EasyBaseView<GateSlectController>
 
         if (ChapterSelectView.Instance.GetController().navFromTask)
         {
-            UIManager.instance.ToMoudle(new TaskAchievementController());
+            UIManager.instance.ToMoudle(new TaskAchievementController(), null);
             return;
         }
         base.ClickBack();

@@ -420,7 +420,7 @@ public class Live : MonoBehaviour
 			}
 
 			GameObject modle = Instantiate (charaModle);
-			chara.SetModel (modle);
+			chara.SetModel (modle, null);
 			chara.isLeft = summon.isLeft;
 			chara.roleInfo = summon.roleInfo;
 			chara.roleId = summon.roleId;

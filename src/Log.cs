@@ -51,6 +51,33 @@ public class Log
 	}
 
 	/// <summary>
+	/// An unexpected state, logged as an error.
+	/// </summary>
+	public static void Exception(System.Object s)
+	{
+		if(error) {UnityEngine.Debug.LogError(s);}
+	}
+	public static void DebugLog(System.Object s)
+	{
+		if(debug) {MonoBehaviour.print(s);}
+	}
+	public static void Error(System.Object s)
+	{
+		if(error) {UnityEngine.Debug.LogError(s);}
+	}
+	/// <summary>
+	/// Gated as info, but written to the error log.
+	/// </summary>
+	public static void InfoError(System.Object s)
+	{
+		if(info) {UnityEngine.Debug.LogError(s);}
+	}
+	public static void L(System.Object s)
+	{
+		if(debug) {MonoBehaviour.print(s);}
+	}
+
+	/// <summary>
 	/// Prints each byte as a decimal followed by a comma: {1, 20} gives "1,20,". debug alone prints
 	/// only arrays under 300 bytes; exdebug prints any length. s must not be null while debug is
 	/// on.

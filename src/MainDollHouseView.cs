@@ -619,7 +619,7 @@ public class MainDollHouseView : EasyBaseView<MainDollHouseController>
                                 targetState = DollHouseView.GetLoliRandPose(false);
                                 break;
                             default:
-                                int fid = DollHouseView.GetIndex(clipinfo[0].clip.name);
+                                DollHouseView.GetIndex(clipinfo[0].clip.name);
                                 string tname = clipinfo[0].clip.name;
                                 if (tname.StartsWith("stand"))
                                 {
@@ -1018,7 +1018,7 @@ public class MainDollHouseView : EasyBaseView<MainDollHouseController>
     }
 
     //设置动素状态
-    public void SetGetstrueByType(int type, bool state)
+    public void SetGetstrueByType(int type, bool state = false)
     {
         // The gestureList index must be 0 (move), 1 (scale) or 2 (rotate). The hint animation is
         // replayed each time it is shown.

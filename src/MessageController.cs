@@ -91,7 +91,7 @@ public class MessageController
             view.Show(title, content, strOK, strCancel, actionOK, actionCanel, level);
         }
     }
-    public void Show(string title, string content, string strLabel1, string strLabel2, Action actionOk, Action actionCacel)
+    public void Show(string title, string content, string strLabel1, string strLabel2, Action actionOk, Action actionCacel = null)
     {
         if (view != null)
         {

@@ -456,7 +456,7 @@ public class ModelAnimationControl : MonoBehaviour
         return true;
     }
 
-    public static Transform FindBone(string name, GameObject model, GameObject modelShift, bool isShift)
+    public static Transform FindBone(string name, GameObject model, GameObject modelShift = null, bool isShift = false)
     {
         // model is searched even in shift form, which also clears and refills the shared bones
         // map.

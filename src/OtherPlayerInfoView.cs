@@ -155,13 +155,13 @@ public class OtherPlayerInfoView : EasySmallView {
         {
             return;
         }
-        // A pet the current player also owns opens in petShow mode; any other pet opens in normal
-        // mode.
+        // A pet the current player also owns opens on its details; any other pet opens on where to
+        // get it.
         PetRoleData last = UserInstance.instance.petData.Find( a=>a.id == temp.id );
 
         SinglePetInfoController view = new SinglePetInfoController
         {
-            gotoPanelType = last != null ?  SinglePetInfoView.PetInfoType.petShow :SinglePetInfoView.PetInfoType.normal,
+            gotoPanelType = last != null ?  SinglePetInfoView.PetInfoType.Details :SinglePetInfoView.PetInfoType.Source,
 
             petRoleData = temp
         };

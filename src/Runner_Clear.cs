@@ -38,7 +38,7 @@ public class Runner_Clear : Runner
             //盲目的处理，特效被当成子物体会引起各种问题，只能在运行时用脚本销毁
             GameObject effect = null;
             // The effect is parented to the receiver so that it follows it.
-            GameTool.LoadPrefabAsGameObject(ref effect, "cfx_addHp");
+            GameTool.LoadPrefabAsGameObject(ref effect, "cfx_addHp", null);
             effect.transform.position = reciver.transform.position;
             effect.transform.parent = reciver.transform;
             reciver.gameObject.AddComponent<CharactorState_Idle>();

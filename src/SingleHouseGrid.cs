@@ -53,6 +53,19 @@ public class SingleHouseGrid : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Snaps a world position to the nearest cell key of this room, in the room's local space as
+    /// Init builds the keys; true when the cell is one of the room's c by r cells.
+    /// </summary>
+    public bool GetGridPos(Vector3 pos, out Vector3 gridPos)
+    {
+        pos = transform.InverseTransformPoint(pos);
+        int x = Mathf.RoundToInt(pos.x / w);
+        int y = Mathf.RoundToInt(pos.z / h);
+        gridPos = new Vector3(x * w, gameObject.transform.localPosition.y, y * h);
+        return x >= 0 && x < c && y >= 0 && y < r;
+    }
+
     void OnDrawGizmos()
     {
         for (int x = 0; x < c; x++)

@@ -276,7 +276,7 @@ public class SinglePetInfoView : EasyBaseView<SinglePetInfoController>
 
 	public void GotoDollHouse()
 	{
-		UILoading.Show(UILoading.Type.HOUSE);
+		UILoading.Show(1);
 		StartCoroutine(global::GotoHelper.MainDollHouse());	
 	}
 

@@ -535,8 +535,8 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
         // The analytics source is chosen from the tab at the time the reply arrives. Switching
         // tabs while a request is in flight changes both this source and which model is updated.
         var producer = curType == TabType.Task 
-            ? DataEyeController.ProduceSource.TaskReward 
-            : DataEyeController.ProduceSource.AchievementReward;
+            ? DataEyeController.ProduceSource.TaskGet 
+            : DataEyeController.ProduceSource.AchievementGet;
 
         GlobalManager.instance.dataEyeController.ItemGet (awardList, producer);
         GlobalManager.instance.dataEyeController.Gain (awardList, producer);
@@ -564,8 +564,8 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
     private void CallBackGetActiveAward(List<Award> awardList, int id)
     {
         var producer = curType == TabType.Task
-            ? DataEyeController.ProduceSource.TaskReward
-            : DataEyeController.ProduceSource.AchievementReward;
+            ? DataEyeController.ProduceSource.TaskGet
+            : DataEyeController.ProduceSource.AchievementGet;
 
         GlobalManager.instance.dataEyeController.ItemGet (awardList, producer);
         GlobalManager.instance.dataEyeController.Gain (awardList, producer);
@@ -611,8 +611,8 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
     private void CallBackGetAllTask(List<Award> awardList, int active, List<string> idList)
     {
         var producer = curType == TabType.Task
-            ? DataEyeController.ProduceSource.TaskReward
-            : DataEyeController.ProduceSource.AchievementReward;
+            ? DataEyeController.ProduceSource.TaskGet
+            : DataEyeController.ProduceSource.AchievementGet;
 
         GlobalManager.instance.dataEyeController.ItemGet (awardList, producer);
         GlobalManager.instance.dataEyeController.Gain (awardList, producer);

@@ -223,7 +223,7 @@ public class UIManager : MonoBehaviour
 		moudle.DoInit();
 	}
 
-	public static void TurnBackScene(string name, BaseModel obj)
+	public static void TurnBackScene(string name, BaseModel obj = null)
 	{
 		nextSceneName = name;
 		nextSceneObject = obj;

@@ -86,6 +86,8 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
+        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
+
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
         public Coroutine StartCoroutine(string methodName, object value)

@@ -35,7 +35,25 @@ namespace UnityEngine
 
         public int pixelHeight { get { return Mathf.RoundToInt(Screen.height * rect.height); } }
 
-        public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } }
+        private float fixedAspect;
+
+        /// <summary>The screen's aspect, unless one was set.</summary>
+        public float aspect
+        {
+            get { return fixedAspect > 0f ? fixedAspect : pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; }
+            set { fixedAspect = value; }
+        }
+
+        private Matrix4x4? customProjection;
+
+        /// <summary>The projection from the camera's settings, unless one was set.</summary>
+        public Matrix4x4 projectionMatrix
+        {
+            get { return customProjection ?? Matrix4x4.Projection(this); }
+            set { customProjection = value; }
+        }
+
+        public void ResetProjectionMatrix() { customProjection = null; }
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -89,6 +107,19 @@ namespace UnityEngine
         private Material ownMaterial;
 
         public bool enabled { get; set; } = true;
+
+        public int sortingOrder { get; set; }
+
+        /// <summary>The world box around the object's mesh (a point at its position without one).</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                MeshFilter filter = gameObject.GetComponentNoAdd(typeof(MeshFilter)) as MeshFilter;
+                Bounds local = filter == null ? new Bounds(Vector3.zero, Vector3.zero) : filter.mesh.bounds;
+                return new Bounds(transform.TransformPoint(local.center), Vector3.Scale(local.size, transform.lossyScale));
+            }
+        }
 
         public Material sharedMaterial { get; set; }
 
@@ -162,6 +193,43 @@ namespace UnityEngine
         }
     }
 
+    public sealed class MeshCollider : Collider
+    {
+        internal override Bounds WorldBounds
+        {
+            get
+            {
+                var r = gameObject.GetComponentNoAdd(typeof(MeshRenderer)) as MeshRenderer;
+                return r == null ? base.WorldBounds : r.bounds;
+            }
+        }
+    }
+
+    /// <summary>A 2D polygon in the object's plane; Physics2D tests points against it.</summary>
+    public sealed class PolygonCollider2D : Collider
+    {
+        private Vector2[] path = new Vector2[0];
+
+        public Vector2 offset { get; set; }
+
+        public void SetPath(int index, Vector2[] points) { path = points ?? new Vector2[0]; }
+
+        /// <summary>Whether a world point, seen along the z axis, lies inside the polygon.</summary>
+        internal bool OverlapPoint(Vector2 world)
+        {
+            bool inside = false;
+            for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
+            {
+                Vector3 a = transform.TransformPoint(path[i] + offset), b = transform.TransformPoint(path[j] + offset);
+                if ((a.y > world.y) != (b.y > world.y) && world.x < (b.x - a.x) * (world.y - a.y) / (b.y - a.y) + a.x)
+                {
+                    inside = !inside;
+                }
+            }
+            return inside;
+        }
+    }
+
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
@@ -182,6 +250,12 @@ namespace UnityEngine
 
     public struct LayerMask
     {
+        private int mask;
+
+        public static implicit operator int(LayerMask m) { return m.mask; }
+
+        public static implicit operator LayerMask(int m) { return new LayerMask { mask = m }; }
+
         private static readonly List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", string.Empty, "Water", "UI" };
 
         /// <summary>Layers past Unity's built-in ones are numbered in the order the game first names them.</summary>
@@ -209,7 +283,7 @@ namespace UnityEngine
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 float d;
-                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if (!c.enabled || c is PolygonCollider2D || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (c.WorldBounds.IntersectRay(ray, out d) && d <= maxDistance && d < best)
                 {
                     best = d;
@@ -220,13 +294,19 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>2D rays: the enabled 2D colliders of active objects that contain the ray's origin.</summary>
     public static class Physics2D
     {
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            RaycastHit hit;
-            Physics.Raycast(new Ray(new Vector3(origin.x, origin.y, -distance), Vector3.forward), out hit, distance * 2f, layerMask);
-            return new RaycastHit2D { collider = hit.collider };
+            foreach (PolygonCollider2D c in Object.FindObjectsOfType<PolygonCollider2D>())
+            {
+                if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(origin))
+                {
+                    return new RaycastHit2D { collider = c };
+                }
+            }
+            return new RaycastHit2D();
         }
     }
 
@@ -305,6 +385,8 @@ namespace UnityEngine
         public void Play() { isPlaying = true; }
 
         public void Stop() { isPlaying = false; }
+
+        public void Pause() { isPlaying = false; }
     }
 
     public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
@@ -336,4 +418,53 @@ namespace UnityEngine
         public static float ambientIntensity { get; set; } = 1f;
     }
 }
-namespace UnityEngine { public sealed class Terrain : Behaviour { public enum MaterialType { BuiltInStandard, BuiltInLegacyDiffuse, BuiltInLegacySpecular, Custom } public MaterialType materialType { get; set; } } }
+namespace UnityEngine
+{
+    public sealed class Terrain : Behaviour
+    {
+        public enum MaterialType { BuiltInStandard, BuiltInLegacyDiffuse, BuiltInLegacySpecular, Custom }
+
+        public MaterialType materialType { get; set; }
+
+        public Material materialTemplate { get; set; }
+
+        public TerrainData terrainData { get; set; } = new TerrainData();
+    }
+
+    public sealed class TerrainData : Object
+    {
+        public DetailPrototype[] detailPrototypes { get; set; } = new DetailPrototype[0];
+    }
+
+    public sealed class DetailPrototype
+    {
+        public Color healthyColor { get; set; } = Color.white;
+
+        public Color dryColor { get; set; } = Color.white;
+    }
+
+    public sealed class LightmapData
+    {
+    }
+
+    public static class LightmapSettings
+    {
+        public static LightmapData[] lightmaps { get; set; } = new LightmapData[0];
+    }
+
+    /// <summary>The sound output: its volume and pause switch (nothing is heard).</summary>
+    public static class AudioListener
+    {
+        public static float volume { get; set; } = 1f;
+
+        public static bool pause { get; set; }
+    }
+
+    /// <summary>The on-screen keyboard, which a console has not.</summary>
+    public static class TouchScreenKeyboard
+    {
+        public static bool isSupported { get { return false; } }
+
+        public static bool visible { get { return false; } }
+    }
+}

@@ -309,9 +309,13 @@ namespace UnityEngine
             Input.scrollWheel = 0f;
         }
 
-        /// <summary>The player's settings: the data folders Application reports and the platform.</summary>
-        public static void Configure(string persistentDataPath, string streamingAssetsPath, RuntimePlatform platform)
+        /// <summary>The folder of the app's Resources: blank files that tell the type of an asset.</summary>
+        public static string ResourcesPath { get; private set; } = string.Empty;
+
+        /// <summary>The player's settings: the data folders Application reports, the platform and the Resources folder.</summary>
+        public static void Configure(string persistentDataPath, string streamingAssetsPath, RuntimePlatform platform, string resourcesPath)
         {
+            ResourcesPath = resourcesPath;
             Application.persistentDataPath = persistentDataPath;
             Application.streamingAssetsPath = streamingAssetsPath;
             Application.dataPath = streamingAssetsPath;

@@ -135,6 +135,8 @@ namespace UnityEngine
 
         public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
+        public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
+
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
@@ -219,6 +221,10 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
+        public void SetLookRotation(Vector3 view) { this = LookRotation(view, Vector3.up); }
+
+        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
+
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
@@ -266,9 +272,59 @@ namespace UnityEngine
 
     public struct Matrix4x4
     {
-        public float m00, m11, m22, m33;
+        public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
+
+        public float this[int row, int column]
+        {
+            get
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: return m00; case 1: return m01; case 2: return m02; case 3: return m03;
+                    case 4: return m10; case 5: return m11; case 6: return m12; case 7: return m13;
+                    case 8: return m20; case 9: return m21; case 10: return m22; case 11: return m23;
+                    case 12: return m30; case 13: return m31; case 14: return m32; default: return m33;
+                }
+            }
+            set
+            {
+                switch (row * 4 + column)
+                {
+                    case 0: m00 = value; break; case 1: m01 = value; break; case 2: m02 = value; break; case 3: m03 = value; break;
+                    case 4: m10 = value; break; case 5: m11 = value; break; case 6: m12 = value; break; case 7: m13 = value; break;
+                    case 8: m20 = value; break; case 9: m21 = value; break; case 10: m22 = value; break; case 11: m23 = value; break;
+                    case 12: m30 = value; break; case 13: m31 = value; break; case 14: m32 = value; break; default: m33 = value; break;
+                }
+            }
+        }
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            var r = new Matrix4x4();
+            for (int i = 0; i < 4; i++)
+            {
+                for (int j = 0; j < 4; j++)
+                {
+                    r[i, j] = a[i, 0] * b[0, j] + a[i, 1] * b[1, j] + a[i, 2] * b[2, j] + a[i, 3] * b[3, j];
+                }
+            }
+            return r;
+        }
 
         public static Matrix4x4 Scale(Vector3 v) { return new Matrix4x4 { m00 = v.x, m11 = v.y, m22 = v.z, m33 = 1f }; }
+
+        /// <summary>The OpenGL-style projection of a camera's settings, as Unity reports it.</summary>
+        internal static Matrix4x4 Projection(Camera c)
+        {
+            float n = c.nearClipPlane, f = c.farClipPlane;
+            if (c.orthographic)
+            {
+                float h = c.orthographicSize, w = h * c.aspect;
+                return new Matrix4x4 { m00 = 1f / w, m11 = 1f / h, m22 = -2f / (f - n), m23 = -(f + n) / (f - n), m33 = 1f };
+            }
+            float cot = 1f / (float)Math.Tan(c.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return new Matrix4x4 { m00 = cot / c.aspect, m11 = cot, m22 = -(f + n) / (f - n), m23 = -2f * f * n / (f - n), m32 = -1f };
+        }
     }
 
     public struct Color
@@ -303,6 +359,10 @@ namespace UnityEngine
             t = Mathf.Clamp01(t);
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
+
+        public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
+
+        public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
 
         public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 
@@ -343,6 +403,14 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 
         public bool Contains(Vector2 point) { return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height; }
+
+        public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
+
+        public static bool operator !=(Rect a, Rect b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
+
+        public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
     }
 
     public struct Bounds
@@ -433,6 +501,47 @@ namespace UnityEngine
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+    }
+
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+    }
+
+    /// <summary>A curve through its keys, evaluated with smooth (Catmull-Rom) tangents.</summary>
+    public sealed class AnimationCurve
+    {
+        public Keyframe[] keys;
+
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0f;
+            if (t <= keys[0].time) return keys[0].value;
+            int last = keys.Length - 1;
+            if (t >= keys[last].time) return keys[last].value;
+            int i = 0;
+            while (keys[i + 1].time < t) i++;
+            Keyframe a = keys[i], b = keys[i + 1];
+            float dt = b.time - a.time;
+            float ma = Slope(i) * dt, mb = Slope(i + 1) * dt;
+            float u = (t - a.time) / dt, u2 = u * u, u3 = u2 * u;
+            return (2f * u3 - 3f * u2 + 1f) * a.value + (u3 - 2f * u2 + u) * ma + (-2f * u3 + 3f * u2) * b.value + (u3 - u2) * mb;
+        }
+
+        private float Slope(int i)
+        {
+            Keyframe before = keys[Math.Max(i - 1, 0)], after = keys[Math.Min(i + 1, keys.Length - 1)];
+            return after.time == before.time ? 0f : (after.value - before.value) / (after.time - before.time);
+        }
     }
 
     public static class Random

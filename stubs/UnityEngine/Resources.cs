@@ -1,8 +1,13 @@
 // Stand-in for UnityEngine.Resources. The game's prefabs, textures and sounds are not here: a load
 // gives a blank placeholder named after the path's last part, the same one for the same path and
 // type. A prefab placeholder is an object outside the scene; Instantiate copies it into the scene.
+// A load that names no type finds the asset's type from a blank file the app ships in its
+// Resources folder (Engine.ResourcesPath): an image is a texture, a sound a clip; without such a
+// file it is a prefab.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -10,7 +15,25 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-        public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+        public static Object Load(string path) { return Load(path, ShippedType(path)); }
+
+        private static Type ShippedType(string path)
+        {
+            string dir = Path.Combine(Engine.ResourcesPath, Path.GetDirectoryName(path) ?? string.Empty);
+            string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            switch (file == null ? string.Empty : Path.GetExtension(file).ToLowerInvariant())
+            {
+                case ".png":
+                case ".jpg":
+                    return typeof(Texture2D);
+                case ".mp3":
+                case ".wav":
+                case ".ogg":
+                    return typeof(AudioClip);
+                default:
+                    return typeof(GameObject);
+            }
+        }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 

@@ -1,0 +1,204 @@
+// Stand-in for the Unity player: sets the data folders and the build's settings, loads the first
+// scene, runs frames, and does what a user does on the screen (tap, type) or what the device's
+// native side does (send), and prints the active UI tree (show).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace ConsolePlayer
+{
+    public sealed class GamePlayer
+    {
+        /// <summary>Frames a second, as a phone runs the game.</summary>
+        public const int FrameRate = 30;
+
+        public string DataPath = Path.GetFullPath("playerdata");
+
+        public string AssetsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
+
+        public string ResourcesPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+
+        /// <summary>The login server (Global.hostUrl); the game server's address comes from its server list.</summary>
+        public string HostUrl = "http://127.0.0.1:8080/";
+
+        /// <summary>The build's channel (Global.customType).</summary>
+        public string Channel = "wds";
+
+        public void Start()
+        {
+            Directory.CreateDirectory(DataPath);
+            Engine.Configure(DataPath, "file://" + AssetsPath, RuntimePlatform.Android, ResourcesPath);
+            Global.hostUrl = HostUrl;
+            Global.loginUrl = Global.hostUrl + "account.do";
+            Global.customType = Channel;
+            Scenes.Register();
+            Engine.Start("BeginScence");
+            Frame();
+        }
+
+        /// <summary>One frame, then a pause for the rest of its time.</summary>
+        public void Frame()
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            Engine.Frame();
+            int rest = 1000 / FrameRate - (int)watch.ElapsedMilliseconds;
+            if (rest > 0) Thread.Sleep(rest);
+        }
+
+        public void Wait(double seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            do
+            {
+                Frame();
+            } while (watch.Elapsed.TotalSeconds < seconds);
+        }
+
+        /// <summary>Runs one command line; what it prints is returned.</summary>
+        public string Run(string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            switch (parts[0])
+            {
+                case "":
+                    return string.Empty;
+                case "wait":
+                    Wait(double.Parse(rest, CultureInfo.InvariantCulture));
+                    return string.Empty;
+                case "show":
+                    return Show();
+                case "tap":
+                    return Tap(rest);
+                case "type":
+                {
+                    string[] args = rest.Split(new[] { ' ' }, 2);
+                    return Type(args[0], args.Length > 1 ? args[1] : string.Empty);
+                }
+                case "send":
+                {
+                    string[] args = rest.Split(new[] { ' ' }, 3);
+                    return args.Length < 2 ? "usage: send OBJECT METHOD [ARG]" : Send(args[0], args[1], args.Length > 2 ? args[2] : null);
+                }
+                default:
+                    return "unknown command: " + parts[0];
+            }
+        }
+
+        /// <summary>
+        /// The active object with this name, or whose last names match this path ("a/b/c"); the
+        /// most recently created one wins, as it lies on top.
+        /// </summary>
+        public GameObject Find(string path)
+        {
+            string[] names = path.Trim('/').Split('/');
+            GameObject found = null;
+            foreach (GameObject root in Engine.Roots())
+            {
+                foreach (GameObject go in Active(root))
+                {
+                    if (Matches(go.transform, names) && (found == null || go.GetInstanceID() > found.GetInstanceID())) found = go;
+                }
+            }
+            return found;
+        }
+
+        private static bool Matches(Transform t, string[] names)
+        {
+            for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
+            {
+                if (t == null || t.name != names[i]) return false;
+            }
+            return true;
+        }
+
+        private static IEnumerable<GameObject> Active(GameObject go)
+        {
+            if (!go.activeInHierarchy) yield break;
+            yield return go;
+            foreach (Transform child in go.transform)
+            {
+                foreach (GameObject g in Active(child.gameObject)) yield return g;
+            }
+        }
+
+        /// <summary>A tap as NGUI's camera reports it: press, release, click.</summary>
+        public string Tap(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null) return "no active object " + path;
+            Engine.Post(() =>
+            {
+                UICamera.Notify(go, "OnPress", true);
+                UICamera.Notify(go, "OnPress", false);
+                UICamera.Notify(go, "OnClick", null);
+            });
+            Frame();
+            return string.Empty;
+        }
+
+        /// <summary>Types into the input on that object (or below it), then submits it.</summary>
+        public string Type(string path, string text)
+        {
+            GameObject go = Find(path);
+            UIInput input = go == null ? null : go.GetComponentsInChildren<UIInput>().FirstOrDefault();
+            if (input == null) return "no active input " + path;
+            Engine.Post(() =>
+            {
+                input.value = text;
+                input.Submit();
+            });
+            Frame();
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// What the device's native side does with UnitySendMessage, and what a prefab's own event
+        /// wiring would do: calls a method by name on the active object with that name or path.
+        /// </summary>
+        public string Send(string objectName, string method, string arg)
+        {
+            GameObject go = Find(objectName);
+            if (go == null) return "no active object " + objectName;
+            Engine.Post(() => go.SendMessage(method, arg, SendMessageOptions.RequireReceiver));
+            Frame();
+            return string.Empty;
+        }
+
+        /// <summary>The active objects, indented by depth, with what their UI shows.</summary>
+        public string Show()
+        {
+            var sb = new StringBuilder();
+            foreach (GameObject root in Engine.Roots()) Show(root, 0, sb);
+            return sb.ToString();
+        }
+
+        private static void Show(GameObject go, int depth, StringBuilder sb)
+        {
+            if (!go.activeInHierarchy) return;
+            sb.Append(' ', depth * 2).Append(go.name).Append(Describe(go)).Append('\n');
+            foreach (Transform child in go.transform) Show(child.gameObject, depth + 1, sb);
+        }
+
+        private static string Describe(GameObject go)
+        {
+            var parts = new List<string>();
+            // GetComponents, as GetComponent on a placeholder would add the component.
+            foreach (UILabel label in go.GetComponents<UILabel>()) parts.Add("label \"" + label.text + "\"");
+            foreach (UISprite sprite in go.GetComponents<UISprite>()) parts.Add("sprite " + sprite.spriteName);
+            foreach (UITexture texture in go.GetComponents<UITexture>())
+            {
+                if (texture.mainTexture != null) parts.Add("texture " + texture.mainTexture.name);
+            }
+            foreach (UIInput input in go.GetComponents<UIInput>()) parts.Add("input \"" + input.value + "\"");
+            foreach (UIToggle toggle in go.GetComponents<UIToggle>()) parts.Add("toggle " + (toggle.value ? "on" : "off"));
+            return parts.Count == 0 ? string.Empty : " [" + string.Join(", ", parts.ToArray()) + "]";
+        }
+    }
+}

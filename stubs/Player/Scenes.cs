@@ -1,0 +1,44 @@
+// The player's scene table: each scene the game loads, by name, with the root objects and the
+// components of this code base that the scene holds (prefabs and art are not here).
+using UnityEngine;
+
+namespace ConsolePlayer
+{
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            Engine.SceneOrder.Clear();
+            Add("BeginScence", () => new GameObject("BeginScenceInit").AddComponent<BeginScenceInit>());
+            Add("BeginGame", () => UiRoot(false));
+        }
+
+        private static void Add(string name, System.Action build)
+        {
+            Engine.Scenes[name] = build;
+            Engine.SceneOrder.Add(name);
+        }
+
+        /// <summary>
+        /// NGUI's root with its camera, and the UIManager (named "UIManager") under the camera;
+        /// isInGame is false only in the login scene.
+        /// </summary>
+        private static UIManager UiRoot(bool isInGame)
+        {
+            var root = new GameObject("UI Root");
+            root.AddComponent<UIRoot>();
+            var cameraObject = new GameObject("Camera");
+            cameraObject.transform.parent = root.transform;
+            Camera camera = cameraObject.AddComponent<Camera>();
+            camera.orthographic = true;
+            camera.orthographicSize = 1f;
+            cameraObject.AddComponent<UICamera>();
+            var managerObject = new GameObject("UIManager");
+            managerObject.transform.parent = cameraObject.transform;
+            managerObject.AddComponent<UIPanel>();
+            UIManager manager = managerObject.AddComponent<UIManager>();
+            manager.isInGame = isInGame;
+            return manager;
+        }
+    }
+}

@@ -1,2 +1,0 @@
-using UnityEngine;
-namespace VacuumShaders.CurvedWorld { public class WaterBase : MonoBehaviour {} }

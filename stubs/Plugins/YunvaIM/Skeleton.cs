@@ -1,1 +1,0 @@
-namespace YunvaIM { public class YunVaImSDK {} public class ImChannelMessageNotify {} public class P2PChatMsg {} public class ImRecordFinishPlayResp {} }

@@ -1,3 +1,0 @@
-using UnityEngine;
-public class tk2dSprite : MonoBehaviour {}
-public class tk2dClippedSprite : tk2dSprite {}

@@ -1,0 +1,7 @@
+// Stand-in for 2D Toolkit's sprite (tk2dSprite): a sprite drawn by the object's MeshRenderer.
+using UnityEngine;
+
+[RequireComponent(typeof(MeshRenderer))]
+public class tk2dSprite : MonoBehaviour
+{
+}
