@@ -27,8 +27,8 @@ public class BeginGame : BaseView
             UserInstance.UserData = new UserData(player);
             UILoading.Show(0);
             this.StartCoroutine(this.PlayerExtraRequest());
+            GlobalManager.instance.dataEyeController.SetPlayerInfo();
         }
-        GlobalManager.instance.dataEyeController.SetPlayerInfo();
     }
 
     private System.Collections.IEnumerator PlayerExtraRequest()

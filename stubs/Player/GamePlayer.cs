@@ -1,19 +1,21 @@
-// Stand-in for the Unity player: sets the data folders and the build's settings, loads the first
-// scene, runs frames, and does what a user does on the screen (tap, type) or what the device's
-// native side does (send), and prints the active UI tree (show).
+// Stand-in for the Unity player, inside the game's application domain: sets the data folders and
+// the build's settings, loads the first scene, runs frames, does what a user does on the screen
+// (tap, type) or what the device's native side does (send), and prints the active UI tree (show).
+// PlayerHost starts it and restarts it when the app asks the device to restart it.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
 
 namespace ConsolePlayer
 {
-    public sealed class GamePlayer
+    public sealed class GamePlayer : MarshalByRefObject
     {
         /// <summary>Frames a second, as a phone runs the game.</summary>
         public const int FrameRate = 30;
@@ -29,6 +31,16 @@ namespace ConsolePlayer
 
         /// <summary>The build's channel (Global.customType).</summary>
         public string Channel = "wds";
+
+        private int androidCallsSeen;
+
+        /// <summary>Set when the app asked Android to restart it (the activity's doRestart).</summary>
+        public bool RestartRequested { get; private set; }
+
+        public bool QuitRequested { get { return Engine.QuitRequested; } }
+
+        /// <summary>Where Debug.Log writes in this domain.</summary>
+        public void SetLog(TextWriter log) { Console.SetError(log); }
 
         public void Start()
         {
@@ -47,48 +59,15 @@ namespace ConsolePlayer
         {
             Stopwatch watch = Stopwatch.StartNew();
             Engine.Frame();
+            lock (AndroidJavaObject.Calls)
+            {
+                for (; androidCallsSeen < AndroidJavaObject.Calls.Count; androidCallsSeen++)
+                {
+                    if (AndroidJavaObject.Calls[androidCallsSeen].EndsWith(".currentActivity.doRestart()")) RestartRequested = true;
+                }
+            }
             int rest = 1000 / FrameRate - (int)watch.ElapsedMilliseconds;
             if (rest > 0) Thread.Sleep(rest);
-        }
-
-        public void Wait(double seconds)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            do
-            {
-                Frame();
-            } while (watch.Elapsed.TotalSeconds < seconds);
-        }
-
-        /// <summary>Runs one command line; what it prints is returned.</summary>
-        public string Run(string line)
-        {
-            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
-            string rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
-            switch (parts[0])
-            {
-                case "":
-                    return string.Empty;
-                case "wait":
-                    Wait(double.Parse(rest, CultureInfo.InvariantCulture));
-                    return string.Empty;
-                case "show":
-                    return Show();
-                case "tap":
-                    return Tap(rest);
-                case "type":
-                {
-                    string[] args = rest.Split(new[] { ' ' }, 2);
-                    return Type(args[0], args.Length > 1 ? args[1] : string.Empty);
-                }
-                case "send":
-                {
-                    string[] args = rest.Split(new[] { ' ' }, 3);
-                    return args.Length < 2 ? "usage: send OBJECT METHOD [ARG]" : Send(args[0], args[1], args.Length > 2 ? args[2] : null);
-                }
-                default:
-                    return "unknown command: " + parts[0];
-            }
         }
 
         /// <summary>
@@ -128,10 +107,38 @@ namespace ConsolePlayer
             }
         }
 
+        /// <summary>
+        /// The object a tap on this name, path or shown text lands on: the object so named, else the
+        /// one whose label shows that text, or the nearest object above it that takes clicks.
+        /// </summary>
+        public GameObject FindTapTarget(string path)
+        {
+            GameObject go = Find(path);
+            if (go != null) return go;
+            foreach (GameObject root in Engine.Roots())
+            {
+                foreach (GameObject candidate in Active(root))
+                {
+                    if (candidate.GetComponents<UILabel>().Any(l => l.text == path) && (go == null || candidate.GetInstanceID() > go.GetInstanceID())) go = candidate;
+                }
+            }
+            for (Transform t = go == null ? null : go.transform; t != null; t = t.parent)
+            {
+                if (TakesClicks(t.gameObject)) return t.gameObject;
+            }
+            return go;
+        }
+
+        private static bool TakesClicks(GameObject go)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            return go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod("OnClick", flags, null, System.Type.EmptyTypes, null) != null);
+        }
+
         /// <summary>A tap as NGUI's camera reports it: press, release, click.</summary>
         public string Tap(string path)
         {
-            GameObject go = Find(path);
+            GameObject go = FindTapTarget(path);
             if (go == null) return "no active object " + path;
             Engine.Post(() =>
             {
@@ -139,7 +146,6 @@ namespace ConsolePlayer
                 UICamera.Notify(go, "OnPress", false);
                 UICamera.Notify(go, "OnClick", null);
             });
-            Frame();
             return string.Empty;
         }
 
@@ -154,7 +160,6 @@ namespace ConsolePlayer
                 input.value = text;
                 input.Submit();
             });
-            Frame();
             return string.Empty;
         }
 
@@ -167,9 +172,10 @@ namespace ConsolePlayer
             GameObject go = Find(objectName);
             if (go == null) return "no active object " + objectName;
             Engine.Post(() => go.SendMessage(method, arg, SendMessageOptions.RequireReceiver));
-            Frame();
             return string.Empty;
         }
+
+        public override object InitializeLifetimeService() { return null; }
 
         /// <summary>The active objects, indented by depth, with what their UI shows.</summary>
         public string Show()

@@ -14,7 +14,7 @@ namespace ConsolePlayer
 
         public static int Main(string[] args)
         {
-            var player = new GamePlayer();
+            var player = new PlayerHost();
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
@@ -40,7 +40,7 @@ namespace ConsolePlayer
             }) { IsBackground = true }.Start();
 
             player.Start();
-            while (!UnityEngine.Engine.QuitRequested)
+            while (!player.QuitRequested)
             {
                 string line;
                 if (!commands.TryTake(out line))

@@ -11,12 +11,24 @@ namespace ConsolePlayer
             Engine.SceneOrder.Clear();
             Add("BeginScence", () => new GameObject("BeginScenceInit").AddComponent<BeginScenceInit>());
             Add("BeginGame", () => UiRoot(false));
+            Add("Main", () =>
+            {
+                UiRoot(true);
+                MainCamera();
+            });
         }
 
         private static void Add(string name, System.Action build)
         {
             Engine.Scenes[name] = build;
             Engine.SceneOrder.Add(name);
+        }
+
+        /// <summary>The scene's 3D camera, which Camera.main finds by its tag.</summary>
+        private static Camera MainCamera()
+        {
+            var go = new GameObject("Main Camera") { tag = "MainCamera" };
+            return go.AddComponent<Camera>();
         }
 
         /// <summary>

@@ -1,0 +1,183 @@
+// The servers' state: accounts, the players on the game server, and what the data folder holds
+// (server list, agreement, notices, the new player, the config tables). Players are the game's
+// own Player and PlayerExtra objects, read from JSON and sent with their own Write methods.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using LitJson;
+
+namespace GameServer
+{
+    public sealed class Account
+    {
+        public long id;
+        public string name;
+        public string password;
+        public string token;
+        public bool guest;
+    }
+
+    /// <summary>One player on the game server, with what its jobs keep.</summary>
+    public sealed class PlayerState
+    {
+        public Account account;
+        public Player player;
+        public PlayerExtra extra;
+        public List<Notice> notices = new List<Notice>();
+    }
+
+    public sealed class Store
+    {
+        private readonly object sync = new object();
+        private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
+        private readonly Dictionary<long, PlayerState> players = new Dictionary<long, PlayerState>();
+        private long nextAccountId = 10001;
+        private long nextPlayerId = 1000001;
+        private int nextGuest = 1;
+
+        public readonly string DataPath;
+        public readonly string HostUrl;
+        public readonly JsonData Server;
+        public readonly Resources Resources;
+
+        public Store(string dataPath, string hostUrl, string gameAddress)
+        {
+            DataPath = dataPath;
+            HostUrl = hostUrl;
+            Server = Read("server.json");
+            foreach (JsonData s in Server["servers"])
+            {
+                s["address"] = gameAddress;
+            }
+            Resources = new Resources(dataPath, hostUrl + "res/");
+            foreach (JsonData a in Read("accounts.json"))
+            {
+                Account account = Register((string)a["name"], (string)a["password"], false);
+                if (a.Keys.Contains("player"))
+                {
+                    CreatePlayer(account, (string)a["player"], 1);
+                }
+            }
+        }
+
+        public JsonData Read(string file)
+        {
+            return JsonMapper.ToObject(File.ReadAllText(Path.Combine(DataPath, file)));
+        }
+
+        public static T To<T>(JsonData data)
+        {
+            return JsonMapper.ToObject<T>(data.ToJson());
+        }
+
+        public static long Now { get { return (DateTime.UtcNow.Ticks - 621355968000000000L) / 10000; } }
+
+        // ---- accounts ---------------------------------------------------------------------------
+
+        public Account FindAccount(string name)
+        {
+            lock (sync)
+            {
+                Account a;
+                return accounts.TryGetValue(name, out a) ? a : null;
+            }
+        }
+
+        public Account FindAccount(long id)
+        {
+            lock (sync) return accounts.Values.FirstOrDefault(a => a.id == id);
+        }
+
+        /// <summary>A new account, or null when the name is taken.</summary>
+        public Account Register(string name, string password, bool guest)
+        {
+            lock (sync)
+            {
+                if (accounts.ContainsKey(name)) return null;
+                var account = new Account { id = nextAccountId++, name = name, password = password, guest = guest };
+                accounts[name] = account;
+                return account;
+            }
+        }
+
+        /// <summary>A guest account with a name and password the server makes.</summary>
+        public Account RegisterGuest(string prefix)
+        {
+            lock (sync)
+            {
+                while (accounts.ContainsKey(prefix + nextGuest)) nextGuest++;
+                string password = Guid.NewGuid().ToString("N").Substring(0, 8);
+                return Register(prefix + nextGuest++, password, true);
+            }
+        }
+
+        /// <summary>Gives a guest account a name and password of its own.</summary>
+        public bool Bind(Account guest, string name, string password)
+        {
+            lock (sync)
+            {
+                if (accounts.ContainsKey(name)) return false;
+                accounts.Remove(guest.name);
+                guest.name = name;
+                guest.password = password;
+                guest.guest = false;
+                accounts[name] = guest;
+                return true;
+            }
+        }
+
+        public string NewToken(Account account)
+        {
+            account.token = Guid.NewGuid().ToString("N");
+            return account.token;
+        }
+
+        // ---- players ----------------------------------------------------------------------------
+
+        public PlayerState FindPlayer(long accountId)
+        {
+            lock (sync)
+            {
+                PlayerState p;
+                return players.TryGetValue(accountId, out p) ? p : null;
+            }
+        }
+
+        public bool NameTaken(string name)
+        {
+            lock (sync) return players.Values.Any(p => p.player.name == name);
+        }
+
+        /// <summary>A new player from data/newplayer.json, with its name and head.</summary>
+        public PlayerState CreatePlayer(Account account, string name, int head)
+        {
+            JsonData template = Read("newplayer.json");
+            var state = new PlayerState
+            {
+                account = account,
+                player = To<Player>(template["player"]),
+                extra = To<PlayerExtra>(template["extra"])
+            };
+            lock (sync)
+            {
+                state.player.playerId = nextPlayerId++;
+                state.player.name = name;
+                state.player.head = head;
+                state.player.lastEnergyRecoverTime = Now;
+                foreach (DollHouse house in state.extra.dollHouseList) house.playerId = state.player.playerId;
+                players[account.id] = state;
+            }
+            foreach (JsonData n in Server["notices"])
+            {
+                state.notices.Add(To<Notice>(n));
+            }
+            return state;
+        }
+
+        public List<PlayerState> AllPlayers()
+        {
+            lock (sync) return players.Values.ToList();
+        }
+    }
+}

@@ -1,0 +1,106 @@
+// The console player's side outside the game: runs the game in an application domain of its own,
+// as the device runs the app in a process, feeds it the commands, and starts it anew when the app
+// asks to be restarted.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+
+namespace ConsolePlayer
+{
+    public sealed class PlayerHost : IDisposable
+    {
+        public string DataPath = Path.GetFullPath("playerdata");
+
+        public string AssetsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
+
+        public string ResourcesPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+
+        public string HostUrl = "http://127.0.0.1:8080/";
+
+        public string Channel = "wds";
+
+        /// <summary>Where the game's Debug.Log goes; standard error when not set.</summary>
+        public TextWriter Log;
+
+        private AppDomain domain;
+        private GamePlayer player;
+
+        public bool QuitRequested { get { return player.QuitRequested; } }
+
+        public void Start()
+        {
+            domain = AppDomain.CreateDomain("game", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            player = (GamePlayer)domain.CreateInstanceAndUnwrap(typeof(GamePlayer).Assembly.FullName, typeof(GamePlayer).FullName);
+            if (Log != null) player.SetLog(Log);
+            player.DataPath = DataPath;
+            player.AssetsPath = AssetsPath;
+            player.ResourcesPath = ResourcesPath;
+            player.HostUrl = HostUrl;
+            player.Channel = Channel;
+            player.Start();
+        }
+
+        public void Frame()
+        {
+            player.Frame();
+            if (player.RestartRequested)
+            {
+                AppDomain.Unload(domain);
+                Start();
+            }
+        }
+
+        public void Wait(double seconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            do
+            {
+                Frame();
+            } while (watch.Elapsed.TotalSeconds < seconds);
+        }
+
+        /// <summary>Runs one command line, then a frame; what it prints is returned.</summary>
+        public string Run(string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+            string output;
+            switch (parts[0])
+            {
+                case "":
+                    return string.Empty;
+                case "wait":
+                    Wait(double.Parse(rest, CultureInfo.InvariantCulture));
+                    return string.Empty;
+                case "show":
+                    return player.Show();
+                case "tap":
+                    output = player.Tap(rest);
+                    break;
+                case "type":
+                {
+                    string[] args = rest.Split(new[] { ' ' }, 2);
+                    output = player.Type(args[0], args.Length > 1 ? args[1] : string.Empty);
+                    break;
+                }
+                case "send":
+                {
+                    string[] args = rest.Split(new[] { ' ' }, 3);
+                    output = args.Length < 2 ? "usage: send OBJECT METHOD [ARG]" : player.Send(args[0], args[1], args.Length > 2 ? args[2] : null);
+                    break;
+                }
+                default:
+                    return "unknown command: " + parts[0];
+            }
+            Frame();
+            return output;
+        }
+
+        public void Dispose()
+        {
+            if (domain != null) AppDomain.Unload(domain);
+            domain = null;
+        }
+    }
+}
