@@ -5,12 +5,19 @@ using System.Collections.Generic;
 /// <summary>
 /// Keeps the chat of the session: the lines of each channel and private conversation, and the
 /// players talked with, latest first. Lines arriving from the server go through its ChatAppender,
-/// which stores them here and shows them on the chat screen when it is open. The instance lives
-/// from the main screen (ChatController.StartInitChatButNotShow) to the logout.
+/// which stores them here and shows them on the chat screen when it is open. The instance is made
+/// when first needed (the main screen starts it, ChatController.StartInitChatButNotShow) and
+/// lives to the logout.
 /// </summary>
 public class ChatHelper
 {
-    public static ChatHelper instance;
+    private static ChatHelper current;
+
+    public static ChatHelper instance
+    {
+        get { return current ?? (current = new ChatHelper()); }
+        set { current = value; }
+    }
 
     private readonly ChatAppender appender;
 
@@ -42,9 +49,9 @@ public class ChatHelper
         talkers.Clear();
         talkMessages.Clear();
         appender.SetView(null);
-        if (instance == this)
+        if (current == this)
         {
-            instance = null;
+            current = null;
         }
     }
 

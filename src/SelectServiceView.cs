@@ -518,6 +518,10 @@ public class SelectServiceView : BeginGame
 		serverInstance = instance;
 		
 		ServerListenerView.enabled = true;
+
+		// The listener turns the network threads' flags into dialogs and the reconnect login; it
+		// belongs beside the server object.
+		if (instance.GetComponent<ServerListenerView>() == null) instance.AddComponent<ServerListenerView>();
 		
 		instance.GetComponent<ServerObjectView>().initView();
 	}

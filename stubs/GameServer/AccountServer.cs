@@ -166,7 +166,7 @@ namespace GameServer
                     Account account = store.FindAccount(name);
                     if (account == null) return Error(NoSuchAccount, name);
                     if (account.password != password) return Error(WrongPassword, name);
-                    return Login(account, Field(form, "resVersion"));
+                    return Login(account, Field(form, "bigVersion"), Field(form, "resVersion"));
                 }
                 case "register":
                 {
@@ -200,8 +200,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>The login reply; resUrl only when the client's resources are older than the server's.</summary>
-        private JsonData Login(Account account, string resVersion)
+        /// <summary>
+        /// The login reply; url (the new app's download) only when the client's version is not the
+        /// server's, resUrl only when its resources are not the server's.
+        /// </summary>
+        private JsonData Login(Account account, string bigVersion, string resVersion)
         {
             JsonData reply = Status(1);
             reply["id"] = account.id;
@@ -210,6 +213,10 @@ namespace GameServer
             reply["accountType"] = "1";
             reply["payUrlInfo"] = store.HostUrl;
             reply["loginNotice"] = Notice();
+            if ((string)store.Server["appVersion"] != bigVersion)
+            {
+                reply["url"] = store.Server["appUrl"];
+            }
             if (resVersion != store.Resources.Version)
             {
                 reply["resUrl"] = store.HostUrl + "res/ResEntryInfo.xml";

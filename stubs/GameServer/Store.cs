@@ -101,14 +101,17 @@ namespace GameServer
             }
         }
 
-        /// <summary>A guest account with a name and password the server makes.</summary>
+        /// <summary>
+        /// A guest account with a name and password the server makes: the prefix and ten digits,
+        /// and eight letters and digits, the forms the client accepts for guests.
+        /// </summary>
         public Account RegisterGuest(string prefix)
         {
             lock (sync)
             {
-                while (accounts.ContainsKey(prefix + nextGuest)) nextGuest++;
+                while (accounts.ContainsKey(prefix + (1000000000 + nextGuest))) nextGuest++;
                 string password = Guid.NewGuid().ToString("N").Substring(0, 8);
-                return Register(prefix + nextGuest++, password, true);
+                return Register(prefix + (1000000000 + nextGuest++), password, true);
             }
         }
 

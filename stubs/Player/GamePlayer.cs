@@ -177,6 +177,15 @@ namespace ConsolePlayer
 
         public override object InitializeLifetimeService() { return null; }
 
+        /// <summary>A key of the device, such as Escape, Android's back key.</summary>
+        public string Key(string name)
+        {
+            KeyCode key;
+            if (!Enum.TryParse(name, out key)) return "no key " + name;
+            Engine.PressKey(key);
+            return string.Empty;
+        }
+
         /// <summary>The active objects, indented by depth, with what their UI shows.</summary>
         public string Show()
         {
@@ -204,6 +213,10 @@ namespace ConsolePlayer
             }
             foreach (UIInput input in go.GetComponents<UIInput>()) parts.Add("input \"" + input.value + "\"");
             foreach (UIToggle toggle in go.GetComponents<UIToggle>()) parts.Add("toggle " + (toggle.value ? "on" : "off"));
+            foreach (AudioSource audio in go.GetComponents<AudioSource>())
+            {
+                if (audio.clip != null) parts.Add("audio " + audio.clip.name + (audio.isPlaying ? " playing" : string.Empty));
+            }
             return parts.Count == 0 ? string.Empty : " [" + string.Join(", ", parts.ToArray()) + "]";
         }
     }

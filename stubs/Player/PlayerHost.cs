@@ -78,6 +78,9 @@ namespace ConsolePlayer
                 case "tap":
                     output = player.Tap(rest);
                     break;
+                case "key":
+                    output = player.Key(rest);
+                    break;
                 case "type":
                 {
                     string[] args = rest.Split(new[] { ' ' }, 2);

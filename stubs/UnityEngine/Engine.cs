@@ -322,6 +322,12 @@ namespace UnityEngine
             Application.platform = platform;
         }
 
+        /// <summary>A key pressed on the device: Input.GetKeyDown reports it during the next frame.</summary>
+        public static void PressKey(KeyCode key)
+        {
+            Post(() => Input.keysDown.Add(key));
+        }
+
         /// <summary>Starts the program: loads the first scene at the next frame.</summary>
         public static void Start(string firstScene) { LoadScene(firstScene); }
 

@@ -14,7 +14,11 @@ namespace Game.Tests
             string screen;
             while (!(screen = game.Run("show")).Contains(text))
             {
-                if (watch.Elapsed.TotalSeconds > seconds) Assert.Contains(text, screen + "\n--- log ---\n" + game.Log);
+                if (watch.Elapsed.TotalSeconds > seconds)
+                {
+                    System.IO.File.WriteAllText("/tmp/waitfor-fail.txt", screen + "\n--- log ---\n" + game.Log);
+                    throw new Xunit.Sdk.XunitException("the screen did not show \"" + text + "\":\n" + screen + "\n--- log ---\n" + game.Log);
+                }
                 game.Run("wait 0.3");
             }
             return screen;
@@ -26,6 +30,30 @@ namespace Game.Tests
             game.WaitFor("panelYoLogin");
             game.Run("send Prefab_Load(Clone) OnClickMelderiaLoginButton");
             game.Run("send Andorid_Manager YoLogin " + name + ":" + password);
+        }
+
+        /// <summary>Types the account into the login screen of a channel other than "wds" and logs in.</summary>
+        public static void TypedLogin(this GameSession game, string name, string password)
+        {
+            game.WaitFor("input_password");
+            game.Run("type Prefab_Load(Clone)/input_name " + name);
+            game.Run("send Prefab_Load(Clone) OnChangeName");
+            game.Run("type Prefab_Load(Clone)/input_password " + password);
+            game.Run("send Prefab_Load(Clone) OnChangePassword");
+            game.Run("send Prefab_Load(Clone) OnClickLoginButton");
+        }
+
+        /// <summary>Fills the register screen (register or bind) and submits it.</summary>
+        public static void Register(this GameSession game, string name, string password, string confirm)
+        {
+            game.WaitFor("input_confirmPwd");
+            game.Run("type Prefab_register(Clone)/input_name " + name);
+            game.Run("send Prefab_register(Clone) OnChangeName");
+            game.Run("type Prefab_register(Clone)/input_password " + password);
+            game.Run("send Prefab_register(Clone) OnChangePassword");
+            game.Run("type Prefab_register(Clone)/input_confirmPwd " + confirm);
+            game.Run("send Prefab_register(Clone) OnChangeConfirmPwd");
+            game.Run("send Prefab_register(Clone) OnClickRegisterButton");
         }
 
         /// <summary>Accepts the agreement, closes the notice, and takes the resource update, after which the app restarts.</summary>

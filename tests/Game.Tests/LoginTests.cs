@@ -19,15 +19,127 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EnteringTheGameShowsThePlayerFromTheServer()
+        public void TypedAccountsAreKeptInTheAccountList()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("std", servers.HostUrl))
+            {
+                game.TypedLogin("test01", "1234");
+                Assert.Contains("密码须为6到10位字母、数字或下划线", game.WaitFor("密码须为"));
+                game.TypedLogin("test01", "654321");
+                Assert.Contains("Landing failed! 密码错误", game.WaitFor("Landing failed!"));
+                game.Run("send Prefab_Messager(Clone) ClickNot");
+                game.TypedLogin("test01", "123456");
+                game.WaitFor("点击同意用户协议");
+                game.Run("send Prefab_SelectServiece(Clone) OnClickChangeAccount");
+                game.TypedLogin("hero01", "123456");
+                game.WaitFor("点击同意用户协议");
+                game.Run("send Prefab_SelectServiece(Clone) OnClickChangeAccount");
+                game.WaitFor("input_password [input \"123456\"]");
+                game.Run("tap populist");
+                string list = game.WaitFor("Drop-down List");
+                Assert.Contains("test01", list);
+                Assert.Contains("hero01", list);
+            }
+        }
+    
+        [Fact]
+        public void RegisteringAnAccountLogsItIn()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("std", servers.HostUrl))
+            {
+                game.WaitFor("input_password");
+                game.Run("send Prefab_Load(Clone) OnClickRegisterButton");
+                game.Register("newbie1", "123456", "654321");
+                Assert.Contains("两次输入的密码不一致", game.WaitFor("两次输入"));
+                game.Register("test01", "123456", "123456");
+                Assert.Contains("注册失败：账号已存在", game.WaitFor("注册失败"));
+                game.Register("newbie1", "123456", "123456");
+                Assert.Contains("账号注册成功", game.WaitFor("账号注册成功"));
+                game.WaitFor("点击同意用户协议");
+                Assert.NotNull(servers.Store.FindAccount("newbie1"));
+            }
+        }
+
+        [Fact]
+        public void AGuestAccountIsMadeThenBoundToANameOfItsOwn()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("std", servers.HostUrl))
+            {
+                game.WaitFor("input_password");
+                game.Run("send Prefab_Load(Clone) OnClickTryPlayButton");
+                game.WaitFor("点击同意用户协议");
+                Account guest = servers.Store.FindAccount("游客1000000001");
+                Assert.True(guest.guest);
+                game.Run("send Prefab_SelectServiece(Clone) OnClickChangeAccount");
+                game.WaitFor("userName [label \"游客1000000001\"]");
+                game.Run("send Prefab_Load(Clone) OnClickBindAccountButton");
+                game.Register("bound01", "abcdef", "abcdef");
+                Assert.Contains("账号绑定成功", game.WaitFor("账号绑定成功"));
+                game.WaitFor("点击同意用户协议");
+                Assert.Same(guest, servers.Store.FindAccount("bound01"));
+                Assert.False(guest.guest);
+            }
+        }
+
+        [Fact]
+        public void ANewAccountCreatesItsPlayerWithARandomName()
         {
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
-                string screen = game.EnterMain("hero01", "123456");
-                Assert.Contains("playerName [label \"冰雪女王\"]", screen);
-                Assert.Contains("goldLabel [label \"5000\"]", screen);
-                Assert.Contains("diamondLabel [label \"100\"]", screen);
+                game.YoLogin("test01", "123456");
+                game.TakeUpdate();
+                game.YoLogin("test01", "123456");
+                game.StartOn("一区 冰雪之城");
+                game.WaitFor("Prefab_Server(Clone)");
+                game.Run("type inputName ");
+                game.Run("tap Prefab_Server(Clone)");
+                Assert.Contains("昵称不能为空！", game.WaitFor("昵称不能为空"));
+                game.Run("send Prefab_Messager(Clone) ClickNot");
+                game.Run("type inputName 冰雪女王");
+                game.Run("tap Prefab_Server(Clone)");
+                Assert.Contains("该名字已被使用", game.WaitFor("该名字已被使用"));
+                game.Run("send Prefab_Messager(Clone) ClickNot");
+                game.Run("send Prefab_Server(Clone) RandomName");
+                string name = System.Text.RegularExpressions.Regex.Match(game.Run("show"), "inputName \\[input \"(.+)\"\\]").Groups[1].Value;
+                Assert.NotEqual("冰雪女王", name);
+                game.Run("tap Prefab_Server(Clone)");
+                Assert.Contains("playerName [label \"" + name + "\"]", game.WaitFor("Prefab_MainPage(Clone)", 20));
+            }
+        }
+
+        [Fact]
+        public void ANewAppVersionOpensItsDownloadAndQuits()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                servers.Store.Server["appVersion"] = "2.1.0";
+                game.YoLogin("hero01", "123456");
+                game.WaitFor("点击同意用户协议");
+                game.Run("tap mask");
+                game.Run("tap mask");
+                Assert.Contains("发现新版本", game.WaitFor("发现新版本"));
+                game.Run("send Prefab_Messager(Clone) ClickNot");
+                game.Run("wait 1");
+                Assert.Contains("Application.OpenURL " + servers.Store.Server["appUrl"], game.Log);
+                Assert.Contains("Application.Quit", game.Log);
+            }
+        }
+
+        [Fact]
+        public void AServerUnderMaintenanceCannotBeEntered()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.YoLogin("hero01", "123456");
+                game.StartOn("三区 风暴之眼");
+                Assert.Contains("服务器维护中", game.WaitFor("服务器维护中"));
+                Assert.Empty(servers.Game.Sessions());
             }
         }
     }
