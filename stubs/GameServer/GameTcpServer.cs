@@ -162,6 +162,9 @@ namespace GameServer
 
         public PlayerState Player;
 
+        /// <summary>When the client last said it is still there (PlayerHandler.heartBeat).</summary>
+        public DateTime LastHeartbeat;
+
         public Session(GameTcpServer server, TcpClient client)
         {
             this.server = server;

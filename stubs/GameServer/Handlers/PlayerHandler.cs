@@ -32,6 +32,7 @@ namespace GameServer
 
         public bool heartBeat(Session session)
         {
+            session.LastHeartbeat = System.DateTime.Now;
             return session.Player != null;
         }
 
