@@ -12,9 +12,8 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.YoLogin("hero01", "123456");
-                string screen = game.WaitFor("点击同意用户协议");
-                Assert.Contains("一、本游戏的账号归注册者本人使用。", screen);
-                Assert.Contains("三区 风暴之眼", screen);
+                Assert.Contains("一、本游戏的账号归注册者本人使用。", game.WaitFor("点击同意用户协议"));
+                game.WaitFor("三区 风暴之眼");
             }
         }
 
