@@ -42,9 +42,11 @@ namespace GameServer
         {
             this.store = store;
             listener = new TcpListener(IPAddress.Loopback, port);
-            foreach (Type type in typeof(GameTcpServer).Assembly.GetTypes().Where(t => t.Name.EndsWith("Handler") && !t.IsAbstract))
+            foreach (Type type in typeof(GameTcpServer).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Handler))))
             {
-                handlers[type] = Activator.CreateInstance(type, store);
+                var handler = (Handler)Activator.CreateInstance(type);
+                handler.Store = store;
+                handlers[type] = handler;
                 foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                 {
                     routes[type.Name + "." + m.Name] = m;

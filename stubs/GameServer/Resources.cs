@@ -23,10 +23,11 @@ namespace GameServer
         public Resources(string dataPath, string baseUrl)
         {
             var files = new SortedDictionary<string, byte[]>();
-            foreach (string table in Directory.GetFiles(Path.Combine(dataPath, "tables"), "*.json"))
+            string tables = Path.Combine(dataPath, "tables");
+            foreach (string table in Directory.GetFiles(tables, "*.json").Where(t => Path.GetFileName(t).Count(c => c == '.') == 1))
             {
                 string name = Path.GetFileNameWithoutExtension(table);
-                files["Res/Xml/" + name + ".xml"] = EncodeTable(name, File.ReadAllText(table));
+                files["Res/Xml/" + name + ".xml"] = EncodeTable(name, Store.ReadMerged(tables, name + ".json").ToJson());
             }
             string res = Path.Combine(dataPath, "res");
             if (Directory.Exists(res))

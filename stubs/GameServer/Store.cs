@@ -18,8 +18,8 @@ namespace GameServer
         public bool guest;
     }
 
-    /// <summary>One player on the game server, with what its jobs keep.</summary>
-    public sealed class PlayerState
+    /// <summary>One player on the game server, with what its jobs keep (each area adds its part).</summary>
+    public sealed partial class PlayerState
     {
         public Account account;
         public Player player;
@@ -27,7 +27,7 @@ namespace GameServer
         public List<Notice> notices = new List<Notice>();
     }
 
-    public sealed class Store
+    public sealed partial class Store
     {
         private readonly object sync = new object();
         private readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
@@ -56,14 +56,49 @@ namespace GameServer
                 Account account = Register((string)a["name"], (string)a["password"], false);
                 if (a.Keys.Contains("player"))
                 {
-                    CreatePlayer(account, (string)a["player"], 1);
+                    CreatePlayer(account, (string)a["player"], 1, a.Keys.Contains("state") ? a["state"] : null);
                 }
             }
         }
 
+        /// <summary>
+        /// A data file, with what each area adds to it: "name.json" and the files "name.area.json"
+        /// beside it, whose objects' members are merged in and whose lists' items are added.
+        /// </summary>
         public JsonData Read(string file)
         {
-            return JsonMapper.ToObject(File.ReadAllText(Path.Combine(DataPath, file)));
+            return ReadMerged(DataPath, file);
+        }
+
+        public static JsonData ReadMerged(string folder, string file)
+        {
+            JsonData data = JsonMapper.ToObject(File.ReadAllText(Path.Combine(folder, file)));
+            string stem = Path.GetFileNameWithoutExtension(file);
+            foreach (string part in Directory.GetFiles(folder, stem + ".*.json").OrderBy(p => p, StringComparer.Ordinal))
+            {
+                Merge(data, JsonMapper.ToObject(File.ReadAllText(part)));
+            }
+            return data;
+        }
+
+        private static void Merge(JsonData into, JsonData part)
+        {
+            if (part.IsArray)
+            {
+                foreach (JsonData item in part) into.Add(item);
+                return;
+            }
+            foreach (string key in part.Keys)
+            {
+                if (into.Keys.Contains(key) && (part[key].IsObject || part[key].IsArray) && (into[key].IsObject || into[key].IsArray))
+                {
+                    Merge(into[key], part[key]);
+                }
+                else
+                {
+                    into[key] = part[key];
+                }
+            }
         }
 
         public static T To<T>(JsonData data)
@@ -152,10 +187,14 @@ namespace GameServer
             lock (sync) return players.Values.Any(p => p.player.name == name);
         }
 
-        /// <summary>A new player from data/newplayer.json, with its name and head.</summary>
-        public PlayerState CreatePlayer(Account account, string name, int head)
+        /// <summary>
+        /// A new player from data/newplayer.json, with its name and head; a player of accounts.json
+        /// may have a "state" that is merged into that template ({"player": ..., "extra": ...}).
+        /// </summary>
+        public PlayerState CreatePlayer(Account account, string name, int head, JsonData overlay = null)
         {
             JsonData template = Read("newplayer.json");
+            if (overlay != null) Merge(template, overlay);
             var state = new PlayerState
             {
                 account = account,

@@ -15,7 +15,7 @@ using UnityEngine;
 
 namespace ConsolePlayer
 {
-    public sealed class GamePlayer : MarshalByRefObject
+    public sealed partial class GamePlayer : MarshalByRefObject
     {
         /// <summary>Frames a second, as a phone runs the game.</summary>
         public const int FrameRate = 30;
@@ -176,6 +176,16 @@ namespace ConsolePlayer
         }
 
         public override object InitializeLifetimeService() { return null; }
+
+        /// <summary>A command an area adds (in a file of its own); null when none takes the verb.</summary>
+        public string Command(string verb, string rest)
+        {
+            string output = null;
+            OtherCommand(verb, rest, ref output);
+            return output;
+        }
+
+        partial void OtherCommand(string verb, string rest, ref string output);
 
         /// <summary>A key of the device, such as Escape, Android's back key.</summary>
         public string Key(string name)

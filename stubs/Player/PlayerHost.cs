@@ -94,7 +94,9 @@ namespace ConsolePlayer
                     break;
                 }
                 default:
-                    return "unknown command: " + parts[0];
+                    output = player.Command(parts[0], rest);
+                    if (output == null) return "unknown command: " + parts[0];
+                    break;
             }
             Frame();
             return output;

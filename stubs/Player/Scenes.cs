@@ -4,11 +4,14 @@ using UnityEngine;
 
 namespace ConsolePlayer
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public static void Register()
         {
             Engine.SceneOrder.Clear();
+            RegisterBattle();
+            RegisterDollHouse();
+            RegisterOther();
             Add("BeginScence", () => new GameObject("BeginScenceInit").AddComponent<BeginScenceInit>());
             Add("BeginGame", () => UiRoot(false));
             Add("Main", () =>
@@ -18,6 +21,13 @@ namespace ConsolePlayer
             });
         }
 
+        /// <summary>The scenes of an area, in a file of its own (Scenes.Battle.cs...).</summary>
+        static partial void RegisterBattle();
+
+        static partial void RegisterDollHouse();
+
+        static partial void RegisterOther();
+
         private static void Add(string name, System.Action build)
         {
             Engine.Scenes[name] = build;
@@ -25,7 +35,7 @@ namespace ConsolePlayer
         }
 
         /// <summary>The scene's 3D camera, which Camera.main finds by its tag.</summary>
-        private static Camera MainCamera()
+        internal static Camera MainCamera()
         {
             var go = new GameObject("Main Camera") { tag = "MainCamera" };
             return go.AddComponent<Camera>();
@@ -35,7 +45,7 @@ namespace ConsolePlayer
         /// NGUI's root with its camera, and the UIManager (named "UIManager") under the camera;
         /// isInGame is false only in the login scene.
         /// </summary>
-        private static UIManager UiRoot(bool isInGame)
+        internal static UIManager UiRoot(bool isInGame)
         {
             var root = new GameObject("UI Root");
             root.AddComponent<UIRoot>();

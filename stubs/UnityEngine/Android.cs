@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public partial class AndroidJavaObject
     {
         /// <summary>Every call made to the Java side, as "class.method(arguments)", in order.</summary>
         public static readonly List<string> Calls = new List<string>();
@@ -40,7 +40,7 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaClass : AndroidJavaObject
+    public partial class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className) : base(className) { }
     }

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class Texture : Object
+    public partial class Texture : Object
     {
         public virtual int width { get; set; }
 
@@ -22,7 +22,7 @@ namespace UnityEngine
     public enum TextureWrapMode { Repeat, Clamp }
 
     /// <summary>A texture holds its size; LoadImage reads the size of a PNG or JPEG, EncodeToPNG writes a blank PNG of that size.</summary>
-    public class Texture2D : Texture
+    public partial class Texture2D : Texture
     {
         public Texture2D() { }
 
@@ -51,7 +51,7 @@ namespace UnityEngine
         public byte[] EncodeToPNG() { return ImageSize.BlankPng(Math.Max(width, 1), Math.Max(height, 1)); }
     }
 
-    public class RenderTexture : Texture
+    public partial class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth)
         {
@@ -60,7 +60,7 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
+    public partial class Shader : Object
     {
         private static readonly HashSet<string> keywords = new HashSet<string>();
 
@@ -71,7 +71,7 @@ namespace UnityEngine
         public static void DisableKeyword(string keyword) { keywords.Remove(keyword); }
     }
 
-    public class Material : Object
+    public partial class Material : Object
     {
         private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -104,7 +104,7 @@ namespace UnityEngine
         public void SetVector(string propertyName, Vector4 value) { properties[propertyName] = value; }
     }
 
-    public class Mesh : Object
+    public partial class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
 
@@ -122,16 +122,16 @@ namespace UnityEngine
         }
     }
 
-    public class Font : Object
+    public partial class Font : Object
     {
     }
 
-    public class AudioClip : Object
+    public partial class AudioClip : Object
     {
         public float length { get; set; }
     }
 
-    public sealed class AssetBundle : Object
+    public sealed partial class AssetBundle : Object
     {
         private string[] assetNames = new string[0];
 

@@ -5,29 +5,29 @@ using System;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
+    public sealed partial class SerializeField : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute
+    public sealed partial class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
+    public sealed partial class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute
+    public sealed partial class ExecuteInEditMode : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
+    public sealed partial class RequireComponent : Attribute
     {
         public Type m_Type0;
         public Type m_Type1;

@@ -6,7 +6,7 @@ using System.Collections;
 
 namespace UnityEngine
 {
-    public class Component : Object
+    public partial class Component : Object
     {
         private GameObject owner;
 
@@ -41,7 +41,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         private bool isEnabled = true;
 
@@ -70,7 +70,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled { get { return live; } }
     }
 
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         internal bool started;
 

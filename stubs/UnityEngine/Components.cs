@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
-    public sealed class Camera : Behaviour
+    public sealed partial class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
 
@@ -102,7 +102,7 @@ namespace UnityEngine
         }
     }
 
-    public class Renderer : Component
+    public partial class Renderer : Component
     {
         private Material ownMaterial;
 
@@ -142,15 +142,15 @@ namespace UnityEngine
         public Material[] sharedMaterials { get { return sharedMaterial == null ? new Material[0] : new[] { sharedMaterial }; } }
     }
 
-    public class MeshRenderer : Renderer
+    public partial class MeshRenderer : Renderer
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
+    public partial class SkinnedMeshRenderer : Renderer
     {
     }
 
-    public class LineRenderer : Renderer
+    public partial class LineRenderer : Renderer
     {
         private readonly Dictionary<int, Vector3> positions = new Dictionary<int, Vector3>();
 
@@ -159,7 +159,7 @@ namespace UnityEngine
         public void SetWidth(float start, float end) { }
     }
 
-    public sealed class MeshFilter : Component
+    public sealed partial class MeshFilter : Component
     {
         private Mesh ownMesh;
 
@@ -172,7 +172,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
+    public partial class Collider : Component
     {
         public bool enabled { get; set; } = true;
 
@@ -181,7 +181,7 @@ namespace UnityEngine
         internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
-    public sealed class BoxCollider : Collider
+    public sealed partial class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
 
@@ -193,7 +193,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class MeshCollider : Collider
+    public sealed partial class MeshCollider : Collider
     {
         internal override Bounds WorldBounds
         {
@@ -206,7 +206,7 @@ namespace UnityEngine
     }
 
     /// <summary>A 2D polygon in the object's plane; Physics2D tests points against it.</summary>
-    public sealed class PolygonCollider2D : Collider
+    public sealed partial class PolygonCollider2D : Collider
     {
         private Vector2[] path = new Vector2[0];
 
@@ -230,7 +230,7 @@ namespace UnityEngine
         }
     }
 
-    public struct RaycastHit
+    public partial struct RaycastHit
     {
         public Collider collider { get; internal set; }
 
@@ -241,14 +241,14 @@ namespace UnityEngine
         public float distance { get; internal set; }
     }
 
-    public struct RaycastHit2D
+    public partial struct RaycastHit2D
     {
         public Collider collider { get; internal set; }
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
-    public struct LayerMask
+    public partial struct LayerMask
     {
         private int mask;
 
@@ -272,7 +272,7 @@ namespace UnityEngine
     }
 
     /// <summary>Rays against the enabled colliders of active objects, by their bounds.</summary>
-    public static class Physics
+    public static partial class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, -1); }
 
@@ -295,7 +295,7 @@ namespace UnityEngine
     }
 
     /// <summary>2D rays: the enabled 2D colliders of active objects that contain the ray's origin.</summary>
-    public static class Physics2D
+    public static partial class Physics2D
     {
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -310,18 +310,18 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorClipInfo
+    public partial struct AnimatorClipInfo
     {
         public AnimationClip clip { get; internal set; }
     }
 
-    public class AnimationClip : Object
+    public partial class AnimationClip : Object
     {
         public float length { get; set; } = 1f;
     }
 
     /// <summary>Plays states by name; each state lasts one second in the stand-in.</summary>
-    public sealed class Animator : Behaviour
+    public sealed partial class Animator : Behaviour
     {
         public float speed { get; set; } = 1f;
 
@@ -347,7 +347,7 @@ namespace UnityEngine
         public static int StringToHash(string name) { return name.GetHashCode(); }
     }
 
-    public sealed class AudioSource : Behaviour
+    public sealed partial class AudioSource : Behaviour
     {
         private float playedAt = -1f;
 
@@ -376,7 +376,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot) { }
     }
 
-    public sealed class ParticleSystem : Component
+    public sealed partial class ParticleSystem : Component
     {
         public float duration { get; set; } = 1f;
 
@@ -394,7 +394,7 @@ namespace UnityEngine
     public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
 
     /// <summary>The device's movie player: the stand-in has no screen, so a movie ends at once.</summary>
-    public static class Handheld
+    public static partial class Handheld
     {
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
         {
@@ -404,7 +404,7 @@ namespace UnityEngine
     }
 
     /// <summary>Editor gizmos: nothing is drawn outside the editor.</summary>
-    public static class Gizmos
+    public static partial class Gizmos
     {
         public static Color color { get; set; }
 
@@ -413,14 +413,14 @@ namespace UnityEngine
         public static void DrawRay(Ray r) { }
     }
 
-    public static class RenderSettings
+    public static partial class RenderSettings
     {
         public static float ambientIntensity { get; set; } = 1f;
     }
 }
 namespace UnityEngine
 {
-    public sealed class Terrain : Behaviour
+    public sealed partial class Terrain : Behaviour
     {
         public enum MaterialType { BuiltInStandard, BuiltInLegacyDiffuse, BuiltInLegacySpecular, Custom }
 
@@ -431,29 +431,29 @@ namespace UnityEngine
         public TerrainData terrainData { get; set; } = new TerrainData();
     }
 
-    public sealed class TerrainData : Object
+    public sealed partial class TerrainData : Object
     {
         public DetailPrototype[] detailPrototypes { get; set; } = new DetailPrototype[0];
     }
 
-    public sealed class DetailPrototype
+    public sealed partial class DetailPrototype
     {
         public Color healthyColor { get; set; } = Color.white;
 
         public Color dryColor { get; set; } = Color.white;
     }
 
-    public sealed class LightmapData
+    public sealed partial class LightmapData
     {
     }
 
-    public static class LightmapSettings
+    public static partial class LightmapSettings
     {
         public static LightmapData[] lightmaps { get; set; } = new LightmapData[0];
     }
 
     /// <summary>The sound output: its volume and pause switch (nothing is heard).</summary>
-    public static class AudioListener
+    public static partial class AudioListener
     {
         public static float volume { get; set; } = 1f;
 
@@ -461,7 +461,7 @@ namespace UnityEngine
     }
 
     /// <summary>The on-screen keyboard, which a console has not.</summary>
-    public static class TouchScreenKeyboard
+    public static partial class TouchScreenKeyboard
     {
         public static bool isSupported { get { return false; } }
 

@@ -5,11 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
+    public partial class YieldInstruction
     {
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed partial class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -40,23 +40,23 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed partial class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed partial class WaitForEndOfFrame : YieldInstruction
     {
     }
 
     /// <summary>Resumes on the next frame: the stand-in has no separate physics step.</summary>
-    public sealed class WaitForFixedUpdate : YieldInstruction
+    public sealed partial class WaitForFixedUpdate : YieldInstruction
     {
     }
 
-    public class AsyncOperation : YieldInstruction
+    public partial class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
 

@@ -11,7 +11,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Engine
+    public static partial class Engine
     {
         /// <summary>Scene builders by scene name; a builder creates the scene's root objects.</summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();

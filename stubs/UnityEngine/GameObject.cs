@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-    public sealed class GameObject : Object
+    public sealed partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true;

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public struct Vector2
+    public partial struct Vector2
     {
         public float x;
         public float y;
@@ -38,7 +38,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
     }
 
-    public struct Vector3
+    public partial struct Vector3
     {
         public float x;
         public float y;
@@ -126,7 +126,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
-    public struct Vector4
+    public partial struct Vector4
     {
         public float x;
         public float y;
@@ -140,7 +140,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
-    public struct Quaternion
+    public partial struct Quaternion
     {
         public float x;
         public float y;
@@ -270,7 +270,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
-    public struct Matrix4x4
+    public partial struct Matrix4x4
     {
         public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
 
@@ -327,7 +327,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Color
+    public partial struct Color
     {
         public float r;
         public float g;
@@ -377,7 +377,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
     }
 
-    public struct Color32
+    public partial struct Color32
     {
         public byte r;
         public byte g;
@@ -393,7 +393,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Rect
+    public partial struct Rect
     {
         public float x;
         public float y;
@@ -413,7 +413,7 @@ namespace UnityEngine
         public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
     }
 
-    public struct Bounds
+    public partial struct Bounds
     {
         public Vector3 center;
         public Vector3 extents;
@@ -454,7 +454,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Ray
+    public partial struct Ray
     {
         private Vector3 rayOrigin;
         private Vector3 rayDirection;
@@ -468,7 +468,7 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) { return rayOrigin + rayDirection * distance; }
     }
 
-    public static class Mathf
+    public static partial class Mathf
     {
         public const float PI = 3.14159274f;
         public const float Deg2Rad = PI / 180f;
@@ -503,7 +503,7 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }
 
-    public struct Keyframe
+    public partial struct Keyframe
     {
         public float time;
         public float value;
@@ -516,7 +516,7 @@ namespace UnityEngine
     }
 
     /// <summary>A curve through its keys, evaluated with smooth (Catmull-Rom) tangents.</summary>
-    public sealed class AnimationCurve
+    public sealed partial class AnimationCurve
     {
         public Keyframe[] keys;
 
@@ -544,7 +544,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Random
+    public static partial class Random
     {
         private static readonly System.Random random = new System.Random();
 

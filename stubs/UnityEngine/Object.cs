@@ -12,7 +12,7 @@ namespace UnityEngine
     [Flags]
     public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
 
-    public class Object
+    public partial class Object
     {
         private static int nextId;
         private readonly int instanceId = System.Threading.Interlocked.Increment(ref nextId);

@@ -8,7 +8,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         private static Dictionary<string, object> values;
         private static string loadedFrom;

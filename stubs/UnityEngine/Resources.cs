@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public static class Resources
+    public static partial class Resources
     {
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 

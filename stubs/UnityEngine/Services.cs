@@ -12,7 +12,7 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32 }
 
-    public static class Time
+    public static partial class Time
     {
         public static float time { get { return Engine.time; } }
 
@@ -31,7 +31,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Debug
+    public static partial class Debug
     {
         private static void Write(string kind, object message)
         {
@@ -47,7 +47,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
     }
 
-    public sealed class Application : Object
+    public sealed partial class Application : Object
     {
         private Application() { }
 
@@ -83,7 +83,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Screen
+    public static partial class Screen
     {
         public static int width { get; internal set; } = 1280;
 
@@ -92,7 +92,7 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
     }
 
-    public static class Input
+    public static partial class Input
     {
         internal static Vector3 mouse;
         internal static bool buttonHeld;

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public partial class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;

@@ -14,7 +14,7 @@ namespace UnityEngine
     public enum AudioType { UNKNOWN = 0, MPEG = 13 }
 
     /// <summary>Unity's base for yield instructions that wait while keepWaiting is true.</summary>
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract partial class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
 
@@ -25,7 +25,7 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class WWWForm
+    public sealed partial class WWWForm
     {
         private readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
@@ -49,7 +49,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WWW : CustomYieldInstruction, IDisposable
+    public sealed partial class WWW : CustomYieldInstruction, IDisposable
     {
         private volatile bool done;
         private byte[] body = new byte[0];

@@ -94,6 +94,7 @@ namespace Game.Tests
                 game.YoLogin("test01", "123456");
                 game.StartOn("一区 冰雪之城");
                 game.WaitFor("Prefab_Server(Clone)");
+                game.Run("wait 1");
                 game.Run("type inputName ");
                 game.Run("tap Prefab_Server(Clone)");
                 Assert.Contains("昵称不能为空！", game.WaitFor("昵称不能为空"));

@@ -2,23 +2,10 @@
 // heartbeat and energy recovery.
 namespace GameServer
 {
-    public sealed class PlayerHandler
+    public sealed partial class PlayerHandler : Handler
     {
         /// <summary>Energy recovers up to this much, one point each recovery period.</summary>
         public const int EnergyMax = 200;
-
-        private readonly Store store;
-
-        public PlayerHandler(Store store)
-        {
-            this.store = store;
-        }
-
-        public static PlayerState Player(Session session)
-        {
-            if (session.Player == null) throw new ServerError(StartHandler.TokenExpired);
-            return session.Player;
-        }
 
         public PlayerExtra queryPlayerExtra(Session session)
         {

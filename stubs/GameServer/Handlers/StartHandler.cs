@@ -5,22 +5,16 @@ using System.Linq;
 
 namespace GameServer
 {
-    public sealed class StartHandler
+    public sealed partial class StartHandler : Handler
     {
         /// <summary>The game server's error codes for these routes, named in GeneratedException.</summary>
         public const int TokenExpired = 10002;
         public const int NameTaken = 10003;
 
-        private readonly Store store;
-
-        public StartHandler(Store store)
-        {
-            this.store = store;
-        }
 
         private Account Check(long accountId, string token)
         {
-            Account account = store.FindAccount(accountId);
+            Account account = Store.FindAccount(accountId);
             if (account == null || account.token == null || account.token != token) throw new ServerError(TokenExpired);
             return account;
         }
@@ -37,23 +31,23 @@ namespace GameServer
         public object[] fastEnterGame(Session session, string serverId, long accountId, string token, string username, string channel, string imei, string terminal, string terminalDetail)
         {
             Account account = Check(accountId, token);
-            return Enter(session, account, store.FindPlayer(account.id), 0);
+            return Enter(session, account, Store.FindPlayer(account.id), 0);
         }
 
         public object[] createPlayer(Session session, string name, string username, int head, string channel, string imei, string terminal, string terminalDetail)
         {
-            Account account = store.FindAccount(username);
-            if (account == null || store.FindPlayer(account.id) != null) throw new ServerError(TokenExpired);
-            if (store.NameTaken(name)) throw new ServerError(NameTaken, name);
-            return Enter(session, account, store.CreatePlayer(account, name, head), 1);
+            Account account = Store.FindAccount(username);
+            if (account == null || Store.FindPlayer(account.id) != null) throw new ServerError(TokenExpired);
+            if (Store.NameTaken(name)) throw new ServerError(NameTaken, name);
+            return Enter(session, account, Store.CreatePlayer(account, name, head), 1);
         }
 
         /// <summary>Logs the connection in again after it was lost; a status of 100 or more sends the client back to login.</summary>
         public object[] reconnect(Session session, string serverId, string username, long accountId, string token, string terminal)
         {
-            Account account = store.FindAccount(accountId);
+            Account account = Store.FindAccount(accountId);
             if (account == null || account.token != token) return new object[] { 100, 0L, null };
-            return Enter(session, account, store.FindPlayer(accountId), 0);
+            return Enter(session, account, Store.FindPlayer(accountId), 0);
         }
 
         public List<Notice> queryNotice(Session session, string serverId)

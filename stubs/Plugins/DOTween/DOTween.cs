@@ -2,7 +2,7 @@
 // float tween To, and killing tweens by target or all at once.
 namespace DG.Tweening
 {
-    public static class DOTween
+    public static partial class DOTween
     {
         /// <summary>The ease given to tweens created from now on.</summary>
         public static Ease defaultEaseType = Ease.OutQuad;

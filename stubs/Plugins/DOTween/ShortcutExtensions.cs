@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public static class ShortcutExtensions
+    public static partial class ShortcutExtensions
     {
         private static readonly System.Random random = new System.Random();
 

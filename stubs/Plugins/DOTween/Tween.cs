@@ -23,7 +23,7 @@ namespace DG.Tweening
         Yoyo
     }
 
-    public abstract class Tween
+    public abstract partial class Tween
     {
         /// <summary>The object the tween works on (a Transform for the shortcuts); null for DOTween.To.</summary>
         internal object target;
@@ -48,7 +48,7 @@ namespace DG.Tweening
         internal abstract void Apply(float easedPosition);
     }
 
-    public abstract class Tweener : Tween
+    public abstract partial class Tweener : Tween
     {
     }
 }
@@ -58,7 +58,7 @@ namespace DG.Tweening.Core
     using System;
 
     /// <summary>Options a value tween applies to what it sets.</summary>
-    public struct TweenOptions
+    public partial struct TweenOptions
     {
         /// <summary>Rounds the values set to whole numbers.</summary>
         public bool snapping;
@@ -70,7 +70,7 @@ namespace DG.Tweening.Core
     /// start (and, where it depends on the start, the end) from the target, and an evaluation from
     /// start, end and the eased position.
     /// </summary>
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
+    public partial class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
     {
         internal DOGetter<T1> getter;
         internal DOSetter<T1> setter;

@@ -2,7 +2,7 @@
 // callbacks, ease, delay and loops the game sets on a tween.
 namespace DG.Tweening
 {
-    public static class TweenSettingsExtensions
+    public static partial class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {

@@ -1,6 +1,6 @@
 // Stand-in for DataEye's account reports (DCAccount): who plays, on which server, at which level.
 // Nothing is sent anywhere; each call is recorded in DataEyeLog.
-public static class DCAccount
+public static partial class DCAccount
 {
     public static void login(string accountId)
     {

@@ -1,6 +1,6 @@
 // Stand-in for DataEye's analytics agent (DCAgent). Nothing is sent anywhere: each call is
 // recorded in DataEyeLog and written with Debug.Log.
-public class DCAgent
+public partial class DCAgent
 {
     private static DCAgent instance;
 

@@ -1,6 +1,6 @@
 // Stand-in for DataEye's virtual coin reports (DCCoin): balances, gains and losses of a coin type.
 // Nothing is sent anywhere; each call is recorded in DataEyeLog.
-public static class DCCoin
+public static partial class DCCoin
 {
     public static void setCoinNum(long total, string coinType)
     {

@@ -1,6 +1,6 @@
 // Stand-in for DataEye's custom event reports (DCEvent). Nothing is sent anywhere; each call is
 // recorded in DataEyeLog.
-public static class DCEvent
+public static partial class DCEvent
 {
     public static void onEvent(string eventId)
     {

@@ -1,6 +1,6 @@
 // Stand-in for DataEye's item reports (DCItem): items bought, got and used. Nothing is sent
 // anywhere; each call is recorded in DataEyeLog.
-public static class DCItem
+public static partial class DCItem
 {
     public static void buy(string itemId, string itemType, int itemCount, long virtualCurrency, string currencyType, string consumePoint)
     {

@@ -1,6 +1,6 @@
 // Stand-in for DataEye's level reports (DCLevels): levels begun, completed and failed. Nothing is
 // sent anywhere; each call is recorded in DataEyeLog.
-public static class DCLevels
+public static partial class DCLevels
 {
     public static void begin(string levelId)
     {

@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class DataEyeLog
+public static partial class DataEyeLog
 {
     private static readonly List<string> records = new List<string>();
 

@@ -2,7 +2,7 @@
 // no touch screen here; the gesture data classes are in Gestures.cs.
 using UnityEngine;
 
-public class FingerGestures : MonoBehaviour
+public partial class FingerGestures : MonoBehaviour
 {
     /// <summary>The direction a swipe went.</summary>
     public enum SwipeDirection

@@ -11,17 +11,17 @@ public enum ContinuousGesturePhase
     Ended
 }
 
-public class Gesture
+public partial class Gesture
 {
 }
 
 /// <summary>A gesture lasting over several frames, such as a pinch or a twist.</summary>
-public class ContinuousGesture : Gesture
+public partial class ContinuousGesture : Gesture
 {
     public ContinuousGesturePhase Phase { get; set; }
 }
 
-public class SwipeGesture : Gesture
+public partial class SwipeGesture : Gesture
 {
     /// <summary>The swipe's movement, in screen pixels.</summary>
     public Vector2 Move { get; set; }
@@ -32,7 +32,7 @@ public class SwipeGesture : Gesture
     public FingerGestures.SwipeDirection Direction { get; set; }
 }
 
-public class PinchGesture : ContinuousGesture
+public partial class PinchGesture : ContinuousGesture
 {
     /// <summary>The distance between the two fingers, in screen pixels.</summary>
     public float Gap { get; set; }
@@ -41,7 +41,7 @@ public class PinchGesture : ContinuousGesture
     public float Delta { get; set; }
 }
 
-public class TwistGesture : ContinuousGesture
+public partial class TwistGesture : ContinuousGesture
 {
     /// <summary>The rotation since the last update, in degrees.</summary>
     public float DeltaRotation { get; set; }

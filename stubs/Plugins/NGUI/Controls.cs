@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class UIToggle : MonoBehaviour
+public partial class UIToggle : MonoBehaviour
 {
     private static readonly List<UIToggle> list = new List<UIToggle>();
 
@@ -107,7 +107,7 @@ public class UIToggle : MonoBehaviour
 }
 
 /// <summary>Shows the activate objects and hides the deactivate ones while the toggle on its object is on, and the reverse while it is off.</summary>
-public class UIToggledObjects : MonoBehaviour
+public partial class UIToggledObjects : MonoBehaviour
 {
     public List<GameObject> activate = new List<GameObject>();
     public List<GameObject> deactivate = new List<GameObject>();
@@ -133,7 +133,7 @@ public class UIToggledObjects : MonoBehaviour
     }
 }
 
-public class UIInput : MonoBehaviour
+public partial class UIInput : MonoBehaviour
 {
     /// <summary>The input whose onChange or onSubmit is running.</summary>
     public static UIInput current;
@@ -249,7 +249,7 @@ public class UIInput : MonoBehaviour
     }
 }
 
-public class UIProgressBar : MonoBehaviour
+public partial class UIProgressBar : MonoBehaviour
 {
     /// <summary>The bar whose onChange is running.</summary>
     public static UIProgressBar current;
@@ -303,11 +303,11 @@ public class UIProgressBar : MonoBehaviour
     }
 }
 
-public class UISlider : UIProgressBar
+public partial class UISlider : UIProgressBar
 {
 }
 
-public class UIScrollBar : UIProgressBar
+public partial class UIScrollBar : UIProgressBar
 {
 }
 
@@ -316,7 +316,7 @@ public class UIScrollBar : UIProgressBar
 /// "Drop-down List" beside the popup with a child (and label) per item; a click on an item
 /// chooses it, and the list closes.
 /// </summary>
-public class UIPopupList : MonoBehaviour
+public partial class UIPopupList : MonoBehaviour
 {
     /// <summary>The popup whose onChange is running.</summary>
     public static UIPopupList current;

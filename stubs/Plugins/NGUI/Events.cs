@@ -9,7 +9,7 @@ using System.Linq;
 using UnityEngine;
 
 [Serializable]
-public class EventDelegate
+public partial class EventDelegate
 {
     public delegate void Callback();
 
@@ -137,10 +137,10 @@ public class EventDelegate
 }
 
 [RequireComponent(typeof(Camera))]
-public class UICamera : MonoBehaviour
+public partial class UICamera : MonoBehaviour
 {
     /// <summary>A touch (or the mouse) and the objects it is over, pressing and dragging.</summary>
-    public class MouseOrTouch
+    public partial class MouseOrTouch
     {
         public Vector2 pos;
         public Vector2 delta;
@@ -241,7 +241,7 @@ public class UICamera : MonoBehaviour
     private void OnDestroy() { cameras.Remove(this); }
 }
 
-public class UIEventListener : MonoBehaviour
+public partial class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
 
@@ -326,7 +326,7 @@ public class UIEventListener : MonoBehaviour
 /// A button's states (normal, hover, pressed, disabled) following the touch. NGUI tints the target
 /// widget per state; the stand-in draws nothing and keeps the colours unchanged.
 /// </summary>
-public class UIButtonColor : MonoBehaviour
+public partial class UIButtonColor : MonoBehaviour
 {
     public enum State { Normal, Hover, Pressed, Disabled }
 
@@ -407,7 +407,7 @@ public class UIButtonColor : MonoBehaviour
     }
 }
 
-public class UIButton : UIButtonColor
+public partial class UIButton : UIButtonColor
 {
     /// <summary>The button whose onClick is running.</summary>
     public static UIButton current;
@@ -511,7 +511,7 @@ public class UIButton : UIButtonColor
 }
 
 /// <summary>An item that can be dragged (or a copy of it, with cloneOnDrag) and dropped on a surface.</summary>
-public class UIDragDropItem : MonoBehaviour
+public partial class UIDragDropItem : MonoBehaviour
 {
     public bool cloneOnDrag;
     public bool interactable = true;
@@ -651,7 +651,7 @@ public class UIDragDropItem : MonoBehaviour
 }
 
 /// <summary>Passes the presses and drags on its object to the scroll view above it.</summary>
-public class UIDragScrollView : MonoBehaviour
+public partial class UIDragScrollView : MonoBehaviour
 {
     private UIScrollView scrollView { get { return NGUITools.FindInParents<UIScrollView>(transform); } }
 

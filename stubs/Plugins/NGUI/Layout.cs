@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public partial class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical, CellSnap }
 
@@ -130,7 +130,7 @@ public class UIGrid : MonoBehaviour
 /// offset moves back, so the region stays where it is while the content scrolls through it.
 /// </summary>
 [RequireComponent(typeof(UIPanel))]
-public class UIScrollView : MonoBehaviour
+public partial class UIScrollView : MonoBehaviour
 {
     public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 
@@ -365,7 +365,7 @@ public class UIScrollView : MonoBehaviour
 
 /// <summary>Moves a panel's object to a target over frames (with its clip offset), then calls onFinished.</summary>
 [RequireComponent(typeof(UIPanel))]
-public class SpringPanel : MonoBehaviour
+public partial class SpringPanel : MonoBehaviour
 {
     public delegate void OnFinished();
 
@@ -402,7 +402,7 @@ public class SpringPanel : MonoBehaviour
 }
 
 /// <summary>Brings the scroll view above it to one of its children: on request, and to the nearest one after each drag.</summary>
-public class UICenterOnChild : MonoBehaviour
+public partial class UICenterOnChild : MonoBehaviour
 {
     private const float springStrength = 8f;
 

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class NGUITools
+public static partial class NGUITools
 {
     /// <summary>A blank child under parent, in the parent's layer, at the parent's origin.</summary>
     public static GameObject AddChild(this GameObject parent)

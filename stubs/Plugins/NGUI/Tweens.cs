@@ -11,7 +11,7 @@ namespace AnimationOrTween
     public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
 }
 
-public abstract class UITweener : MonoBehaviour
+public abstract partial class UITweener : MonoBehaviour
 {
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
 
@@ -235,7 +235,7 @@ public abstract class UITweener : MonoBehaviour
     }
 }
 
-public class TweenPosition : UITweener
+public partial class TweenPosition : UITweener
 {
     public Vector3 from;
     public Vector3 to;
@@ -262,7 +262,7 @@ public class TweenPosition : UITweener
     }
 }
 
-public class TweenScale : UITweener
+public partial class TweenScale : UITweener
 {
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
@@ -276,7 +276,7 @@ public class TweenScale : UITweener
     protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 }
 
-public class TweenRotation : UITweener
+public partial class TweenRotation : UITweener
 {
     public Vector3 from;
     public Vector3 to;
@@ -294,7 +294,7 @@ public class TweenRotation : UITweener
     }
 }
 
-public class TweenAlpha : UITweener
+public partial class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
@@ -345,7 +345,7 @@ public class TweenAlpha : UITweener
 
 /// <summary>Reveals its label's text a character at a time, charsPerSecond a second, then runs onFinished.</summary>
 [RequireComponent(typeof(UILabel))]
-public class TypewriterEffect : MonoBehaviour
+public partial class TypewriterEffect : MonoBehaviour
 {
     /// <summary>The effect whose onFinished is running.</summary>
     public static TypewriterEffect current;

@@ -7,15 +7,27 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
+public abstract partial class UIRect : MonoBehaviour
 {
     public abstract float alpha { get; set; }
 
     /// <summary>The nearest rectangle (widget or panel) above this one.</summary>
-    public UIRect parent { get { return transform.parent == null ? null : NGUITools.FindInParents<UIRect>(transform.parent); } }
+    /// <summary>
+    /// The nearest rect above. The parent object is asked with GetComponent first, so that a
+    /// placeholder parent answers with a widget of its own, as the placeholder rule says.
+    /// </summary>
+    public UIRect parent
+    {
+        get
+        {
+            if (transform.parent == null) return null;
+            return transform.parent.GetComponent<UIRect>() ?? (UIRect)transform.parent.GetComponent<UIWidget>()
+                ?? NGUITools.FindInParents<UIRect>(transform.parent);
+        }
+    }
 }
 
-public class UIWidget : UIRect
+public partial class UIWidget : UIRect
 {
     public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
@@ -98,7 +110,7 @@ public class UIWidget : UIRect
     }
 }
 
-public abstract class UIBasicSprite : UIWidget
+public abstract partial class UIBasicSprite : UIWidget
 {
     public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 
@@ -119,7 +131,7 @@ public abstract class UIBasicSprite : UIWidget
     }
 }
 
-public class UILabel : UIWidget
+public partial class UILabel : UIWidget
 {
     public enum Overflow { ShrinkContent, ClampContent, ResizeHeight, ResizeFreely }
 
@@ -236,7 +248,7 @@ public class UILabel : UIWidget
     }
 }
 
-public class UISprite : UIBasicSprite
+public partial class UISprite : UIBasicSprite
 {
     [SerializeField] private UIAtlas mAtlas;
     [SerializeField] private string mSpriteName = string.Empty;
@@ -269,7 +281,7 @@ public class UISprite : UIBasicSprite
     }
 }
 
-public class UITexture : UIBasicSprite
+public partial class UITexture : UIBasicSprite
 {
     private static readonly Dictionary<string, Texture2D> laterCache = new Dictionary<string, Texture2D>();
 
@@ -351,12 +363,12 @@ public class UITexture : UIBasicSprite
 }
 
 /// <summary>Stand-in for NGUI's UIDrawCall: only its kinds of clipping.</summary>
-public static class UIDrawCall
+public static partial class UIDrawCall
 {
     public enum Clipping { None = 0, TextureMask = 1, SoftClip = 3, ConstrainButDontClip = 4 }
 }
 
-public class UIPanel : UIRect
+public partial class UIPanel : UIRect
 {
     [SerializeField] private float mAlpha = 1f;
     [SerializeField] private int mDepth;
@@ -446,7 +458,7 @@ public class UIPanel : UIRect
     }
 }
 
-public class UIRoot : MonoBehaviour
+public partial class UIRoot : MonoBehaviour
 {
     public enum Scaling { Flexible, Constrained, ConstrainedOnMobiles }
 
@@ -511,14 +523,14 @@ public class UIRoot : MonoBehaviour
 
 /// <summary>A sprite's entry in an atlas.</summary>
 [Serializable]
-public class UISpriteData
+public partial class UISpriteData
 {
     public string name = "Sprite";
     public int width;
     public int height;
 }
 
-public class UIAtlas : MonoBehaviour
+public partial class UIAtlas : MonoBehaviour
 {
     [SerializeField] private List<UISpriteData> mSprites = new List<UISpriteData>();
 
@@ -536,6 +548,6 @@ public class UIAtlas : MonoBehaviour
 }
 
 /// <summary>A bitmap font; the stand-in prints nothing, so it holds no glyphs.</summary>
-public class UIFont : MonoBehaviour
+public partial class UIFont : MonoBehaviour
 {
 }

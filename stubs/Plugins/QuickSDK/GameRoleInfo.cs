@@ -2,7 +2,7 @@
 // it to the SDK with updateRoleInfoWith and pay.
 namespace quicksdk
 {
-    public class GameRoleInfo
+    public partial class GameRoleInfo
     {
         public string serverName;
         public string serverID;

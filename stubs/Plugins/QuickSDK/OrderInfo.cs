@@ -1,7 +1,7 @@
 // Stand-in for QuickSDK's order data (quicksdk.OrderInfo): what the game asks the SDK to charge for.
 namespace quicksdk
 {
-    public class OrderInfo
+    public partial class OrderInfo
     {
         public string goodsID;
         public string goodsName;

@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace quicksdk
 {
-    public class QuickSDK
+    public partial class QuickSDK
     {
         private static QuickSDK instance;
         private QuickSDKListener listener;

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace quicksdk
 {
-    public abstract class QuickSDKListener : MonoBehaviour
+    public abstract partial class QuickSDKListener : MonoBehaviour
     {
         /// <summary>The message the SDK's answers are sent as.</summary>
         internal const string MessageName = "onQuickSDKMessage";

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace VacuumShaders.CurvedWorld
 {
-    public class WaterBase : MonoBehaviour
+    public partial class WaterBase : MonoBehaviour
     {
         /// <summary>The water's material, shared by every object drawn with it.</summary>
         public Material sharedMaterial;

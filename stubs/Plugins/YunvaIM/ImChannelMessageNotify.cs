@@ -2,7 +2,7 @@
 // in a chat channel.
 namespace YunvaIM
 {
-    public class ImChannelMessageNotify
+    public partial class ImChannelMessageNotify
     {
         /// <summary>The text, or the voice message's address for a voice message.</summary>
         public string messageBody;

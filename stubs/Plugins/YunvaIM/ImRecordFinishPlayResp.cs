@@ -2,7 +2,7 @@
 // (YunvaIM.ImRecordFinishPlayResp).
 namespace YunvaIM
 {
-    public class ImRecordFinishPlayResp
+    public partial class ImRecordFinishPlayResp
     {
         /// <summary>0 when the voice was played to its end; anything else when it was not.</summary>
         public int result;

@@ -2,7 +2,7 @@
 // another.
 namespace YunvaIM
 {
-    public class P2PChatMsg
+    public partial class P2PChatMsg
     {
         /// <summary>The text, or the voice message's address for a voice message.</summary>
         public string data;

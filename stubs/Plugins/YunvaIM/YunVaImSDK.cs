@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace YunvaIM
 {
-    public class YunVaImSDK : MonoBehaviour
+    public partial class YunVaImSDK : MonoBehaviour
     {
         /// <summary>
         /// An action that plays the voice message at url and then calls onFinish. Here it calls

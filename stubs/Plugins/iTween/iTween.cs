@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-public class iTween : MonoBehaviour
+public partial class iTween : MonoBehaviour
 {
     private float from;
     private float to;

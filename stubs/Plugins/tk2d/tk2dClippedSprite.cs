@@ -2,7 +2,7 @@
 // inside ClipRect (in 0..1 of the sprite's size) is shown.
 using UnityEngine;
 
-public class tk2dClippedSprite : tk2dSprite
+public partial class tk2dClippedSprite : tk2dSprite
 {
     private Rect clipRect = new Rect(0f, 0f, 1f, 1f);
 

@@ -2,6 +2,6 @@
 using UnityEngine;
 
 [RequireComponent(typeof(MeshRenderer))]
-public class tk2dSprite : MonoBehaviour
+public partial class tk2dSprite : MonoBehaviour
 {
 }

@@ -18,7 +18,7 @@ namespace quicksdk.SimpleJSON
         NullValue
     }
 
-    public class JSONNode
+    public partial class JSONNode
     {
         private readonly List<JSONNode> items;
         private readonly List<string> keys;
