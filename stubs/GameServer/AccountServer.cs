@@ -158,6 +158,13 @@ namespace GameServer
             string name = Field(form, "username");
             string password = Field(form, "password");
             if (method == "queryPartitionList") return store.Server["servers"];
+            if (method == "ljLogin")
+            {
+                // A channel account logged in through QuickSDK: the account server keeps one
+                // account for each of the channel's user ids, made at the first login.
+                Account channelAccount = store.FindAccount(name) ?? store.Register(name, string.Empty, false);
+                return Login(channelAccount, Field(form, "bigVersion"), Field(form, "resVersion"));
+            }
             if (!Signed(form)) return Error(BadSign, name);
             switch (method)
             {

@@ -32,6 +32,12 @@ namespace ConsolePlayer
         /// <summary>The build's channel (Global.customType).</summary>
         public string Channel = "wds";
 
+        /// <summary>Whether the build plays the intro movie at the first start (Global.ignoreOp false).</summary>
+        public bool Intro;
+
+        /// <summary>Whether the build logs in through the QuickSDK channel SDK (LJ_LoginStrategy).</summary>
+        public bool QuickSdk;
+
         private int androidCallsSeen;
 
         /// <summary>Set when the app asked Android to restart it (the activity's doRestart).</summary>
@@ -49,6 +55,12 @@ namespace ConsolePlayer
             Global.hostUrl = HostUrl;
             Global.loginUrl = Global.hostUrl + "account.do";
             Global.customType = Channel;
+            Global.ignoreOp = !Intro;
+            if (QuickSdk)
+            {
+                Global.loginStrategy = new LJ_LoginStrategy();
+                Global.UserLJ_SDK = true;
+            }
             Scenes.Register();
             Engine.Start("BeginScence");
             Frame();

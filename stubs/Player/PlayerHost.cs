@@ -20,6 +20,10 @@ namespace ConsolePlayer
 
         public string Channel = "wds";
 
+        public bool Intro;
+
+        public bool QuickSdk;
+
         /// <summary>Where the game's Debug.Log goes; standard error when not set.</summary>
         public TextWriter Log;
 
@@ -38,6 +42,8 @@ namespace ConsolePlayer
             player.ResourcesPath = ResourcesPath;
             player.HostUrl = HostUrl;
             player.Channel = Channel;
+            player.Intro = Intro;
+            player.QuickSdk = QuickSdk;
             player.Start();
         }
 
@@ -76,21 +82,22 @@ namespace ConsolePlayer
                 case "show":
                     return player.Show();
                 case "tap":
-                    output = player.Tap(rest);
+                    output = player.Tap(Unquote(rest));
                     break;
                 case "key":
                     output = player.Key(rest);
                     break;
                 case "type":
                 {
-                    string[] args = rest.Split(new[] { ' ' }, 2);
-                    output = player.Type(args[0], args.Length > 1 ? args[1] : string.Empty);
+                    string target = Word(ref rest);
+                    output = player.Type(target, rest);
                     break;
                 }
                 case "send":
                 {
-                    string[] args = rest.Split(new[] { ' ' }, 3);
-                    output = args.Length < 2 ? "usage: send OBJECT METHOD [ARG]" : player.Send(args[0], args[1], args.Length > 2 ? args[2] : null);
+                    string target = Word(ref rest);
+                    string method = Word(ref rest);
+                    output = method.Length == 0 ? "usage: send OBJECT METHOD [ARG]" : player.Send(target, method, rest.Length > 0 ? rest : null);
                     break;
                 }
                 default:
@@ -100,6 +107,23 @@ namespace ConsolePlayer
             }
             Frame();
             return output;
+        }
+
+        /// <summary>The first word of the text, or its "quoted words"; the text keeps what follows.</summary>
+        private static string Word(ref string text)
+        {
+            text = text.TrimStart();
+            bool quoted = text.StartsWith("\"");
+            int end = quoted ? text.IndexOf('"', 1) : text.IndexOf(' ');
+            if (end < 0) end = text.Length;
+            string word = quoted ? text.Substring(1, Math.Max(end - 1, 0)) : text.Substring(0, end);
+            text = end + 1 < text.Length ? text.Substring(end + 1).TrimStart() : string.Empty;
+            return word;
+        }
+
+        private static string Unquote(string text)
+        {
+            return text.Length > 1 && text.StartsWith("\"") && text.EndsWith("\"") ? text.Substring(1, text.Length - 2) : text;
         }
 
         public void Dispose()

@@ -10,7 +10,7 @@ namespace ConsolePlayer
 {
     public static class Program
     {
-        private const string Usage = "usage: Player.exe [--data DIR] [--assets DIR] [--host URL] [--channel NAME]";
+        private const string Usage = "usage: Player.exe [--data DIR] [--assets DIR] [--host URL] [--channel NAME] [--intro] [--quicksdk]";
 
         public static int Main(string[] args)
         {
@@ -18,6 +18,12 @@ namespace ConsolePlayer
             for (int i = 0; i < args.Length; i++)
             {
                 string value = i + 1 < args.Length ? args[i + 1] : null;
+                if (args[i] == "--intro" || args[i] == "--quicksdk")
+                {
+                    player.Intro |= args[i] == "--intro";
+                    player.QuickSdk |= args[i] == "--quicksdk";
+                    continue;
+                }
                 switch (args[i])
                 {
                     case "--data": player.DataPath = value; break;

@@ -16,9 +16,9 @@ namespace Game.Tests
 
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-        public GameSession(string channel = "wds", string hostUrl = "http://127.0.0.1:8080/")
+        public GameSession(string channel = "wds", string hostUrl = "http://127.0.0.1:8080/", bool intro = false, bool quickSdk = false)
         {
-            host = new PlayerHost { DataPath = DataPath, Channel = channel, HostUrl = hostUrl, Log = TextWriter.Synchronized(log) };
+            host = new PlayerHost { DataPath = DataPath, Channel = channel, HostUrl = hostUrl, Intro = intro, QuickSdk = quickSdk, Log = TextWriter.Synchronized(log) };
             host.Start();
         }
 

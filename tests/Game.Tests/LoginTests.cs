@@ -112,6 +112,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChannelSdkLogsTheChannelAccountIn()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("std", servers.HostUrl, quickSdk: true))
+            {
+                game.WaitFor("New Game Object");
+                game.Run("wait 1");
+                game.Run("send \"New Game Object\" onQuickSDKMessage {\"callback\":\"onLoginSuccess\",\"uid\":\"qk2001\",\"userName\":\"qk2001\",\"token\":\"t1\"}");
+                game.WaitFor("点击同意用户协议");
+                Assert.NotNull(servers.Store.FindAccount("qk2001"));
+            }
+        }
+
+        [Fact]
         public void ANewAppVersionOpensItsDownloadAndQuits()
         {
             using (Servers servers = TestServers.Start())

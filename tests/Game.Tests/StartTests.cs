@@ -19,6 +19,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheIntroMoviePlaysBeforeTheLoginScreen()
+        {
+            using (var game = new GameSession("wds", intro: true))
+            {
+                game.WaitFor("panelYoLogin");
+                Assert.Contains("Handheld.PlayFullScreenMovie OP.mp4", game.Log);
+            }
+        }
+
+        [Fact]
         public void TheResourceUpdateIsUnpackedAndTheAppRestartsWithIt()
         {
             using (Servers servers = TestServers.Start())

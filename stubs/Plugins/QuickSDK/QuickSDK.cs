@@ -1,8 +1,9 @@
 // Stand-in for the QuickSDK channel SDK (quicksdk.QuickSDK). There is no channel here: init
-// succeeds, login fails (no channel account), pay answers unpaid, logout and exit succeed, and no
-// optional function (user center, the channel's own exit dialog) exists. Each answer reaches the
-// listener at the next frame as a message with JSON text, the way the native side's
-// UnitySendMessage delivers it. What the game reports (role info) is only logged.
+// succeeds, pay answers unpaid, logout and exit succeed, and no optional function (user center,
+// the channel's own exit dialog) exists. Login opens the channel's login screen, which is the
+// device's: its answer is the message the player sends the listener (see QuickSDKListener). Each
+// answer reaches the listener at the next frame as a message with JSON text, the way the native
+// side's UnitySendMessage delivers it. What the game reports (role info) is only logged.
 using System.Text;
 using quicksdk.SimpleJSON;
 using UnityEngine;
@@ -36,9 +37,10 @@ namespace quicksdk
             Answer("onInitSuccess");
         }
 
+        /// <summary>Opens the channel's login screen; the account chosen there answers the listener.</summary>
         public void login()
         {
-            Answer("onLoginFailed", "errMsg", "QuickSDK stand-in: there is no channel account to log in with");
+            Debug.Log("QuickSDK stand-in: login screen opened");
         }
 
         public void logout()
