@@ -18,7 +18,7 @@ public class ChargeSelectView : EasySmallView
 
     private const string KEY_01 = "YOUR_MERCHANT_KEY";
     private const string APPID = "YOUR_APP_ID";
-    private const string URL = "http://203.0.113.1:23000/sdkfee/api2/create_order?";
+    private static string URL { get { return Global.hostUrl + "sdkfee/api2/create_order?"; } }
     private const string MERC_ID = "YOUR_MERCHANT_ID";
 
     public void InitSeletType(Mall mall)

@@ -14,10 +14,7 @@ public class ChatController : EasyBaseController<ChatView>
     /// </summary>
     public void StartInitChatButNotShow()
     {
-        if (ChatHelper.instance == null)
-        {
-            ChatHelper.instance = new ChatHelper();
-        }
+        ChatHelper.instance.Listen();
     }
 
     public void ShowView()

@@ -22,6 +22,16 @@ public class ChatHelper
     private readonly ChatAppender appender;
 
     /// <summary>
+    /// The session's pushes of chat lines (PushTalkMessage), once Listen has started them.
+    /// </summary>
+    private PushDefault pushes;
+
+    /// <summary>
+    /// The names of the players of the private conversations, by player id.
+    /// </summary>
+    private readonly Dictionary<long, string> names = new Dictionary<long, string>();
+
+    /// <summary>
     /// Players talked with, by channel, latest first.
     /// </summary>
     private readonly Dictionary<int, List<TalkPlayerInfo>> talkers = new Dictionary<int, List<TalkPlayerInfo>>();
@@ -46,13 +56,101 @@ public class ChatHelper
     /// </summary>
     public void Logout()
     {
+        if (pushes != null)
+        {
+            pushes.PushTalkMessage(TalkMessageInfo, false);
+            pushes = null;
+        }
         talkers.Clear();
+        names.Clear();
         talkMessages.Clear();
         appender.SetView(null);
         if (current == this)
         {
             current = null;
         }
+    }
+
+    /// <summary>
+    /// Starts the session's chat once it is in the game: enters the world channel, whose lines the
+    /// server then pushes (PushWorldChatMessage), and takes the lines pushed to this player
+    /// (PushTalkMessage) on the session's server object, which lives as long as the connection.
+    /// </summary>
+    public void Listen()
+    {
+        if (pushes != null || ServerObjectView.instance == null)
+        {
+            return;
+        }
+        pushes = new PushDefault(ServerObjectView.instance);
+        pushes.PushTalkMessage(TalkMessageInfo, true);
+        new ReqTalkChannel().Enter(ok => { }, TalkMessage.TALK_CHANNEL_WORLD);
+    }
+
+    /// <summary>
+    /// A line another player said to this one on a channel other than the world's: a private line
+    /// (channel "2") goes to the conversation with its speaker.
+    /// </summary>
+    private void TalkMessageInfo(TalkMessage tm)
+    {
+        int channel;
+        if (tm == null || tm.playerTalkInfo == null || !int.TryParse(tm.channel, out channel) || channel == 0)
+        {
+            return;
+        }
+        EasyTalkMessage etm = new EasyTalkMessage();
+        etm.expand = UserInstance.GenUserSpeakPlyerInfo(tm.playerTalkInfo);
+        etm.channel = channel;
+        etm.groupId = tm.playerTalkInfo.playerId;
+        etm.playerName = tm.playerTalkInfo.name;
+        etm.text = tm.msg;
+        etm.isUserSpeak = false;
+        etm.isVoice = false;
+        etm.isSelf = false;
+        etm.privateShow = channel != 1;
+        etm.sendTime = DateTime.Now;
+        names[tm.playerTalkInfo.playerId] = tm.playerTalkInfo.name;
+        appender.Append(etm);
+        if (ChatView.instance != null)
+        {
+            ChatView.instance.ShowTalkers();
+        }
+    }
+
+    /// <summary>
+    /// This player's own line of a private conversation, as the server has taken it.
+    /// </summary>
+    public void SelfPrivateMessage(TalkMsg msg)
+    {
+        EasyTalkMessage etm = new EasyTalkMessage();
+        etm.expand = UserInstance.GenSelfTalkPlayerInfo(msg.receivePlayerId);
+        etm.channel = 2;
+        etm.groupId = msg.receivePlayerId;
+        etm.playerName = UserInstance.instance.USER_DATA.name;
+        etm.text = msg.content;
+        etm.isUserSpeak = false;
+        etm.isVoice = false;
+        etm.isSelf = true;
+        etm.privateShow = true;
+        etm.sendTime = DateTime.Now;
+        appender.Append(etm);
+    }
+
+    /// <summary>
+    /// Remembers the name of a player talked with in private (the chat opened on a conversation).
+    /// </summary>
+    public void SetName(long playerId, string name)
+    {
+        names[playerId] = name;
+    }
+
+    /// <summary>
+    /// The name of the player of a private conversation.
+    /// </summary>
+    public string GetName(long playerId)
+    {
+        string name;
+        return names.TryGetValue(playerId, out name) ? name : playerId.ToString();
     }
 
     /// <summary>

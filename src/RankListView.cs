@@ -57,7 +57,8 @@ public class RankListView : EasyBaseView<RankListController>
 		"Team Rank",
 		"Char Rank",
 		"Tournament Rank",
-		"Dungeon Rank"
+		"Dungeon Rank",
+		"Face Rank"
 	};
 
 	public UILabel rankTitle;

@@ -83,7 +83,9 @@ public class TranscriptSeasonView : EasyBaseView<TranscriptSeasonController>
             return;
         }
         //当前赛季的章节都通关的情况下，不能进入下一个赛季
-        GateDefine maxGateDefine = ChapterHelper.GetSingleGateDefine(UserInstance.instance.PlayerCareer.maxGateId);
+        // With no gate cleared yet, the first gate stands for the furthest reached, as the guide
+        // opens it (GuiderCallBack); gate 0 does not exist.
+        GateDefine maxGateDefine = ChapterHelper.GetSingleGateDefine(System.Math.Max(1, UserInstance.instance.PlayerCareer.maxGateId));
 
         Debug.Log(maxGateDefine.sectionId + " " + maxGateDefine.chapterId + " " + id);
 

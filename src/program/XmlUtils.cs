@@ -1,10 +1,11 @@
-using System;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace program
 {
     /// <summary>
     /// Loads a table straight from a folder, for test code (UIMainGameView.TestNextWave loads
-    /// SkillConst from StreamingAssets with it).
+    /// SkillConst from StreamingAssets with it, in a file that imports System.Xml.Serialization).
     /// </summary>
     public class XmlUtils
     {
@@ -14,12 +15,14 @@ namespace program
         public static string path;
 
         /// <summary>
-        /// Reads the table named name under path as a T. The file's format is not known from the
-        /// code.
+        /// Reads the table named name under path ("name.xml", written by XmlSerializer) as a T.
         /// </summary>
         public static T LoadByStreamingAssetsPath<T>(string name)
         {
-            throw new NotImplementedException();
+            using (FileStream stream = File.OpenRead(path + name + ".xml"))
+            {
+                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
+            }
         }
     }
 }

@@ -12,7 +12,7 @@ using LitJson;
 
 namespace GameServer
 {
-    public sealed class AccountServer
+    public sealed partial class AccountServer
     {
         /// <summary>The account server's error codes (errorInfo), named in GeneratedException.</summary>
         public const int AccountExists = 409;
@@ -87,6 +87,7 @@ namespace GameServer
             string path = request.Url.AbsolutePath;
             if (path == "/res/ResEntryInfo.xml") return store.Resources.Index;
             if (path == "/res/" + store.Resources.PackageName) return store.Resources.Package;
+            if (path.StartsWith("/sdkfee/") || path.StartsWith("/applePay/")) return Payment(path, Form(request));
             if (path != "/account.do") return null;
             Dictionary<string, string> form = Form(request);
             string method;

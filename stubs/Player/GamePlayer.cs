@@ -104,9 +104,28 @@ namespace ConsolePlayer
         {
             for (int i = names.Length - 1; i >= 0; i--, t = t.parent)
             {
-                if (t == null || t.name != names[i]) return false;
+                if (t == null || !Named(t, names[i])) return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Whether the object has this name; "name#n" is the n-th (from 1) of the siblings so named,
+        /// for the items a list makes from one prefab.
+        /// </summary>
+        private static bool Named(Transform t, string name)
+        {
+            int hash = name.LastIndexOf('#');
+            int n;
+            if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out n)) return t.name == name;
+            name = name.Substring(0, hash);
+            if (t.name != name || t.parent == null) return false;
+            int k = 0;
+            foreach (Transform sibling in t.parent)
+            {
+                if (sibling.name == name && ++k == n) return sibling == t;
+            }
+            return false;
         }
 
         private static IEnumerable<GameObject> Active(GameObject go)
@@ -198,6 +217,21 @@ namespace ConsolePlayer
         }
 
         partial void OtherCommand(string verb, string rest, ref string output);
+
+        /// <summary>
+        /// Calls METHOD on the active object OBJECT with the object BUTTON below it as the argument,
+        /// as a prefab's button does whose message carries the button itself (NGUI's
+        /// UIButtonMessage, or an EventDelegate given the button), e.g. BuyGoldEnergyView's
+        /// OnClickBuyButton(GameObject), which tells gold from energy by the button's name. BUTTON is
+        /// a path below OBJECT; a placeholder answers it as its Find does, with an empty child.
+        /// </summary>
+        public string Press(string objectName, string method, string button)
+        {
+            GameObject go = Find(objectName);
+            if (go == null) return "no active object " + objectName;
+            Engine.Post(() => go.SendMessage(method, go.transform.Find(button).gameObject, SendMessageOptions.RequireReceiver));
+            return string.Empty;
+        }
 
         /// <summary>A key of the device, such as Escape, Android's back key.</summary>
         public string Key(string name)

@@ -34,7 +34,11 @@ namespace ConsolePlayer
 
         public void Start()
         {
-            domain = AppDomain.CreateDomain("game", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            // Mono's first AppDomain.CreateDomain calls race with each other (tests start several players at once).
+            lock (typeof(PlayerHost))
+            {
+                domain = AppDomain.CreateDomain("game", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            }
             player = (GamePlayer)domain.CreateInstanceAndUnwrap(typeof(GamePlayer).Assembly.FullName, typeof(GamePlayer).FullName);
             if (Log != null) player.SetLog(Log);
             player.DataPath = DataPath;
@@ -91,6 +95,13 @@ namespace ConsolePlayer
                 {
                     string target = Word(ref rest);
                     output = player.Type(target, rest);
+                    break;
+                }
+                case "press":
+                {
+                    string target = Word(ref rest);
+                    string method = Word(ref rest);
+                    output = rest.Length == 0 ? "usage: press OBJECT METHOD BUTTON" : player.Press(target, method, rest);
                     break;
                 }
                 case "send":

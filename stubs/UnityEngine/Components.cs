@@ -320,7 +320,7 @@ namespace UnityEngine
         public float length { get; set; } = 1f;
     }
 
-    /// <summary>Plays states by name; each state lasts one second in the stand-in.</summary>
+    /// <summary>Plays states by name; the battle's clips run as Animator.Battle.cs says.</summary>
     public sealed partial class Animator : Behaviour
     {
         public float speed { get; set; } = 1f;
@@ -331,13 +331,22 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
 
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName); }
 
-        public void CrossFade(string stateName, float transitionDuration) { CurrentState = stateName; }
+        public void CrossFade(string stateName, float transitionDuration) { Enter(stateName); }
 
-        public void CrossFade(string stateName, float transitionDuration, int layer) { CurrentState = stateName; }
+        public void CrossFade(string stateName, float transitionDuration, int layer) { Enter(stateName); }
 
-        public void CrossFadeInFixedTime(string stateName, float transitionDuration) { CurrentState = stateName; }
+        public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Enter(stateName); }
+
+        /// <summary>Starts a state from its beginning (the clip's time and events: Animator.Battle.cs).</summary>
+        private void Enter(string stateName)
+        {
+            CurrentState = stateName;
+            Started();
+        }
+
+        partial void Started();
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {

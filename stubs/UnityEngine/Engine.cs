@@ -497,7 +497,8 @@ namespace UnityEngine
         /// <summary>Calls a message with an optional argument; false when the script has no such method.</summary>
         internal static bool CallMessage(Component c, string message, object arg)
         {
-            MethodInfo m = FindMethod(c.GetType(), message, true);
+            // As in Unity, a message without a value calls only a method without parameters.
+            MethodInfo m = FindMethod(c.GetType(), message, arg != null);
             if (m == null) return false;
             Invoke(c, m, arg);
             return true;
@@ -565,7 +566,9 @@ namespace UnityEngine
                 {
                     if (IsStandIn(f.DeclaringType)) continue;
                     object value = f.GetValue(c);
-                    if (value is Object ? (Object)value != null : value != null) continue;
+                    // A prefab's data replaces what the script's initializer put in a list, so an empty list is filled too.
+                    bool emptyList = value is System.Collections.IList && !(value is Array) && ((System.Collections.IList)value).Count == 0;
+                    if ((value is Object ? (Object)value != null : value != null) && !emptyList) continue;
                     object blank = Blank(f.FieldType, f.Name, c.transform);
                     if (blank != null) f.SetValue(c, blank);
                 }
@@ -580,7 +583,21 @@ namespace UnityEngine
         {
             if (type == typeof(string)) return string.Empty;
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                // A list of serializable objects gets six blank entries (as a prefab's list has its items; the team has six places).
+                var list = (System.Collections.IList)Activator.CreateInstance(type);
+                Type item = type.GetGenericArguments()[0];
+                for (int i = 0; i < 6 && item != typeof(string); i++)
+                {
+                    object entry = Blank(item, name + i, parent);
+                    if (entry == null) break;
+                    list.Add(entry);
+                }
+                // A list of a class Unity does not serialize is not serialized: it stays null.
+                if (item.IsClass && item != typeof(string) && !item.IsSerializable && !typeof(Object).IsAssignableFrom(item)) return null;
+                return list;
+            }
             if (type == typeof(GameObject)) return NewPlaceholderChild(name, parent).gameObject;
             if (typeof(Component).IsAssignableFrom(type))
             {

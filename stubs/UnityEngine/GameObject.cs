@@ -73,7 +73,11 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-        public Component AddComponent(Type type)
+        /// <summary>A component added by the code has its fields as the script initializes them, on a placeholder too.</summary>
+        public Component AddComponent(Type type) { return AddComponent(type, false); }
+
+        /// <summary>With asPrefabs, the component is one a placeholder answers for its prefab, whose fields the placeholder rule fills.</summary>
+        private Component AddComponent(Type type, bool asPrefabs)
         {
             if (type == typeof(Transform)) return ownTransform;
             foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -81,12 +85,12 @@ namespace UnityEngine
                 var req = (RequireComponent)a;
                 foreach (Type r in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
                 {
-                    if (r != null && GetComponentNoAdd(r) == null) AddComponent(r);
+                    if (r != null && GetComponentNoAdd(r) == null) AddComponent(r, asPrefabs);
                 }
             }
             var c = (Component)Activator.CreateInstance(type, true);
             c.Attach(this);
-            if (placeholder) Engine.FillPlaceholder(c);
+            if (placeholder && asPrefabs) Engine.FillPlaceholder(c);
             if (activeInHierarchy) Engine.Activate(c);
             return c;
         }
@@ -105,7 +109,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = GetComponentNoAdd(type);
-            if (c == null && CanAdd(type)) c = AddComponent(type);
+            if (c == null && CanAdd(type)) c = AddComponent(type, true);
             return c;
         }
 
@@ -128,7 +132,7 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component found = Engine.Subtree(this, includeInactive).Select(g => g.GetComponentNoAdd(type)).FirstOrDefault(c => c != null);
-            if (found == null && CanAdd(type)) found = AddComponent(type);
+            if (found == null && CanAdd(type)) found = AddComponent(type, true);
             return found;
         }
 

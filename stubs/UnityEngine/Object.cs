@@ -191,7 +191,7 @@ namespace UnityEngine
             {
                 copy.transform.SetParent(parent, worldSpace);
             }
-            copy.inScene = true;
+            foreach (GameObject g in Engine.Subtree(copy, true)) g.inScene = true;
             Engine.AddRoot(copy);
             if (parent != null) Engine.RemoveRoot(copy);
             Engine.Activate(copy);
@@ -228,6 +228,8 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Engine.SerializedFields(source.GetType()))
             {
+                // Unity serializes no dictionary: the copy keeps the one its script made.
+                if (typeof(IDictionary).IsAssignableFrom(f.FieldType)) continue;
                 f.SetValue(target, Remap(f.GetValue(source), f.FieldType, map));
             }
         }

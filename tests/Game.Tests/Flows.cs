@@ -16,7 +16,6 @@ namespace Game.Tests
             {
                 if (watch.Elapsed.TotalSeconds > seconds)
                 {
-                    System.IO.File.WriteAllText("/tmp/waitfor-fail.txt", screen + "\n--- log ---\n" + game.Log);
                     throw new Xunit.Sdk.XunitException("the screen did not show \"" + text + "\":\n" + screen + "\n--- log ---\n" + game.Log);
                 }
                 game.Run("wait 0.3");
@@ -74,7 +73,12 @@ namespace Game.Tests
         {
             game.WaitFor("label_noticeContent");
             game.Run("tap mask");
-            game.Run("send Prefab_SelectServiece(Clone) OnClickSelectButton");
+            // The list opens with what has arrived of the server list; until it has, it is empty.
+            for (int i = 0; i < 30 && !game.Run("show").Contains("item(Clone)"); i++)
+            {
+                game.Run("send Prefab_SelectServiece(Clone) OnClickSelectButton");
+                game.Run("wait 0.3");
+            }
             game.Run("tap " + server);
             game.Run("send Prefab_SelectServiece(Clone) OnClickStartGameButton");
         }

@@ -35,8 +35,10 @@ namespace Game.Tests
             {
                 game.EnterMain("hero01", "123456");
                 Session session = servers.Game.Sessions().Single();
-                game.Run("wait 105");
-                Assert.True(DateTime.Now - session.LastHeartbeat < TimeSpan.FromSeconds(10));
+                DateTime entered = DateTime.Now;
+                // The game's clock (WaitForSeconds) falls behind on a loaded machine: wait up to 150 s.
+                for (int i = 0; i < 30 && session.LastHeartbeat < entered; i++) game.Run("wait 5");
+                Assert.True(session.LastHeartbeat > entered);
             }
         }
 

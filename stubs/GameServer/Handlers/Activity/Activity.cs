@@ -1,0 +1,135 @@
+// What the servers keep for the jobs of the activity area (welfare screen, activity centre, tasks,
+// quiz, CD keys, challenge modes): each player's claims and progress, the area's part of
+// server.json ("activity": sign-in month, reward packs, quiz, CD keys...), and giving awards to the
+// player and the pack with the pushes that tell the client.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using LitJson;
+
+namespace GameServer
+{
+    public sealed partial class PlayerState
+    {
+        /// <summary>Days signed this month, and the days whose VIP double was given.</summary>
+        public int signedDays;
+        public HashSet<int> signInDoubled = new HashSet<int>();
+        public HashSet<int> levelAwardsTaken = new HashSet<int>();
+        public HashSet<int> festivalTaken = new HashSet<int>();
+    }
+
+    public sealed partial class Store
+    {
+        public JsonData Activity { get { return Server["activity"]; } }
+
+        /// <summary>The rows of a config table, as the client reads them from the resource update.</summary>
+        public List<T> ActTable<T>()
+        {
+            return To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
+        }
+
+        /// <summary>Reward packs of server.json's "activity" part: [{"id", "name", "awards": "type,itemId,num|..."}].</summary>
+        public List<AwardPack> ActPacks(string key)
+        {
+            var packs = new List<AwardPack>();
+            foreach (JsonData p in Activity[key])
+            {
+                packs.Add(new AwardPack
+                {
+                    id = (int)p["id"], name = p.Keys.Contains("name") ? (string)p["name"] : "",
+                    awards = GoodsAttribute.stringToAwardList((string)p["awards"]), extra = p.Keys.Contains("extra") ? (string)p["extra"] : ""
+                });
+            }
+            return packs;
+        }
+    }
+
+    public static class Activities
+    {
+        /// <summary>The area's error codes, whose texts are ExceptionEntity rows (ExceptionEntity.activity.json).</summary>
+        public const int NotReached = 45001;
+        public const int AlreadyTaken = 45002;
+        public const int NoSuchAward = 45003;
+        public const int NotEnoughDiamond = 10009;
+        public const int NotEnoughGold = 10007;
+        public const int NotEnoughItems = 20003;
+
+        public static readonly Random Random = new Random();
+
+        public static DateTime Today { get { return DateTime.Now.Date; } }
+
+        public static DateTime Local(long ms)
+        {
+            return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ms).ToLocalTime();
+        }
+
+        public static void PayDiamond(PlayerState state, int amount)
+        {
+            if (state.player.diamond < amount) throw new ServerError(NotEnoughDiamond);
+            state.player.diamond -= amount;
+        }
+
+        public static void PayGold(PlayerState state, int amount)
+        {
+            if (state.player.gold < amount) throw new ServerError(NotEnoughGold);
+            state.player.gold -= amount;
+        }
+
+        /// <summary>Gives awards to the player and the pack, and tells the client what changed.</summary>
+        public static List<Award> Give(Store store, Session session, PlayerState state, List<Award> awards)
+        {
+            var changed = new List<Pack>();
+            Player player = state.player;
+            foreach (Award a in awards)
+            {
+                switch (a.type)
+                {
+                    case Award.TYPE_ITEM:
+                        Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == a.itemId);
+                        if (pack == null)
+                        {
+                            ItemBase item = store.ActTable<ItemBase>().FirstOrDefault(i => i.id == a.itemId);
+                            pack = new Pack { goodsId = a.itemId, goodsType = item == null ? 0 : item.itemType };
+                            state.extra.packList.Add(pack);
+                        }
+                        pack.goodsCount += a.num;
+                        if (!changed.Contains(pack)) changed.Add(pack);
+                        break;
+                    case Award.TYPE_APPLE: player.apple += a.num; break;
+                    case Award.TYPE_DIAMOND: player.diamond += a.num; break;
+                    case Award.TYPE_GOLD: player.gold += a.num; break;
+                    case Award.TYPE_PLAYER_ENERGY: player.energy += a.num; break;
+                    case Award.TYPE_SCORE: player.score += a.num; break;
+                    case Award.TYPE_BIND_DIAMOND: player.bindDiamond += a.num; break;
+                    case Award.TYPE_FRIENDSHIP_MEDAL: player.friendshipMedal += a.num; break;
+                    case Award.TYPE_PVP_MATCH_TOKEN: player.pvpMatchToken += a.num; break;
+                    default: throw new ServerError(NoSuchAward, "award type " + a.type);
+                }
+            }
+            Tell(session, state, changed);
+            return awards;
+        }
+
+        public static void Tell(Session session, PlayerState state, List<Pack> packs)
+        {
+            state.player.serverTime = Store.Now;
+            session.Push("PushPlayerInfo", state.player);
+            if (packs != null && packs.Count > 0) session.Push("PushPackUpdate", packs);
+        }
+
+        /// <summary>Takes items from the pack, or refuses with "not enough items".</summary>
+        public static Pack Take(PlayerState state, int itemId, int count)
+        {
+            Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
+            if (pack == null || pack.goodsCount < count) throw new ServerError(NotEnoughItems);
+            pack.goodsCount -= count;
+            return pack;
+        }
+
+        public static List<Award> Times(List<Award> awards, int times)
+        {
+            return awards.Select(a => new Award { type = a.type, itemId = a.itemId, num = a.num * times }).ToList();
+        }
+    }
+}
