@@ -59,6 +59,25 @@ namespace GameServer
                     CreatePlayer(account, (string)a["player"], 1, a.Keys.Contains("state") ? a["state"] : null);
                 }
             }
+            // The players' relations (and so their helpers), which the client reads at login.
+            SocialReady();
+        }
+
+        private readonly Dictionary<Type, object> tables = new Dictionary<Type, object>();
+
+        /// <summary>The rows of a config table (read once), as the client reads them from the resource update.</summary>
+        public List<T> Table<T>()
+        {
+            lock (tables)
+            {
+                object rows;
+                if (!tables.TryGetValue(typeof(T), out rows))
+                {
+                    rows = To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
+                    tables[typeof(T)] = rows;
+                }
+                return (List<T>)rows;
+            }
         }
 
         /// <summary>

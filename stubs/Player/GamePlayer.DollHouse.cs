@@ -32,14 +32,6 @@ namespace ConsolePlayer
                 case "pinch":
                     output = args.Length != 1 ? "usage: pinch DELTA" : Gesture("OnPinch", new PinchGesture { Phase = ContinuousGesturePhase.Updated, Delta = Number(args[0]) });
                     break;
-                case "count__":
-                    {
-                        var all = UnityEngine.Object.FindObjectsOfType<Transform>();
-                        var sb = new System.Text.StringBuilder("objects " + all.Length + "\n");
-                        foreach (var g in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().GroupBy(m => m.GetType().Name).OrderByDescending(g => g.Count()).Take(25)) sb.Append(g.Key + " " + g.Count() + "\n");
-                        output = sb.ToString();
-                    }
-                    break;
                 case "twist":
                     output = args.Length != 1 ? "usage: twist DEGREES" : Gesture("OnTwist", new TwistGesture { Phase = ContinuousGesturePhase.Updated, DeltaRotation = Number(args[0]), TotalRotation = Number(args[0]) });
                     break;

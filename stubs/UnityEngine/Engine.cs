@@ -554,20 +554,26 @@ namespace UnityEngine
         /// <summary>
         /// The placeholder rule: the serialized fields of a game script on a placeholder that hold
         /// nothing get what an empty prefab would give them: blank child objects for objects and
-        /// components, blank assets, empty strings, arrays and lists.
+        /// components, blank assets, empty strings, arrays and lists with blank entries.
         /// </summary>
         internal static void FillPlaceholder(Component c)
         {
-            if (IsStandIn(c.GetType()) || fillDepth > 3) return;
+            if (fillDepth > 3) return;
+            // A plug-in's own parts (a progress bar's foreground, a scroll view's bar) are filled too,
+            // not what it keeps for itself (a label's font, a sprite's atlas).
+            bool standIn = IsStandIn(c.GetType());
             fillDepth++;
             try
             {
                 foreach (FieldInfo f in SerializedFields(c.GetType()))
                 {
-                    if (IsStandIn(f.DeclaringType)) continue;
+                    if (standIn ? f.IsPrivate || !typeof(Component).IsAssignableFrom(f.FieldType) : IsStandIn(f.DeclaringType)) continue;
                     object value = f.GetValue(c);
-                    // A prefab's data replaces what the script's initializer put in a list, so an empty list is filled too.
-                    bool emptyList = value is System.Collections.IList && !(value is Array) && ((System.Collections.IList)value).Count == 0;
+                    // A prefab's data replaces what the script's initializer put in a list of parts, so such an
+                    // empty list is filled too; a list of the game's own scripts is the script's to fill.
+                    Type item = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? f.FieldType.GetGenericArguments()[0] : null;
+                    bool emptyList = item != null && value != null && ((System.Collections.IList)value).Count == 0
+                        && !(typeof(MonoBehaviour).IsAssignableFrom(item) && !IsStandIn(item));
                     if ((value is Object ? (Object)value != null : value != null) && !emptyList) continue;
                     object blank = Blank(f.FieldType, f.Name, c.transform);
                     if (blank != null) f.SetValue(c, blank);
@@ -579,29 +585,44 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The entries a placeholder's list or array gets (the team's six places, a line's eight points).</summary>
+        private const int PlaceholderEntries = 8;
+
         private static object Blank(Type type, string name, Transform parent)
         {
             if (type == typeof(string)) return string.Empty;
-            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            bool isList = type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+            if (type.IsArray || isList)
             {
-                // A list of serializable objects gets six blank entries (as a prefab's list has its items; the team has six places).
-                var list = (System.Collections.IList)Activator.CreateInstance(type);
-                Type item = type.GetGenericArguments()[0];
-                for (int i = 0; i < 6 && item != typeof(string); i++)
-                {
-                    object entry = Blank(item, name + i, parent);
-                    if (entry == null) break;
-                    list.Add(entry);
-                }
+                // A list or array has blank entries, as a prefab's has its items.
+                Type item = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
                 // A list of a class Unity does not serialize is not serialized: it stays null.
-                if (item.IsClass && item != typeof(string) && !item.IsSerializable && !typeof(Object).IsAssignableFrom(item)) return null;
-                return list;
+                if (isList && item.IsClass && item != typeof(string) && !item.IsSerializable && !typeof(Object).IsAssignableFrom(item)) return null;
+                var entries = new List<object>();
+                for (int i = 0; i < PlaceholderEntries && item != typeof(string); i++)
+                {
+                    object entry = item.IsValueType ? Activator.CreateInstance(item) : Blank(item, name + i, parent);
+                    if (entry == null) break;
+                    entries.Add(entry);
+                }
+                System.Collections.IList collection = type.IsArray ? Array.CreateInstance(item, entries.Count) : (System.Collections.IList)Activator.CreateInstance(type);
+                for (int i = 0; i < entries.Count; i++)
+                {
+                    if (type.IsArray) collection[i] = entries[i];
+                    else collection.Add(entries[i]);
+                }
+                return collection;
             }
             if (type == typeof(GameObject)) return NewPlaceholderChild(name, parent).gameObject;
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
+                // A part pointing at the kind of game script its owner carries is wired to that owner.
+                for (Transform t = parent; t != null && !IsStandIn(type); t = t.parent)
+                {
+                    Component owner = t.gameObject.GetComponentNoAdd(type);
+                    if (owner != null) return owner;
+                }
                 GameObject child = NewPlaceholderChild(name, parent);
                 return child.GetComponent(type);
             }

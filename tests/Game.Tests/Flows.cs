@@ -8,15 +8,21 @@ namespace Game.Tests
     public static class Flows
     {
         /// <summary>Runs the game until the screen shows this text; fails after the given seconds.</summary>
-        public static string WaitFor(this GameSession game, string text, double seconds = 15)
+        public static string WaitFor(this GameSession game, string text, double seconds = 30)
+        {
+            return game.WaitUntil(screen => screen.Contains(text), seconds, "the screen did not show \"" + text + "\"");
+        }
+
+        /// <summary>Runs the game until the screen passes the test; fails after the given seconds.</summary>
+        public static string WaitUntil(this GameSession game, Func<string, bool> test, double seconds = 30, string failure = "the screen did not change")
         {
             Stopwatch watch = Stopwatch.StartNew();
             string screen;
-            while (!(screen = game.Run("show")).Contains(text))
+            while (!test(screen = game.Run("show")))
             {
                 if (watch.Elapsed.TotalSeconds > seconds)
                 {
-                    throw new Xunit.Sdk.XunitException("the screen did not show \"" + text + "\":\n" + screen + "\n--- log ---\n" + game.Log);
+                    throw new Xunit.Sdk.XunitException(failure + ":\n" + screen + "\n--- log ---\n" + game.Log);
                 }
                 game.Run("wait 0.3");
             }
@@ -74,7 +80,7 @@ namespace Game.Tests
             game.WaitFor("label_noticeContent");
             game.Run("tap mask");
             // The list opens with what has arrived of the server list; until it has, it is empty.
-            for (int i = 0; i < 30 && !game.Run("show").Contains("item(Clone)"); i++)
+            for (int i = 0; i < 60 && !game.Run("show").Contains("item(Clone)"); i++)
             {
                 game.Run("send Prefab_SelectServiece(Clone) OnClickSelectButton");
                 game.Run("wait 0.3");

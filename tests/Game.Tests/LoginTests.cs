@@ -107,7 +107,9 @@ namespace Game.Tests
                 string name = System.Text.RegularExpressions.Regex.Match(game.Run("show"), "inputName \\[input \"(.+)\"\\]").Groups[1].Value;
                 Assert.NotEqual("冰雪女王", name);
                 game.Run("tap Prefab_Server(Clone)");
-                Assert.Contains("playerName [label \"" + name + "\"]", game.WaitFor("Prefab_MainPage(Clone)", 20));
+                // A new player starts the newbie guide with its introduction.
+                game.WaitFor("Prefab_GuiderAside(Clone)");
+                Assert.Equal(name, servers.Store.FindPlayer(servers.Store.FindAccount("test01").id).player.name);
             }
         }
 

@@ -206,8 +206,8 @@ namespace Game.Tests
                 servers.Game.SessionOf(state).Push("PushRoleUpdate", new List<PlayerRole> { role });
                 string popup = game.WaitFor("Prefab_FightingPowerText(Clone)");
                 Assert.Contains("lbTotalPower [label \"" + before + "\"]", popup);
-                game.Run("wait 2");
-                string shown = game.Run("show");
+                // The pop-up counts up to the new total.
+                string shown = game.WaitUntil(s => Fighting(s) > before && s.Contains("lbTotalPower [label \"" + Fighting(s) + "\"]"));
                 int after = Fighting(shown);
                 Assert.True(after > before);
                 Assert.Contains("lbAddPower [label \"" + (after - before) + "\"]", shown);
@@ -378,7 +378,12 @@ namespace Game.Tests
                     again.Run("send Andorid_Manager YoLogin main01:123456");
                     again.WaitFor("label_noticeContent");
                     again.Run("tap mask");
-                    again.Run("send Prefab_SelectServiece(Clone) OnClickStartGameButton");
+                    // Until the server list has come, the start button only says so.
+                    for (int i = 0; i < 30 && !again.Run("show").Contains(MainFlows.Main); i++)
+                    {
+                        again.Run("send Prefab_SelectServiece(Clone) OnClickStartGameButton");
+                        again.Run("wait 1");
+                    }
                     again.WaitFor(MainFlows.Main);
                     again.Run("wait 1.2");
                     again.Run("send " + MainFlows.Main + " OnClickArmyInformation");

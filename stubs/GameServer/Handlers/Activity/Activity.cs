@@ -23,12 +23,6 @@ namespace GameServer
     {
         public JsonData Activity { get { return Server["activity"]; } }
 
-        /// <summary>The rows of a config table, as the client reads them from the resource update.</summary>
-        public List<T> ActTable<T>()
-        {
-            return To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
-        }
-
         /// <summary>Reward packs of server.json's "activity" part: [{"id", "name", "awards": "type,itemId,num|..."}].</summary>
         public List<AwardPack> ActPacks(string key)
         {
@@ -80,42 +74,14 @@ namespace GameServer
         public static List<Award> Give(Store store, Session session, PlayerState state, List<Award> awards)
         {
             var changed = new List<Pack>();
-            Player player = state.player;
-            foreach (Award a in awards)
-            {
-                switch (a.type)
-                {
-                    case Award.TYPE_ITEM:
-                        Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == a.itemId);
-                        if (pack == null)
-                        {
-                            ItemBase item = store.ActTable<ItemBase>().FirstOrDefault(i => i.id == a.itemId);
-                            pack = new Pack { goodsId = a.itemId, goodsType = item == null ? 0 : item.itemType };
-                            state.extra.packList.Add(pack);
-                        }
-                        pack.goodsCount += a.num;
-                        if (!changed.Contains(pack)) changed.Add(pack);
-                        break;
-                    case Award.TYPE_APPLE: player.apple += a.num; break;
-                    case Award.TYPE_DIAMOND: player.diamond += a.num; break;
-                    case Award.TYPE_GOLD: player.gold += a.num; break;
-                    case Award.TYPE_PLAYER_ENERGY: player.energy += a.num; break;
-                    case Award.TYPE_SCORE: player.score += a.num; break;
-                    case Award.TYPE_BIND_DIAMOND: player.bindDiamond += a.num; break;
-                    case Award.TYPE_FRIENDSHIP_MEDAL: player.friendshipMedal += a.num; break;
-                    case Award.TYPE_PVP_MATCH_TOKEN: player.pvpMatchToken += a.num; break;
-                    default: throw new ServerError(NoSuchAward, "award type " + a.type);
-                }
-            }
+            Roles.Give(store, state, awards, changed, null);
             Tell(session, state, changed);
             return awards;
         }
 
         public static void Tell(Session session, PlayerState state, List<Pack> packs)
         {
-            state.player.serverTime = Store.Now;
-            session.Push("PushPlayerInfo", state.player);
-            if (packs != null && packs.Count > 0) session.Push("PushPackUpdate", packs);
+            Roles.Tell(session, state, packs, null);
         }
 
         /// <summary>Takes items from the pack, or refuses with "not enough items".</summary>

@@ -187,7 +187,7 @@ namespace GameServer
             {
                 if (state.player.vipLevel == 0) throw new ServerError(Activities.NotReached);
                 if (VipTakenToday(state) && state.extra.vip.receiveDailyVipLevel == state.player.vipLevel) throw new ServerError(Activities.AlreadyTaken);
-                VipConst vip = Store.ActTable<VipConst>().First(v => v.vipLevel == state.player.vipLevel);
+                VipConst vip = Store.Table<VipConst>().First(v => v.vipLevel == state.player.vipLevel);
                 state.extra.vip.receiveDailyVipTime = Store.Now;
                 state.extra.vip.receiveDailyVipLevel = vip.vipLevel;
                 List<Award> given = Activities.Give(Store, session, state, GoodsAttribute.stringToAwardList(vip.vipDailyBonusInfo));

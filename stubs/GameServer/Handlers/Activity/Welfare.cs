@@ -172,7 +172,7 @@ namespace GameServer
 
         private bool Reached(int id)
         {
-            Festival festival = Store.ActTable<Festival>().FirstOrDefault(f => f.id == id);
+            Festival festival = Store.Table<Festival>().FirstOrDefault(f => f.id == id);
             return festival != null && Activities.Today >= new DateTime(Activities.Today.Year, festival.month, festival.date);
         }
 

@@ -106,7 +106,7 @@ namespace GameServer
 
         public static GateDefine Gate(Store store, int gateId)
         {
-            GateDefine gate = store.RoleTable<GateDefine>().FirstOrDefault(g => g.gateId == gateId);
+            GateDefine gate = store.Table<GateDefine>().FirstOrDefault(g => g.gateId == gateId);
             if (gate == null) throw new ServerError(GateLocked, gateId.ToString());
             return gate;
         }
@@ -348,14 +348,14 @@ namespace GameServer
         /// </summary>
         public static List<List<Fighter>> Waves(Store store, int gateId, int mode)
         {
-            List<NpcRole> npcs = store.RoleTable<NpcRole>().Where(n => n.gateId == gateId && n.mode == mode).ToList();
+            List<NpcRole> npcs = store.Table<NpcRole>().Where(n => n.gateId == gateId && n.mode == mode).ToList();
             var waves = new List<List<Fighter>>();
             foreach (IGrouping<int, NpcRole> wave in npcs.GroupBy(n => n.wave).OrderBy(w => w.Key))
             {
                 var enemies = new List<Fighter>();
                 foreach (NpcRole n in wave)
                 {
-                    RoleBase b = store.RoleTable<RoleBase>().First(r => r.level == n.level && r.rebirth == n.rebirth);
+                    RoleBase b = store.Table<RoleBase>().First(r => r.level == n.level && r.rebirth == n.rebirth);
                     int hp = b.maxhp * (n.roleClass == 2 ? 6 : 4) / 5 * (n.npcType == 1 ? 2 : 1);
                     enemies.Add(new Fighter
                     {
@@ -405,7 +405,7 @@ namespace GameServer
                     if (!actor.Alive || !foes.Any(f => f.Alive)) continue;
                     record.attackOrder.Add(new AttackOrder { round = round, pos = actor.pos, isLeft = actor.isLeft });
                     SkillConst skill = actor.anger >= (int)rules["angerFull"]
-                        ? store.RoleTable<SkillConst>().FirstOrDefault(s => s.id == actor.skillId) : null;
+                        ? store.Table<SkillConst>().FirstOrDefault(s => s.id == actor.skillId) : null;
                     record.list.Add(skill != null && skill.target == SkillConst.TARGET_OWN
                         ? Heal(store, actor, friends, skill, round)
                         : Attack(store, actor, Target(foes), skill, round, random));

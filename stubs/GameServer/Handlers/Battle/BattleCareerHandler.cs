@@ -12,7 +12,7 @@ namespace GameServer
         /// Starts a battle of the gate in that mode (0 normal, 1 elite) with the player's lineup, once
         /// the gate is open and the player has the energy (and, for an elite gate, a try) it costs:
         /// the places of the team and of each wave's enemies. The helper friendId is not fought
-        /// with; npcPetId is the wild pet of the gate the player tries to catch.
+        /// with but is marked used for today; npcPetId is the wild pet of the gate the player tries to catch.
         /// </summary>
         public BattlePosInfo startFight(Session session, int gateId, int mode, long friendId, int npcPetId)
         {
@@ -31,12 +31,26 @@ namespace GameServer
                 if (battle.waves.Count == 0) throw new ServerError(Battles.GateLocked, gateId.ToString());
                 battle.random = new Random((int)battle.id);
                 state.battle = battle;
+                UseHelper(session, state, friendId);
                 return new BattlePosInfo
                 {
                     progressId = battle.id, left = new List<TeamPosInfo> { Battles.PosInfo(battle.left) },
                     right = battle.waves.Select(Battles.PosInfo).ToList(), enemyPetId = npcPetId
                 };
             }
+        }
+
+        /// <summary>
+        /// The helper the player picked (a player of its helpList; not an experience role, whose
+        /// entry counts its days instead) has helped today: its entry is marked used and the list
+        /// pushed, so the helper screen shows it used and tells the player to pick another.
+        /// </summary>
+        private static void UseHelper(Session session, PlayerState state, long friendId)
+        {
+            FriendHelpInfo help = friendId == 0 ? null : state.extra.helpList.FirstOrDefault(h => h.playerId == friendId && !(h.playerId < 0 && h.lastTime > 0));
+            if (help == null) return;
+            help.isHelp = true;
+            session.Push("PushFriendHelp", state.extra.helpList);
         }
 
         /// <summary>
@@ -107,7 +121,7 @@ namespace GameServer
             PlayerState state = Player(session);
             lock (state)
             {
-                VipConst vip = Store.RoleTable<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
+                VipConst vip = Store.Table<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
                 if (vip == null || !vip.multiWipe) throw new ServerError(Battles.NeedVip);
                 return Wipe(session, state, gateId, mode, num);
             }

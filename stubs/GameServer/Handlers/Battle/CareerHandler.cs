@@ -27,7 +27,7 @@ namespace GameServer
             lock (state)
             {
                 bool elite = mode == 1;
-                int stars = Store.RoleTable<GateDefine>().Where(g => g.chapterId == chapterId && g.sectionId == sectionId)
+                int stars = Store.Table<GateDefine>().Where(g => g.chapterId == chapterId && g.sectionId == sectionId)
                     .Sum(g => Battles.Stars(state, g.gateId, elite));
                 List<SectionBoxInfo> boxes = state.extra.career.boxInfo;
                 SectionBoxInfo box = boxes.FirstOrDefault(b => (b.chapterId & 15) == chapterId && b.sectionId == sectionId);
@@ -39,7 +39,7 @@ namespace GameServer
                 int opened = elite ? box.award / 10 : box.award % 10;
                 if (opened >= BoxStars.Length) throw new ServerError(Battles.BoxTaken);
                 if (stars < BoxStars[opened]) throw new ServerError(Battles.NotEnoughStars);
-                GateStarAward row = Store.RoleTable<GateStarAward>().First(a => a.sectionId == sectionId);
+                GateStarAward row = Store.Table<GateStarAward>().First(a => a.sectionId == sectionId);
                 List<Award> awards = elite ? new[] { row.eliteAwards1, row.eliteAwards2, row.eliteAwards3 }[opened]
                     : new[] { row.awards1, row.awards2, row.awards3 }[opened];
                 box.award += elite ? 10 : 1;
@@ -61,7 +61,7 @@ namespace GameServer
             lock (state)
             {
                 GateTry tries = Battles.Tries(state, gateId);
-                VipConst vip = Store.RoleTable<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
+                VipConst vip = Store.Table<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
                 if (vip == null || tries.eliteResetCount >= vip.resetElitePve) throw new ServerError(Battles.NoResetsLeft);
                 FuncMall price = Roles.Price(Store, "RESET_PVE-" + (tries.eliteResetCount + 1));
                 Roles.PayDiamond(state, price == null ? 0 : price.price);
@@ -79,7 +79,7 @@ namespace GameServer
             lock (state)
             {
                 var gates = new List<GateSimple>();
-                foreach (GateDefine gate in Store.RoleTable<GateDefine>())
+                foreach (GateDefine gate in Store.Table<GateDefine>())
                 {
                     for (int mode = 0; mode <= 1; mode++)
                     {

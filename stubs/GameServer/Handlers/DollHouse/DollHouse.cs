@@ -77,21 +77,6 @@ namespace GameServer
         /// <summary>The doll house area's rules in server.json ("dollhouse").</summary>
         public JsonData DollRules { get { return Server["dollhouse"]; } }
 
-        /// <summary>The rows of a config table (read once), as the client has them.</summary>
-        public List<T> DollTable<T>()
-        {
-            lock (dollTables)
-            {
-                object rows;
-                if (!dollTables.TryGetValue(typeof(T), out rows))
-                {
-                    rows = To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
-                    dollTables[typeof(T)] = rows;
-                }
-                return (List<T>)rows;
-            }
-        }
-
         public List<DollEventKind> DollEventKinds { get { return To<List<DollEventKind>>(DollRules["events"]); } }
 
         public List<TreeLevel> TreeLevels { get { return To<List<TreeLevel>>(DollRules["tree"]["levels"]); } }
@@ -234,7 +219,7 @@ namespace GameServer
 
         public static int FuncMall(Store store, string key)
         {
-            FuncMall row = store.DollTable<FuncMall>().FirstOrDefault(f => f.name == key);
+            FuncMall row = store.Table<FuncMall>().FirstOrDefault(f => f.name == key);
             return row == null ? 0 : row.price;
         }
 
@@ -254,7 +239,7 @@ namespace GameServer
         /// <summary>How many times the player may help friends a day: the rules' count and its VIP level's (VipConst.dollhouseEventCount).</summary>
         public static int HelpCount(Store store, PlayerState state)
         {
-            VipConst vip = store.DollTable<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
+            VipConst vip = store.Table<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
             return (int)store.DollRules["helpCount"] + (vip == null ? 0 : vip.dollhouseEventCount);
         }
 
@@ -265,7 +250,7 @@ namespace GameServer
             for (int houseId = 1; houseId <= Rooms(addressId); houseId++)
             {
                 var house = new DollHouse { playerId = state.player.playerId, addressId = addressId, houseId = houseId, active = true, items = new List<DollHouseItem>() };
-                HouseConfig conf = store.DollTable<HouseConfig>().FirstOrDefault(c => c.addressId == addressId && c.houseId == houseId);
+                HouseConfig conf = store.Table<HouseConfig>().FirstOrDefault(c => c.addressId == addressId && c.houseId == houseId);
                 if (conf != null)
                 {
                     house.items.Add(Plain(conf.defaultWallpaper, addressId));
@@ -300,34 +285,7 @@ namespace GameServer
         /// <summary>Gives awards: items to the pack, gold, diamonds, friendship medals; the packs that changed are added to changed.</summary>
         public static void Give(Store store, PlayerState state, IEnumerable<Award> awards, List<Pack> changed)
         {
-            foreach (Award a in awards)
-            {
-                switch (a.type)
-                {
-                    case Award.TYPE_ITEM:
-                        Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == a.itemId);
-                        if (pack == null)
-                        {
-                            ItemBase item = store.DollTable<ItemBase>().FirstOrDefault(i => i.id == a.itemId);
-                            pack = new Pack { goodsId = a.itemId, goodsType = item == null ? 1 : item.itemType };
-                            state.extra.packList.Add(pack);
-                        }
-                        pack.goodsCount += a.num;
-                        if (!changed.Contains(pack)) changed.Add(pack);
-                        break;
-                    case Award.TYPE_GOLD:
-                        state.player.gold += a.num;
-                        break;
-                    case Award.TYPE_DIAMOND:
-                        state.player.diamond += a.num;
-                        break;
-                    case Award.TYPE_FRIENDSHIP_MEDAL:
-                        state.player.friendshipMedal += a.num;
-                        break;
-                    default:
-                        throw new ServerError(100, "award type " + a.type);
-                }
-            }
+            Roles.Give(store, state, awards, changed, null);
         }
 
         /// <summary>Tells the player's client, when in the game, its new values and the packs that changed.</summary>
@@ -348,7 +306,7 @@ namespace GameServer
         {
             Player player = state.player;
             player.face += face;
-            List<FaceConst> levels = store.DollTable<FaceConst>();
+            List<FaceConst> levels = store.Table<FaceConst>();
             if (levels.Count == 0) return;
             player.faceLevel = Math.Min(1 + levels.Count(f => f.face <= player.face), levels.Max(f => f.lv));
         }

@@ -74,7 +74,7 @@ namespace GameServer
             }
             foreach (KeyValuePair<int, int> p in placed)
             {
-                HouseItem conf = Store.DollTable<HouseItem>().FirstOrDefault(h => h.id == p.Key);
+                HouseItem conf = Store.Table<HouseItem>().FirstOrDefault(h => h.id == p.Key);
                 if (conf == null) throw new ServerError(DollHouses.NoSuchFurniture, p.Key.ToString());
                 // Wallpapers and floors are a room's look: a room shows the one chosen.
                 if (conf.category == DollHouseItem.WALLPAPER || conf.category == DollHouseItem.FLOOR || p.Key < 900) continue;
@@ -87,7 +87,7 @@ namespace GameServer
                 house.items = hdi.items;
             }
             var all = new HashSet<int>(state.extra.dollHouseList.SelectMany(h => h.items).SelectMany(i => new[] { i.itemId }.Concat(i.slotInfo ?? new List<int>())));
-            foreach (SuitConf suit in Store.DollTable<SuitConf>())
+            foreach (SuitConf suit in Store.Table<SuitConf>())
             {
                 int[] pieces = new[] { suit.itemId1, suit.itemId2, suit.itemId3, suit.itemId4, suit.itemId5, suit.itemId6 }.Where(id => id != 0).ToArray();
                 if (pieces.Length > 0 && pieces.All(all.Contains) && doll.suits.Add(suit.id)) DollHouses.AddFace(Store, state, suit.face);
@@ -112,7 +112,7 @@ namespace GameServer
                 int exp = 0, gold = 0;
                 foreach (int card in consumeList)
                 {
-                    ItemBase item = Store.DollTable<ItemBase>().FirstOrDefault(i => i.id == card);
+                    ItemBase item = Store.Table<ItemBase>().FirstOrDefault(i => i.id == card);
                     if (item == null) throw new ServerError(DollHouses.NotEnoughItems);
                     exp += DollHouses.FuncMall(Store, "RARE_EXP-" + item.quality);
                     gold += DollHouses.FuncMall(Store, "RARE_COST-" + item.quality);
@@ -127,12 +127,12 @@ namespace GameServer
                 state.player.gold -= gold;
                 int before = piece.level;
                 piece.exp += exp;
-                while (piece.level < DollHouses.MaxFurnitureLevel && Store.DollTable<FuncMall>().Any(f => f.name == "FURNITURE_EXP-" + (piece.level + 1))
+                while (piece.level < DollHouses.MaxFurnitureLevel && Store.Table<FuncMall>().Any(f => f.name == "FURNITURE_EXP-" + (piece.level + 1))
                     && piece.exp >= DollHouses.FuncMall(Store, "FURNITURE_EXP-" + (piece.level + 1)))
                 {
                     piece.level++;
                 }
-                ItemBase pieceItem = Store.DollTable<ItemBase>().FirstOrDefault(i => i.id == itemId);
+                ItemBase pieceItem = Store.Table<ItemBase>().FirstOrDefault(i => i.id == itemId);
                 if (pieceItem != null && piece.level > before)
                 {
                     DollHouses.AddFace(Store, state, (piece.level - before) * DollHouses.FuncMall(Store, "RARE_INCREASE_FACE-" + pieceItem.quality));
@@ -153,7 +153,7 @@ namespace GameServer
             lock (state)
             {
                 int current = state.extra.dollHouseList[0].addressId;
-                HouseAddressConfig next = Store.DollTable<HouseAddressConfig>().FirstOrDefault(a => a.addressId == current + 1);
+                HouseAddressConfig next = Store.Table<HouseAddressConfig>().FirstOrDefault(a => a.addressId == current + 1);
                 if (addressId != current || next == null) throw new ServerError(DollHouses.NoNextHouse);
                 if (state.player.diamond < next.price) throw new ServerError(DollHouses.NotEnoughDiamond);
                 state.player.diamond -= next.price;
@@ -174,7 +174,7 @@ namespace GameServer
             {
                 int addressId = (itemId - 40000) / 10;
                 int current = state.extra.dollHouseList[0].addressId;
-                if (addressId != current + 1 || !Store.DollTable<HouseAddressConfig>().Any(a => a.addressId == addressId)) throw new ServerError(DollHouses.WrongCard);
+                if (addressId != current + 1 || !Store.Table<HouseAddressConfig>().Any(a => a.addressId == addressId)) throw new ServerError(DollHouses.WrongCard);
                 var changed = new List<Pack>();
                 DollHouses.Take(state, itemId, 1, changed);
                 state.extra.dollHouseList = DollHouses.NewHouses(Store, state, addressId);

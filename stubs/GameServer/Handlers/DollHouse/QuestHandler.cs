@@ -14,7 +14,7 @@ namespace GameServer
             lock (state)
             {
                 LastingInfo lasting = state.extra.lastingInfo;
-                List<HouseSet> set = Store.DollTable<HouseSet>().Where(s => s.groupId == id).ToList();
+                List<HouseSet> set = Store.Table<HouseSet>().Where(s => s.groupId == id).ToList();
                 if (set.Count == 0 || id != lasting.houseCollectReceive + 1) throw new ServerError(DollHouses.SetNotNext);
                 if (!set.All(s => state.extra.houseItemList.Any(h => h.itemId == s.id))) throw new ServerError(DollHouses.SetIncomplete);
                 var changed = new List<Pack>();

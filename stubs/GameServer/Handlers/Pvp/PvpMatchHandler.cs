@@ -64,19 +64,23 @@ namespace GameServer
         }
 
         /// <summary>
-        /// At the end of the day's battle (PlayerExtra.pvpMatchEndTime, the servers' time of day)
-        /// the player's entry closes and it is told (PushPvpMatchEnd).
+        /// At the end of the day's battle (PlayerExtra.pvpMatchEndTime, looked at every second on
+        /// the servers' clock) the player's entry closes and it is told (PushPvpMatchEnd).
         /// </summary>
         private void EndAt(Session session, PlayerState state)
         {
-            DateTime now = DateTime.Now, end = now.Date + TimeSpan.Parse(state.extra.pvpMatchEndTime);
-            if (end < now) end = end.AddDays(1);
             if (state.matchEnd != null) state.matchEnd.Dispose();
+            DateTime last = DateTime.Now;
             state.matchEnd = new Timer(_ =>
             {
+                DateTime now = DateTime.Now, end = now.Date + TimeSpan.Parse(state.extra.pvpMatchEndTime);
+                bool ended = last < end && end <= now;
+                last = now;
+                if (!ended) return;
+                state.matchEnd.Dispose();
                 state.extra.isApply = false;
                 if (session.Server.SessionOf(state) == session) session.Push("PushPvpMatchEnd", true);
-            }, null, (long)(end - now).TotalMilliseconds, Timeout.Infinite);
+            }, null, 1000, 1000);
         }
 
         /// <summary>The player leaves its room: no more of its pushes.</summary>

@@ -13,7 +13,7 @@ namespace GameServer
             PlayerState state = Player(session);
             Store.ArenaRecordsReady();
             state.extra.lastingInfo.redPointInfo.hasNewArenaRecord = 0;
-            lock (state.arenaRecords) return state.arenaRecords.AsEnumerable().Reverse().ToList();
+            lock (state.arenaRecords) return state.arenaRecords.OrderByDescending(r => r.createTime).ToList();
         }
 
         public BattleField playback(Session session, int pvpRecordId)

@@ -18,7 +18,7 @@ namespace GameServer
             PlayerState state = Player(session);
             lock (state)
             {
-                ItemBase item = Store.RoleTable<ItemBase>().FirstOrDefault(i => i.id == goodsId);
+                ItemBase item = Store.Table<ItemBase>().FirstOrDefault(i => i.id == goodsId);
                 if (item == null || (item.useModule1 != "USE" && item.useModule2 != "USE") || num < 1) throw new ServerError(Roles.CannotUse);
                 if (Roles.Count(state, goodsId) < num) throw new ServerError(Roles.NotEnoughItems);
                 var packs = new List<Pack>();
@@ -38,7 +38,7 @@ namespace GameServer
                 else if (goodsId >= 20000 && goodsId < 25000)
                 {
                     // A garment.
-                    RoleGarmentConf conf = Store.RoleTable<RoleGarmentConf>().FirstOrDefault(g => g.garmentId == goodsId);
+                    RoleGarmentConf conf = Store.Table<RoleGarmentConf>().FirstOrDefault(g => g.garmentId == goodsId);
                     if (conf == null) throw new ServerError(Roles.CannotUse);
                     if (state.extra.roleGarmentList.Any(g => g.garmentId == goodsId)) throw new ServerError(Roles.AlreadyOwned);
                     Roles.Take(state, goodsId, 1, packs);
@@ -96,7 +96,7 @@ namespace GameServer
             PlayerState state = Player(session);
             lock (state)
             {
-                ItemBase item = Store.RoleTable<ItemBase>().FirstOrDefault(i => i.id == goodsId);
+                ItemBase item = Store.Table<ItemBase>().FirstOrDefault(i => i.id == goodsId);
                 if (item == null || item.canSell != 1 || num < 1) throw new ServerError(Roles.CannotSell);
                 var packs = new List<Pack>();
                 Roles.Take(state, goodsId, num, packs);
@@ -115,7 +115,7 @@ namespace GameServer
             PlayerState state = Player(session);
             lock (state)
             {
-                Combine recipe = Store.RoleTable<Combine>().FirstOrDefault(c => c.id == id);
+                Combine recipe = Store.Table<Combine>().FirstOrDefault(c => c.id == id);
                 if (recipe == null || num < 1) throw new ServerError(100, "no combine " + id);
                 if (recipe.baseInfo.Any(b => Roles.Count(state, b.itemId) < b.num * num)) throw new ServerError(Roles.NotEnoughItems);
                 Roles.PayGold(state, recipe.gold * num);

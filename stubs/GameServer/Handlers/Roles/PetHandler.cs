@@ -16,7 +16,7 @@ namespace GameServer
             PlayerState state = Player(session);
             lock (state)
             {
-                VipConst vip = Store.RoleTable<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
+                VipConst vip = Store.Table<VipConst>().FirstOrDefault(v => v.vipLevel == state.player.vipLevel);
                 DailyInfo daily = state.extra.dailyInfo;
                 if (vip == null || daily.searchPetCount >= vip.freeRefreshPet) throw new ServerError(Roles.NoFreeSearch);
                 daily.searchPetCount++;
@@ -50,9 +50,9 @@ namespace GameServer
         /// </summary>
         private PetPlace NewPlace(PlayerState state)
         {
-            List<PetConfig> pets = Store.RoleTable<PetConfig>();
+            List<PetConfig> pets = Store.Table<PetConfig>();
             var choices = new List<PlaceInfo>();
-            foreach (GateDefine gate in Store.RoleTable<GateDefine>())
+            foreach (GateDefine gate in Store.Table<GateDefine>())
             {
                 foreach (int petId in gate.canDropPet ?? new List<int>())
                 {

@@ -109,7 +109,7 @@ namespace GameServer
             lock (state)
             {
                 Roles.Role(state, roleId);
-                RoleGarmentConf conf = Store.RoleTable<RoleGarmentConf>().FirstOrDefault(g => g.roleId == roleId && g.suit == suit);
+                RoleGarmentConf conf = Store.Table<RoleGarmentConf>().FirstOrDefault(g => g.roleId == roleId && g.suit == suit);
                 if (conf == null) throw new ServerError(100, "no garment " + roleId + "-" + suit);
                 if (state.extra.roleGarmentList.Any(g => g.garmentId == conf.garmentId)) throw new ServerError(Roles.AlreadyOwned);
                 Roles.PayDiamond(state, conf.diamond);
@@ -309,7 +309,7 @@ namespace GameServer
                 if (n > 0) Add(back.expReturn, Award.TYPE_ITEM, bottle, n);
                 exp -= n * (int)bottleExp[bottle.ToString()];
             }
-            List<RoleEquipConf> equipConfs = store.RoleTable<RoleEquipConf>();
+            List<RoleEquipConf> equipConfs = store.Table<RoleEquipConf>();
             foreach (RoleEquip e in state.extra.roleEquipList.Where(e => e.roleId == role.roleId))
             {
                 foreach (RoleEquipConf c in equipConfs.Where(c => c.type == e.type && c.level < e.level))

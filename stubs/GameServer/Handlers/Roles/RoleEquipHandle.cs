@@ -86,7 +86,7 @@ namespace GameServer
         /// <summary>Raises the piece one level and adds what was paid; or the code of the refusal, paying nothing.</summary>
         private int Raise(PlayerState state, PlayerRole role, RoleEquip equip, List<Award> paid, List<Pack> packs)
         {
-            List<RoleEquipConf> confs = Store.RoleTable<RoleEquipConf>();
+            List<RoleEquipConf> confs = Store.Table<RoleEquipConf>();
             RoleEquipConf conf = confs.FirstOrDefault(c => c.type == equip.type && c.level == equip.level);
             if (conf == null || equip.level >= role.level || !confs.Any(c => c.type == equip.type && c.level == equip.level + 1)) return Roles.AtTopLevel;
             if (conf.upgrade.Any(u => Roles.Count(state, u.itemId) < u.num)) return Roles.NotEnoughItems;

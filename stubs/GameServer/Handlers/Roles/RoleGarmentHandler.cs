@@ -19,7 +19,7 @@ namespace GameServer
             lock (state)
             {
                 PlayerRole role = Roles.Role(state, roleId);
-                RoleGarmentConf conf = Store.RoleTable<RoleGarmentConf>().FirstOrDefault(g => g.garmentId == garmentId && g.roleId == roleId);
+                RoleGarmentConf conf = Store.Table<RoleGarmentConf>().FirstOrDefault(g => g.garmentId == garmentId && g.roleId == roleId);
                 if (conf == null || !state.extra.roleGarmentList.Any(g => g.garmentId == garmentId)) throw new ServerError(Roles.CannotUse);
                 role.suit = conf.suit;
                 session.Push("PushRoleUpdate", new List<PlayerRole> { role });
@@ -35,7 +35,7 @@ namespace GameServer
         {
             Player player = state.player;
             player.face += face;
-            List<FaceConst> levels = store.RoleTable<FaceConst>().OrderBy(f => f.lv).ToList();
+            List<FaceConst> levels = store.Table<FaceConst>().OrderBy(f => f.lv).ToList();
             if (levels.Count == 0) return;
             int level = 1 + levels.Count(f => f.face <= player.face);
             player.faceLevel = System.Math.Max(player.faceLevel, System.Math.Min(level, levels.Max(f => f.lv)));

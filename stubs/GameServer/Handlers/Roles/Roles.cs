@@ -31,23 +31,6 @@ namespace GameServer
 
     public sealed partial class Store
     {
-        private readonly Dictionary<Type, object> roleTables = new Dictionary<Type, object>();
-
-        /// <summary>The rows of a config table (read once), as the client has them.</summary>
-        public List<T> RoleTable<T>()
-        {
-            lock (roleTables)
-            {
-                object rows;
-                if (!roleTables.TryGetValue(typeof(T), out rows))
-                {
-                    rows = To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
-                    roleTables[typeof(T)] = rows;
-                }
-                return (List<T>)rows;
-            }
-        }
-
         /// <summary>The roles area's rules in server.json ("roles").</summary>
         public JsonData RoleRules { get { return Server["roles"]; } }
     }
@@ -85,7 +68,7 @@ namespace GameServer
 
         public static RoleConfig Config(Store store, int roleId)
         {
-            RoleConfig conf = store.RoleTable<RoleConfig>().FirstOrDefault(c => c.id == roleId);
+            RoleConfig conf = store.Table<RoleConfig>().FirstOrDefault(c => c.id == roleId);
             if (conf == null) throw new ServerError(NoSuchRole, roleId.ToString());
             return conf;
         }
@@ -116,7 +99,7 @@ namespace GameServer
             {
                 state.extra.roleEquipList.Add(new RoleEquip { roleId = roleId, type = type, level = 1 });
             }
-            RoleGarmentConf garment = store.RoleTable<RoleGarmentConf>().FirstOrDefault(g => g.roleId == roleId && g.suit == 0);
+            RoleGarmentConf garment = store.Table<RoleGarmentConf>().FirstOrDefault(g => g.roleId == roleId && g.suit == 0);
             if (garment != null && !state.extra.roleGarmentList.Any(g => g.garmentId == garment.garmentId))
             {
                 state.extra.roleGarmentList.Add(new RoleGarment { garmentId = garment.garmentId, roleId = roleId });
@@ -130,7 +113,7 @@ namespace GameServer
         /// <summary>The role's base for its rebirth and level, scaled by its rates (ChapterHelper.ShowRoleBase).</summary>
         public static PlayerRoleAttr Base(Store store, RoleConfig conf, int rebirth, int level)
         {
-            RoleBase b = store.RoleTable<RoleBase>().FirstOrDefault(r => r.rebirth == rebirth && r.level == level);
+            RoleBase b = store.Table<RoleBase>().FirstOrDefault(r => r.rebirth == rebirth && r.level == level);
             if (b == null) return new PlayerRoleAttr();
             return new PlayerRoleAttr
             {
@@ -160,7 +143,7 @@ namespace GameServer
                 attack = b.attack, defence = b.defence, speed = b.speed, maxhp = b.maxhp,
                 hit = b.hit, hitRes = b.hitRes, crit = b.crit, critRes = b.critRes
             };
-            List<RoleEquipConf> equipConfs = store.RoleTable<RoleEquipConf>();
+            List<RoleEquipConf> equipConfs = store.Table<RoleEquipConf>();
             foreach (RoleEquip e in state.extra.roleEquipList.Where(e => e.roleId == role.roleId))
             {
                 RoleEquipConf ec = equipConfs.FirstOrDefault(c => c.type == e.type && c.level == e.level);
@@ -211,7 +194,7 @@ namespace GameServer
             var bonus = new PlayerRoleAttr();
             if (team.Contains(role.roleId))
             {
-                foreach (RelationConf r in store.RoleTable<RelationConf>())
+                foreach (RelationConf r in store.Table<RelationConf>())
                 {
                     var members = new[] { r.role1, r.role2, r.role3, r.role4 };
                     if (!members.Contains(role.roleId) || members.Any(m => m != 0 && !team.Contains(m))) continue;
@@ -241,7 +224,7 @@ namespace GameServer
         /// <summary>A FuncMall row by its name ("SKILL_UP-3", "JINJIE-0"...), or null.</summary>
         public static FuncMall Price(Store store, string name)
         {
-            return store.RoleTable<FuncMall>().FirstOrDefault(f => f.name == name);
+            return store.Table<FuncMall>().FirstOrDefault(f => f.name == name);
         }
 
         public static void PayGold(PlayerState state, int gold)
@@ -273,8 +256,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gives awards: items to the pack, gold, diamonds, energy; a role (TYPE_ROLE, by its card's
-        /// item id) joins the player's roles. The packs that changed are added to changed.
+        /// Gives awards: items to the pack, the player's gold, diamonds, energy and other currencies; a
+        /// role (TYPE_ROLE, by its card's item id) joins the player's roles. The packs that changed are
+        /// added to changed, the roles to roles (when given).
         /// </summary>
         public static void Give(Store store, PlayerState state, IEnumerable<Award> awards, List<Pack> changed, List<PlayerRole> roles)
         {
@@ -286,7 +270,7 @@ namespace GameServer
                         Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == a.itemId);
                         if (pack == null)
                         {
-                            ItemBase item = store.RoleTable<ItemBase>().FirstOrDefault(i => i.id == a.itemId);
+                            ItemBase item = store.Table<ItemBase>().FirstOrDefault(i => i.id == a.itemId);
                             pack = new Pack { goodsId = a.itemId, goodsType = item == null ? 1 : item.itemType };
                             state.extra.packList.Add(pack);
                         }
@@ -302,8 +286,14 @@ namespace GameServer
                     case Award.TYPE_PLAYER_ENERGY:
                         state.player.energy += a.num;
                         break;
+                    case Award.TYPE_APPLE: state.player.apple += a.num; break;
+                    case Award.TYPE_SCORE: state.player.score += a.num; break;
+                    case Award.TYPE_BIND_DIAMOND: state.player.bindDiamond += a.num; break;
+                    case Award.TYPE_FRIENDSHIP_MEDAL: state.player.friendshipMedal += a.num; break;
+                    case Award.TYPE_PVP_MATCH_TOKEN: state.player.pvpMatchToken += a.num; break;
                     case Award.TYPE_ROLE:
-                        roles.Add(AddRole(store, state, (a.itemId - 3000) / 10));
+                        PlayerRole role = AddRole(store, state, (a.itemId - 3000) / 10);
+                        if (roles != null) roles.Add(role);
                         break;
                     default:
                         throw new ServerError(100, "award type " + a.type);

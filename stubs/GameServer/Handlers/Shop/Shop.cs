@@ -34,12 +34,6 @@ namespace GameServer
 
         public JsonData Shop { get { return Server["shop"]; } }
 
-        /// <summary>The rows of a config table, as the client reads them from the resource update.</summary>
-        public List<T> Table<T>()
-        {
-            return To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
-        }
-
         public ShopOrder NewOrder(PlayerState state, Mall mall)
         {
             lock (sync)
@@ -129,44 +123,14 @@ namespace GameServer
         public static List<Pack> Give(Store store, PlayerState state, IEnumerable<Award> awards)
         {
             var changed = new List<Pack>();
-            Player player = state.player;
-            foreach (Award a in awards)
-            {
-                switch (a.type)
-                {
-                    case Award.TYPE_ITEM:
-                        Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == a.itemId);
-                        if (pack == null)
-                        {
-                            ItemBase item = store.Table<ItemBase>().FirstOrDefault(i => i.id == a.itemId);
-                            pack = new Pack { goodsId = a.itemId, goodsType = item == null ? 0 : item.itemType };
-                            state.extra.packList.Add(pack);
-                        }
-                        pack.goodsCount += a.num;
-                        if (!changed.Contains(pack)) changed.Add(pack);
-                        break;
-                    case Award.TYPE_DIAMOND:
-                        player.diamond += a.num;
-                        break;
-                    case Award.TYPE_GOLD:
-                        player.gold += a.num;
-                        break;
-                    case Award.TYPE_PLAYER_ENERGY:
-                        player.energy += a.num;
-                        break;
-                    default:
-                        throw new ServerError(NoSuchGoods, "award type " + a.type);
-                }
-            }
+            Roles.Give(store, state, awards, changed, null);
             return changed;
         }
 
         /// <summary>Tells the client the player's new values and the packs that changed.</summary>
         public static void Tell(Session session, PlayerState state, List<Pack> packs)
         {
-            state.player.serverTime = Store.Now;
-            session.Push("PushPlayerInfo", state.player);
-            if (packs.Count > 0) session.Push("PushPackUpdate", packs);
+            Roles.Tell(session, state, packs, null);
         }
 
         public static List<Award> Awards(string text)

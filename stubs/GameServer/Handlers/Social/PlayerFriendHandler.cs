@@ -168,7 +168,7 @@ namespace GameServer
         {
             PlayerState state = Player(session);
             if (!Is(state.player.playerId, friendId, Common.Relation.Accepted)) throw new ServerError(Socials.NotFriend);
-            FuncConfig gift = Store.SocialTable<FuncConfig>().FirstOrDefault(f => f.xtype == FuncConfig.TYPE_PRESENT && f.xkey == itemId);
+            FuncConfig gift = Store.Table<FuncConfig>().FirstOrDefault(f => f.xtype == FuncConfig.TYPE_PRESENT && f.xkey == itemId);
             if (gift == null) throw new ServerError(Socials.NotAGift);
             List<ItemGiven> today = state.extra.dailyInfo.dailyPresentGiven;
             ItemGiven given = today.FirstOrDefault(g => g.itemId == itemId);
@@ -178,7 +178,7 @@ namespace GameServer
             pack.goodsCount--;
             if (given == null) today.Add(given = new ItemGiven { itemId = itemId });
             given.givenToday++;
-            ItemBase item = Store.SocialTable<ItemBase>().FirstOrDefault(i => i.id == itemId);
+            ItemBase item = Store.Table<ItemBase>().FirstOrDefault(i => i.id == itemId);
             PlayerState friend = Socials.Other(Store, friendId);
             var rules = Store.SocialRules["giftMail"];
             Socials.Send(Store, session, friend, Store.NewMail(state.player.name, (string)rules["title"],

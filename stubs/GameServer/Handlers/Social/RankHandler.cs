@@ -47,7 +47,7 @@ namespace GameServer
             PlayerRoleRank mine = null;
             for (int i = 0; i < roles.Count; i++)
             {
-                RoleConfig conf = Store.SocialTable<RoleConfig>().FirstOrDefault(c => c.id == roles[i].r.roleId);
+                RoleConfig conf = Store.Table<RoleConfig>().FirstOrDefault(c => c.id == roles[i].r.roleId);
                 var rank = new PlayerRoleRank
                 {
                     rank = i + 1, name = roles[i].p.player.name, head = roles[i].r.roleId, uid = roles[i].p.player.playerId,

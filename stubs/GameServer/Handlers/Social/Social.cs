@@ -59,12 +59,6 @@ namespace GameServer
         /// <summary>The social area's rules in server.json ("social").</summary>
         public JsonData SocialRules { get { return Server["social"]; } }
 
-        /// <summary>The rows of a config table, as the client has them.</summary>
-        public List<T> SocialTable<T>()
-        {
-            return To<List<T>>(ReadMerged(Path.Combine(DataPath, "tables"), typeof(T).Name + ".json"));
-        }
-
         private List<FriendLink> Links
         {
             get

@@ -1,0 +1,84 @@
+// The newbie guide's routes (G:NewbieGuideHandler.*): the saved guide step of the player
+// (PlayerExtra.playerGuide), which the client reads back at login to resume the guide.
+namespace GameServer
+{
+    public sealed partial class PlayerState
+    {
+        /// <summary>Set when the client reports the end of the guide's first phase.</summary>
+        public bool guidePhaseOneEnded;
+        /// <summary>Set when the client reports the end of the first scripted battle.</summary>
+        public bool guideBattleOneEnded;
+    }
+
+    public sealed partial class NewbieGuideHandler : Handler
+    {
+        /// <summary>Saves the step the guide has reached (ReqGuide.UpdateStep).</summary>
+        public bool updateStep(Session session, int bigStep, int smallStep)
+        {
+            PlayerState p = Player(session);
+            p.extra.playerGuide.bigStep = bigStep;
+            p.extra.playerGuide.smallStep = smallStep;
+            return true;
+        }
+
+        /// <summary>The guide's first phase is over (sent at step 9,0).</summary>
+        public bool phaseOneEnd(Session session)
+        {
+            PlayerState p = Player(session);
+            bool first = !p.guidePhaseOneEnded;
+            p.guidePhaseOneEnded = true;
+            return first;
+        }
+
+        /// <summary>The first scripted battle is over (NewbieStep0.Step_0_10_0).</summary>
+        public bool newbieBattleOneEnd(Session session)
+        {
+            PlayerState p = Player(session);
+            bool first = !p.guideBattleOneEnded;
+            p.guideBattleOneEnded = true;
+            return first;
+        }
+
+        /// <summary>The guide's first draw in the magic shop (step 1,3): the free normal single draw.</summary>
+        public System.Collections.Generic.List<Award> magicShopBuy1(Session session)
+        {
+            return new MagicShopHandler { Store = Store }.buy(session, MagicShop.NORMAL_ONE, MagicShop.FREE_BUY);
+        }
+
+        /// <summary>The guided combine in CompoundView: the pack's own combine of the item.</summary>
+        public bool combineTiePi(Session session, int id, int num)
+        {
+            return new PackHandler { Store = Store }.combine(session, id, num);
+        }
+
+        /// <summary>The guided pet lineup (PetPreFightView): saved as the pets' own lineup.</summary>
+        public bool firstSavePetBattleArray(Session session, System.Collections.Generic.List<int> pids)
+        {
+            return new PetHandler { Store = Store }.saveBattleArray(session, pids);
+        }
+
+        /// <summary>The guided first pet battle (GateSlectView): the gate's own fight.</summary>
+        public BattlePosInfo firstPetBattle(Session session, int gateId, int mode, long friendId, int npcPetId)
+        {
+            return new BattleCareerHandler { Store = Store }.startFight(session, gateId, mode, friendId, npcPetId);
+        }
+
+        /// <summary>The guided furniture upgrade (UpgradeFurnitureView): the house's own upgrade.</summary>
+        public DollHouseItem upHouseItemLevel(Session session, int itemId, System.Collections.Generic.List<int> consumeList)
+        {
+            return new DollHouseHandler { Store = Store }.upLevel(session, itemId, consumeList);
+        }
+
+        /// <summary>The GM's house in the friends' list (FriendHouseInfo.GmId), as another player's houses.</summary>
+        public object[] queryGmHouse(Session session)
+        {
+            return new DollHouseHandler { Store = Store }.queryOthersHouses(session, FriendHouseInfo.GmId);
+        }
+
+        /// <summary>The guide's second draw (step 2,0): the free premium single draw.</summary>
+        public System.Collections.Generic.List<Award> magicShopBuy2(Session session)
+        {
+            return new MagicShopHandler { Store = Store }.buy(session, MagicShop.PREMIUM_ONE, MagicShop.FREE_BUY);
+        }
+    }
+}

@@ -1,0 +1,201 @@
+using ConsolePlayer;
+using GameServer;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DollHouseTests
+    {
+        [Fact]
+        public void TheOwnHouseShowsItsCountsItsRubbishAndItsRules()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                string screen = game.EnterHouse("dh01");
+                // One room of the first address: 2 dolls and 8 pieces at most (HouseAddressConfig), 3 helps a day.
+                Assert.Contains("label_loliCnt [label \"0/2\"]\n        label_furnitureCnt [label \"0/8\"]\n        label_helpCnt [label \"3/3\"]", screen);
+                // The three events of its house stand in the slots of the scene (MangerPos).
+                Assert.Contains("  ljPos0\n    1001\n", screen);
+                Assert.Contains("  ljPos4\n    1002\n", screen);
+                Assert.Contains("  ljPos2\n    1003\n", screen);
+                game.HousePress("OnClickRule");
+                game.WaitFor("Prefab_Rule(Clone)");
+            }
+        }
+
+        [Fact]
+        public void StoppingTheFarmEarlyCostsDiamondsForTheTimeLeftAndNeedsThem()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh01");
+                PlayerState state = servers.PlayerOf("dh01");
+                int diamonds = state.player.diamond;
+                // The tree farms for 240 minutes; each started 10 minutes left costs a diamond.
+                game.WaitFor("Tree_Tree");
+                game.HousePress("OnClickGetCoinButton");
+                game.WaitFor("是否花费24钻石,立即领取金币?");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("减免CD时间成功,可以收获摇钱树!!!");
+                Assert.Equal(diamonds - 24, state.player.diamond);
+                Assert.Equal(DollHouses.TreeRipe, state.doll.treeState);
+            }
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                // 10 diamonds are too few: the game offers to charge instead.
+                game.EnterHouse("dh03");
+                game.WaitFor("Tree_Tree");
+                game.HousePress("OnClickGetCoinButton");
+                game.WaitFor("钻石不足");
+                Assert.Equal(10, servers.PlayerOf("dh03").player.diamond);
+            }
+        }
+
+        [Fact]
+        public void AFriendsHouseOpensFromTheFriendListWithItsFurniture()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh01");
+                game.HousePress("OnClickFriendButton");
+                // The GM's house comes first, then the friends by face: 樱桃 (300), 琴音 (180).
+                string screen = game.WaitFor("label_name [label \"琴音\"]");
+                Assert.True(screen.IndexOf("GM姐姐") < screen.IndexOf("樱桃") && screen.IndexOf("樱桃") < screen.IndexOf("琴音"));
+                game.Run("send grid_friend/item_friend(Clone)#2 OnClickGoFriendsHome");
+                screen = game.WaitFor("樱桃的娃娃屋", 40);
+                // Her three pieces, the rocking chair counted again for its seat (DollHouseInfo.InitLoliOrOtherCnt).
+                Assert.Contains("label_furnitureCnt [label \"4/8\"]", screen);
+            }
+        }
+
+        [Fact]
+        public void TheFaceScreenListsTheFaceOfEachPieceAndTheSetRewardIsClaimedOnce()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh01");
+                game.HousePress("OnclickFaceButton");
+                string screen = game.WaitFor("label_totalFace [label \"120\"]");
+                // A piece's face grows with its quality and level (FuncMall RARE_START_FACE, RARE_INCREASE_FACE).
+                Assert.Contains("label_name [label \"公主床\"]\n            label_addFace [label \"64\"]\n            label_level [label \"3\"]", screen);
+                Assert.Contains("label_name [label \"绿萝盆栽\"]\n            label_addFace [label \"12\"]\n            label_level [label \"1\"]", screen);
+                game.Run("send Prefab_StaticTop(Clone) TurnBack");
+                game.WaitFor(DollHouseFlows.House);
+
+                // The first set (sofa, table and plant) is complete: its reward is 50 diamonds and 5000 gold.
+                PlayerState state = servers.PlayerOf("dh01");
+                int diamonds = state.player.diamond, gold = state.player.gold;
+                game.HousePress("OnClickCollFur");
+                game.WaitFor("label_name [label \"一楼·客厅\"]");
+                game.Run("send Prefab_CollFurnCards(Clone) OnClickGetButton");
+                game.WaitFor("Prefab_Messager_Item(Clone)");
+                Assert.Equal(diamonds + 50, state.player.diamond);
+                Assert.Equal(gold + 5000, state.player.gold);
+                Assert.Equal(1, state.extra.lastingInfo.houseCollectReceive);
+            }
+        }
+
+        [Fact]
+        public void TheNextHouseIsBoughtWithDiamondsAndEntered()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh01");
+                game.HousePress("OnClickUpgradeButton");
+                string screen = game.WaitFor("label_title [label \"花园洋房\"]");
+                Assert.Contains("label_price [label \"300\"]", screen);
+                game.Run("send Prefab_BuyDollHouse(Clone) OnClickUpgradeButton");
+                game.WaitFor("升级娃娃屋会清空房间里的家私，需要重新摆放?");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                // The garden house: its three rooms hold only their wallpaper and floor, with room for 20 pieces.
+                screen = game.WaitFor("label_furnitureCnt [label \"6/20\"]", 60);
+                Assert.Contains("label_loliCnt [label \"0/4\"]", screen);
+                Assert.Equal(200, servers.PlayerOf("dh01").player.diamond);
+                Assert.Equal(3, servers.PlayerOf("dh01").extra.dollHouseList.Count);
+            }
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh03");
+                game.HousePress("OnClickUpgradeButton");
+                game.WaitFor("label_title [label \"花园洋房\"]");
+                game.Run("send Prefab_BuyDollHouse(Clone) OnClickUpgradeButton");
+                game.WaitFor("是否确定购买钻石升级娃娃屋 ?");
+                Assert.Equal(1, servers.PlayerOf("dh03").extra.dollHouseList[0].addressId);
+            }
+        }
+
+        [Fact]
+        public void AHouseCardOfTheNextHouseMovesThePlayerThereAndOnlyThatOne()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("dh01");
+                game.Press("OnClick_Pack");
+                game.WaitFor("Prefab_Props(Clone)", 30);
+                // The castle's card (the best item, shown first), before the garden house's: the bag's own message, no request.
+                game.WaitFor("label_propName [label \"城堡名片\"]", 30);
+                game.Run("tap Prefab_Props(Clone)/buttonList0");
+                game.WaitFor("娃娃名片使用顺序不对，请使用等级低的名片!!!", 30);
+                game.Run("tap Prefab_Props(Clone)/grid/item(Clone)#2");
+                game.WaitFor("label_propName [label \"洋房名片\"]", 30);
+                game.Run("tap Prefab_Props(Clone)/buttonList0");
+                game.WaitFor("label_button [label \"去娃娃屋\"]", 30);
+                PlayerState state = servers.PlayerOf("dh01");
+                Assert.Equal(2, state.extra.dollHouseList[0].addressId);
+                Assert.Equal(0, DollHouses.Count(state, 40020));
+                Assert.Equal(1, DollHouses.Count(state, 40030));
+                Assert.Equal(500, state.player.diamond);
+                game.Run("send Prefab_BuyDollHouse(Clone) OnClickUpgradeButton");
+                game.WaitFor("label_furnitureCnt [label \"6/20\"]", 60);
+            }
+        }
+
+        [Fact]
+        public void WateringAFriendsTreeGivesItsAwardOnceADay()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.VisitCherry();
+                // The watering award (server rules: 1 of item 12); her tree gets 30 exp.
+                game.HousePress("RequestWatering");
+                game.TakeAwards("1");
+                Assert.Equal(180, servers.PlayerOf("dh02").doll.treeExp);
+                game.HousePress("RequestWatering");
+                game.WaitFor("今天已经给这棵摇钱树浇过水了");
+                Assert.Equal(1, servers.PlayerOf("dh02").doll.wateredBy);
+            }
+        }
+
+        [Fact]
+        public void TheMailboxLogTellsOfTheWateringAndOfNoHelpYet()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.VisitCherry();
+                    game.HousePress("RequestWatering");
+                    game.TakeAwards("1");
+                }
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.EnterHouse("dh01");
+                    game.Run("touch mailbox");
+                    game.WaitFor("label_desc [label \"[2F2117FF]你为好友[a36e1eFF]樱桃[2F2117FF]的摇钱树浇水成功，获得[a36e1eFF]1[2F2117FF]友情勋章\"]", 40);
+                    // No friend has helped her yet: the tab's own words.
+                    game.Run("tap Prefab_Log(Clone)/toggleList1");
+                    game.WaitFor("label_non [label \"还木有好友帮你打扫，快去邀请吧\"]");
+                }
+            }
+        }
+    }
+}
