@@ -150,8 +150,8 @@ namespace Game.Tests
                 game.WaitFor("label_button [label \"去娃娃屋\"]", 30);
                 PlayerState state = servers.PlayerOf("dh01");
                 Assert.Equal(2, state.extra.dollHouseList[0].addressId);
-                Assert.Equal(0, DollHouses.Count(state, 40020));
-                Assert.Equal(1, DollHouses.Count(state, 40030));
+                Assert.Equal(0, Roles.Count(state, 40020));
+                Assert.Equal(1, Roles.Count(state, 40030));
                 Assert.Equal(500, state.player.diamond);
                 game.Run("send Prefab_BuyDollHouse(Clone) OnClickUpgradeButton");
                 game.WaitFor("label_furnitureCnt [label \"6/20\"]", 60);

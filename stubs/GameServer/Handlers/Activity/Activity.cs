@@ -45,9 +45,6 @@ namespace GameServer
         public const int NotReached = 45001;
         public const int AlreadyTaken = 45002;
         public const int NoSuchAward = 45003;
-        public const int NotEnoughDiamond = 10009;
-        public const int NotEnoughGold = 10007;
-        public const int NotEnoughItems = 20003;
 
         public static readonly Random Random = new Random();
 
@@ -56,18 +53,6 @@ namespace GameServer
         public static DateTime Local(long ms)
         {
             return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ms).ToLocalTime();
-        }
-
-        public static void PayDiamond(PlayerState state, int amount)
-        {
-            if (state.player.diamond < amount) throw new ServerError(NotEnoughDiamond);
-            state.player.diamond -= amount;
-        }
-
-        public static void PayGold(PlayerState state, int amount)
-        {
-            if (state.player.gold < amount) throw new ServerError(NotEnoughGold);
-            state.player.gold -= amount;
         }
 
         /// <summary>Gives awards to the player and the pack, and tells the client what changed.</summary>
@@ -82,15 +67,6 @@ namespace GameServer
         public static void Tell(Session session, PlayerState state, List<Pack> packs)
         {
             Roles.Tell(session, state, packs, null);
-        }
-
-        /// <summary>Takes items from the pack, or refuses with "not enough items".</summary>
-        public static Pack Take(PlayerState state, int itemId, int count)
-        {
-            Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
-            if (pack == null || pack.goodsCount < count) throw new ServerError(NotEnoughItems);
-            pack.goodsCount -= count;
-            return pack;
         }
 
         public static List<Award> Times(List<Award> awards, int times)

@@ -83,7 +83,7 @@ namespace GameServer
             {
                 FullActivityInfo info = Info(state);
                 if (info.baughtFund) throw new ServerError(Activities.AlreadyTaken);
-                Activities.PayDiamond(state, (int)Store.Activity["fundPrice"]);
+                Roles.PayDiamond(state, (int)Store.Activity["fundPrice"]);
                 info.totalCost += (int)Store.Activity["fundPrice"];
                 info.baughtFund = true;
                 lock (Store) Store.fundBuyers++;
@@ -214,9 +214,9 @@ namespace GameServer
                 var changed = new List<Pack>();
                 foreach (Award cost in GoodsAttribute.stringToAwardList(c.lootInfo))
                 {
-                    if (cost.type == Award.TYPE_GOLD) Activities.PayGold(state, cost.num);
-                    else if (cost.type == Award.TYPE_DIAMOND) Activities.PayDiamond(state, cost.num);
-                    else changed.Add(Activities.Take(state, cost.itemId, cost.num));
+                    if (cost.type == Award.TYPE_GOLD) Roles.PayGold(state, cost.num);
+                    else if (cost.type == Award.TYPE_DIAMOND) Roles.PayDiamond(state, cost.num);
+                    else Roles.Take(state, cost.itemId, cost.num, changed);
                 }
                 done[step] = times + 1;
                 info.receiveExchange = string.Join(";", done.Select(d => d.Key + "," + d.Value));
@@ -335,7 +335,7 @@ namespace GameServer
                 ActivityInfo before = Draws(state, type);
                 if (!before.canDraw) throw new ServerError(Activities.AlreadyTaken);
                 List<int> left = Enumerable.Range(0, before.pool.Count).Where(i => type != 1 || !state.drawnFromPool1.Contains(i)).ToList();
-                Activities.PayDiamond(state, state.player.vipLevel > 0 ? before.vipPrice : before.price);
+                Roles.PayDiamond(state, state.player.vipLevel > 0 ? before.vipPrice : before.price);
                 state.extra.fullActivityInfo.totalCost += state.player.vipLevel > 0 ? before.vipPrice : before.price;
                 int index = left[Activities.Random.Next(left.Count)];
                 Award prize = before.pool[index];

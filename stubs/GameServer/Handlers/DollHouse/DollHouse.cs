@@ -267,21 +267,6 @@ namespace GameServer
             return new DollHouseItem { itemId = itemId, z = addressId, slotInfo = new List<int>(), slotPose = new List<int>() };
         }
 
-        public static int Count(PlayerState state, int itemId)
-        {
-            Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
-            return pack == null ? 0 : pack.goodsCount;
-        }
-
-        public static Pack Take(PlayerState state, int itemId, int count, List<Pack> changed)
-        {
-            Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
-            if (pack == null || pack.goodsCount < count) throw new ServerError(NotEnoughItems);
-            pack.goodsCount -= count;
-            if (!changed.Contains(pack)) changed.Add(pack);
-            return pack;
-        }
-
         /// <summary>Gives awards: items to the pack, gold, diamonds, friendship medals; the packs that changed are added to changed.</summary>
         public static void Give(Store store, PlayerState state, IEnumerable<Award> awards, List<Pack> changed)
         {

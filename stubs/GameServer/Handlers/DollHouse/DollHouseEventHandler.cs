@@ -145,7 +145,7 @@ namespace GameServer
                 levelExp = level.exp, gold = level.gold, nextLevelGold = next == null ? level.gold : next.gold, state = d.treeState,
                 farmLastTime = d.treeState == DollHouses.TreeFarming ? (int)Math.Max(0, (d.farmEnd - Store.Now) / 1000) : 0,
                 helpCount = d.watered, maxHelpCount = (int)rules["maxWater"], helpedCount = d.wateredBy, maxHelpedCount = (int)rules["maxWatered"],
-                muckNum = DollHouses.Count(owner, (int)rules["muckItem"]), muckExp = (int)rules["muckExp"], modelId = level.modelId
+                muckNum = Roles.Count(owner, (int)rules["muckItem"]), muckExp = (int)rules["muckExp"], modelId = level.modelId
             };
         }
 
@@ -287,7 +287,7 @@ namespace GameServer
                 DollState d = Store.Doll(me);
                 var rules = Store.DollRules["tree"];
                 var changed = new List<Pack>();
-                DollHouses.Take(me, (int)rules["muckItem"], num, changed);
+                Roles.Take(me, (int)rules["muckItem"], num, changed);
                 if (Grow(d, num * (int)rules["muckExp"])) DollHouses.Log(d, true, 4, me, me, new List<Award>(), new List<Award>(), "level:" + d.treeLevel);
                 DollHouses.Tell(session, me, changed);
                 return Tree(me);

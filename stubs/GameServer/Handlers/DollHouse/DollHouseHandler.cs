@@ -119,11 +119,11 @@ namespace GameServer
                 }
                 foreach (IGrouping<int, int> g in consumeList.GroupBy(c => c))
                 {
-                    if (DollHouses.Count(state, g.Key) < g.Count()) throw new ServerError(DollHouses.NotEnoughItems);
+                    if (Roles.Count(state, g.Key) < g.Count()) throw new ServerError(DollHouses.NotEnoughItems);
                 }
                 if (state.player.gold < gold) throw new ServerError(DollHouses.NotEnoughGold);
                 var changed = new List<Pack>();
-                foreach (int card in consumeList) DollHouses.Take(state, card, 1, changed);
+                foreach (int card in consumeList) Roles.Take(state, card, 1, changed);
                 state.player.gold -= gold;
                 int before = piece.level;
                 piece.exp += exp;
@@ -176,7 +176,7 @@ namespace GameServer
                 int current = state.extra.dollHouseList[0].addressId;
                 if (addressId != current + 1 || !Store.Table<HouseAddressConfig>().Any(a => a.addressId == addressId)) throw new ServerError(DollHouses.WrongCard);
                 var changed = new List<Pack>();
-                DollHouses.Take(state, itemId, 1, changed);
+                Roles.Take(state, itemId, 1, changed);
                 state.extra.dollHouseList = DollHouses.NewHouses(Store, state, addressId);
                 DollHouses.Tell(session, state, changed);
                 return state.extra.dollHouseList;

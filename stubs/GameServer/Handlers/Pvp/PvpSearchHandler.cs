@@ -19,8 +19,8 @@ namespace GameServer
             found.isOpen = Store.Table<Combine>().Any(c => c.canRob && c.baseInfo.Any(a => a.itemId == goodsId));
             if (found.isOpen)
             {
-                found.found = Store.AllPlayers().Where(p => p != state && Holds(p, goodsId) > 0)
-                    .OrderByDescending(p => Holds(p, goodsId)).ThenBy(p => p.player.playerId)
+                found.found = Store.AllPlayers().Where(p => p != state && Roles.Count(p, goodsId) > 0)
+                    .OrderByDescending(p => Roles.Count(p, goodsId)).ThenBy(p => p.player.playerId)
                     .Take(PvpSearch.SEARCH_NUM_MAX).Select(p => p.player.playerId).ToList();
             }
             state.robSearch = found;
@@ -33,12 +33,6 @@ namespace GameServer
             PlayerState state = Player(session);
             if (state.robSearch == null) state.robSearch = new RobSearch();
             return new object[] { state.robSearch.isOpen, Search(state) };
-        }
-
-        public static int Holds(PlayerState p, int goodsId)
-        {
-            Pack pack = p.extra.packList.FirstOrDefault(x => x.goodsId == goodsId);
-            return pack == null ? 0 : pack.goodsCount;
         }
 
         private PvpSearch Search(PlayerState state)
@@ -70,7 +64,7 @@ namespace GameServer
             if (s == null || !s.found.Contains(defendId)) throw new ServerError(Socials.NoSuchPlayer);
             CheckTries(state);
             PlayerState defender = Socials.Other(Store, defendId);
-            if (PvpSearchHandler.Holds(defender, s.goodsId) == 0) return new object[] { false, null };
+            if (Roles.Count(defender, s.goodsId) == 0) return new object[] { false, null };
             state.robFight = Pvps.NewFight(Store, state, defender);
             state.robFight.goodsId = s.goodsId;
             return new object[] { true, Pvps.PosInfo(state.robFight) };
@@ -117,9 +111,9 @@ namespace GameServer
             BattleField field = Pvps.Fight(Store, state, fight);
             bool win = field.result.leftWin;
             var packs = new List<Pack>();
-            if (win && fight.goodsId != 0 && PvpSearchHandler.Holds(enemy, fight.goodsId) > 0)
+            if (win && fight.goodsId != 0 && Roles.Count(enemy, fight.goodsId) > 0)
             {
-                Shop.Take(enemy, fight.goodsId, 1);
+                Roles.Take(enemy, fight.goodsId, 1, null);
                 var award = new Award { type = Award.TYPE_ITEM, itemId = fight.goodsId, num = 1 };
                 field.result.list.Add(award);
                 packs = Shop.Give(Store, state, new[] { award });

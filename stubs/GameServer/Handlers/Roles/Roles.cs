@@ -245,13 +245,16 @@ namespace GameServer
             return pack == null ? 0 : pack.goodsCount;
         }
 
-        /// <summary>Takes items from the pack; the pack is kept at 0, so that the client's copy is told.</summary>
+        /// <summary>
+        /// Takes items from the pack, or refuses with "not enough items"; the pack is kept at 0, so that
+        /// the client's copy is told. The pack is added to changed (when given).
+        /// </summary>
         public static Pack Take(PlayerState state, int itemId, int count, List<Pack> changed)
         {
             Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
             if (pack == null || pack.goodsCount < count) throw new ServerError(NotEnoughItems, itemId.ToString());
             pack.goodsCount -= count;
-            if (!changed.Contains(pack)) changed.Add(pack);
+            if (changed != null && !changed.Contains(pack)) changed.Add(pack);
             return pack;
         }
 

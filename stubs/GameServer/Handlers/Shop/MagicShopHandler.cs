@@ -18,12 +18,6 @@ namespace GameServer
 
         private JsonData Conf { get { return Store.Shop["magicShop"]; } }
 
-        private static int Count(PlayerState state, int itemId)
-        {
-            Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
-            return pack == null ? 0 : pack.goodsCount;
-        }
-
         public MagicShop queryMagicShop(Session session)
         {
             PlayerState state = Player(session);
@@ -34,8 +28,8 @@ namespace GameServer
                 normalTimes = state.extra.dailyInfo.normalOneNum,
                 normalTotal = MagicShop.NORMAL_ONE_MAX_TIMES,
                 premiumCountdown = Math.Max(0, state.extra.lastingInfo.premiumOneFreeTime - now),
-                normalExchange = Count(state, NormalTicket),
-                premiumExchange = Count(state, PremiumTicket)
+                normalExchange = Roles.Count(state, NormalTicket),
+                premiumExchange = Roles.Count(state, PremiumTicket)
             };
         }
 
@@ -73,7 +67,7 @@ namespace GameServer
                         break;
                     case MagicShop.EXCHANGE_BUY:
                         if (!ten) throw new ServerError(Shop.NoSuchGoods, "draw " + type);
-                        Shop.Take(state, premium ? PremiumTicket : NormalTicket, 1);
+                        Roles.Take(state, premium ? PremiumTicket : NormalTicket, 1, null);
                         break;
                     default:
                         int price = new[] { 0, MagicShop.NORMAL_ONE_PRICE, MagicShop.NORMAL_TEN_PRICE, MagicShop.PREMIUM_ONE_PRICE, MagicShop.PREMIUM_TEN_PRICE }[type];

@@ -94,29 +94,17 @@ namespace GameServer
         /// <summary>Takes a cost from the player, or refuses it with the code the client knows for too little.</summary>
         public static void Pay(PlayerState state, int costType, int amount)
         {
-            Player player = state.player;
             switch (costType)
             {
                 case MallConst.COST_TYPE_DIAMOND:
-                    if (player.diamond < amount) throw new ServerError(NotEnoughDiamond);
-                    player.diamond -= amount;
+                    Roles.PayDiamond(state, amount);
                     break;
                 case MallConst.COST_TYPE_GOLD:
-                    if (player.gold < amount) throw new ServerError(NotEnoughGold);
-                    player.gold -= amount;
+                    Roles.PayGold(state, amount);
                     break;
                 default:
                     throw new ServerError(NoSuchGoods, "cost type " + costType);
             }
-        }
-
-        /// <summary>Takes items from the pack, or refuses with "not enough items".</summary>
-        public static Pack Take(PlayerState state, int itemId, int count)
-        {
-            Pack pack = state.extra.packList.FirstOrDefault(p => p.goodsId == itemId);
-            if (pack == null || pack.goodsCount < count) throw new ServerError(NotEnoughItems);
-            pack.goodsCount -= count;
-            return pack;
         }
 
         /// <summary>Gives awards to the player and the pack; the packs that changed are returned.</summary>
