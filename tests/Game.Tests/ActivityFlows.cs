@@ -26,6 +26,8 @@ namespace Game.Tests
             game.EnterHome(account);
             game.Press("ClickActivityCenter");
             game.WaitFor("TabName_Label [label \"" + tab + "\"]", 30);
+            // The tabs show before the activities' data arrives; the first tab opens with it.
+            game.WaitUntil(screen => game.Log.Contains("id is "), 30, "the activities' data did not arrive");
             game.Run("tap " + tab);
             return game.Run("show");
         }
