@@ -42,6 +42,7 @@ namespace Game.Tests
         {
             using (Servers servers = TestServers.Start())
             {
+                PlayerState player = Player(servers, "guide01");
                 using (var game = new GameSession("wds", servers.HostUrl))
                 {
                     // guide01 saved step 1,1, a key step: the guide resumes there on the main screen.
@@ -49,7 +50,7 @@ namespace Game.Tests
                     game.WaitFor("这里是你的主界面，点击任意处继续", 30);
                     game.Run("tap bgBoxColl");
                     game.WaitFor("点击魔法屋，召唤新的伙伴");
-                    Assert.Equal(1, Player(servers, "guide01").extra.playerGuide.smallStep);
+                    Assert.Equal(1, player.extra.playerGuide.smallStep);
                     // A step with a target takes only the finger's click.
                     game.Run("tap bgBoxColl");
                     game.Run("wait 1");
@@ -57,20 +58,46 @@ namespace Game.Tests
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("Prefab_TenLuckyDraw(Clone)");
                     game.WaitFor("点击召唤一次");
-                    Assert.Equal(2, Player(servers, "guide01").extra.playerGuide.smallStep);
-                    // The guided draw (magicShopBuy1) is the shop's free draw.
+                    Assert.Equal(2, player.extra.playerGuide.smallStep);
+                    // The guided draws (magicShopBuy1, magicShopBuy2) are the shop's free draws, each bringing a new partner.
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("恭喜获得新伙伴，点击返回");
-                    Assert.Equal(1, Player(servers, "guide01").extra.dailyInfo.normalOneNum);
-                    Assert.Equal(3, Player(servers, "guide01").extra.playerGuide.smallStep);
+                    Assert.Equal(1, player.extra.dailyInfo.normalOneNum);
+                    Assert.Equal(3, player.extra.playerGuide.smallStep);
+                    PartnerShown(game, 1);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击离开");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击高级召唤");
+                    game.Run("tap fingerBoxColl");
+                    PartnerShown(game, 2);
+                    Assert.Contains(player.extra.fighters, r => r.roleId == 11);
+                    Assert.Contains(player.extra.fighters, r => r.roleId == 12);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击离开");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击返回箭头回到主界面");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击开始战斗，让新伙伴上阵");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("把新伙伴拖到阵位上");
+                    game.WaitFor("Prefab_preFight(Clone)");
+                    Assert.Equal(2, player.extra.playerGuide.bigStep);
+                    Assert.Equal(3, player.extra.playerGuide.smallStep);
                 }
-                // Step 1,3 is not a key step: after a restart the guide goes back to its group's key step.
+                // After a restart the guide resumes at the saved step on the main screen.
                 using (var game = new GameSession("wds", servers.HostUrl))
                 {
                     game.EnterMain("guide01", "123456");
-                    game.WaitFor("这里是你的主界面，点击任意处继续", 30);
+                    game.WaitFor("点击开始战斗，让新伙伴上阵", 30);
                 }
             }
+        }
+
+        /// <summary>Waits until the partner's screen has handed itself to the guide (Shift2Over) for the nth time.</summary>
+        private static void PartnerShown(GameSession game, int times)
+        {
+            game.WaitUntil(screen => game.Log.Split(new[] { "isshowOver:" }, System.StringSplitOptions.None).Length > times, 30, "the new partner was not shown");
         }
     }
 }

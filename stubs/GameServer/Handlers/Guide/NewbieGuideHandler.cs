@@ -39,10 +39,18 @@ namespace GameServer
             return first;
         }
 
-        /// <summary>The guide's first draw in the magic shop (step 1,3): the free normal single draw.</summary>
+        /// <summary>
+        /// The guide's first draw in the magic shop (step 1,3): the free normal single draw, whose
+        /// prize is the new partner that server.json's "guide" sets.
+        /// </summary>
         public System.Collections.Generic.List<Award> magicShopBuy1(Session session)
         {
-            return new MagicShopHandler { Store = Store }.buy(session, MagicShop.NORMAL_ONE, MagicShop.FREE_BUY);
+            return new MagicShopHandler { Store = Store }.Draw(session, MagicShop.NORMAL_ONE, MagicShop.FREE_BUY, Prize("magicShopBuy1"));
+        }
+
+        private System.Collections.Generic.List<Award> Prize(string draw)
+        {
+            return Store.To<System.Collections.Generic.List<Award>>(Store.Server["guide"][draw]);
         }
 
         /// <summary>The guided combine in CompoundView: the pack's own combine of the item.</summary>
@@ -75,10 +83,10 @@ namespace GameServer
             return new DollHouseHandler { Store = Store }.queryOthersHouses(session, FriendHouseInfo.GmId);
         }
 
-        /// <summary>The guide's second draw (step 2,0): the free premium single draw.</summary>
+        /// <summary>The guide's second draw (step 2,0): the free premium single draw, with its set prize.</summary>
         public System.Collections.Generic.List<Award> magicShopBuy2(Session session)
         {
-            return new MagicShopHandler { Store = Store }.buy(session, MagicShop.PREMIUM_ONE, MagicShop.FREE_BUY);
+            return new MagicShopHandler { Store = Store }.Draw(session, MagicShop.PREMIUM_ONE, MagicShop.FREE_BUY, Prize("magicShopBuy2"));
         }
     }
 }

@@ -40,6 +40,12 @@ namespace GameServer
         /// </summary>
         public List<Award> buy(Session session, int type, int buyWay)
         {
+            return Draw(session, type, buyWay, null);
+        }
+
+        /// <summary>A draw as buy makes it; a prize given (the guide's draws) takes the pools' place.</summary>
+        public List<Award> Draw(Session session, int type, int buyWay, List<Award> prize)
+        {
             PlayerState state = Player(session);
             if (type < MagicShop.NORMAL_ONE || type > MagicShop.PREMIUM_TEN) throw new ServerError(Shop.NoSuchGoods, "draw " + type);
             bool premium = type >= MagicShop.PREMIUM_ONE;
@@ -77,7 +83,8 @@ namespace GameServer
                 List<Award> pool = Store.To<List<Award>>(Conf[premium ? "premium" : "normal"]);
                 List<int> weights = Store.To<List<int>>(Conf[premium ? "premiumWeights" : "normalWeights"]);
                 var awards = new List<Award>();
-                for (int i = 0; i < (ten ? 10 : 1); i++)
+                if (prize != null) awards.AddRange(prize);
+                else for (int i = 0; i < (ten ? 10 : 1); i++)
                 {
                     int roll = random.Next(weights.Sum());
                     int k = 0;
@@ -85,9 +92,11 @@ namespace GameServer
                     awards.Add(new Award { type = pool[k].type, itemId = pool[k].itemId, num = pool[k].num });
                 }
                 if (premium) lasting.drawTimes += awards.Count;
-                List<Pack> packs = Shop.Give(Store, state, awards);
+                var packs = new List<Pack>();
+                var roles = new List<PlayerRole>();
+                Roles.Give(Store, state, awards, packs, roles);
                 if (buyWay == MagicShop.EXCHANGE_BUY) packs.Add(state.extra.packList.First(p => p.goodsId == (premium ? PremiumTicket : NormalTicket)));
-                Shop.Tell(session, state, packs);
+                Roles.Tell(session, state, packs, roles);
                 session.Push("PushDailyInfo", daily);
                 session.Push("PushLastingInfo", lasting);
                 return awards;
