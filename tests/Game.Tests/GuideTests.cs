@@ -99,5 +99,59 @@ namespace Game.Tests
         {
             game.WaitUntil(screen => game.Log.Split(new[] { "isshowOver:" }, System.StringSplitOptions.None).Length > times, 30, "the new partner was not shown");
         }
+
+        [Fact]
+        public void TheArenasGuideRunsItsOwnRoutesTheFirstTimeTheArenaIsOpened()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerState player = Player(servers, "guide02");
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.OpenChallenges("guide02");
+                    game.WaitFor("在这里可以挑战其他玩家");
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击竞技场");
+                    game.Run("tap fingerBoxColl");
+                    // The guide's arena (arenaView) and its fight (arenaFight) against the first opponent listed.
+                    game.WaitFor("点击挑战排名最前的对手");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(BattleFlows.Victory) || s.Contains(BattleFlows.Fail), 240);
+                    Assert.NotNull(player.arenaFight);
+                    Assert.Equal(1, player.extra.dailyInfo.dailyArenaInfo.count);
+                    game.WaitFor("点击查看战斗数据", 30);
+                    game.Run("tap fingerBoxColl");
+                    // Back from the battle's scene, the arena shows again with the guide's next step.
+                    game.WaitUntil(s => s.Contains(PvpFlows.Arena) && BattleFlows.Label(s, PvpFlows.Arena + "/label_MyRankNum") != string.Empty, 60);
+                    game.WaitFor("点击查看排名奖励", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("排名越高，奖励越多");
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击关闭奖励");
+                    game.Run("tap fingerBoxColl");
+                    // With 200 arena points or more the guide goes on to the arena's shop.
+                    game.WaitFor("再次点击竞技场");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("竞技场积分可以兑换物品");
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击兑换");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击购买");
+                    int score = player.player.score;
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击确定");
+                    game.Run("tap fingerBoxColl");
+                    // Bought; the arena's own guide is saved in its own field, and the main guide's step stays.
+                    game.WaitUntil(s => player.player.score < score && player.extra.playerGuide.arena == 23, 30, "nothing was bought, or the step was not saved");
+                    Assert.Equal(99, player.extra.playerGuide.bigStep);
+                }
+                // After a restart the arena's guide resumes at the key step of the part it had reached.
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.OpenChallenges("guide02");
+                    game.WaitFor("再次点击竞技场");
+                }
+            }
+        }
     }
 }

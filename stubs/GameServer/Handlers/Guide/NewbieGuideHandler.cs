@@ -12,13 +12,43 @@ namespace GameServer
 
     public sealed partial class NewbieGuideHandler : Handler
     {
-        /// <summary>Saves the step the guide has reached (ReqGuide.UpdateStep).</summary>
+        /// <summary>
+        /// Saves the step the guide has reached (ReqGuide.UpdateStep): a function's own guide (the
+        /// big steps PlayerGuide.BIG_* name) in its own field, the main guide in bigStep and smallStep.
+        /// </summary>
         public bool updateStep(Session session, int bigStep, int smallStep)
         {
-            PlayerState p = Player(session);
-            p.extra.playerGuide.bigStep = bigStep;
-            p.extra.playerGuide.smallStep = smallStep;
+            PlayerGuide g = Player(session).extra.playerGuide;
+            switch (bigStep)
+            {
+                case PlayerGuide.BIG_RADAR: g.radar = smallStep; break;
+                case PlayerGuide.BIG_COMBINE: g.combine = smallStep; break;
+                case PlayerGuide.BIG_ARENA: g.arena = smallStep; break;
+                case PlayerGuide.BIG_DOLLHOUSE: g.dollhouse = smallStep; break;
+                case PlayerGuide.BIG_HOUSEITEM: g.houseItem = smallStep; break;
+                case PlayerGuide.BIG_EXPFB: g.expFb = smallStep; break;
+                case PlayerGuide.BIG_GOLDFB: g.goldFb = smallStep; break;
+                case PlayerGuide.BIG_STARFB: g.starFb = smallStep; break;
+                case PlayerGuide.BIG_RELATION: g.relation = smallStep; break;
+                default:
+                    g.bigStep = bigStep;
+                    g.smallStep = smallStep;
+                    break;
+            }
             return true;
+        }
+
+        /// <summary>The arena in the arena's guide (step 26,1): the arena's own screen.</summary>
+        public object[] arenaView(Session session)
+        {
+            return new BattleArenaHandler { Store = Store }.indexView(session);
+        }
+
+        /// <summary>The guided arena fight (step 26,2): a fight against the first opponent the arena lists.</summary>
+        public BattlePosInfo arenaFight(Session session)
+        {
+            var arena = new BattleArenaHandler { Store = Store };
+            return arena.startFight(session, arena.search(session)[0].playerId);
         }
 
         /// <summary>The guide's first phase is over (sent at step 9,0).</summary>
