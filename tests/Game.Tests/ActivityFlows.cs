@@ -62,5 +62,25 @@ namespace Game.Tests
                 game.Run("wait 0.3");
             }
         }
+
+        /// <summary>The lines of the show tree under the object at that place ("gateItem(Clone)#2": the second of that name).</summary>
+        public static string Section(string screen, string item)
+        {
+            string[] parts = item.Split('#');
+            string[] lines = screen.Split('\n');
+            int seen = 0, depth = -1;
+            var section = new System.Text.StringBuilder();
+            foreach (string line in lines)
+            {
+                int d = line.Length - line.TrimStart(' ').Length;
+                if (depth >= 0)
+                {
+                    if (d <= depth) break;
+                    section.AppendLine(line);
+                }
+                else if ((line.Trim() == parts[0] || line.Trim().StartsWith(parts[0] + " [")) && ++seen == int.Parse(parts[1])) depth = d;
+            }
+            return section.ToString();
+        }
     }
 }

@@ -187,6 +187,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheDailyVipGiftOfThePlayersVipLevelIsTakenOnceADay()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenCentre("act01", "VIP专享");
+                PlayerState state = servers.PlayerOf("act01");
+                string screen = game.WaitFor("title [label \"VIP1 daily reward\"]");
+                Assert.Contains("title [label \"VIP2 daily reward\"]", screen);
+                Assert.Contains("objBtn", ActivityFlows.Section(screen, "vipItemTop#1"));
+                game.Run("tap vipItemTop/objBtn");
+                game.TakeAwards();
+                Assert.Equal(1, state.extra.vip.receiveDailyVipLevel);
+                Assert.DoesNotContain("objBtn", ActivityFlows.Section(game.Run("show"), "vipItemTop#1"));
+            }
+        }
+
+        [Fact]
         public void ItemsAreExchangedAndTheLuckyDrawsCostMoreEachTime()
         {
             using (Servers servers = TestServers.Start())
@@ -310,6 +328,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADailyTaskAndAnAchievementPhaseAreClaimedOneByOneAndLeaveTheList()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("act01");
+                PlayerState state = servers.PlayerOf("act01");
+                game.Press("OnClick_Task");
+                string screen = game.WaitFor("lbTitle [label \"关卡挑战\"]", 30);
+                Assert.Contains("lbTitle [label \"竞技切磋\"]\n            lbDes [label \"参加竞技场挑战2次\"]\n            laProgress [label \"1/2\"]", screen);
+                int diamond = state.player.diamond;
+                game.Run("tap prefabTaskItem(Clone)#2/goBtn");
+                game.TakeAwards("10");
+                Assert.Equal(diamond + 10, state.player.diamond);
+                // The claimed task leaves the list; its 20 points show.
+                screen = game.WaitFor("lbProgress [label \"20/50\"]");
+                Assert.DoesNotContain("关卡挑战", screen);
+                Assert.Contains("每日签到", screen);
+
+                // An achievement's claimed phase gives way to its next one.
+                game.Run("send Prefab_TaskAchievement(Clone) ToggleAchievement");
+                game.WaitFor("lbDes [label \"角色达到5级\"]");
+                game.Run("tap prefabTaskItem(Clone)#1/goBtn");
+                game.TakeAwards("50");
+                screen = game.WaitFor("lbDes [label \"角色达到10级\"]");
+                Assert.Contains("laProgress [label \"5/10\"]", screen);
+                Assert.Equal(diamond + 60, state.player.diamond);
+            }
+        }
+
+        [Fact]
         public void TheDailyQuizIsAnsweredQuestionByQuestionAndRanked()
         {
             using (Servers servers = TestServers.Start())
@@ -376,7 +425,7 @@ namespace Game.Tests
             }
         }
             [Fact]
-        public void StarPveCardsAreFlippedForTheirPiecesFriendsAskedForHelpAndResetWantsVip10()
+        public void StarPveCardsAreFlippedForTheirPiecesAndABattleCardFoughtWithAFriendsHelpWhileResetWantsVip10()
         {
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
@@ -399,23 +448,67 @@ namespace Game.Tests
                 Assert.Equal(40, card.state);
                 Assert.Equal(1, state.extra.dailyInfo.turnCardCount);
 
-                int fight = state.star.cardList.FindIndex(c => c.type == 1);
+                // A one-star guard (gate 11101, as the card names it for level 5).
+                int fight = state.star.cardList.FindIndex(c => c.type == 1 && c.starNum == 1);
                 game.Run("send cardGo(Clone)#" + (fight + 1) + " BtnOnClick");
                 game.WaitFor("topIcon [sprite icon_battle]");
                 Assert.Equal(20, state.star.cardList[fight].state);
-                // With the help stunt chosen, the battle card asks which friend is to help.
+
+                // With the help stunt chosen, the battle card asks which friend is to help; the
+                // friend picked, the guard is fought to the end for the card's pieces.
                 game.Run("send Prefab_Starpve(Clone) OnClickHelp");
                 game.Run("send cardGo(Clone)#" + (fight + 1) + " BtnOnClick");
                 string friends = game.WaitFor("Label_Name [label \"[5d411d]林间小鹿\"]");
                 Assert.Contains("Label_Level [label \"[a36e1e]Lv45\"]", friends);
+                before = state.extra.packList.First(p => p.goodsId == 6001).goodsCount;
+                game.Run("press Prefab_Starpve(Clone) HelpMeFight friendPanel/grid/" + servers.PlayerOf("act04").player.playerId);
+                game.WaitFor(BattleFlows.Battle, 60);
+                Assert.Equal(11101, state.starBattle.gateId);
+                game.PlayToEnd(BattleFlows.Victory);
+                Assert.Equal(40, state.star.cardList[fight].state);
+                Assert.Equal(before + 2, state.extra.packList.First(p => p.goodsId == 6001).goodsCount);
+                Assert.Equal(4, state.star.stuntState);
+                game.Run("send " + BattleFlows.Victory + " CloseCurPanel");
+                game.WaitFor("Prefab_Starpve(Clone)", 60);
 
                 // Resetting the cards is for VIP 10; act01 is VIP 1.
                 game.Run("send Prefab_Starpve(Clone) OnClickReset");
                 game.WaitFor("lbcontent [label \"VIP10级开启\"]");
             }
         }
+        [Fact]
+        public void AVip10PlayerResetsTheStarCardsOnceConfirmed()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                PlayerState state = servers.PlayerOf("act01");
+                state.player.vipLevel = 10;
+                game.EnterHome("act01");
+                game.Press("ClickPVPSearch");
+                game.WaitFor("title [label \"星级副本\"]", 30);
+                game.Run("send Prefab_Challenge(Clone)/grid/item(Clone)#3 EnterModule");
+                game.WaitUntil(() => state.star != null);
+                game.WaitFor("cardGo(Clone)");
+                int lucky = state.star.cardList.FindIndex(c => c.type == 0);
+                game.Run("send cardGo(Clone)#" + (lucky + 1) + " BtnOnClick");
+                game.WaitFor("topIcon [sprite icon_lucy]");
+                game.TakeAwards();
+
+                game.Run("send Prefab_Starpve(Clone) OnClickReset");
+                game.WaitFor("lbcontent [label \"确认重置星座副本？\"]");
+                game.WaitUntil(screen =>
+                {
+                    if (screen.Contains("Prefab_Messager(Clone)")) game.Run("send Prefab_Messager(Clone) ClickOK");
+                    return state.star.stuntState == 8;
+                }, 30, "the cards were not reset");
+                Assert.All(state.star.cardList, c => Assert.Equal(10, c.state));
+                game.WaitUntil(screen => !screen.Contains("icon_lucy"), 30, "the flipped card still shows");
+            }
+        }
+
             [Fact]
-        public void TheGoldChallengesBattleStartsWithTheTeamAgainstTheModesWave()
+        public void TheGoldChallengesBattleIsWonToItsEndForThreeStarsWhichOpenTheModesSweep()
         {
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
@@ -425,14 +518,25 @@ namespace Game.Tests
                 game.Press("ClickPVPSearch");
                 game.WaitFor("title [label \"金币挑战\"]", 30);
                 game.Run("send Prefab_Challenge(Clone)/grid/item(Clone)#1 EnterModule");
-                game.WaitFor("label_RemaiNum [label \"(每日零点重置)剩余次数 2/2\"]", 30);
+                string screen = game.WaitFor("label_RemaiNum [label \"(每日零点重置)剩余次数 2/2\"]", 30);
+                // The second mode has two stars: no sweep yet.
+                Assert.DoesNotContain("fastBattleBtn", ActivityFlows.Section(screen, "gateItem(Clone)#2"));
+                int gold = state.player.gold;
                 game.Run("send gateItem(Clone)#2 OnClickBattle");
                 game.WaitFor("Prefab_HelpBattle(Clone)");
                 game.Run("send Prefab_HelpBattle(Clone) ClickSkip");
-                game.WaitFor("Prefab_Battle(Clone)", 60);
-                Assert.Equal(9101, state.challengeBattle.gateId);
-                Assert.Equal(1, state.challengeBattle.mode);
+                game.WaitFor(BattleFlows.Battle, 60);
                 Assert.Equal("宝箱怪", state.challengeBattle.waves[0][0].name);
+                game.PlayToEnd(BattleFlows.Victory);
+                Assert.Equal(gold + 10000, state.player.gold);
+                Assert.Equal(new[] { 3, 3, 0, 0, 0 }, state.challengeStars[10001]);
+
+                game.Run("send " + BattleFlows.Victory + " CloseCurPanel");
+                screen = game.WaitFor("label_RemaiNum [label \"(每日零点重置)剩余次数 1/2\"]", 60);
+                Assert.Contains("fastBattleBtn", ActivityFlows.Section(screen, "gateItem(Clone)#2"));
+                game.Run("send gateItem(Clone)#2 OnClickFastBattle");
+                game.WaitFor("label_RemaiNum [label \"剩余次数 0/2\"]");
+                Assert.Equal(gold + 20000, state.player.gold);
             }
         }
     }

@@ -140,38 +140,50 @@ namespace GameServer
                 if (battle == null || battle.id != progressId) throw new ServerError(Activities.NotReached);
                 if (wave == battle.wave && battle.last != null) return battle.last;
                 if (battle.over || wave != battle.wave + 1 || wave > battle.waves.Count) throw new ServerError(Activities.NotReached);
-                battle.wave = wave;
-                List<Fighter> enemies = battle.waves[wave - 1];
-                var field = new BattleField
+                BattleField field = Wave(Store, battle, wave);
+                if (battle.over)
                 {
-                    left = Battles.BattleTeam(battle.left), right = Battles.BattleTeam(enemies), wave = wave,
-                    progressId = battle.id, terminal = wave == battle.waves.Count
-                };
-                field.record = Battles.Fight(Store, battle.left, enemies, battle.random);
-                foreach (Fighter f in battle.left.Where(f => !f.Alive)) battle.dead.Add(f.roleId);
-                if (!field.record.leftWin || field.terminal)
-                {
-                    battle.over = true;
-                    field.terminal = true;
                     int[] stars = Stars(state, battle.gateId);
-                    int star = field.record.leftWin ? System.Math.Max(1, 3 - battle.dead.Count) : 0;
                     List<Award> loots = field.record.leftWin ? Loots(battle.gateId, battle.mode) : new List<Award>();
                     GateTry tries = Tries(state, battle.gateId);
                     if (field.record.leftWin) tries.tryTime++;
-                    field.result = new BattleResult
-                    {
-                        leftWin = field.record.leftWin, star = star, oldStar = stars[battle.mode], newStar = System.Math.Max(star, stars[battle.mode]),
-                        roleDead = battle.dead.Count, list = loots, roles = new List<LevelAndExp>(), gateTry = tries,
-                        gold = loots.Where(a => a.type == Award.TYPE_GOLD).Sum(a => a.num),
-                        mvpRoleId = battle.left.OrderByDescending(f => f.enmity).First().roleId,
-                        player = new LevelAndExp { oldLevel = state.player.level, newLevel = state.player.level, oldExp = state.player.exp, newExp = state.player.exp, oldFullExp = state.player.levelMaxExp, newFullExp = state.player.levelMaxExp }
-                    };
+                    field.result = Result(state, battle, field, stars[battle.mode], loots, tries);
                     stars[battle.mode] = field.result.newStar;
                     Activities.Give(Store, session, state, loots);
                 }
                 battle.last = field;
                 return field;
             }
+        }
+
+        /// <summary>Fights the battle's next wave; a lost wave or the last one ends the battle.</summary>
+        internal static BattleField Wave(Store store, BattleProgress battle, int wave)
+        {
+            battle.wave = wave;
+            List<Fighter> enemies = battle.waves[wave - 1];
+            var field = new BattleField
+            {
+                left = Battles.BattleTeam(battle.left), right = Battles.BattleTeam(enemies), wave = wave,
+                progressId = battle.id, terminal = wave == battle.waves.Count
+            };
+            field.record = Battles.Fight(store, battle.left, enemies, battle.random);
+            foreach (Fighter f in battle.left.Where(f => !f.Alive)) battle.dead.Add(f.roleId);
+            if (!field.record.leftWin || field.terminal) battle.over = field.terminal = true;
+            return field;
+        }
+
+        /// <summary>An ended battle's result: a win's stars (three less one for each member fallen) and rewards; the player's level as it stands.</summary>
+        internal static BattleResult Result(PlayerState state, BattleProgress battle, BattleField field, int oldStar, List<Award> loots, GateTry tries)
+        {
+            int star = field.record.leftWin ? System.Math.Max(1, 3 - battle.dead.Count) : 0;
+            return new BattleResult
+            {
+                leftWin = field.record.leftWin, star = star, oldStar = oldStar, newStar = System.Math.Max(star, oldStar),
+                roleDead = battle.dead.Count, list = loots, roles = new List<LevelAndExp>(), gateTry = tries,
+                gold = loots.Where(a => a.type == Award.TYPE_GOLD).Sum(a => a.num),
+                mvpRoleId = battle.left.OrderByDescending(f => f.enmity).First().roleId,
+                player = new LevelAndExp { oldLevel = state.player.level, newLevel = state.player.level, oldExp = state.player.exp, newExp = state.player.exp, oldFullExp = state.player.levelMaxExp, newFullExp = state.player.levelMaxExp }
+            };
         }
     }
 }

@@ -4,7 +4,10 @@
 // (type 1) waits to be fought (20), a bomb (type 2) ends the day's cards; the clear stunt clears a
 // battle card (50). Each stunt (1 double, 2 clear, 4 help, 8 reset) is used once a day; resetting
 // deals the cards anew, from VIP 10. The help stunt lists the player's friends (the social area's
-// links) with their teams.
+// links) with their teams. A flipped battle card is fought against its guard (the NpcRole rows of
+// gate 11100 + (level - 1) / 20 * 10 + its stars, as StarCardView names it), with a friend's pets
+// (help stunt) or for double rewards (double stunt); won, it is taken (40) for its rewards
+// (server.json's "activity"."challengeLoots" of gate 10003, by the card's stars).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +18,9 @@ namespace GameServer
     {
         public PlayerStar star;
         public DateTime starDay;
+        /// <summary>The battle card's fight (its mode is the card's index), and whether its rewards are doubled.</summary>
+        public BattleProgress starBattle;
+        public bool starDouble;
     }
 
     public sealed partial class PlayerStarHandler : Handler
@@ -115,6 +121,71 @@ namespace GameServer
                     fighting = Socials.TeamFighting(p), leagueName = "", faceLevel = p.player.faceLevel, head = p.player.head,
                     list = Socials.Team(p).Select(Socials.Tiny).ToList(), petList = new List<PlayerPet>(), cardList = new List<bool>()
                 }).ToList();
+        }
+
+        /// <summary>Starts the fight of a flipped battle card, with a friend's pets or doubled (each stunt once a day).</summary>
+        public object[] startFight(Session session, int cardIndex, long helpPlayerId, bool isDouble)
+        {
+            PlayerState state = Player(session);
+            PlayerState helper = helpPlayerId == 0 ? null : Store.FindPlayerById(helpPlayerId);
+            bool friend = helper != null && Store.LinksOf(state.player.playerId, Common.Relation.Accepted).Any(l => l.other == helpPlayerId);
+            lock (state)
+            {
+                PlayerStar star = Today(state);
+                if (cardIndex < 0 || cardIndex >= star.cardList.Count) throw new ServerError(Activities.NoSuchAward);
+                StarCard card = star.cardList[cardIndex];
+                if (card.type != 1 || card.state != 20) throw new ServerError(Activities.NotReached);
+                int stunts = (isDouble ? 1 : 0) | (helpPlayerId != 0 ? 4 : 0);
+                if ((star.stuntState & stunts) != 0) throw new ServerError(Activities.AlreadyTaken);
+                if (helpPlayerId != 0 && !friend) throw new ServerError(Activities.NotReached);
+                int gateId = 11100 + (state.player.level - 1) / 20 * 10 + card.starNum;
+                var battle = new BattleProgress
+                {
+                    id = Store.NextBattleId(), gateId = gateId, mode = cardIndex,
+                    left = Battles.Team(Store, state), waves = Battles.Waves(Store, gateId, 0)
+                };
+                if (battle.waves.Count == 0) throw new ServerError(Activities.NoSuchAward);
+                battle.random = new Random((int)battle.id);
+                state.starBattle = battle;
+                state.starDouble = isDouble;
+                star.stuntState |= stunts;
+                List<PlayerPet> pets = helper == null ? new List<PlayerPet>()
+                    : helper.extra.petList.Where(p => helper.extra.playerDefaultRole.pIds != null && helper.extra.playerDefaultRole.pIds.Contains(p.petId)).ToList();
+                var pos = new BattlePosInfo
+                {
+                    progressId = battle.id, left = new List<TeamPosInfo> { Battles.PosInfo(battle.left) },
+                    right = battle.waves.Select(Battles.PosInfo).ToList()
+                };
+                return new object[] { pos, pets };
+            }
+        }
+
+        /// <summary>Fights the card's guard; won, the card is taken for its rewards. Asked again, the field fought is given again.</summary>
+        public object[] nextFight(Session session, long progressId, int petId)
+        {
+            PlayerState state = Player(session);
+            lock (state)
+            {
+                PlayerStar star = Today(state);
+                BattleProgress battle = state.starBattle;
+                if (battle == null || battle.id != progressId) throw new ServerError(Activities.NotReached);
+                if (battle.over) return new object[] { star, battle.last };
+                BattleField field = PVEChallengeHandler.Wave(Store, battle, battle.wave + 1);
+                if (battle.over)
+                {
+                    StarCard card = star.cardList[battle.mode];
+                    var loots = new List<Award>();
+                    if (field.record.leftWin)
+                    {
+                        card.state = 40;
+                        loots = Activities.Times(GoodsAttribute.stringToAwardList((string)Store.Activity["challengeLoots"]["10003"][card.starNum - 1]), state.starDouble ? 2 : 1);
+                    }
+                    field.result = PVEChallengeHandler.Result(state, battle, field, 0, loots, null);
+                    Activities.Give(Store, session, state, loots);
+                }
+                battle.last = field;
+                return new object[] { star, field };
+            }
         }
     }
 }

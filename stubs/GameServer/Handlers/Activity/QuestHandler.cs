@@ -1,7 +1,9 @@
 // The game server's QuestHandler routes of daily tasks and achievements (TaskAchievementView): the
 // progress of each (its rows: DailyQuestDefine, QuestDefine by phase, AchievementAward for the
-// point milestones), and claiming one or all finished ones and the milestones. A player's progress
-// at the start is server.json's "activity"."questProgress" (by account: daily and quest lists).
+// point milestones), and claiming one or all finished ones and the milestones, after which the
+// claimed ones' progress is pushed (PushDailyQuestProgress, PushQuestProgress), as the screen waits
+// for to take claimed rows away. A player's progress at the start is server.json's
+// "activity"."questProgress" (by account: daily and quest lists).
 using System.Collections.Generic;
 using System.Linq;
 using LitJson;
@@ -86,7 +88,9 @@ namespace GameServer
             lock (state)
             {
                 Load(state);
-                List<Award> given = Activities.Give(Store, session, state, Daily(state, Finished(state.dailyQuests, id)));
+                QuestProgress p = Finished(state.dailyQuests, id);
+                List<Award> given = Activities.Give(Store, session, state, Daily(state, p));
+                session.Push("PushDailyQuestProgress", new List<QuestProgress> { p });
                 return new object[] { given, state.dailyPoint };
             }
         }
@@ -97,7 +101,9 @@ namespace GameServer
             lock (state)
             {
                 Load(state);
-                List<Award> given = Activities.Give(Store, session, state, Quest(state, Finished(state.quests, id)));
+                QuestProgress p = Finished(state.quests, id);
+                List<Award> given = Activities.Give(Store, session, state, Quest(state, p));
+                session.Push("PushQuestProgress", new List<QuestProgress> { p });
                 return new object[] { given, state.questPoint };
             }
         }
@@ -111,6 +117,7 @@ namespace GameServer
                 List<QuestProgress> done = state.dailyQuests.Where(q => q.status == 1).ToList();
                 if (done.Count == 0) throw new ServerError(Activities.NotReached);
                 List<Award> awards = done.SelectMany(q => Daily(state, q)).ToList();
+                session.Push("PushDailyQuestProgress", done);
                 return new object[] { Activities.Give(Store, session, state, awards), state.dailyPoint, done.Select(q => q.id.ToString()).ToList() };
             }
         }
@@ -124,6 +131,7 @@ namespace GameServer
                 List<QuestProgress> done = state.quests.Where(q => q.status == 1).ToList();
                 if (done.Count == 0) throw new ServerError(Activities.NotReached);
                 List<Award> awards = done.SelectMany(q => Quest(state, q)).ToList();
+                session.Push("PushQuestProgress", done);
                 return new object[] { Activities.Give(Store, session, state, awards), state.questPoint, done.Select(q => q.id.ToString()).ToList() };
             }
         }
