@@ -197,9 +197,11 @@ namespace Game.Tests
                 string screen = game.WaitFor("title [label \"VIP1 daily reward\"]");
                 Assert.Contains("title [label \"VIP2 daily reward\"]", screen);
                 Assert.Contains("objBtn", ActivityFlows.Section(screen, "vipItemTop#1"));
+                int gold = state.player.gold;
                 game.Run("tap vipItemTop/objBtn");
                 game.TakeAwards();
                 Assert.Equal(1, state.extra.vip.receiveDailyVipLevel);
+                Assert.Equal(gold + 5000, state.player.gold);
                 Assert.DoesNotContain("objBtn", ActivityFlows.Section(game.Run("show"), "vipItemTop#1"));
             }
         }
