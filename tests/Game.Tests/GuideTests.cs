@@ -81,7 +81,8 @@ namespace Game.Tests
                     game.WaitFor("点击开始战斗，让新伙伴上阵");
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("把新伙伴拖到阵位上");
-                    game.WaitFor("Prefab_preFight(Clone)");
+                    // The lineup's own hint (PreFightGuider) shows how to drag the first partner.
+                    game.WaitUntil(s => BattleFlows.Find(s, "Prefab_preFight(Clone)/panel_guider(Clone)/guiderActionList0(Clone)") != null, 30, "no lineup hint");
                     Assert.Equal(2, player.extra.playerGuide.bigStep);
                     Assert.Equal(3, player.extra.playerGuide.smallStep);
                 }
