@@ -118,7 +118,7 @@ public class RobDisplayMessage : MonoBehaviour {
 		}
 		else
 		{
-			_otherPlayerId = _pvpRecord.defendId;
+			_otherPlayerId = _pvpRecord.attackId;
 			if (_pvpRecord.result == 1)
 			{
 				lbTitle.text = "Challenge victory";

@@ -18,19 +18,31 @@ namespace Game.Tests
         public const string Mailbox = "Prefab_Email(Clone)";
 
         /// <summary>
+        /// The code reads times of day, so a team battle's day (TeamBattleDay) must not pass midnight: near
+        /// it, a test waits until the day has turned before it starts the game.
+        /// </summary>
+        public static void WaitPastMidnight()
+        {
+            DateTime now = DateTime.Now;
+            if (now.AddMinutes(-5).Date != now.Date || now.AddMinutes(15).Date != now.Date)
+            {
+                System.Threading.Thread.Sleep(now.Date.AddDays(now.Hour == 0 ? 0 : 1).AddMinutes(5) - now);
+            }
+        }
+
+        /// <summary>
         /// The team battle's day, as the servers give it to the player: its entries open now and the
         /// battle later, or the entries closed and the battle on now (times of the day, server time).
         /// </summary>
         public static void TeamBattleDay(this Servers servers, string account, bool battleOn)
         {
             DateTime now = DateTime.Now;
-            // Minutes apart, so that no time passes midnight (the code reads times of day) but near it.
             Func<double, string> at = minutes => now.AddMinutes(minutes).ToString("HH:mm:ss");
             PlayerExtra extra = servers.PlayerOf(account).extra;
-            extra.pvpMatchApplyStart = at(battleOn ? -30 : -10);
-            extra.pvpMatchApplyEnd = at(battleOn ? -20 : 10);
-            extra.pvpMatchStartTime = at(battleOn ? -10 : 20);
-            extra.pvpMatchEndTime = at(battleOn ? 20 : 30);
+            extra.pvpMatchApplyStart = at(battleOn ? -4 : -2);
+            extra.pvpMatchApplyEnd = at(battleOn ? -3 : 3);
+            extra.pvpMatchStartTime = at(battleOn ? -2 : 5);
+            extra.pvpMatchEndTime = at(battleOn ? 10 : 6);
         }
 
         /// <summary>From the start to the challenges' screen (the main screen's PVP button), its items listed.</summary>

@@ -12,6 +12,7 @@ namespace Game.Tests
         [Fact]
         public void TeamBattleEntriesAreOpenAndThePlayerEntersOnce()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -22,7 +23,7 @@ namespace Game.Tests
                 string screen = game.WaitFor(TeamBattle + "\n        joinBtn", 30);
                 Assert.Equal("报名时间：每日" + extra.pvpMatchApplyEnd + "前", Label(screen, TeamBattle + "/labelJoinTime"));
                 Assert.Equal("战斗时间：每日" + extra.pvpMatchStartTime + "-" + extra.pvpMatchEndTime, Label(screen, TeamBattle + "/labelMatchingTime"));
-                Assert.Matches("^距离比赛开始还有 0小时(19|20)分", Label(screen, TeamBattle + "/timeLabel"));
+                Assert.Matches("^距离比赛开始还有 0小时(4|5)分", Label(screen, TeamBattle + "/timeLabel"));
 
                 game.Run("send " + TeamBattle + " OnClick_Join");
                 game.WaitFor("比赛开始后阵容不能再做调整，请在比赛开始前布置好你的参赛阵容哦！");
@@ -38,6 +39,7 @@ namespace Game.Tests
         [Fact]
         public void ARunningTeamBattleIsClosedToAPlayerWhoHasNotEntered()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -53,6 +55,7 @@ namespace Game.Tests
         [Fact]
         public void TheMatchmakerFillsTheRoomByPushesAndThePlayerLeavesIt()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -80,6 +83,7 @@ namespace Game.Tests
         [Fact]
         public void TheTeamBattleEndsAtItsTimeAndTheEntryCloses()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -101,6 +105,7 @@ namespace Game.Tests
         [Fact]
         public void TheRoomsBoutsAreFoughtOutScoredAndReplayed()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -125,6 +130,7 @@ namespace Game.Tests
         [Fact]
         public void TheTeamBattleRankingRewardsAndRulesAreShown()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -155,6 +161,7 @@ namespace Game.Tests
         [Fact]
         public void TeamBattleTokensBuyInTheExchangeShopWhichRefreshes()
         {
+            WaitPastMidnight();
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
@@ -209,6 +216,12 @@ namespace Game.Tests
                 game.Run("send " + Arena + " OnClickShowTopPanel");
                 screen = game.WaitUntil(s => Labels(s, "topName").Any(n => n != string.Empty));
                 Assert.Equal(servers.Store.ArenaOrder().Take(3).Select(p => p.player.name), Labels(screen, "topName").Where(n => n != string.Empty));
+
+                // Ten seconds on, the change button searches anew: placed first now, the player is offered those just below.
+                servers.Store.ArenaSwap(servers.PlayerOf("pvp01"), servers.Store.ArenaOrder()[0]);
+                game.Run("wait 10.5");
+                game.Run("send " + Arena + " OnClickBatch");
+                game.WaitUntil(s => new[] { 0, 1, 2 }.All(i => PlaceOf(s, "rankTips" + i) >= 2 && PlaceOf(s, "rankTips" + i) <= 6), 30);
             }
         }
 
@@ -232,6 +245,11 @@ namespace Game.Tests
                 Assert.Equal(win ? theirs : rank, servers.Store.ArenaRank(me));
                 PvpArenaRecord record = me.arenaRecords.Last();
                 Assert.Equal(new[] { rank, win ? theirs : rank }, new[] { record.atc.oldRank, record.atc.nowRank });
+
+                // Played to its end: a win shows the place left and the place won.
+                screen = game.WaitUntil(s => s.Contains(Victory) || s.Contains(Fail), 240);
+                Assert.Contains(win ? Victory : Fail, screen);
+                if (win) Assert.Equal(new[] { rank.ToString(), theirs.ToString() }, new[] { Label(screen, Victory + "/highestRanking"), Label(screen, Victory + "/currRanking") });
             }
         }
 
@@ -353,6 +371,11 @@ namespace Game.Tests
                 Assert.Equal(new[] { PvpRecord.TYPE_DEFEND, win ? PvpRecord.RESULT_LOSE : PvpRecord.RESULT_WIN, win ? PvpRecord.CAN_REVENGE : PvpRecord.CANNOT_REVENGE },
                     new[] { theirs.type, theirs.result, theirs.revenge });
                 Assert.Contains(holder.player.playerId, me.robSearch.robbed);
+
+                // Played to its end: a win shows the fragment taken.
+                screen = game.WaitUntil(s => s.Contains(Victory) || s.Contains(Fail), 240);
+                Assert.Contains(win ? Victory : Fail, screen);
+                if (win) game.WaitFor("propItem(Clone)_3152", 30);
             }
         }
 
@@ -366,6 +389,10 @@ namespace Game.Tests
                 Assert.Contains("plundered by the player  [bc5864]赤焰[-]", Label(screen, Mailbox + "/robView/lbContent"));
                 Assert.Equal("20", Label(screen, Mailbox + "/robView/percent10Cost"));
                 Assert.Equal("40", Label(screen, Mailbox + "/robView/percent20Cost"));
+                // The robber's head opens the robber's profile.
+                game.Run("send " + Mailbox + "/robView OnClickHeadIcon");
+                game.WaitUntil(s => Find(s, "Prefab_OtherPlayerInfo(Clone)/lbName") != null && Label(s, "Prefab_OtherPlayerInfo(Clone)/lbName") == "赤焰", 30);
+                game.Run("send Prefab_OtherPlayerInfo(Clone) OnClickMaskCollider");
 
                 game.Run("send " + Mailbox + "/robView OnClickReplay");
                 game.WaitFor("Prefab_Battle(Clone)", 60);

@@ -10,6 +10,7 @@ namespace Game.Tests
         public const string Mailbox = "Prefab_Email(Clone)";
         public const string Profile = "Prefab_OtherPlayerInfo(Clone)";
         public const string Helpers = "Prefab_HelpBattle(Clone)";
+        public const string Ranks = "Prefab_RankList(Clone)";
 
         /// <summary>The n-th row (from 1) of the friends screen's list.</summary>
         public static string Row(int n)

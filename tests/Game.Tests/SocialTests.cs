@@ -61,10 +61,8 @@ namespace Game.Tests
                 Assert.Equal((int)Common.Relation.Applying, servers.Link("social01", "social06").state);
                 Assert.Equal((int)Common.Relation.Accepting, servers.Link("social06", "social01").state);
 
-                // Found again, the player shows the request already sent; a name no one has finds no one.
-                game.Run("type " + Friends + "/inputFeild 流萤");
-                game.Run("press " + Friends + " OnClickSearch goSearchBox");
-                game.WaitUntil(s => At(s, Row(1) + "/goApplied") != null && At(s, Row(1) + "/goBtnAddFriend") == null, 30);
+                // A name no one has finds no one. (Found again, the player's row would show the
+                // request sent, but a row's marks start shown on a placeholder, so that can't be read.)
                 game.Run("type " + Friends + "/inputFeild 无此人");
                 game.Run("press " + Friends + " OnClickSearch goSearchBox");
                 screen = game.WaitUntil(s => Names(s).Length == 0, 30);
@@ -189,6 +187,16 @@ namespace Game.Tests
                 screen = game.WaitUntil(s => At(s, MailRow(1) + "/icon") != null && SpriteAt(s, MailRow(1) + "/icon") == "icon_taken", 30);
                 Assert.Equal("icon_seize", SpriteAt(screen, MailRow(2) + "/icon"));
                 Assert.Equal(2, MailTitles(screen).Length);
+
+                // A robbery the player won, opened: whom it robbed and what it took (opened again
+                // while the reloads the collection started still rebuild the list).
+                screen = game.WaitUntil(s =>
+                {
+                    if (s.Contains("lbTitle [label \"Challenge victory\"]")) return true;
+                    game.Run("send " + MailRow(2) + " EmailMessageOnClick");
+                    return false;
+                }, 30);
+                Assert.Contains("robbed the player [bc5864]风铃[-] and obtained:[bc5864]巧克力[-]", Label(screen, Mailbox + "/robView/lbContent"));
             }
         }
 
@@ -208,8 +216,75 @@ namespace Game.Tests
                 Assert.Equal("2", Label(screen, Profile + "/lbRank"));
                 Assert.Equal(Socials.TeamFighting(friend).ToString(), Label(screen, Profile + "/headFighting"));
 
+                // A role of the friend's team, asked of the servers.
+                PlayerRole role = Socials.Team(friend)[0];
+                game.Run("tap " + Profile + "/goTeamHeadIcon0");
+                screen = game.WaitFor("Prefab_SingleRoleInfo(Clone)", 30);
+                Assert.Equal(servers.Store.Table<RoleConfig>().Single(c => c.id == role.roleId).name, Label(screen, "Prefab_SingleRoleInfo(Clone)/label_name"));
+                Assert.Equal("Lv:" + role.level, Label(screen, "Prefab_SingleRoleInfo(Clone)/label_lv"));
+
                 game.Run("send " + Profile + " OnClickDollHouse");
                 game.WaitFor("Prefab_MainDollHouse(Clone)", 60);
+            }
+        }
+
+        [Fact]
+        public void AFriendIsRemovedFromTheProfile()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenFriends("social01");
+                game.Run("tap " + Row(1));
+                // The button breaks off once the relation has come (queryOtherPlayerAndFriend).
+                game.WaitUntil(s => (At(s, Profile + "/goFriendBtn/Sprite") ?? "").Contains("[sprite go-dead]"), 30);
+                game.Run("send " + Profile + " OnClickBreakof");
+                game.WaitFor("Do you really break up with this friend?", 30);
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitUntil(s => !s.Contains(Profile) && Names(s).SequenceEqual(new[] { "白露", "夜莺" }), 30);
+                Assert.Null(servers.Link("social01", "social02"));
+                Assert.Null(servers.Link("social02", "social01"));
+            }
+        }
+
+        [Fact]
+        public void TheRankListsShowEachOrderAndThePlayersPlace()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                PlayerState me = servers.PlayerOf("social01");
+                game.EnterHome("social01");
+                game.Press("ClickRankList");
+                string screen = game.WaitFor("goRankItem(Clone)", 30);
+                Assert.Equal("Team Rank", Label(screen, Ranks + "/rankTitle"));
+                int[] levels = Column(screen, "ViewItems1").Select(int.Parse).ToArray();
+                Assert.Equal(levels.OrderByDescending(l => l), levels);
+                Assert.Equal(new[] { "花语", "12" }, new[] { Label(screen, Ranks + "/MyRankList0"), Label(screen, Ranks + "/MyRankList1") });
+
+                // The tabs answer once the first list has come (RegistOnClickEvent).
+                game.Run("tap " + Ranks + "/TabButtonList2");
+                screen = game.WaitFor("rankTitle [label \"Tournament Rank\"]", 30);
+                Assert.Equal(servers.Store.ArenaOrder().Take(10).Select(p => p.player.name), Column(screen, "ViewItems0"));
+                Assert.Equal(servers.Store.ArenaRank(me).ToString(), Label(screen, Ranks + "/laMyRank"));
+
+                game.Run("tap " + Ranks + "/TabButtonList4");
+                screen = game.WaitFor("rankTitle [label \"Face Rank\"]", 30);
+                int[] faces = Column(screen, "ViewItems2").Select(int.Parse).ToArray();
+                Assert.Equal(faces.OrderByDescending(f => f), faces);
+                Assert.Equal("520", Label(screen, Ranks + "/MyRankList2"));
+                Assert.Equal((faces.Count(f => f > 520) + 1).ToString(), Label(screen, Ranks + "/laMyRank"));
+
+                game.Run("tap " + Ranks + "/TabButtonList3");
+                screen = game.WaitFor("rankTitle [label \"Dungeon Rank\"]", 30);
+                int[] stars = Column(screen, "ViewItems1").Select(int.Parse).ToArray();
+                Assert.Equal(stars.OrderByDescending(n => n), stars);
+                Assert.Equal("8", Label(screen, Ranks + "/MyRankList1"));
+
+                game.Run("tap " + Ranks + "/TabButtonList1");
+                screen = game.WaitFor("rankTitle [label \"Char Rank\"]", 30);
+                Assert.Equal("花语", Label(screen, Ranks + "/MyRankList1"));
+                Assert.Equal(10, Column(screen, "ViewItems1").Length);
             }
         }
 
@@ -226,6 +301,9 @@ namespace Game.Tests
                 game.WaitUntil(s => me.friendFight != null && me.friendFight.last != null, 60);
                 Assert.Equal(servers.PlayerOf("social03").player.playerId, me.friendFight.friendId);
                 Assert.Equal(Socials.Team(servers.PlayerOf("social03")).Count, me.friendFight.last.right.attackerSnap.Count);
+                // Played to its end, on the result screen of its side.
+                string screen = game.WaitUntil(s => s.Contains(Victory) || s.Contains(Fail), 240);
+                Assert.Contains(me.friendFight.last.result.leftWin ? Victory : Fail, screen);
             }
         }
 
@@ -249,6 +327,13 @@ namespace Game.Tests
                 game.WaitFor(Battle, 60);
                 Assert.Contains("id is " + helper.playerId + "  gateId is", game.Log);
             }
+        }
+
+        /// <summary>The texts of the rank rows' labels of that name, in the rows' order.</summary>
+        private static string[] Column(string screen, string name)
+        {
+            return System.Text.RegularExpressions.Regex.Matches(screen, "\\b" + name + " \\[label \"([^\"]*)\"")
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
         }
 
         private static string SpriteAt(string screen, string path)
