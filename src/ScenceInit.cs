@@ -142,8 +142,13 @@ public class ScenceInit : MonoBehaviour {
 
         }
 
-        // The return value is ignored here.
-        UserInstance.Guider.IsStep(16, 5);
+        // At guide step 16/5 the guide view begins the battle (NewbieStep16.Step_16_5_0).
+        if (UserInstance.Guider.IsStep(16, 5))
+        {
+            NewbieGuideView.Open();
+            l.GoInStage(null);
+            return true;
+        }
         SectionInfo s = ChapterHelper.FindSectionInfo(BattleInstance.instance.CURR_BATTLE_GATEID);
         // Gates 4, 8 and 10 start guide statuses 17, 18 and 19 on their first clear (no stars yet)
         // in model 0. s must not be null for these gates.

@@ -154,5 +154,43 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ThePetRadarsGuideCatchesItsPetInTheGuidedBattleAndLeadsToThePetsLineup()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                PlayerState player = Player(servers, "guide03");
+                game.EnterMain("guide03", "123456");
+                game.Run("wait 1.2");
+                game.Run("send Prefab_MainPage(Clone) OnClick_PetRadar");
+                game.WaitFor("灵宠探测可以找到灵宠");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击探测");
+                game.Run("tap fingerBoxColl");
+                // The guide's radar shows its own pet; the pet's gate opens for the guided battle (firstPetBattle).
+                game.WaitFor("点击发现的灵宠");
+                game.Run("wait 3");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击战斗，捕捉灵宠");
+                game.Run("tap fingerBoxColl");
+                // The battle waits for the guide's click to begin.
+                game.WaitFor("点击开始战斗", 60);
+                game.Run("tap fingerBoxColl");
+                string screen = game.WaitUntil(s => s.Contains(BattleFlows.Victory) || s.Contains(BattleFlows.Fail), 240);
+                Assert.Contains(BattleFlows.Victory, screen);
+                game.WaitFor("nameLabel [label \"小灵狐\"]", 30);
+                Assert.Contains(player.extra.petList, p => p.petId == 5);
+                // Closing the caught pet leads to the pets' lineup, where the guide asks for the pet on stage.
+                game.WaitUntil(s => game.Log.Contains("add event  SetClickBack"), 30, "the pet's screen took no click");
+                game.Run("tap Prefab_GetSingleRole(Clone)/mask");
+                game.WaitFor("点击让灵宠上阵", 60);
+                Assert.Contains("Prefab_PetPreFight(Clone)", game.Run("show"));
+                // The radar's own guide is saved in its own field.
+                game.WaitUntil(s => player.extra.playerGuide.radar == 10, 30, "the radar's step was not saved");
+                Assert.Equal(99, player.extra.playerGuide.bigStep);
+            }
+        }
     }
 }

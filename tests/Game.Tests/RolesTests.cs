@@ -178,7 +178,7 @@ namespace Game.Tests
                 Assert.Equal(shown.Count, roles.Split('\n').Count(l => l.Trim().StartsWith("handBookRoleItem(Clone)")));
                 // The third tab: the pets of PetConfig, the one the player has among them.
                 game.Run("tap topButtonList2");
-                string pets = game.WaitFor("descriptionLabel [label \"1/4\"]", 30);
+                string pets = game.WaitFor("descriptionLabel [label \"1/" + servers.Store.Table<PetConfig>().Count + "\"]", 30);
                 Assert.Contains("name [label \"岩石龟\"]", pets);
                 // A pet's details: where it is found (the gate whose canDropPet has it).
                 game.Run("tap 岩石龟");

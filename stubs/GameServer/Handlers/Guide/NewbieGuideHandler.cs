@@ -95,9 +95,14 @@ namespace GameServer
             return new PetHandler { Store = Store }.saveBattleArray(session, pids);
         }
 
-        /// <summary>The guided first pet battle (GateSlectView): the gate's own fight.</summary>
+        /// <summary>
+        /// The guided first pet battle (GateSlectView): the gate's own fight for the pet that the guide's
+        /// radar shows (PetRadarView.OnClickSearch's point), put on the player's radar so that a win catches it.
+        /// </summary>
         public BattlePosInfo firstPetBattle(Session session, int gateId, int mode, long friendId, int npcPetId)
         {
+            System.Collections.Generic.List<PlaceInfo> places = Player(session).extra.petPlace.petInfoList;
+            if (!places.Exists(p => p.gateId == gateId && p.petId == npcPetId)) places.Add(new PlaceInfo { gateId = gateId, petId = npcPetId });
             return new BattleCareerHandler { Store = Store }.startFight(session, gateId, mode, friendId, npcPetId);
         }
 
