@@ -50,7 +50,7 @@ namespace Game.Tests
                     game.WaitFor("这里是你的主界面，点击任意处继续", 30);
                     game.Run("tap bgBoxColl");
                     game.WaitFor("点击魔法屋，召唤新的伙伴");
-                    Assert.Equal(1, player.extra.playerGuide.smallStep);
+                    game.WaitUntil(_ => player.extra.playerGuide.smallStep == 1, 30, "step 1 was not saved");
                     // A step with a target takes only the finger's click.
                     game.Run("tap bgBoxColl");
                     game.Run("wait 1");
@@ -58,13 +58,13 @@ namespace Game.Tests
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("Prefab_TenLuckyDraw(Clone)");
                     game.WaitFor("点击召唤一次");
-                    Assert.Equal(2, player.extra.playerGuide.smallStep);
+                    game.WaitUntil(_ => player.extra.playerGuide.smallStep == 2, 30, "step 2 was not saved");
                     // The guided draws (magicShopBuy1, magicShopBuy2) are the shop's free draws, each bringing a new partner.
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("恭喜获得新伙伴，点击返回");
-                    Assert.Equal(1, player.extra.dailyInfo.normalOneNum);
-                    Assert.Equal(3, player.extra.playerGuide.smallStep);
+                    game.WaitUntil(_ => player.extra.playerGuide.smallStep == 3, 30, "step 3 was not saved");
                     PartnerShown(game, 1);
+                    Assert.Equal(1, player.extra.dailyInfo.normalOneNum);
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("点击离开");
                     game.Run("tap fingerBoxColl");
@@ -83,8 +83,7 @@ namespace Game.Tests
                     game.WaitFor("把新伙伴拖到阵位上");
                     // The lineup's own hint (PreFightGuider) shows how to drag the first partner.
                     game.WaitUntil(s => BattleFlows.Find(s, "Prefab_preFight(Clone)/panel_guider(Clone)/guiderActionList0(Clone)") != null, 30, "no lineup hint");
-                    Assert.Equal(2, player.extra.playerGuide.bigStep);
-                    Assert.Equal(3, player.extra.playerGuide.smallStep);
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 2 && player.extra.playerGuide.smallStep == 3, 30, "step 2,3 was not saved");
                 }
                 // After a restart the guide resumes at the saved step on the main screen.
                 using (var game = new GameSession("wds", servers.HostUrl))
@@ -190,6 +189,23 @@ namespace Game.Tests
                 // The radar's own guide is saved in its own field.
                 game.WaitUntil(s => player.extra.playerGuide.radar == 10, 30, "the radar's step was not saved");
                 Assert.Equal(99, player.extra.playerGuide.bigStep);
+            }
+        }
+
+        [Fact]
+        public void TheGmsPresetHouseIsVisitedFromTheFriendList()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh01");
+                game.HousePress("OnClickFriendButton");
+                game.WaitFor("label_name [label \"琴音\"]");
+                // The GM's entry comes first; its house is the guide's route (queryGmHouse), the preset of server.json.
+                game.Run("send grid_friend/item_friend(Clone)#1 OnClickGoFriendsHome");
+                string screen = game.WaitFor("label_houseName [label \"GM姐姐的娃娃屋\"]", 40);
+                // Three pieces, the rocking chair counted again for its seat.
+                Assert.Contains("label_furnitureCnt [label \"4/8\"]", screen);
             }
         }
     }

@@ -1,5 +1,7 @@
 // The newbie guide's routes (G:NewbieGuideHandler.*): the saved guide step of the player
 // (PlayerExtra.playerGuide), which the client reads back at login to resume the guide.
+using LitJson;
+
 namespace GameServer
 {
     public sealed partial class PlayerState
@@ -112,10 +114,15 @@ namespace GameServer
             return new DollHouseHandler { Store = Store }.upLevel(session, itemId, consumeList);
         }
 
-        /// <summary>The GM's house in the friends' list (FriendHouseInfo.GmId), as another player's houses.</summary>
+        /// <summary>
+        /// The GM's house (the friend list's own first entry, FriendHouseInfo.GmId, and the guide's
+        /// visit, step 10,21): the preset house of server.json's "guide"."gmHouse", with its roles' garments.
+        /// </summary>
         public object[] queryGmHouse(Session session)
         {
-            return new DollHouseHandler { Store = Store }.queryOthersHouses(session, FriendHouseInfo.GmId);
+            Player(session);
+            JsonData gm = Store.Server["guide"]["gmHouse"];
+            return new object[] { Store.To<System.Collections.Generic.List<DollHouse>>(gm["dollHouseList"]), Store.To<System.Collections.Generic.List<PlayerRoleGarment>>(gm["garments"]) };
         }
 
         /// <summary>The guide's second draw (step 2,0): the free premium single draw, with its set prize.</summary>
