@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -189,6 +190,52 @@ namespace Game.Tests
                 // The radar's own guide is saved in its own field.
                 game.WaitUntil(s => player.extra.playerGuide.radar == 10, 30, "the radar's step was not saved");
                 Assert.Equal(99, player.extra.playerGuide.bigStep);
+            }
+        }
+
+        [Fact]
+        public void TheCombineGuideRobsTheMissingFragmentAndCombinesTheNewPartner()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                PlayerState player = Player(servers, "guide04");
+                game.EnterMain("guide04", "123456");
+                game.Run("wait 1.2");
+                game.Run("send Prefab_MainPage(Clone) OnClickCompound");
+                game.WaitFor("碎片集齐就能合成新伙伴", 30);
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击仙灵");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击烈火名片");
+                game.Run("tap fingerBoxColl");
+                // The faery tab's eighth entry: one of its three pieces is short.
+                string pieces = game.WaitFor("还差一块碎片，点击碎片");
+                Assert.Contains("label_comName [label \"烈火名片\"]", pieces);
+                Assert.Contains("num [label \"9/10\"]", pieces);
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击抢夺，从其他玩家那里夺取碎片");
+                game.Run("tap fingerBoxColl");
+                // The guide's search (robView) finds the player holding the piece.
+                game.WaitFor("Text [label \"点击抢夺\"]");
+                Assert.Contains("label_tname [label \"小新\"]", game.WaitFor("Prefab_RobDebirs(Clone)", 30));
+                game.Run("tap fingerBoxColl");
+                Assert.Contains(BattleFlows.Victory, game.WaitUntil(s => s.Contains(BattleFlows.Victory) || s.Contains(BattleFlows.Fail), 240));
+                Assert.Equal(1, Roles.Count(Player(servers, "guide01"), 3201));
+                game.WaitFor("抢到碎片了，点击回到合成", 30);
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("碎片集齐了，点击合成", 60);
+                // The new screen opens on no tab in the player (its tab is its prefab toggle's): the guided card is chosen again.
+                game.Run("send Prefab_Compound(Clone) OnClickFaeryButton");
+                game.Run("tap 3200");
+                game.Run("tap fingerBoxColl");
+                Assert.Contains("roleName [label \"烈火\"]", game.WaitFor("恭喜获得新伙伴，点击返回", 30));
+                Assert.Contains(player.extra.fighters, r => r.roleId == 20);
+                Assert.Equal(0, Roles.Count(player, 3201));
+                // The guide's last step leads home and ends it; its step is saved.
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("Prefab_MainPage(Clone)", 60);
+                game.WaitUntil(s => player.extra.playerGuide.combine == 11, 30, "the combine guide's end was not saved");
             }
         }
 

@@ -102,6 +102,8 @@ namespace Game.Tests
 
                 // The faery's: three pieces of five, which the player has; one card made, and its role joins.
                 game.Run("send Prefab_Compound(Clone) OnClickFaeryButton");
+                game.WaitFor("label_comName [label \"艾莉娅名片\"]", 30);
+                game.Run("tap 3140");
                 Assert.Contains("num [label \"6/5\"]", game.WaitFor("label_comName [label \"灵狐名片\"]", 30));
                 game.Run("send Prefab_Compound(Clone) OnClickCompoundButton");
                 game.WaitFor("Prefab_GoodsAttribute(Clone)", 30);

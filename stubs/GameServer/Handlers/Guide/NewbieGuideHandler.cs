@@ -91,6 +91,21 @@ namespace GameServer
             return new PackHandler { Store = Store }.combine(session, id, num);
         }
 
+        /// <summary>The fragment the guide's combine lacks and robs (CompoundView.GuiderRobCallBack's goods).</summary>
+        public const int RobGoods = 3201;
+
+        /// <summary>The guide's robbery (step 28,4): the rob search for its fragment among the players holding it.</summary>
+        public object[] robView(Session session)
+        {
+            return new PvpSearchHandler { Store = Store }.search(session, RobGoods);
+        }
+
+        /// <summary>The guided robbery (step 28,5): a robbery of the first player the guide's search found.</summary>
+        public object[] robFight(Session session)
+        {
+            return new BattleRobHandler { Store = Store }.startFight(session, Player(session).robSearch.found[0]);
+        }
+
         /// <summary>The guided pet lineup (PetPreFightView): saved as the pets' own lineup.</summary>
         public bool firstSavePetBattleArray(Session session, System.Collections.Generic.List<int> pids)
         {
