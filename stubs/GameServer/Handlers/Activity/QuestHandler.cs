@@ -84,55 +84,42 @@ namespace GameServer
 
         public object[] receiveDailyQuestAward(Session session, int id)
         {
-            PlayerState state = Player(session);
-            lock (state)
-            {
-                Load(state);
-                QuestProgress p = Finished(state.dailyQuests, id);
-                List<Award> given = Activities.Give(Store, session, state, Daily(state, p));
-                session.Push("PushDailyQuestProgress", new List<QuestProgress> { p });
-                return new object[] { given, state.dailyPoint };
-            }
+            return Claim(session, true, id);
         }
 
         public object[] receiveQuestAward(Session session, int id)
         {
-            PlayerState state = Player(session);
-            lock (state)
-            {
-                Load(state);
-                QuestProgress p = Finished(state.quests, id);
-                List<Award> given = Activities.Give(Store, session, state, Quest(state, p));
-                session.Push("PushQuestProgress", new List<QuestProgress> { p });
-                return new object[] { given, state.questPoint };
-            }
+            return Claim(session, false, id);
         }
 
         public object[] receiveAllDailyQuestAward(Session session)
         {
-            PlayerState state = Player(session);
-            lock (state)
-            {
-                Load(state);
-                List<QuestProgress> done = state.dailyQuests.Where(q => q.status == 1).ToList();
-                if (done.Count == 0) throw new ServerError(Activities.NotReached);
-                List<Award> awards = done.SelectMany(q => Daily(state, q)).ToList();
-                session.Push("PushDailyQuestProgress", done);
-                return new object[] { Activities.Give(Store, session, state, awards), state.dailyPoint, done.Select(q => q.id.ToString()).ToList() };
-            }
+            return Claim(session, true, null);
         }
 
         public object[] receiveAllQuestAward(Session session)
+        {
+            return Claim(session, false, null);
+        }
+
+        /// <summary>
+        /// The daily tasks' or achievements' awards of one finished task (id) or of all: the claimed ones
+        /// are pushed back with their new state; the answer has the points, and for all the ids claimed.
+        /// </summary>
+        private object[] Claim(Session session, bool daily, int? id)
         {
             PlayerState state = Player(session);
             lock (state)
             {
                 Load(state);
-                List<QuestProgress> done = state.quests.Where(q => q.status == 1).ToList();
+                List<QuestProgress> list = daily ? state.dailyQuests : state.quests;
+                List<QuestProgress> done = id.HasValue ? new List<QuestProgress> { Finished(list, id.Value) } : list.Where(q => q.status == 1).ToList();
                 if (done.Count == 0) throw new ServerError(Activities.NotReached);
-                List<Award> awards = done.SelectMany(q => Quest(state, q)).ToList();
-                session.Push("PushQuestProgress", done);
-                return new object[] { Activities.Give(Store, session, state, awards), state.questPoint, done.Select(q => q.id.ToString()).ToList() };
+                List<Award> awards = done.SelectMany(q => daily ? Daily(state, q) : Quest(state, q)).ToList();
+                List<Award> given = Activities.Give(Store, session, state, awards);
+                session.Push(daily ? "PushDailyQuestProgress" : "PushQuestProgress", done);
+                int points = daily ? state.dailyPoint : state.questPoint;
+                return id.HasValue ? new object[] { given, points } : new object[] { given, points, done.Select(q => q.id.ToString()).ToList() };
             }
         }
 
