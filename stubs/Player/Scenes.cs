@@ -9,6 +9,7 @@ namespace ConsolePlayer
         public static void Register()
         {
             Engine.SceneOrder.Clear();
+            Engine.OwnPrefabOnly = IsScreen;
             RegisterBattle();
             RegisterDollHouse();
             RegisterOther();
@@ -32,6 +33,16 @@ namespace ConsolePlayer
         {
             Engine.Scenes[name] = build;
             Engine.SceneOrder.Add(name);
+        }
+
+        /// <summary>A screen (EasyBaseView): its controller builds it from its own prefab.</summary>
+        private static bool IsScreen(System.Type type)
+        {
+            for (System.Type t = type; t != null; t = t.BaseType)
+            {
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(EasyBaseView<>)) return true;
+            }
+            return false;
         }
 
         /// <summary>The scene's 3D camera, which Camera.main finds by its tag.</summary>

@@ -16,6 +16,12 @@ namespace UnityEngine
         /// <summary>Scene builders by scene name; a builder creates the scene's root objects.</summary>
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
 
+        /// <summary>
+        /// Scripts that stand only at the root of their own prefab (a game's screens): another prefab's
+        /// field of such a type is wired to its owner, or holds nothing, never a blank part.
+        /// </summary>
+        public static Func<Type, bool> OwnPrefabOnly = t => false;
+
         /// <summary>Scene names in build order, for LoadLevel(int) and loadedLevel.</summary>
         public static readonly List<string> SceneOrder = new List<string>();
 
@@ -623,6 +629,7 @@ namespace UnityEngine
                     Component owner = t.gameObject.GetComponentNoAdd(type);
                     if (owner != null) return owner;
                 }
+                if (OwnPrefabOnly(type)) return null;
                 GameObject child = NewPlaceholderChild(name, parent);
                 return child.GetComponent(type);
             }

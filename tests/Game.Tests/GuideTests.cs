@@ -138,6 +138,7 @@ namespace Game.Tests
                     game.WaitFor("点击兑换");
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("点击购买");
+                    game.WaitFor("goodsItem(Clone)", 30);
                     int score = player.player.score;
                     game.Run("tap fingerBoxColl");
                     game.WaitFor("点击确定");
@@ -145,12 +146,20 @@ namespace Game.Tests
                     // Bought; the arena's own guide is saved in its own field, and the main guide's step stays.
                     game.WaitUntil(s => player.player.score < score && player.extra.playerGuide.arena == 23, 30, "nothing was bought, or the step was not saved");
                     Assert.Equal(99, player.extra.playerGuide.bigStep);
+                    game.WaitFor("点击关闭获得的物品", 30);
+                    game.WaitFor("Prefab_Messager_Item(Clone)", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击关闭兑换", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("竞技场的引导结束了", 30);
+                    game.Run("tap bgBoxColl");
+                    game.WaitUntil(s => player.extra.playerGuide.arena == 32, 30, "the guide's end was not saved");
                 }
-                // After a restart the arena's guide resumes at the key step of the part it had reached.
+                // After a restart the arena opens without its guide.
                 using (var game = new GameSession("wds", servers.HostUrl))
                 {
-                    game.OpenChallenges("guide02");
-                    game.WaitFor("再次点击竞技场");
+                    game.OpenArena("guide02");
+                    Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", game.Run("show"));
                 }
             }
         }
