@@ -33,8 +33,8 @@ namespace Game.Tests
                 game.WaitFor("这里是你的主界面，点击任意处继续", 30);
                 game.Run("tap bgBoxColl");
                 game.WaitFor("点击魔法屋，召唤新的伙伴");
-                Assert.Equal(1, Player(servers, "test01").extra.playerGuide.bigStep);
-                Assert.Equal(1, Player(servers, "test01").extra.playerGuide.smallStep);
+                PlayerGuide saved = Player(servers, "test01").extra.playerGuide;
+                game.WaitUntil(s => saved.bigStep == 1 && saved.smallStep == 1, 30, "the key step was not saved");
             }
         }
 
