@@ -1,4 +1,3 @@
-using System.Linq;
 using GameServer;
 using Xunit;
 
@@ -171,9 +170,8 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 PlayerState player = Player(servers, "guide03");
-                game.EnterMain("guide03", "123456");
-                game.Run("wait 1.2");
-                game.Run("send Prefab_MainPage(Clone) OnClick_PetRadar");
+                game.EnterHome("guide03");
+                game.Press("OnClick_PetRadar");
                 game.WaitFor("灵宠探测可以找到灵宠");
                 game.Run("tap bgBoxColl");
                 game.WaitFor("点击探测");
@@ -209,9 +207,8 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 PlayerState player = Player(servers, "guide04");
-                game.EnterMain("guide04", "123456");
-                game.Run("wait 1.2");
-                game.Run("send Prefab_MainPage(Clone) OnClickCompound");
+                game.EnterHome("guide04");
+                game.Press("OnClickCompound");
                 game.WaitFor("碎片集齐就能合成新伙伴", 30);
                 game.Run("tap bgBoxColl");
                 game.WaitFor("点击仙灵");
