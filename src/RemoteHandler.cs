@@ -289,7 +289,7 @@ public class RemoteHandler
         DateTime start = System.DateTime.Now;
         while (true)
         {
-            if (error)
+            if (error && end)
             {
                 Debug.LogError("error");
                 DoInvoke(args);

@@ -62,6 +62,7 @@ namespace ConsolePlayer
                 Global.UserLJ_SDK = true;
             }
             Scenes.Register();
+            Prefabs.Register();
             Engine.Start("BeginScence");
             Frame();
         }
@@ -166,14 +167,15 @@ namespace ConsolePlayer
             return go.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethod("OnClick", flags, null, System.Type.EmptyTypes, null) != null);
         }
 
-        /// <summary>A tap as NGUI's camera reports it: press, release, click.</summary>
+        /// <summary>A tap as NGUI's camera reports it: press, then a frame later release and click.</summary>
         public string Tap(string path)
         {
             GameObject go = FindTapTarget(path);
             if (go == null) return "no active object " + path;
+            Engine.Post(() => UICamera.Notify(go, "OnPress", true));
+            Frame();
             Engine.Post(() =>
             {
-                UICamera.Notify(go, "OnPress", true);
                 UICamera.Notify(go, "OnPress", false);
                 UICamera.Notify(go, "OnClick", null);
             });
@@ -242,7 +244,7 @@ namespace ConsolePlayer
             return string.Empty;
         }
 
-        /// <summary>The active objects, indented by depth, with what their UI shows.</summary>
+        /// <summary>The active objects, indented by depth, with what their UI shows and where their cameras stand.</summary>
         public string Show()
         {
             var sb = new StringBuilder();
@@ -269,6 +271,11 @@ namespace ConsolePlayer
             }
             foreach (UIInput input in go.GetComponents<UIInput>()) parts.Add("input \"" + input.value + "\"");
             foreach (UIToggle toggle in go.GetComponents<UIToggle>()) parts.Add("toggle " + (toggle.value ? "on" : "off"));
+            foreach (Camera camera in go.GetComponents<Camera>())
+            {
+                Vector3 at = camera.transform.position;
+                parts.Add(string.Format(CultureInfo.InvariantCulture, "camera at {0:F2} {1:F2} {2:F2}", at.x, at.y, at.z));
+            }
             foreach (AudioSource audio in go.GetComponents<AudioSource>())
             {
                 if (audio.clip != null) parts.Add("audio " + audio.clip.name + (audio.isPlaying ? " playing" : string.Empty));

@@ -34,7 +34,7 @@ namespace ConsolePlayer
 
         public void Start()
         {
-            // Mono's first AppDomain.CreateDomain calls race with each other (tests start several players at once).
+            // Mono's AppDomain.CreateDomain calls race with each other and with an unload (tests start and end several players at once).
             lock (typeof(PlayerHost))
             {
                 domain = AppDomain.CreateDomain("game", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
@@ -56,7 +56,7 @@ namespace ConsolePlayer
             player.Frame();
             if (player.RestartRequested)
             {
-                AppDomain.Unload(domain);
+                Unload();
                 Start();
             }
         }
@@ -137,9 +137,14 @@ namespace ConsolePlayer
             return text.Length > 1 && text.StartsWith("\"") && text.EndsWith("\"") ? text.Substring(1, text.Length - 2) : text;
         }
 
+        private void Unload()
+        {
+            lock (typeof(PlayerHost)) AppDomain.Unload(domain);
+        }
+
         public void Dispose()
         {
-            if (domain != null) AppDomain.Unload(domain);
+            if (domain != null) Unload();
             domain = null;
         }
     }

@@ -22,6 +22,12 @@ namespace UnityEngine
         /// </summary>
         public static Func<Type, bool> OwnPrefabOnly = t => false;
 
+        /// <summary>
+        /// The player's prefab table: for a script on a placeholder, what its prefab holds that no code
+        /// sets (which script a part carries, a number the code reads); the placeholder rule fills the rest.
+        /// </summary>
+        public static readonly Dictionary<Type, Action<Component>> Prefabs = new Dictionary<Type, Action<Component>>();
+
         /// <summary>Scene names in build order, for LoadLevel(int) and loadedLevel.</summary>
         public static readonly List<string> SceneOrder = new List<string>();
 
@@ -471,6 +477,12 @@ namespace UnityEngine
                 {
                     found = t.GetMethods(flags).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == 0);
                 }
+                // A prefab's event calls a method whose parameters all have defaults with them.
+                if (found == null && !withArgument)
+                {
+                    found = t.GetMethods(flags).FirstOrDefault(m => m.Name == name && !m.IsGenericMethodDefinition
+                        && m.GetParameters().All(p => p.IsOptional));
+                }
             }
             lock (methodCache) methodCache[key] = found;
             return found;
@@ -480,7 +492,8 @@ namespace UnityEngine
         {
             try
             {
-                return m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : new object[0]);
+                ParameterInfo[] parameters = m.GetParameters();
+                return m.Invoke(target, parameters.Length == 1 && arg != null ? new[] { arg } : parameters.Select(p => p.DefaultValue).ToArray());
             }
             catch (TargetInvocationException e)
             {
@@ -503,7 +516,7 @@ namespace UnityEngine
         /// <summary>Calls a message with an optional argument; false when the script has no such method.</summary>
         internal static bool CallMessage(Component c, string message, object arg)
         {
-            // As in Unity, a message without a value calls only a method without parameters.
+            // A message without a value calls only a method without parameters, or whose parameters all have defaults.
             MethodInfo m = FindMethod(c.GetType(), message, arg != null);
             if (m == null) return false;
             Invoke(c, m, arg);
@@ -571,6 +584,8 @@ namespace UnityEngine
             fillDepth++;
             try
             {
+                Action<Component> prefab;
+                if (Prefabs.TryGetValue(c.GetType(), out prefab)) prefab(c);
                 foreach (FieldInfo f in SerializedFields(c.GetType()))
                 {
                     if (standIn ? f.IsPrivate || !typeof(Component).IsAssignableFrom(f.FieldType) : IsStandIn(f.DeclaringType)) continue;

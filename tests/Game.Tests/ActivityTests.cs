@@ -207,6 +207,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACdKeyIsRedeemedFromTheProfileOnceItIsTyped()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("act01");
+                game.Press("OnClickArmyInformation");
+                game.WaitFor("Prefab_ArmyInformation(Clone)");
+                game.Run("send Prefab_ArmyInformation(Clone) OnClickConvertCodeButton");
+                game.WaitFor("label_code [input \"\"]");
+                game.Run("send panel_convertCode OnClickConvertButton");
+                game.WaitFor("The exchange code can not be empty!");
+                PlayerState state = servers.PlayerOf("act01");
+                int gold = state.player.gold, diamond = state.player.diamond;
+                game.Run("type panel_convertCode/label_code NEWYEAR2026");
+                game.Run("send panel_convertCode OnClickConvertButton");
+                game.WaitFor("The exchange code is exchanged successfully!");
+                Assert.Contains("label_code [input \"\"]", game.Run("show"));
+                Assert.Equal(new[] { gold + 10000, diamond + 100 }, new[] { state.player.gold, state.player.diamond });
+            }
+        }
+
+        [Fact]
         public void ItemsAreExchangedAndTheLuckyDrawsCostMoreEachTime()
         {
             using (Servers servers = TestServers.Start())

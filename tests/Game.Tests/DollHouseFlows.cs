@@ -5,7 +5,10 @@ namespace Game.Tests
     {
         public const string House = "Prefab_MainDollHouse(Clone)";
 
-        /// <summary>From the first start to the own doll house (the main screen's house button), once it shows its help count.</summary>
+        /// <summary>
+        /// From the first start to the own doll house (the main screen's house button), once it shows its
+        /// help count and its camera has come to rest where the house set it, so that a touch lands where it aims.
+        /// </summary>
         public static string EnterHouse(this GameSession game, string account)
         {
             game.EnterHome(account);
@@ -18,7 +21,19 @@ namespace Game.Tests
                 game.Run("wait 0.3");
                 screen = game.Run("show");
             }
+            string camera = null;
+            while (camera != (camera = CameraLine(screen)))
+            {
+                if (watch.Elapsed.TotalSeconds > 60) throw new Xunit.Sdk.XunitException("the house's camera did not come to rest:\n" + screen);
+                game.Run("wait 0.3");
+                screen = game.Run("show");
+            }
             return screen;
+        }
+
+        private static string CameraLine(string screen)
+        {
+            return System.Array.Find(screen.Split('\n'), l => l.StartsWith("Main Camera "));
         }
 
         /// <summary>Presses a doll house button whose handler the prefab wires (a method of MainDollHouseView).</summary>

@@ -328,6 +328,8 @@ namespace Game.Tests
                 game.WaitFor("花费50苹果币刷新");
                 game.Run("send " + Messager + " ClickOK");
                 game.WaitUntil(s => me.player.apple == 70 && me.arenaShop.bought.Count == 0);
+                // The shop shows its goods again, the one bought no longer sold out.
+                game.WaitUntil(s => !ActivityFlows.Section(s, "goodsItem(Clone)#3").Contains("soldout"));
 
                 // 150 points again, with 150 left, then once more with none: the server refuses.
                 game.Run("tap " + Arena + "/goodsGrid/goodsItem(Clone)#3");

@@ -25,6 +25,24 @@ namespace Game.Tests
             game.Run("send " + Main + " " + method);
         }
 
+        /// <summary>From the first start to a role's screen, opened by a tap on its item of the role list.</summary>
+        public static void OpenRole(this GameSession game, string item)
+        {
+            game.EnterGame();
+            game.PressMain("OnClick_Role");
+            // The items are filled one a frame after they are made; a tap waits for the item's name.
+            game.WaitUntil(screen => Part(screen, item).Contains("roleName [label \"") && !Part(screen, item).Contains("roleName [label \"\"]"));
+            game.Run("send " + item + " OnTouchRole");
+            game.WaitFor("Prefab_PlayerProperty(Clone)");
+        }
+
+        /// <summary>A tab of the role screen, by its prefab's name (Skill, Fashion, RelationShip...).</summary>
+        public static string RoleTab(this GameSession game, string tab)
+        {
+            game.Run("tap toggle_" + tab);
+            return game.WaitFor("Prefab_" + tab + "(Clone)");
+        }
+
         /// <summary>The lines of the shown tree below the first object of that name (the object's own line first).</summary>
         public static string Part(string screen, string name)
         {

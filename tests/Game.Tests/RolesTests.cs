@@ -324,6 +324,213 @@ namespace Game.Tests
             Assert.Equal(gold, Num(back.equipReturn, 3, 0));
         }
 
+        [Fact]
+        public void ARolesScreenShowsItsPropertiesAndRelationsAndPagesToTheNextAndPreviousRole()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                string screen = game.WaitFor("roleName [label \"青锋剑客\"]");
+                Assert.Contains("LvLabel [label \"20\"]", screen);
+                Assert.Contains("attributeDataList0 [label \"712\"]", screen);
+                Assert.Contains("expLabel [label \"300/1050\"]", screen);
+                game.RoleTab("RelationShip");
+                screen = game.WaitFor("relationName [label \"剑影相随\"]");
+                Assert.Contains("relationName [label \"三人同行\"]", screen);
+                game.Run("send Prefab_RoleShow(Clone) Next");
+                screen = game.WaitFor("roleName [label \"月影仙子\"]");
+                Assert.Contains("relationName [label \"山月之约\"]", game.WaitFor("roleLevel [label \"10\"]"));
+                game.Run("send Prefab_RoleShow(Clone) Previous");
+                game.WaitFor("roleName [label \"青锋剑客\"]");
+            }
+        }
+
+        [Fact]
+        public void ExperienceBottlesRaiseARoleOneLevelOrFive()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                game.Run("send Prefab_PlayerProperty(Clone) OnClickLevelUp");
+                string bottles = game.WaitFor("bottleNum0 [label \"30\"]");
+                Assert.Contains("bottleNum1 [label \"10\"]", bottles);
+                // The small bottles first: 8 of them for the 750 experience to level 21.
+                game.Run("tap btnLevelUp");
+                game.WaitFor("LvLabel [label \"21级\"]");
+                Assert.Contains("bottleNum0 [label \"22\"]", game.WaitFor("expLabel [label \"50/1100\"]"));
+                game.Run("tap btnLevelUpFive");
+                Assert.Contains("bottleNum1 [label \"2\"]", game.WaitFor("LvLabel [label \"26级\"]"));
+                Assert.Equal(26, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 11).level);
+            }
+        }
+
+        [Fact]
+        public void ASkillIsUpgradedForGoldUpToItsRolesLevel()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role13");
+                game.RoleTab("Skill");
+                int gold = servers.RolesPlayer().player.gold;
+                // The role is at level 5: its first skill goes from 1 to 5, then no further.
+                for (int level = 2; level <= 5; level++)
+                {
+                    game.Run("tap SkillList0/btnUpGrade");
+                    game.WaitFor("lbLevel [label \"Lv " + level + "\"]");
+                }
+                Assert.Equal(gold - (750 + 1000 + 1250 + 1500), servers.RolesPlayer().player.gold);
+                Assert.Contains("lbCost [label \"1750\"]", game.PartOf("SkillList0"));
+                game.Run("tap SkillList0/btnUpGrade");
+                game.WaitFor("Skill level should not exceed the current person level.");
+                Assert.Equal(5, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 13).skill1Level);
+            }
+        }
+
+        [Fact]
+        public void EquipmentIsUpgradedOnePieceOrAllAtOnce()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                game.Run("tap equpment0");
+                string panel = game.WaitFor("equipName [label \"青锋剑\"]");
+                Assert.Contains("equipLevel [label \"LV12\"]", panel);
+                game.Run("send equipmentObj OnClickUpLevel");
+                game.WaitFor("equipLevel [label \"LV13\"]");
+                game.WaitFor("Label [label \"Lv.13\"]");
+                // All at once, confirmed the first time: each piece as far as the materials and gold go.
+                game.Run("send equipmentObj OnClickUpLevelAll");
+                game.WaitFor("Will all the materials and gold coins needed");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitUntil(screen => game.PartOf("equpment5").Contains("Label [label \"Lv.10\"]"));
+                Assert.Equal(new[] { 13, 10, 10, 10, 10, 10 }, servers.RolesPlayer().extra.roleEquipList.Where(e => e.roleId == 11).OrderBy(e => e.type).Select(e => e.level));
+                // The equipment tab lists the pieces as the server tells them.
+                game.RoleTab("Equipment");
+                Assert.Contains("levelLabel [label \"LV：10\"]", game.WaitFor("levelLabel [label \"LV：13\"]"));
+            }
+        }
+
+        [Fact]
+        public void AGarmentIsBoughtForDiamondsAndWorn()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                string tab = game.RoleTab("Fashion");
+                tab = game.WaitFor("fishionName0 [label \"侠客锦袍\"]");
+                Assert.Contains("fishionIsOwn0 [sprite Did not have]", tab);
+                Assert.Contains("fishionIsOwn1 [sprite have]", tab);
+                game.Run("tap buyButton0");
+                game.WaitFor("花费200钻石购买时装");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("fishionIsOwn0 [sprite have]");
+                Assert.Equal(800, servers.RolesPlayer().player.diamond);
+                // Worn: the role wears it, and the tab offers the plain garment in its place.
+                game.Run("tap changeButton0");
+                game.WaitFor("fishionName0 [label \"青衫\"]");
+                Assert.Contains("M11S1(Clone)", game.PartOf("modelPos"));
+                Assert.Equal(1, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 11).suit);
+            }
+        }
+
+        [Fact]
+        public void RebirthRaisesARolesRankForItsMaterials()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                game.RoleTab("ChangeLife");
+                string tab = game.WaitFor("lbNextLevel [label \"[ca6b98]Purple\"]");
+                Assert.Contains("curArr0 [label \"552\"]", tab);
+                Assert.Contains("nextArr0 [label \"648\"]", tab);
+                game.Run("send Prefab_ChangeLife(Clone) OnTouchChangeLife");
+                game.WaitFor("Confirm upgrade?");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("lbCurLevel [label \"[ca6b98]Purple\"]");
+                Assert.Contains("curArr0 [label \"648\"]", game.WaitFor("lbNextLevel [label \"[ca6b98]Purple+1\"]"));
+                Assert.Equal(3, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 11).rebirth);
+                // The next role has too few cards for its rank.
+                game.Run("send Prefab_RoleShow(Clone) Next");
+                game.WaitFor("roleName [label \"月影仙子\"]");
+                game.Run("send Prefab_ChangeLife(Clone) OnTouchChangeLife");
+                game.WaitFor("Upgrade orders are insufficient!");
+                Assert.Equal(0, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 12).rebirth);
+            }
+        }
+
+        [Fact]
+        public void ReincarnationPreviewsWhatItReturnsAndTakesTheRoleBackToLevelOne()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                game.RoleTab("Reborn");
+                string levels = game.WaitUntil(screen => RolesFlows.Part(screen, "levelGrid").Contains("icon [sprite 15]"));
+                Assert.Contains("icon [sprite 12]", RolesFlows.Part(levels, "levelGrid"));
+                Assert.Contains("propGo(Clone)", RolesFlows.Part(levels, "skillGrid"));
+                int bottles = servers.CountOf(15);
+                game.Run("send Prefab_Reborn(Clone) OnClickReborn");
+                game.WaitUntil(screen => !RolesFlows.Part(screen, "levelGrid").Contains("propGo(Clone)"));
+                game.WaitFor("roleLevel [label \"1\"]");
+                Assert.Equal(1, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 11).level);
+                Assert.Equal(bottles + 1, servers.CountOf(15));
+            }
+        }
+
+        [Fact]
+        public void ShapeShiftingIsBoughtForGold()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                string tab = game.RoleTab("HenshinShow");
+                tab = game.WaitFor("henshinNeedGoldenNum [label \"20000\"]");
+                Assert.Contains("ActiveButton", tab);
+                int gold = servers.RolesPlayer().player.gold;
+                game.Run("send Prefab_HenshinShow(Clone) OnTouchHenshinClick");
+                game.WaitUntil(screen => !game.PartOf("Prefab_HenshinShow(Clone)").Contains("ActiveButton"));
+                Assert.True(servers.RolesPlayer().extra.fighters.First(r => r.roleId == 11).shapeShifting);
+                Assert.Equal(gold - 20000, servers.RolesPlayer().player.gold);
+            }
+        }
+
+        [Fact]
+        public void ARingSlotIsUnlockedAndTakesAnAttributeDrawnFromTheCandidates()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.OpenRole("Role11");
+                game.RoleTab("Sophistication");
+                game.WaitFor("label_enable [label \"Unopened\"]");
+                game.Run("tap AttrItem 1");
+                game.WaitFor("This time we need to consume 50 gold.");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("AttrItem 1 [sprite attribute_bg_01]");
+                // A draw for the slot just opened needs candidates first.
+                game.Run("press Prefab_Sophistication(Clone) OnClickOK btnConfirm");
+                game.WaitFor("You haven't refreshed it yet.");
+                game.Run("send Prefab_Sophistication(Clone) Refresh");
+                game.WaitUntil(screen => RolesFlows.Part(screen, "newAttr3").Contains("refreshAttType [label \"") && !RolesFlows.Part(screen, "newAttr3").Contains("refreshAttType [label \"\"]"));
+                game.Run("tap AttrItem 1");
+                game.Run("press Prefab_Sophistication(Clone) OnClickOK btnConfirm");
+                game.WaitFor("Are you satisfied with the selected results?");
+                game.Run("tap okBtn");
+                var ring = game.WaitUntil(screen => !RolesFlows.Part(screen, "AttrItem 1").Contains("refreshAttType [label \"\"]"));
+                List<RingPassiveSkill> rings = Roles.Ring(servers.RolesPlayer(), 11).slots;
+                Assert.NotEqual(0, rings[0].effectId);
+                Assert.Contains("refreshLogo [sprite " + rings[0].effectId + "]", RolesFlows.Part(ring, "AttrItem 1"));
+            }
+        }
+
         private static int Num(List<Award> awards, int type, int itemId)
         {
             Award a = awards.FirstOrDefault(x => x.type == type && x.itemId == itemId);
