@@ -79,9 +79,13 @@ namespace ConsolePlayer
             // The profile's CD key panel carries its script.
             Add<ArmyInformationView>(view => view.panel_convertCode = Part<ConvertCode>(view, "panel_convertCode").gameObject);
             RegisterDollHouse();
+            RegisterLineups();
         }
 
+        /// <summary>The prefabs of an area, in a file of its own (Prefabs.DollHouse.cs...).</summary>
         static partial void RegisterDollHouse();
+
+        static partial void RegisterLineups();
 
         private static void Add<T>(Action<T> prefab) where T : Component
         {
