@@ -15,10 +15,11 @@ namespace ConsolePlayer
             RegisterOther();
             Add("BeginScence", () => new GameObject("BeginScenceInit").AddComponent<BeginScenceInit>());
             Add("BeginGame", () => UiRoot(false));
+            // The main camera orbits a look-at point (CameraTouchMove), which the houses' floors read.
             Add("Main", () =>
             {
                 UiRoot(true);
-                MainCamera();
+                MainCamera().gameObject.AddComponent<CameraTouchMove>().target = new GameObject("houseLookAt").transform;
             });
         }
 

@@ -17,6 +17,8 @@ namespace Game.Tests
             {
                 string screen = game.EnterHome("main01");
                 PlayerState state = servers.PlayerOf("main01");
+                // The main scene holds what its code takes from it: its frames throw nothing.
+                Assert.DoesNotContain("Exception", game.Log);
                 Assert.Contains("playerLV [label \"1\"]\n        playerName [label \"星光少女\"]", screen);
                 Assert.Contains("goldLabel [label \"" + state.player.gold + "\"]\n        diamondLabel [label \"50\"]\n        energyLabel [label \"100 / 200\"]\n        vipLevel [sprite 2]\n        headIco [texture 1]", screen);
                 // The team's roles stand on the main screen, each in its place.
