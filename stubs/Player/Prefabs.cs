@@ -76,6 +76,22 @@ namespace ConsolePlayer
                 for (int i = 1; i <= 3; i++) tab.haveAttr.Add(Part<RefreshAttrubute>(tab, "AttrItem " + i));
                 tab.newAttr = Parts<RefreshAttrubute>(tab, "newAttr", 4);
             });
+            // The furniture upgrade's eleven type buttons, the first children of its scroll view (made
+            // before the scroll view's own parts), and their eleven counts.
+            Add<UpgradeFurnitureView>(view =>
+            {
+                Transform list = view.transform.Find("scrollview_furniture");
+                view.buttonList = new List<Transform>();
+                for (int i = 0; i < 11; i++) view.buttonList.Add(list.Find("buttonList" + i));
+                view.scrollview_furniture = list.GetComponent<UIScrollView>();
+                view.labelList = Parts<UILabel>(view, "labelList", 11);
+            });
+            // A rubbish or repair effect in the house: its picture, which a touch hits, is tagged "Sweep".
+            Add<SweepGameObject>(effect =>
+            {
+                BoxCollider picture = Part<BoxCollider>(effect, "qingjietu");
+                picture.gameObject.tag = "Sweep";
+            });
             // The profile's CD key panel carries its script.
             Add<ArmyInformationView>(view => view.panel_convertCode = Part<ConvertCode>(view, "panel_convertCode").gameObject);
             RegisterDollHouse();

@@ -59,11 +59,12 @@ namespace ConsolePlayer
             sweep.emailEffect = mailEffect;
             sweep.Tree = tree;
             sweep.camera_lj = lj;
-            // The two effects it places: on rubbish to clean (index 0) and on a repair (index 1).
+            // The two effects it places, each with its SweepGameObject: on rubbish to clean (index 0)
+            // and on a repair (index 1).
             sweep.effectList = new List<GameObject>
             {
-                Resources.Load<GameObject>("DollHouse/Fxs/Sweep"),
-                Resources.Load<GameObject>("DollHouse/Fxs/Repair")
+                Resources.Load<GameObject>("DollHouse/Fxs/Sweep").GetComponent<SweepGameObject>().gameObject,
+                Resources.Load<GameObject>("DollHouse/Fxs/Repair").GetComponent<SweepGameObject>().gameObject
             };
             var places = new GameObject("MangerPos");
             MangerPos pos = places.AddComponent<MangerPos>();

@@ -21,7 +21,14 @@ namespace Game.Tests
                 game.Run("wait 0.3");
                 screen = game.Run("show");
             }
-            string camera = null;
+            return game.CameraAtRest();
+        }
+
+        /// <summary>Runs the game until the house's camera stands still (a touch lands where it aims).</summary>
+        public static string CameraAtRest(this GameSession game)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            string screen = game.Run("show"), camera = null;
             while (camera != (camera = CameraLine(screen)))
             {
                 if (watch.Elapsed.TotalSeconds > 60) throw new Xunit.Sdk.XunitException("the house's camera did not come to rest:\n" + screen);
@@ -31,7 +38,8 @@ namespace Game.Tests
             return screen;
         }
 
-        private static string CameraLine(string screen)
+        /// <summary>Where the scene's main camera stands, as the screen shows it.</summary>
+        public static string CameraLine(string screen)
         {
             return System.Array.Find(screen.Split('\n'), l => l.StartsWith("Main Camera "));
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using ConsolePlayer;
 using GameServer;
 using Xunit;
@@ -21,6 +22,78 @@ namespace Game.Tests
                 Assert.Contains("  ljPos2\n    1003\n", screen);
                 game.HousePress("OnClickRule");
                 game.WaitFor("Prefab_Rule(Clone)");
+            }
+        }
+
+        [Fact]
+        public void APieceOfFurnitureIsUpgradedWithTheCardsPutIn()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("dh01");
+                game.Press("OnClickFurnitureButton");
+                // The counts of the eleven types; the seats' type holds the sofa.
+                string screen = game.WaitFor("labelList10 [label \"( 0 )\"]");
+                Assert.Contains("labelList4 [label \"( 1 )\"]", screen);
+                game.Run("tap buttonList4");
+                game.WaitFor("label_lv [label \"Lv1\"]");
+                game.Run("send Prefab_UpgradeFurniture(Clone) OnClickUpgradeButton");
+                game.WaitFor("请选择家私卡片再升级!!!");
+                game.Run("tap grid_debir/1");
+                game.Run("tap grid_debir/3");
+                game.WaitFor("label_addLv [label \"2\"]");
+                game.Run("send Prefab_UpgradeFurniture(Clone) OnClickUpgradeButton");
+                game.WaitFor("升级成功!!!");
+                Assert.Contains("label_totalFace [label \"124\"]", game.WaitFor("label_lv [label \"2\"]"));
+                PlayerState state = servers.PlayerOf("dh01");
+                Assert.Equal(2, state.extra.houseItemList.First(h => h.itemId == 11030).level);
+                Assert.Equal(new[] { 1, 2 }, new[] { 11030, 16010 }.Select(id => state.extra.packList.First(p => p.goodsId == id).goodsCount));
+            }
+        }
+
+        [Fact]
+        public void RubbishIsCleanedByATouchAndFriendsAreInvitedToHelpWithARepair()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh01");
+                PlayerState state = servers.PlayerOf("dh01");
+                int gold = state.player.gold;
+                // The rubbish in the first place: the owner cleans it for its award, with one help fewer left today.
+                game.Run("touch 1001");
+                game.TakeAwards("200");
+                Assert.DoesNotContain("  ljPos0\n    1001\n", game.WaitFor("label_helpCnt [label \"2/3\"]"));
+                Assert.Equal(gold + 200, state.player.gold);
+                // A repair wants a friend's help: the owner is asked to invite one.
+                game.Run("touch 1003");
+                game.WaitFor("维修需要邀请朋友帮助");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("label_name [label \"樱桃\"]");
+                game.Run("send grid_friend/item_friend(Clone)#1 OnClickGoFriendsHome");
+                game.WaitFor("button_name [sprite invitation]");
+                Assert.Contains(servers.PlayerOf("dh02").player.playerId, servers.Store.Doll(state).invited[1003]);
+                Assert.Equal(RedPointInfo.POINT_SHOW, servers.PlayerOf("dh02").extra.lastingInfo.redPointInfo.hasSOSFriend);
+            }
+        }
+
+        [Fact]
+        public void TheHouseViewMovesWithADragAndTurnsWithATwist()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                string at = DollHouseFlows.CameraLine(game.EnterHouse("dh01"));
+                game.Run("drag 640 360 440 300 10");
+                // A drag moves the point the camera looks at: the camera keeps its height.
+                string moved = DollHouseFlows.CameraLine(game.CameraAtRest());
+                Assert.NotEqual(at, moved);
+                Assert.Equal(at.Split(' ')[5], moved.Split(' ')[5]);
+                at = moved;
+                // Two fingers turning turn the view around that point.
+                game.Run("twist 30");
+                game.WaitUntil(screen => DollHouseFlows.CameraLine(screen) != at);
             }
         }
 
