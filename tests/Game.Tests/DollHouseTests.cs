@@ -98,6 +98,45 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheFurnitureUpgradesGuideUpgradesTheSofaWithTheCardsAndShowsTheCharmTitles()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("dh06");
+                PlayerState state = servers.PlayerOf("dh06");
+                game.Press("OnClickFurnitureButton");
+                // The screen fills over some frames, the counts last.
+                game.WaitFor("labelList10 [label \"( 0 )\"]");
+                game.WaitFor("升级家私可以提升魅力");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击座椅");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("label_lv [label \"Lv1\"]");
+                game.WaitFor("点击要升级的家私");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击一键放入，放入家私卡");
+                game.Run("tap fingerBoxColl");
+                // Both kinds of card go in; the guide's own route upgrades the sofa with them.
+                game.WaitFor("label_addLv [label \"3\"]");
+                game.WaitFor("点击升级");
+                game.Run("tap fingerBoxColl");
+                // The upgrade's animation, then the charm screen.
+                game.WaitFor("Panel_faceChange(Clone)", 60);
+                Assert.Equal(3, state.extra.houseItemList.First(h => h.itemId == 11030).level);
+                game.WaitFor("魅力提升了，点击返回");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击查看魅力称号");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("Prefab_ArmyInformation(Clone)");
+                game.WaitFor("魅力越高，称号越好");
+                game.Run("tap bgBoxColl");
+                game.WaitUntil(screen => state.extra.playerGuide.houseItem == 30, 30, "the guide's end was not saved");
+                Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", game.WaitUntil(screen => !screen.Contains("Prefab_NewbieGuide(Clone)")));
+            }
+        }
+
+        [Fact]
         public void StoppingTheFarmEarlyCostsDiamondsForTheTimeLeftAndNeedsThem()
         {
             using (Servers servers = TestServers.Start())
