@@ -1,9 +1,14 @@
 // The player's commands for what a finger does on the 3D scene, which the doll house reads through
-// Input (a touch, a drag) and FingerGestures (a pinch, a twist):
+// Input (a touch, a drag) and FingerGestures (a pinch, a twist), and for a drag that begins on a
+// widget, which NGUI reports to it (the lineups' lists):
 //   touch X Y | touch OBJECT     the finger down and up at a screen point, or where the main
 //                                camera sees the active object
 //   drag X1 Y1 X2 Y2 [FRAMES]    the finger down at the first point, moved to the second over some
 //                                frames (10 by default), and lifted there
+//   drag OBJECT X2 Y2 [FRAMES]   the same from where the UI camera sees the active widget, which
+//                                gets NGUI's OnPress, OnDragStart, OnDrag each frame, OnDragEnd and
+//                                the release, without a click (a widget named by a number is given
+//                                by its path, grid/4)
 //   pinch DELTA                  two fingers moving apart (or together, with a negative DELTA) by
 //                                DELTA pixels, as FingerGestures' recognizer reports it (OnPinch)
 //   twist DEGREES                two fingers turning by DEGREES (OnTwist)
@@ -46,7 +51,7 @@ namespace ConsolePlayer
         private string Touch(string[] args, string rest)
         {
             Vector3 point;
-            if (args.Length == 2 && args.All(a => a.All(c => char.IsDigit(c) || c == '.' || c == '-')))
+            if (args.Length == 2 && args.All(IsPoint))
             {
                 point = new Vector3(Number(args[0]), Number(args[1]), 0f);
             }
@@ -64,21 +69,63 @@ namespace ConsolePlayer
             return string.Empty;
         }
 
+        private static bool IsPoint(string arg)
+        {
+            return arg.All(c => char.IsDigit(c) || c == '.' || c == '-');
+        }
+
         private string Drag(string[] args)
         {
-            if (args.Length < 4) return "usage: drag X1 Y1 X2 Y2 [FRAMES]";
-            var from = new Vector3(Number(args[0]), Number(args[1]), 0f);
-            var to = new Vector3(Number(args[2]), Number(args[3]), 0f);
-            int frames = args.Length > 4 ? int.Parse(args[4]) : 10;
-            Engine.Post(() => Input.Finger(from, true, false));
+            const string usage = "usage: drag X1 Y1 X2 Y2 [FRAMES] | drag OBJECT X2 Y2 [FRAMES]";
+            GameObject widget = null;
+            Vector3 from;
+            int next;
+            if (args.Length >= 4 && args.Take(4).All(IsPoint))
+            {
+                from = new Vector3(Number(args[0]), Number(args[1]), 0f);
+                next = 2;
+            }
+            else
+            {
+                if (args.Length < 3) return usage;
+                widget = Find(args[0]);
+                if (widget == null) return "no active object " + args[0];
+                if (UICamera.mainCamera == null) return "no UI camera";
+                from = UICamera.mainCamera.WorldToScreenPoint(widget.transform.position);
+                from.z = 0f;
+                next = 1;
+            }
+            var to = new Vector3(Number(args[next]), Number(args[next + 1]), 0f);
+            int frames = args.Length > next + 2 ? int.Parse(args[next + 2]) : 10;
+            Engine.Post(() =>
+            {
+                Input.Finger(from, true, false);
+                if (widget != null) UICamera.Notify(widget, "OnPress", true);
+            });
             Frame();
+            Vector3 last = from;
             for (int i = 1; i <= frames; i++)
             {
                 Vector3 at = Vector3.Lerp(from, to, i / (float)frames);
-                Engine.Post(() => Input.Finger(at, false, false));
+                Vector2 delta = at - last;
+                bool first = i == 1;
+                last = at;
+                Engine.Post(() =>
+                {
+                    Input.Finger(at, false, false);
+                    if (widget == null) return;
+                    if (first) UICamera.Notify(widget, "OnDragStart", null);
+                    UICamera.Notify(widget, "OnDrag", delta);
+                });
                 Frame();
             }
-            Engine.Post(() => Input.Finger(to, false, true));
+            Engine.Post(() =>
+            {
+                Input.Finger(to, false, true);
+                if (widget == null) return;
+                UICamera.Notify(widget, "OnDragEnd", null);
+                UICamera.Notify(widget, "OnPress", false);
+            });
             return string.Empty;
         }
 

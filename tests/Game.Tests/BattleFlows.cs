@@ -10,6 +10,17 @@ namespace Game.Tests
         public const string Battle = "Prefab_Battle(Clone)";
         public const string Victory = "Prefab_BattleVictory(Clone)";
         public const string Fail = "Prefab_BattleFail(Clone)";
+        public const string Lineup = "Prefab_preFight(Clone)";
+        public const string PetLineup = "Prefab_PetPreFight(Clone)";
+
+        /// <summary>
+        /// Where the screen shows a place of the lineups' stages (the player's prefab table, Prefabs.Lineups.cs),
+        /// as a drag's end: "X Y".
+        /// </summary>
+        public static string Place(int place)
+        {
+            return "391 " + new[] { 594, 500, 407, 313, 220, 126 }[place];
+        }
 
         /// <summary>
         /// From the start to the main screen, then the campaign's button: the gates of the chapter

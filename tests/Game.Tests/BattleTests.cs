@@ -273,7 +273,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLineupShowsItsRolesGemsAndRelationsAndIsSaved()
+        public void RolesDraggedIntoTheLineupAreSavedOnceATeamWithoutADefenderIsConfirmed()
         {
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
@@ -281,10 +281,10 @@ namespace Game.Tests
                 game.EnterMain("hero01", "123456");
                 game.Run("wait 1.2");
                 game.Run("send Prefab_MainPage(Clone) OnClick_PreFight");
-                string lineup = game.WaitFor("Prefab_preFight(Clone)");
-                Assert.Equal("艾莉娅", Label(lineup, "Prefab_preFight(Clone)/prefightRoleItem0/label_name"));
-                Assert.Equal("赛莉娅", Label(lineup, "Prefab_preFight(Clone)/prefightRoleItem2/label_name"));
-                Assert.Equal("朵拉", Label(lineup, "Prefab_preFight(Clone)/grid/4/label_name"));
+                string lineup = game.WaitUntil(s => Find(s, Lineup + "/grid/4") != null);
+                Assert.Equal("艾莉娅", Label(lineup, Lineup + "/prefightRoleItem0/label_name"));
+                Assert.Equal("赛莉娅", Label(lineup, Lineup + "/prefightRoleItem2/label_name"));
+                Assert.Equal("朵拉", Label(lineup, Lineup + "/grid/4/label_name"));
                 game.Run("send Prefab_preFight(Clone) OnClickLuckyButton");
                 string relations = game.WaitFor("Prefab_luckyChance(Clone)");
                 Assert.Contains("relationName [label \"并肩作战\"]", relations);
@@ -292,14 +292,25 @@ namespace Game.Tests
                 game.Run("send Prefab_luckyChance(Clone) ClickBack");
                 game.Run("send Prefab_preFight(Clone) OnClickPet");
                 game.WaitFor("Open condition not reached");
+                // Dora (4) onto the third place, Celia's (3), then Celia onto the first, the Defender's (1).
+                game.Run("drag grid/4 " + Place(2));
+                game.WaitUntil(s => Find(s, Lineup + "/grid/3") != null);
+                game.Run("drag grid/3 " + Place(0));
+                string changed = game.WaitUntil(s => Find(s, Lineup + "/grid/1") != null);
+                Assert.Equal("赛莉娅", Label(changed, Lineup + "/prefightRoleItem0/label_name"));
+                Assert.Equal("朵拉", Label(changed, Lineup + "/prefightRoleItem2/label_name"));
+                // A team without a Defender is saved only once the warning is confirmed.
                 game.Run("send Prefab_preFight(Clone) OnClickSaveButton");
-                game.WaitFor("Save Success!!!");
+                game.WaitFor("There is no Defender hero in this team you configured, is it sure to save?");
                 Assert.Equal(new[] { 1, 2, 3, 0, 0, 0 }, State(servers, "hero01").extra.playerDefaultRole.rIds);
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("Save Success!!!");
+                Assert.Equal(new[] { 3, 2, 4, 0, 0, 0 }, State(servers, "hero01").extra.playerDefaultRole.rIds);
             }
         }
 
         [Fact]
-        public void ThePetLineupIsSaved()
+        public void PetsDraggedIntoThePetLineupAreSavedWhenLeavingAsksForIt()
         {
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
@@ -308,9 +319,21 @@ namespace Game.Tests
                 game.Run("wait 1.2");
                 game.Run("send Prefab_MainPage(Clone) OnClick_PetPerFight");
                 game.WaitFor("growthLabelList0 [label \"冰晶兔 60\"]");
-                game.Run("tap saveBtn");
-                game.WaitFor("Save Success!!!");
-                Assert.Equal(12, State(servers, "knight01").extra.playerDefaultRole.pIds[0]);
+                game.WaitUntil(s => Find(s, PetLineup + "/headGrid/14") != null);
+                // Each pet leaves the list once its model stands on its place.
+                game.Run("drag headGrid/13 " + Place(1));
+                game.WaitUntil(s => s.Contains("growthLabelList1 [label \"雷鸣鹰 50\"]") && Find(s, PetLineup + "/headGrid/13") == null);
+                game.Run("drag headGrid/14 " + Place(2));
+                game.WaitUntil(s => s.Contains("growthLabelList2 [label \"岩石龟 40\"]") && Find(s, PetLineup + "/headGrid/14") == null);
+                // Leaving with the lineup changed asks to save it.
+                game.Run("send " + PetLineup + " ClickBack");
+                game.WaitFor("Lineup deployment has changed, is it saved?");
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                game.WaitFor("Prefab_MainPage(Clone)");
+                Assert.Equal(new[] { 12, 13, 14, 0 }, State(servers, "knight01").extra.playerDefaultRole.pIds);
+                game.Run("wait 1.2");
+                game.Run("send Prefab_MainPage(Clone) OnClick_PetPerFight");
+                game.WaitFor("growthLabelList2 [label \"岩石龟 40\"]");
             }
         }
 
