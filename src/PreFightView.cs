@@ -823,8 +823,8 @@ public class PreFightView : EasyBaseView<PreFightController>
     public GameObject panel_guider;
     void SetGuiderInitData()
     {
-        // The tutorial setup runs only while the guide's BigStep is 9 or lower.
-        if (UserInstance.Guider.BigStep > 9)
+        // The tutorial setup runs only while the guide's BigStep is 9 or lower, or at SiSi's step 20,1.
+        if (UserInstance.Guider.BigStep > 9 && !UserInstance.Guider.IsStep(20, 1))
         {
             return;
         }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using GameServer;
 using Xunit;
+using static Game.Tests.BattleFlows;
 
 namespace Game.Tests
 {
@@ -94,6 +96,19 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Drags a lineup's list item (grid/3, headGrid/5) onto a place its guide does not ask for: the
+        /// item stays in the list; gives the screen a second later.
+        /// </summary>
+        private static string DropElsewhere(GameSession game, string item, int place)
+        {
+            game.Run("drag " + item + " " + Place(place));
+            game.Run("wait 1");
+            string screen = game.Run("show");
+            Assert.NotNull(Find(screen, item));
+            return screen;
+        }
+
         /// <summary>Waits until the partner's screen has handed itself to the guide (Shift2Over) for the nth time.</summary>
         private static void PartnerShown(GameSession game, int times)
         {
@@ -164,7 +179,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePetRadarsGuideCatchesItsPetInTheGuidedBattleAndLeadsToThePetsLineup()
+        public void ThePetRadarsGuideCatchesItsPetInTheGuidedBattleAndPutsItOnThePetsLineup()
         {
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
@@ -197,6 +212,19 @@ namespace Game.Tests
                 // The radar's own guide is saved in its own field.
                 game.WaitUntil(s => player.extra.playerGuide.radar == 10, 30, "the radar's step was not saved");
                 Assert.Equal(99, player.extra.playerGuide.bigStep);
+                // The guide steps aside for the drag, which counts only on the second place.
+                game.Run("tap fingerBoxColl");
+                game.WaitUntil(s => !s.Contains("Prefab_NewbieGuide(Clone)") && Find(s, PetLineup + "/headGrid/5") != null, 30, "the guide did not step aside");
+                Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", DropElsewhere(game, "headGrid/5", 0));
+                game.Run("drag headGrid/5 " + Place(1));
+                game.WaitFor("灵宠上阵后会在战斗中帮助你");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击保存");
+                // The guide's save (firstSavePetBattleArray) is the pets' own lineup.
+                game.Run("tap fingerBoxColl");
+                game.WaitUntil(s => player.extra.playerGuide.radar == 13, 30, "the radar's last step was not saved");
+                Assert.Equal(new[] { 0, 5, 0, 0 }, player.extra.playerDefaultRole.pIds);
+                game.WaitFor("growthLabelList1 [label \"小灵狐 ");
             }
         }
 
@@ -259,6 +287,86 @@ namespace Game.Tests
                 string screen = game.WaitFor("label_houseName [label \"GM姐姐的娃娃屋\"]", 40);
                 // Three pieces, the rocking chair counted again for its seat.
                 Assert.Contains("label_furnitureCnt [label \"4/8\"]", screen);
+            }
+        }
+
+        [Fact]
+        public void TheGuidedLineupTakesTheTwoNewPartnersOnlyOnTheirPlacesAndSavesThem()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerState player = Player(servers, "guide05");
+                // Every new player has partners 2 and 3 on stage (newplayer.battle.json, for the battles'
+                // accounts), and an account's data only adds to a list: the guide's drags begin with them off it.
+                player.extra.playerDefaultRole.rIds = new List<int> { 1, 0, 0, 0, 0, 0 };
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    // guide05 saved step 2,3: the guide resumes there, on the main screen.
+                    game.EnterMain("guide05", "123456");
+                    game.WaitFor("点击开始战斗，让新伙伴上阵", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("把新伙伴拖到阵位上");
+                    game.WaitUntil(s => Find(s, Lineup + "/grid/3") != null);
+                    // The first partner (3) is taken only on the hint's place (1).
+                    Assert.DoesNotContain("再把一位新伙伴拖到阵位上", DropElsewhere(game, "grid/3", 2));
+                    game.Run("drag grid/3 " + Place(1));
+                    game.WaitFor("再把一位新伙伴拖到阵位上");
+                    game.Run("drag grid/2 " + Place(3));
+                    game.WaitFor("点击保存阵容");
+                    // The guide's save (saveBattleArray) sends nothing: the server puts the two partners on their places.
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击返回主界面");
+                    game.WaitUntil(_ => player.extra.playerDefaultRole.rIds[3] == 2, 30, "the lineup was not saved");
+                    Assert.Equal(new[] { 1, 3, 0, 2, 0, 0 }, player.extra.playerDefaultRole.rIds);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("Prefab_MainPage(Clone)");
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 2 && player.extra.playerGuide.smallStep == 7, 30, "the guide's last step was not saved");
+                }
+            }
+        }
+
+        [Fact]
+        public void SiSisGuidedLineupAfterAWonBattleTakesHerOnlyOnHerPlaceAndSavesIt()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                PlayerState player = Player(servers, "guide06");
+                // guide06 saved step 20,0: the next battle won brings SiSi (role 4), then leads home.
+                game.EnterCampaign("guide06");
+                game.OpenGate("item_normal(Clone)#1");
+                game.FightToEnd(Victory);
+                game.WaitFor("恭喜获得新伙伴寺寺", 60);
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击返回主界面", 60);
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("Prefab_MainPage(Clone)", 60);
+                game.WaitUntil(_ => player.extra.playerGuide.bigStep == 20 && player.extra.playerGuide.smallStep == 0, 30, "step 20,0 was not saved");
+                // The lineup takes up the guide at step 20,1.
+                game.Run("wait 1.2");
+                game.Run("send Prefab_MainPage(Clone) OnClick_PreFight");
+                game.WaitFor("把寺寺拖到阵位上");
+                game.WaitUntil(s => Find(s, Lineup + "/grid/4") != null);
+                // She is taken only on her place (4).
+                Assert.Contains("把寺寺拖到阵位上", DropElsewhere(game, "grid/4", 3));
+                game.Run("drag grid/4 " + Place(4));
+                game.WaitFor("寺寺上阵了");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击缘分");
+                game.Run("tap fingerBoxColl");
+                Assert.Contains("relationName [label \"林间姐妹\"]", game.WaitFor("Prefab_luckyChance(Clone)"));
+                game.WaitFor("同时上阵的伙伴有缘分加成");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击返回阵容");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击保存阵容");
+                // The guide's save (saveBattleChenSS) sends nothing: the server puts SiSi on her place.
+                game.Run("tap fingerBoxColl");
+                game.WaitUntil(_ => player.extra.playerDefaultRole.rIds[4] == 4, 30, "the lineup was not saved");
+                Assert.Equal(new[] { 1, 2, 3, 0, 4, 0 }, player.extra.playerDefaultRole.rIds);
+                game.WaitFor("[label \"点击返回\"]");
+                game.Run("tap fingerBoxColl");
+                game.WaitUntil(_ => player.extra.playerGuide.bigStep == 21 && player.extra.playerGuide.smallStep == 0, 30, "step 21,0 was not saved");
             }
         }
     }

@@ -106,6 +106,30 @@ namespace GameServer
             return new BattleRobHandler { Store = Store }.startFight(session, Player(session).robSearch.found[0]);
         }
 
+        /// <summary>
+        /// The guided lineup (step 2,6): the client sends nothing, as its guide let only the two new
+        /// partners on stage, each on its own place (PreFightGuider: role 3 on place 1, role 2 on place 3);
+        /// the player's lineup with them is saved as BattleHandler saves one.
+        /// </summary>
+        public bool saveBattleArray(Session session)
+        {
+            return SaveLineup(session, new[] { PreFightGuider.POS_KONGQUE, PreFightGuider.POS_WANGMO }, new[] { PreFightGuider.KONGQUE, PreFightGuider.LOLI });
+        }
+
+        /// <summary>The guided lineup of SiSi (step 21,0): the client sends nothing; role 4 on place 4 (PreFightGuider).</summary>
+        public bool saveBattleChenSS(Session session)
+        {
+            return SaveLineup(session, new[] { PreFightGuider.POS_SISI }, new[] { PreFightGuider.SISI });
+        }
+
+        private bool SaveLineup(Session session, int[] places, int[] roles)
+        {
+            PlayerDefaultRole lineup = Player(session).extra.playerDefaultRole;
+            var rIds = new System.Collections.Generic.List<int>(lineup.rIds);
+            for (int i = 0; i < places.Length; i++) rIds[places[i]] = roles[i];
+            return new BattleHandler { Store = Store }.saveBattleArray(session, rIds, lineup.gIds);
+        }
+
         /// <summary>The guided pet lineup (PetPreFightView): saved as the pets' own lineup.</summary>
         public bool firstSavePetBattleArray(Session session, System.Collections.Generic.List<int> pids)
         {
