@@ -564,7 +564,7 @@ public partial class DollObjectItem : MonoBehaviour
 			{
 				AddControlToItem addCont = itemControl.GetComponent<AddControlToItem>();
 				addCont.SetEnabledRotateButton(!isInOut);
-				int id = Convert.ToInt32(transform);
+				int id = Convert.ToInt32(transform.name);
 				if (id < 900)
 				{
 					if (!transform.parent.name.StartsWith("Doll"))

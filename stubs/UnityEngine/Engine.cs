@@ -28,6 +28,21 @@ namespace UnityEngine
         /// </summary>
         public static readonly Dictionary<Type, Action<Component>> Prefabs = new Dictionary<Type, Action<Component>>();
 
+        /// <summary>
+        /// Beside the prefab table, the fields a script's prefab leaves empty, by name: the placeholder
+        /// rule leaves them as the script or the table's entry set them (null, an empty list).
+        /// </summary>
+        public static readonly Dictionary<Type, string[]> PrefabEmptyFields = new Dictionary<Type, string[]>();
+
+        /// <summary>The children a script's prefab does not have, by name: Find on its placeholder does not add them.</summary>
+        public static readonly Dictionary<Type, string[]> PrefabNoChildren = new Dictionary<Type, string[]>();
+
+        /// <summary>
+        /// For the prefabs of a folder that carry no script (a model), what they hold that no code
+        /// sets (its parts), given to the placeholder Resources.Load makes for a path in that folder.
+        /// </summary>
+        public static readonly Dictionary<string, Action<GameObject>> PrefabFolders = new Dictionary<string, Action<GameObject>>();
+
         /// <summary>Scene names in build order, for LoadLevel(int) and loadedLevel.</summary>
         public static readonly List<string> SceneOrder = new List<string>();
 
@@ -586,8 +601,11 @@ namespace UnityEngine
             {
                 Action<Component> prefab;
                 if (Prefabs.TryGetValue(c.GetType(), out prefab)) prefab(c);
+                string[] empty;
+                PrefabEmptyFields.TryGetValue(c.GetType(), out empty);
                 foreach (FieldInfo f in SerializedFields(c.GetType()))
                 {
+                    if (empty != null && empty.Contains(f.Name)) continue;
                     if (standIn ? f.IsPrivate || !typeof(Component).IsAssignableFrom(f.FieldType) : IsStandIn(f.DeclaringType)) continue;
                     object value = f.GetValue(c);
                     // A prefab's data replaces what the script's initializer put in a list of parts, so such an
@@ -604,6 +622,13 @@ namespace UnityEngine
             {
                 fillDepth--;
             }
+        }
+
+        /// <summary>Whether a script on this placeholder says its prefab has no child of that name (PrefabNoChildren).</summary>
+        internal static bool NoChild(GameObject go, string name)
+        {
+            string[] names;
+            return go.components.Any(c => PrefabNoChildren.TryGetValue(c.GetType(), out names) && names.Contains(name));
         }
 
         /// <summary>The entries a placeholder's list or array gets (the team's six places, a line's eight points).</summary>

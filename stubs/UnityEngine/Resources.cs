@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources. The game's prefabs, textures and sounds are not here: a load
 // gives a blank placeholder named after the path's last part, the same one for the same path and
-// type. A prefab placeholder is an object outside the scene; Instantiate copies it into the scene.
+// type, with the parts the player's table gives the prefabs of its folder (Engine.PrefabFolders).
+// A prefab placeholder is an object outside the scene; Instantiate copies it into the scene.
 // A load that names no type finds the asset's type from a blank file the app ships in its
 // Resources folder (Engine.ResourcesPath): an image is a texture, a sound a clip; without such a
 // file it is a prefab.
@@ -46,6 +47,8 @@ namespace UnityEngine
             if (type == typeof(GameObject) || type == typeof(Object))
             {
                 asset = new GameObject(name, false) { placeholder = true };
+                Action<GameObject> parts;
+                if (Engine.PrefabFolders.TryGetValue(path.Substring(0, Math.Max(path.LastIndexOf('/'), 0)), out parts)) parts((GameObject)asset);
             }
             else
             {

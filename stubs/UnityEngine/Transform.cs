@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Transform: parent and children in sibling order, Find by path (a
-// placeholder adds the missing children), local and world position, rotation and scale.
+// placeholder adds the missing children, but for those its prefab has not), local and world
+// position, rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -128,7 +129,7 @@ namespace UnityEngine
         public Transform Find(string path)
         {
             Transform t = FindNoAdd(path);
-            if (t != null || !gameObject.placeholder) return t;
+            if (t != null || !gameObject.placeholder || Engine.NoChild(gameObject, path)) return t;
             t = this;
             foreach (string part in path.Split('/'))
             {

@@ -5,6 +5,8 @@ namespace Game.Tests
     {
         public const string House = "Prefab_MainDollHouse(Clone)";
 
+        public const string Editor = "Prefab_DollHouse(Clone)";
+
         /// <summary>
         /// From the first start to the own doll house (the main screen's house button), once it shows its
         /// help count and its camera has come to rest where the house set it, so that a touch lands where it aims.
@@ -12,6 +14,12 @@ namespace Game.Tests
         public static string EnterHouse(this GameSession game, string account)
         {
             game.EnterHome(account);
+            return game.OpenHouse();
+        }
+
+        /// <summary>From the main screen to the own doll house, as EnterHouse waits for it.</summary>
+        public static string OpenHouse(this GameSession game)
+        {
             game.Press("OnClickDollHourse");
             var watch = System.Diagnostics.Stopwatch.StartNew();
             string screen = game.WaitFor("label_helpCnt", 60);
@@ -41,6 +49,54 @@ namespace Game.Tests
         {
             game.Run("send " + House + " " + method);
         }
+
+        /// <summary>From the house back to the main screen, once its buttons take a press (as EnterHome waits).</summary>
+        public static void LeaveHouse(this GameSession game)
+        {
+            game.HousePress("ClickBack");
+            game.WaitFor(MainFlows.Main, 60);
+            game.Run("wait 1.2");
+        }
+
+        /// <summary>
+        /// The house's editor, once its storage has arrived and its camera has come to rest straight
+        /// above the first house, where a touch at (x, y) is on the cell (19.9 - (x - 640) / 10.8,
+        /// 15 - (y - 360) / 10.8) of its grid, which the server keeps as the room's cell (40 - column, row + 1).
+        /// </summary>
+        public static void Edit(this GameSession game)
+        {
+            game.HousePress("OnClicEiditButton");
+            game.WaitFor("label_desc [label \"家私仓库\"]", 30);
+            game.WaitFor("Main Camera [camera at -1.04 19.02 -1.31]", 30);
+        }
+
+        /// <summary>In the editor, a piece of the storage placed in the house, where it stays chosen with its control.</summary>
+        public static void Place(this GameSession game, string category, string piece)
+        {
+            game.Run("tap " + category);
+            game.WaitFor("label_name [label \"" + piece + "\"]");
+            game.Run("tap " + piece);
+            game.WaitFor("itemControl");
+        }
+
+        /// <summary>In the editor, the chosen piece put down, and the storage's categories shown again.</summary>
+        public static void PutDown(this GameSession game)
+        {
+            game.Run("send itemControl OnClickPutDonwButton");
+            game.WaitUntil(s => !s.Contains("itemControl"), 30, "the piece was not put down");
+            game.Run("send " + Editor + " ClickBack");
+            game.WaitFor("label_desc [label \"家私仓库\"]");
+        }
+
+        /// <summary>The editor left from the storage's categories, saving the house, back in the house.</summary>
+        public static void SaveHouse(this GameSession game)
+        {
+            game.Run("send " + Editor + " ClickBack");
+            game.WaitFor("娃娃屋布置已经改变，是否保存？");
+            game.Run("send Prefab_Messager(Clone) ClickOK");
+            game.WaitUntil(s => !s.Contains(Editor), 30, "the editor did not close");
+        }
+
         /// <summary>From the own house to 樱桃's (dh02), through the friend list.</summary>
         public static void VisitCherry(this GameSession game)
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using ConsolePlayer;
 using GameServer;
 using Xunit;
@@ -196,6 +197,61 @@ namespace Game.Tests
                     game.WaitFor("label_non [label \"还木有好友帮你打扫，快去邀请吧\"]");
                 }
             }
+        }
+
+        [Fact]
+        public void TheEditorPlacesMovesTurnsAndSavesPiecesWhichAreWhereTheyWereOnEnteringAgain()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh04");
+                game.Edit();
+                // The sofa goes to the first free cell; a touch on the floor moves it there (cell 20,14), and it is turned.
+                game.Place("sofa", "田园沙发");
+                Assert.Contains("label_furnitureCnt [label \"1/8\"]", game.Run("show"));
+                game.Run("touch 639 371");
+                game.Run("send itemControl OnRotateButton");
+                game.PutDown();
+                // The picture hangs on the left wall; a touch near the back wall moves it onto that wall,
+                // turned to it, as the floor takes the touch (0.4 s later).
+                game.Place("hanging", "星星挂画");
+                game.Run("touch 639 511");
+                game.Run("wait 1");
+                game.PutDown();
+                // The carpet is moved (cell 14,21) as the floor takes the touch, and turned.
+                game.Place("carptet", "圆形地毯");
+                game.Run("touch 700 300");
+                game.Run("wait 1");
+                game.Run("send itemControl OnRotateButton");
+                game.PutDown();
+                game.SaveHouse();
+                DollHouse house = servers.PlayerOf("dh04").extra.dollHouseList[0];
+                Assert.Equal("11030 20,15,1 2; 15010 20,1,1 1; 17010 26,22,1 2", Pieces(house));
+
+                game.LeaveHouse();
+                string screen = game.OpenHouse();
+                Assert.Contains("    11030\n", screen);
+                Assert.Contains("    15010\n", screen);
+                Assert.Contains("    17010\n", screen);
+                // Leaving the editor while a new piece is still chosen is refused; then saved, the pieces found again are saved where they were.
+                game.Edit();
+                game.Place("plant", "绿萝盆栽");
+                game.Run("send " + DollHouseFlows.Editor + " ClickBack");
+                game.Run("send " + DollHouseFlows.Editor + " ClickBack");
+                game.WaitFor("请完成家私操作");
+                game.Run("send itemControl OnClickPutDonwButton");
+                game.SaveHouse();
+                Assert.Equal("11030 20,15,1 2; 15010 20,1,1 1; 16010 32,9,1 1; 17010 26,22,1 2", Pieces(servers.PlayerOf("dh04").extra.dollHouseList[0]));
+                // The house and its editor ran without an exception.
+                Assert.DoesNotContain("Exception", game.Log);
+            }
+        }
+
+        /// <summary>The pieces of a room (not its wallpaper and floor), by id: "id x,y,room direction".</summary>
+        private static string Pieces(DollHouse house)
+        {
+            return string.Join("; ", house.items.Where(i => i.itemId > 10999).OrderBy(i => i.itemId).Select(i => i.itemId + " " + i.x + "," + i.y + "," + i.z + " " + i.direction));
         }
     }
 }
