@@ -3,7 +3,7 @@
 // one; the house (DollHouse/DollHouseParent), whose floors are the houses the code adds; each
 // address's house (DollHouse/Dollhouse<address>) with no items yet, its grid of 0.3 cells, the
 // rooms of that grid and a floor under each room that takes the editor's touches; a piece's model
-// (DollHouse/Model/<model>), a cell at its pivot; the control the editor puts on the piece it
+// (DollHouse/Model/<model>), a cell at its pivot, and the sofa's seats; the control the editor puts on the piece it
 // moves, which gets its floor from the editor.
 using System.Collections.Generic;
 using UnityEngine;
@@ -96,8 +96,16 @@ namespace ConsolePlayer
                 room.w = room.h = HouseCell;
                 room.transform.localPosition = new Vector3(cells[0] * HouseCell, 0f, cells[1] * HouseCell);
             });
-            // A piece's footprint, one cell at its pivot, from which its cell is saved.
-            Engine.PrefabFolders["DollHouse/Model"] = model => model.transform.Find("Point000");
+            // A piece's footprint, one cell at its pivot, from which its cell is saved; the sofa's two
+            // seats in that cell (as HouseItem's slot counts them) and the point its sitters face.
+            Engine.PrefabFolders["DollHouse/Model"] = model =>
+            {
+                model.transform.Find("Point000");
+                if (model.name != "11030") return;
+                model.transform.Find("slot0").localPosition = new Vector3(-0.1f, 0.45f, 0f);
+                model.transform.Find("slot1").localPosition = new Vector3(0.1f, 0.45f, 0f);
+                model.transform.Find("lookPoint").localPosition = new Vector3(0f, 0f, -1f);
+            };
             Empty<AddControlToItem>("belongFloor", "currHouseFloor");
         }
 

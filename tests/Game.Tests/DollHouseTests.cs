@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using ConsolePlayer;
 using GameServer;
 using Xunit;
@@ -245,6 +246,36 @@ namespace Game.Tests
                 Assert.Equal("11030 20,15,1 2; 15010 20,1,1 1; 16010 32,9,1 1; 17010 26,22,1 2", Pieces(servers.PlayerOf("dh04").extra.dollHouseList[0]));
                 // The house and its editor ran without an exception.
                 Assert.DoesNotContain("Exception", game.Log);
+            }
+        }
+
+        [Fact]
+        public void TheHousesGuideDecoratesItFirstWithTheSofaAndADollSeatedOnIt()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                // dh05 has reached the house guide's decoration (step 10,10).
+                PlayerState player = servers.PlayerOf("dh05");
+                game.EnterHome("dh05");
+                game.Press("OnClickDollHourse");
+                foreach (string step in new[] { "点击装修，布置你的娃娃屋", "点击座椅", "点击田园沙发，把它放进屋里", "点击确定，放下沙发", "点击返回", "点击娃娃", "点击艾莉娅，请她住进来" })
+                {
+                    game.WaitFor(step, 60);
+                    game.Run("tap fingerBoxColl");
+                }
+                game.WaitFor("把艾莉娅拖到沙发上");
+                // Let go anywhere, the doll goes onto the sofa and sits on one of its seats.
+                game.Run("touch 640 360");
+                game.WaitFor("点击确定，让艾莉娅坐下");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击返回，保存你的娃娃屋");
+                game.Run("tap fingerBoxColl");
+                // The guide's layout is saved (firstDecorate): the sofa with the doll in its seat; the guide's end is saved.
+                game.WaitUntil(s => player.extra.dollHouseList[0].items.Any(i => i.itemId == 11030 && i.slotInfo.SequenceEqual(new[] { 1 })), 30, "the sofa with its doll was not saved");
+                game.WaitUntil(s => player.extra.playerGuide.dollhouse == 18, 30, "the guide's end was not saved");
+                // Back in the house, the doll sits on the sofa.
+                game.WaitUntil(s => Regex.IsMatch(s, "\n    11030\n(      .+\n)*      1\n"), 30, "the doll is not on the sofa");
             }
         }
 
