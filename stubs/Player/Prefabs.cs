@@ -86,12 +86,6 @@ namespace ConsolePlayer
                 view.scrollview_furniture = list.GetComponent<UIScrollView>();
                 view.labelList = Parts<UILabel>(view, "labelList", 11);
             });
-            // A rubbish or repair effect in the house: its picture, which a touch hits, is tagged "Sweep".
-            Add<SweepGameObject>(effect =>
-            {
-                BoxCollider picture = Part<BoxCollider>(effect, "qingjietu");
-                picture.gameObject.tag = "Sweep";
-            });
             // The profile's CD key panel carries its script.
             Add<ArmyInformationView>(view => view.panel_convertCode = Part<ConvertCode>(view, "panel_convertCode").gameObject);
             RegisterDollHouse();

@@ -69,7 +69,8 @@ namespace ConsolePlayer
             var places = new GameObject("MangerPos");
             MangerPos pos = places.AddComponent<MangerPos>();
             pos.transfomLjList = new List<Transform>();
-            for (int i = 0; i < 5; i++) pos.transfomLjList.Add(Child(places.transform, "ljPos" + i, new Vector3(-4f + 2f * i, 0f, -3f)));
+            // On the first house's floor (the house stands at a height of 1.67, its floor 0.1 above it).
+            for (int i = 0; i < 5; i++) pos.transfomLjList.Add(Child(places.transform, "ljPos" + i, new Vector3(-4f + 2f * i, 1.77f, -3f)));
 
             var gestures = new GameObject("FingerGestures");
             gestures.AddComponent<FingerGestures>();

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using ConsolePlayer;
 using GameServer;
 using Xunit;
@@ -308,6 +309,91 @@ namespace Game.Tests
                     game.WaitFor("label_non [label \"还木有好友帮你打扫，快去邀请吧\"]");
                 }
             }
+        }
+
+        [Fact]
+        public void TheEditorPlacesMovesTurnsAndSavesPiecesWhichAreWhereTheyWereOnEnteringAgain()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHouse("dh04");
+                game.Edit();
+                // The sofa goes to the first free cell; a touch on the floor moves it there (cell 20,14), and it is turned.
+                game.Place("sofa", "田园沙发");
+                Assert.Contains("label_furnitureCnt [label \"1/8\"]", game.Run("show"));
+                game.Run("touch 639 371");
+                game.Run("send itemControl OnRotateButton");
+                game.PutDown();
+                // The picture hangs on the left wall; a touch near the back wall moves it onto that wall,
+                // turned to it, as the floor takes the touch (0.4 s later).
+                game.Place("hanging", "星星挂画");
+                game.Run("touch 639 511");
+                game.Run("wait 1");
+                game.PutDown();
+                // The carpet is moved (cell 14,21) as the floor takes the touch, and turned.
+                game.Place("carptet", "圆形地毯");
+                game.Run("touch 700 300");
+                game.Run("wait 1");
+                game.Run("send itemControl OnRotateButton");
+                game.PutDown();
+                game.SaveHouse();
+                DollHouse house = servers.PlayerOf("dh04").extra.dollHouseList[0];
+                Assert.Equal("11030 20,15,1 2; 15010 20,1,1 1; 17010 26,22,1 2", Pieces(house));
+
+                game.LeaveHouse();
+                string screen = game.OpenHouse();
+                Assert.Contains("    11030\n", screen);
+                Assert.Contains("    15010\n", screen);
+                Assert.Contains("    17010\n", screen);
+                // Leaving the editor while a new piece is still chosen is refused; then saved, the pieces found again are saved where they were.
+                game.Edit();
+                game.Place("plant", "绿萝盆栽");
+                game.Run("send " + DollHouseFlows.Editor + " ClickBack");
+                game.Run("send " + DollHouseFlows.Editor + " ClickBack");
+                game.WaitFor("请完成家私操作");
+                game.Run("send itemControl OnClickPutDonwButton");
+                game.SaveHouse();
+                Assert.Equal("11030 20,15,1 2; 15010 20,1,1 1; 16010 32,9,1 1; 17010 26,22,1 2", Pieces(servers.PlayerOf("dh04").extra.dollHouseList[0]));
+                // The house and its editor ran without an exception.
+                Assert.DoesNotContain("Exception", game.Log);
+            }
+        }
+
+        [Fact]
+        public void TheHousesGuideDecoratesItFirstWithTheSofaAndADollSeatedOnIt()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                // dh05 has reached the house guide's decoration (step 10,10).
+                PlayerState player = servers.PlayerOf("dh05");
+                game.EnterHome("dh05");
+                game.Press("OnClickDollHourse");
+                foreach (string step in new[] { "点击装修，布置你的娃娃屋", "点击座椅", "点击田园沙发，把它放进屋里", "点击确定，放下沙发", "点击返回", "点击娃娃", "点击艾莉娅，请她住进来" })
+                {
+                    game.WaitFor(step, 60);
+                    game.Run("tap fingerBoxColl");
+                }
+                game.WaitFor("把艾莉娅拖到沙发上");
+                // Let go anywhere, the doll goes onto the sofa and sits on one of its seats.
+                game.Run("touch 640 360");
+                game.WaitFor("点击确定，让艾莉娅坐下");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("点击返回，保存你的娃娃屋");
+                game.Run("tap fingerBoxColl");
+                // The guide's layout is saved (firstDecorate): the sofa with the doll in its seat; the guide's end is saved.
+                game.WaitUntil(s => player.extra.dollHouseList[0].items.Any(i => i.itemId == 11030 && i.slotInfo.SequenceEqual(new[] { 1 })), 30, "the sofa with its doll was not saved");
+                game.WaitUntil(s => player.extra.playerGuide.dollhouse == 18, 30, "the guide's end was not saved");
+                // Back in the house, the doll sits on the sofa.
+                game.WaitUntil(s => Regex.IsMatch(s, "\n    11030\n(      .+\n)*      1\n"), 30, "the doll is not on the sofa");
+            }
+        }
+
+        /// <summary>The pieces of a room (not its wallpaper and floor), by id: "id x,y,room direction".</summary>
+        private static string Pieces(DollHouse house)
+        {
+            return string.Join("; ", house.items.Where(i => i.itemId > 10999).OrderBy(i => i.itemId).Select(i => i.itemId + " " + i.x + "," + i.y + "," + i.z + " " + i.direction));
         }
     }
 }
