@@ -21,29 +21,16 @@ namespace Game.Tests
         public static string OpenHouse(this GameSession game)
         {
             game.Press("OnClickDollHourse");
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            string screen = game.WaitFor("label_helpCnt", 60);
-            while (screen.Contains("label_helpCnt [label \"\"]"))
-            {
-                if (watch.Elapsed.TotalSeconds > 60) throw new Xunit.Sdk.XunitException("the house did not show its help count:\n" + screen);
-                game.Run("wait 0.3");
-                screen = game.Run("show");
-            }
+            game.WaitFor("label_helpCnt", 60);
+            game.WaitUntil(screen => !screen.Contains("label_helpCnt [label \"\"]"), 60, "the house did not show its help count");
             return game.CameraAtRest();
         }
 
         /// <summary>Runs the game until the house's camera stands still (a touch lands where it aims).</summary>
         public static string CameraAtRest(this GameSession game)
         {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            string screen = game.Run("show"), camera = null;
-            while (camera != (camera = CameraLine(screen)))
-            {
-                if (watch.Elapsed.TotalSeconds > 60) throw new Xunit.Sdk.XunitException("the house's camera did not come to rest:\n" + screen);
-                game.Run("wait 0.3");
-                screen = game.Run("show");
-            }
-            return screen;
+            string camera = null;
+            return game.WaitUntil(screen => camera == (camera = CameraLine(screen)), 60, "the house's camera did not come to rest");
         }
 
         /// <summary>Where the scene's main camera stands, as the screen shows it.</summary>

@@ -10,26 +10,17 @@ namespace Game.Tests
         /// <summary>The account of these tests (accounts.roles.json): roles 11 to 13, a full bag, VIP 2.</summary>
         public const string Account = "role01";
 
-        public const string Main = "Prefab_MainPage(Clone)";
-
         /// <summary>The main screen, ready for its buttons (UIMainGameView takes no press in its first second).</summary>
         public static void EnterGame(this GameSession game)
         {
-            game.EnterMain(Account, "123456");
-            game.Run("wait 1.2");
-        }
-
-        /// <summary>A button of the main screen, whose handler the prefab wires.</summary>
-        public static void PressMain(this GameSession game, string method)
-        {
-            game.Run("send " + Main + " " + method);
+            game.EnterHome(Account);
         }
 
         /// <summary>From the first start to a role's screen, opened by a tap on its item of the role list.</summary>
         public static void OpenRole(this GameSession game, string item)
         {
             game.EnterGame();
-            game.PressMain("OnClick_Role");
+            game.Press("OnClick_Role");
             // The items are filled one a frame after they are made; a tap waits for the item's name.
             game.WaitUntil(screen => Part(screen, item).Contains("roleName [label \"") && !Part(screen, item).Contains("roleName [label \"\"]"));
             game.Run("send " + item + " OnTouchRole");

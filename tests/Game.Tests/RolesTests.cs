@@ -14,7 +14,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClick_Pack");
+                game.Press("OnClick_Pack");
                 // The grid shows each item of the bag by its icon, with its count.
                 game.WaitForCount("13", "10");
                 string bag = game.PartOf("Prefab_Props(Clone)");
@@ -29,7 +29,7 @@ namespace Game.Tests
                 game.Run("wait 0.5");
                 game.Run("send Prefab_Props(Clone) ClickBack");
                 game.Run("wait 1");
-                game.PressMain("OnClick_Pack");
+                game.Press("OnClick_Pack");
                 game.WaitForCount("15", "2");
                 Assert.Equal("15", RolesFlows.ItemCount(game.PartOf("Prefab_Props(Clone)"), "13"));
             }
@@ -42,7 +42,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClick_Pack");
+                game.Press("OnClick_Pack");
                 game.WaitForCount("12", "30");
                 // The small bottles, shown on the left with their price; their second action sells them.
                 game.Run("tap 30");
@@ -68,7 +68,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClick_Pack");
+                game.Press("OnClick_Pack");
                 // The best item first, shown on the left: its first action uses it, offering the card's three terms.
                 game.WaitFor("label_propName [label \"雷鸣法师体验卡\"]", 30);
                 game.Run("tap Prefab_Props(Clone)/buttonList0");
@@ -89,7 +89,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClickCompound");
+                game.Press("OnClickCompound");
                 game.WaitFor("Prefab_Compound(Clone)", 30);
                 // The people's tab (its toggle's handler, which the prefab wires): ten of each piece; the player has 10 and 3.
                 game.Run("send Prefab_Compound(Clone) OnClickMainKindButton");
@@ -127,7 +127,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClickCompound");
+                game.Press("OnClickCompound");
                 game.WaitFor("sprite_lock [sprite 保护锁开]", 30);
                 // The player has two locks: turning it on is asked first.
                 game.Run("send Prefab_Compound(Clone) OnClickOpenProtectedButton");
@@ -151,7 +151,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClickCompound");
+                game.Press("OnClickCompound");
                 game.WaitFor("Prefab_Compound(Clone)", 30);
                 game.Run("send Prefab_Compound(Clone) OnClickMainKindButton");
                 game.WaitFor("label_comName [label \"雷鸣法师名片\"]", 30);
@@ -170,7 +170,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClick_Role");
+                game.Press("OnClick_Role");
                 game.WaitFor("Prefab_Role(Clone)", 30);
                 game.Run("tap Prefab_Role(Clone)/btnHandBook");
                 PlayerState state = servers.RolesPlayer();
@@ -197,7 +197,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClick_PetRadar");
+                game.Press("OnClick_PetRadar");
                 // VIP 2 gives one free search a day.
                 string radar = game.WaitFor("freeTimesLabel [label \"1/1\"]", 30);
                 Assert.Contains("searChBtnText [sprite free search]", radar);
@@ -233,7 +233,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.EnterGame();
-                game.PressMain("OnClick_Strong");
+                game.Press("OnClick_Strong");
                 // The role tab's rows of WantStrong, in their order.
                 string guide = RolesFlows.Part(game.WaitFor("itemDesc [label \"使用经验瓶提升角色等级，属性全面提升\"]", 30), "Prefab_Strong(Clone)");
                 Assert.Equal(5, guide.Split('\n').Count(l => l.Trim() == "item(Clone)"));
@@ -339,7 +339,7 @@ namespace Game.Tests
                 screen = game.WaitFor("relationName [label \"剑影相随\"]");
                 Assert.Contains("relationName [label \"三人同行\"]", screen);
                 game.Run("send Prefab_RoleShow(Clone) Next");
-                screen = game.WaitFor("roleName [label \"月影仙子\"]");
+                game.WaitFor("roleName [label \"月影仙子\"]");
                 Assert.Contains("relationName [label \"山月之约\"]", game.WaitFor("roleLevel [label \"10\"]"));
                 game.Run("send Prefab_RoleShow(Clone) Previous");
                 game.WaitFor("roleName [label \"青锋剑客\"]");
@@ -421,8 +421,8 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.OpenRole("Role11");
-                string tab = game.RoleTab("Fashion");
-                tab = game.WaitFor("fishionName0 [label \"侠客锦袍\"]");
+                game.RoleTab("Fashion");
+                string tab = game.WaitFor("fishionName0 [label \"侠客锦袍\"]");
                 Assert.Contains("fishionIsOwn0 [sprite Did not have]", tab);
                 Assert.Contains("fishionIsOwn1 [sprite have]", tab);
                 game.Run("tap buyButton0");
@@ -491,8 +491,8 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 game.OpenRole("Role11");
-                string tab = game.RoleTab("HenshinShow");
-                tab = game.WaitFor("henshinNeedGoldenNum [label \"20000\"]");
+                game.RoleTab("HenshinShow");
+                string tab = game.WaitFor("henshinNeedGoldenNum [label \"20000\"]");
                 Assert.Contains("ActiveButton", tab);
                 int gold = servers.RolesPlayer().player.gold;
                 game.Run("send Prefab_HenshinShow(Clone) OnTouchHenshinClick");
