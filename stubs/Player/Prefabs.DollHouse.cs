@@ -4,7 +4,8 @@
 // address's house (DollHouse/Dollhouse<address>) with no items yet, its grid of 0.3 cells, the
 // rooms of that grid and a floor under each room that takes the editor's touches; a piece's model
 // (DollHouse/Model/<model>), a cell at its pivot, and the sofa's seats; the control the editor puts on the piece it
-// moves, which gets its floor from the editor; the rubbish and repair effects, whose picture a
+// moves, which gets its floor from the editor; the house screen's two counts, each in its own
+// panel; the rubbish and repair effects, whose picture a
 // touch hits.
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,6 +43,12 @@ namespace ConsolePlayer
         static partial void RegisterDollHouse()
         {
             Empty<MainDollHouseView>("dollHouseInfo", "curFloor");
+            // The house's counts, each in its own panel, which the guide's visit hides (SetLableCntState).
+            Add<MainDollHouseView>(view =>
+            {
+                view.label_loliCnt = Part<UILabel>(view.transform.Find("loliCnt"), "label_loliCnt");
+                view.label_furnitureCnt = Part<UILabel>(view.transform.Find("furnitureCnt"), "label_furnitureCnt");
+            });
             Empty<DollHouseView>("currHouseFloor", "floors", "dollHouseInfo", "cameraTM");
             NoChildren<DollHouseView>("itemControl", "DecorateControl");
             Add<DollHouseInfo>(info => info.floors = new List<DollHouseFloor>());

@@ -92,6 +92,30 @@ namespace Game.Tests
             game.WaitUntil(s => !s.Contains(Editor), 30, "the editor did not close");
         }
 
+        /// <summary>
+        /// The house guide's decoration (steps 10,10-10,18), from the house: the sofa put in, the doll
+        /// seated on it, and the house saved.
+        /// </summary>
+        public static void GuidedDecoration(this GameSession game)
+        {
+            game.WaitFor("点击装修，布置你的娃娃屋", 60);
+            game.Run("tap fingerBoxColl");
+            // The editor's storage has arrived (its categories show) before its steps are taken.
+            game.WaitFor("label_desc [label \"家私仓库\"]", 60);
+            foreach (string step in new[] { "点击座椅", "点击田园沙发，把它放进屋里", "点击确定，放下沙发", "点击返回", "点击娃娃", "点击艾莉娅，请她住进来" })
+            {
+                game.WaitFor(step, 60);
+                game.Run("tap fingerBoxColl");
+            }
+            game.WaitFor("把艾莉娅拖到沙发上");
+            // Let go anywhere, the doll goes onto the sofa and sits on one of its seats.
+            game.Run("touch 640 360");
+            game.WaitFor("点击确定，让艾莉娅坐下");
+            game.Run("tap fingerBoxColl");
+            game.WaitFor("点击返回，保存你的娃娃屋");
+            game.Run("tap fingerBoxColl");
+        }
+
         /// <summary>From the own house to 樱桃's (dh02), through the friend list.</summary>
         public static void VisitCherry(this GameSession game)
         {

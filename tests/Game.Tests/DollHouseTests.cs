@@ -16,7 +16,8 @@ namespace Game.Tests
             {
                 string screen = game.EnterHouse("dh01");
                 // One room of the first address: 2 dolls and 8 pieces at most (HouseAddressConfig), 3 helps a day.
-                Assert.Contains("label_loliCnt [label \"0/2\"]\n        label_furnitureCnt [label \"0/8\"]\n        label_helpCnt [label \"3/3\"]", screen);
+                Assert.Contains("label_loliCnt [label \"0/2\"]\n        furnitureCnt\n          label_furnitureCnt [label \"0/8\"]", screen);
+                Assert.Contains("label_helpCnt [label \"3/3\"]", screen);
                 // The three events of its house stand in the slots of the scene (MangerPos).
                 Assert.Contains("  ljPos0\n    1001\n", screen);
                 Assert.Contains("  ljPos4\n    1002\n", screen);
@@ -370,21 +371,10 @@ namespace Game.Tests
                 PlayerState player = servers.PlayerOf("dh05");
                 game.EnterHome("dh05");
                 game.Press("OnClickDollHourse");
-                foreach (string step in new[] { "点击装修，布置你的娃娃屋", "点击座椅", "点击田园沙发，把它放进屋里", "点击确定，放下沙发", "点击返回", "点击娃娃", "点击艾莉娅，请她住进来" })
-                {
-                    game.WaitFor(step, 60);
-                    game.Run("tap fingerBoxColl");
-                }
-                game.WaitFor("把艾莉娅拖到沙发上");
-                // Let go anywhere, the doll goes onto the sofa and sits on one of its seats.
-                game.Run("touch 640 360");
-                game.WaitFor("点击确定，让艾莉娅坐下");
-                game.Run("tap fingerBoxColl");
-                game.WaitFor("点击返回，保存你的娃娃屋");
-                game.Run("tap fingerBoxColl");
-                // The guide's layout is saved (firstDecorate): the sofa with the doll in its seat; the guide's end is saved.
+                game.GuidedDecoration();
+                // The guide's layout is saved (firstDecorate): the sofa with the doll in its seat; the decoration's last step is saved.
                 game.WaitUntil(s => player.extra.dollHouseList[0].items.Any(i => i.itemId == 11030 && i.slotInfo.SequenceEqual(new[] { 1 })), 30, "the sofa with its doll was not saved");
-                game.WaitUntil(s => player.extra.playerGuide.dollhouse == 18, 30, "the guide's end was not saved");
+                game.WaitUntil(s => player.extra.playerGuide.dollhouse == 18, 30, "the decoration's last step was not saved");
                 // Back in the house, the doll sits on the sofa.
                 game.WaitUntil(s => Regex.IsMatch(s, "\n    11030\n(      .+\n)*      1\n"), 30, "the doll is not on the sofa");
             }

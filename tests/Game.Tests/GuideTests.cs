@@ -369,5 +369,60 @@ namespace Game.Tests
                 game.WaitUntil(_ => player.extra.playerGuide.bigStep == 21 && player.extra.playerGuide.smallStep == 0, 30, "step 21,0 was not saved");
             }
         }
+
+        [Fact]
+        public void TheHouseGuideTeachesTheGesturesDecoratesVisitsTheGmsHouseAndEndsWithTheSetCards()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                // guide07 has not seen the house guide (dollhouse 0): the house starts it at its first key step, 10,0.
+                PlayerState player = Player(servers, "guide07");
+                game.EnterHome("guide07");
+                game.Press("OnClickDollHourse");
+                game.WaitFor("这是你的娃娃屋，点击任意处，学习怎样看你的家", 60);
+                game.Run("tap bgBoxColl");
+                // Each gesture, once let go, moves the guide on (GuiderMouseUp); the house's first release is not counted.
+                game.WaitFor("用手指拖动，移动视角");
+                game.Run("drag 640 360 400 300");
+                game.Run("drag 640 360 400 300");
+                game.WaitFor("用两根手指缩放");
+                game.Run("pinch 20");
+                game.Run("touch 640 360");
+                game.WaitFor("用两根手指旋转");
+                game.Run("twist 30");
+                game.Run("touch 640 360");
+                game.WaitFor("点击装修，布置你的娃娃屋");
+                game.WaitUntil(s => player.extra.playerGuide.dollhouse == 5, 30, "the gestures' end was not saved");
+                game.GuidedDecoration();
+                // Back in the house, the friend list and the GM's house as the guide shows it (queryGmHouse), without the counts.
+                game.WaitFor("点击好友，去别人家看看", 60);
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("label_name [label \"GM姐姐\"]");
+                game.WaitFor("点击GM姐姐，参观她的娃娃屋");
+                game.Run("tap fingerBoxColl");
+                string screen = game.WaitFor("sprite_edit [sprite go home]");
+                Assert.Contains("这是GM姐姐的娃娃屋，点击任意处继续", screen);
+                Assert.DoesNotContain("label_furnitureCnt", screen);
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击回家");
+                game.Run("tap fingerBoxColl");
+                Assert.Contains("sprite_edit [sprite decorate]", game.WaitFor("点击图鉴，看看家私套装"));
+                // The set cards in guided mode, then the furniture's info without its upgrade; the guide's end is saved.
+                game.Run("tap fingerBoxColl");
+                game.WaitFor("Prefab_CollFurnCards(Clone)");
+                game.WaitFor("集齐一套家私，可以得到奖励，点击任意处继续");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("家私卡越多，套装越容易集齐，点击任意处继续");
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击家私卡，查看家私");
+                game.Run("tap fingerBoxColl");
+                // The upgrade button is hidden before the info is filled in (SingleFurnitureInfoView.InitView).
+                Assert.DoesNotContain("button_upgrade", game.WaitFor("label_name [label \"樱花摇椅\"]"));
+                game.WaitFor("点击任意处，完成娃娃屋的引导");
+                game.Run("tap bgBoxColl");
+                game.WaitUntil(s => player.extra.playerGuide.dollhouse == 28 && !s.Contains("Prefab_NewbieGuide(Clone)"), 30, "the guide's end was not saved");
+            }
+        }
     }
 }
