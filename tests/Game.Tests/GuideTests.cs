@@ -369,5 +369,110 @@ namespace Game.Tests
                 game.WaitUntil(_ => player.extra.playerGuide.bigStep == 21 && player.extra.playerGuide.smallStep == 0, 30, "step 21,0 was not saved");
             }
         }
+
+        [Fact]
+        public void TheTaskPanelsGuideLeadsHomeToTheTasksAndEndsTheGuide()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerGuide saved = Player(servers, "guide22").extra.playerGuide;
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    // guide22 saved step 22,0: the guide resumes there on the first screen that opens it (not the
+                    // main screen, past big step 9), and its next step leads back to the main screen.
+                    game.OpenChallenges("guide22");
+                    game.WaitFor("任务开放了", 30);
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击回到主界面");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击任务");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("Prefab_TaskAchievement(Clone)", 30);
+                    game.WaitFor("引导结束了");
+                    game.Run("tap bgBoxColl");
+                    // The task panel reports the guide's end (40,0); the step the guide then saves (22,1) ends it too.
+                    game.WaitUntil(_ => saved.bigStep == 22 && saved.smallStep == 1, 30, "the guide's end was not saved");
+                    Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", game.Run("show"));
+                }
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.EnterMain("guide22", "123456");
+                    game.Run("wait 3");
+                    Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", game.Run("show"));
+                }
+            }
+        }
+
+        [Fact]
+        public void TheGoldAndExpChallengesGuidesLeadToTheirFirstStagesFight()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerState player = Player(servers, "guide23");
+                foreach (var fb in new[] { new { name = "金币挑战", gateId = 10001 }, new { name = "经验挑战", gateId = 10002 } })
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.OpenChallenges("guide23");
+                    game.EnterChallenge(fb.name);
+                    game.WaitFor(fb.name + "可以获得大量", 30);
+                    game.Run("tap bgBoxColl");
+                    // The guide leads back through the challenges' screen to its own.
+                    game.WaitFor("点击挑战");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击" + fb.name, 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击第一关，开始挑战", 30);
+                    game.WaitFor("gateItem(Clone)", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor(BattleFlows.Battle, 60);
+                    Assert.Equal(fb.gateId, player.challengeBattle.gateId);
+                    Assert.Equal(0, player.challengeBattle.mode);
+                }
+                Assert.Equal(1, player.extra.playerGuide.goldFb);
+                Assert.Equal(1, player.extra.playerGuide.expFb);
+            }
+        }
+
+        [Fact]
+        public void TheStarPveGuideFlipsALuckyCardThenABattleCard()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerState player = Player(servers, "guide23");
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.OpenChallenges("guide23");
+                    game.EnterChallenge("星级副本");
+                    game.WaitFor("星级副本里可以翻牌拿奖励", 30);
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击翻开第一张牌");
+                    game.WaitFor("cardGo(Clone)", 30);
+                    // The guide's cards (newbieGuideOpenLucky, newbieGuideOpenBattle): a lucky card first, a battle card second.
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("翻到了幸运牌");
+                    game.WaitFor("Prefab_Messager_Item(Clone)", 30);
+                    Assert.Equal(40, player.star.cardList[0].state);
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击关闭");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击翻开第二张牌");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("战斗牌要打败守卫");
+                    game.WaitUntil(s => player.star.cardList[1].state == 20 && s.Contains("topIcon [sprite icon_battle]"), 30, "no battle card was flipped");
+                    Assert.Equal(1, player.star.cardList[1].type);
+                    game.Run("tap bgBoxColl");
+                    game.WaitUntil(s => player.extra.playerGuide.starFb == 2 && !s.Contains("Prefab_NewbieGuide(Clone)"), 30, "the guide's end was not saved");
+                }
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    // Its end saved (small step 2, whose first row is its last), star PvE opens without it.
+                    game.OpenChallenges("guide23");
+                    game.EnterChallenge("星级副本");
+                    game.WaitFor("cardGo(Clone)", 30);
+                    game.Run("wait 2");
+                    Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", game.Run("show"));
+                }
+            }
+        }
     }
 }

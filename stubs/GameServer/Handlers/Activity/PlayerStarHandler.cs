@@ -91,6 +91,33 @@ namespace GameServer
             }
         }
 
+        /// <summary>The star PvE guide's first card (StarpveView.TouchCard(0), step 25,1): a lucky card, put first and flipped.</summary>
+        public object[] newbieGuideOpenLucky(Session session)
+        {
+            return GuideOpen(session, 0, 0);
+        }
+
+        /// <summary>The guide's second card (step 25,2): a battle card, put second and flipped.</summary>
+        public object[] newbieGuideOpenBattle(Session session)
+        {
+            return GuideOpen(session, 1, 1);
+        }
+
+        private object[] GuideOpen(Session session, int cardIndex, int type)
+        {
+            PlayerState state = Player(session);
+            lock (state)
+            {
+                List<StarCard> cards = Today(state).cardList;
+                int found = cards.FindIndex(c => c.type == type && c.state == 10);
+                if (found < 0) throw new ServerError(CardNotClosed);
+                StarCard card = cards[found];
+                cards[found] = cards[cardIndex];
+                cards[cardIndex] = card;
+                return open(session, cardIndex, 0);
+            }
+        }
+
         /// <summary>Deals the day's cards anew, once a day, from VIP 10.</summary>
         public PlayerStar reset(Session session)
         {
