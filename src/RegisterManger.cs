@@ -145,9 +145,8 @@ public class RegisterManger
     /// </summary>
     public bool JudegeRegisterCondition(string name, string password, string confirmPwd)
     {
-        // This pattern has no underscore, unlike the login one, so a password such as "abc_123"
-        // passes the login check but fails here.
-        string matchStr = @"^[0-9a-zA-Z]{6,10}$";
+        // The same pattern as the login one: letters, digits and underscore, 6 to 10 characters.
+        string matchStr = @"^[0-9a-zA-Z_]{6,10}$";
         if (JudegLoginCondition(name, password))
         {
             if (!System.Text.RegularExpressions.Regex.IsMatch(confirmPwd.Trim(), matchStr))

@@ -158,5 +158,19 @@ namespace Game.Tests
                 Assert.Empty(servers.Game.Sessions());
             }
         }
+
+        [Fact]
+        public void APasswordWithAnUnderscoreRegisters()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("std", servers.HostUrl))
+            {
+                game.WaitFor("input_password");
+                game.Run("send Prefab_Load(Clone) OnClickRegisterButton");
+                game.Register("newbie2", "qwe_123", "qwe_123");
+                Assert.Contains("账号注册成功", game.WaitFor("账号注册成功"));
+                Assert.Equal("qwe_123", servers.Store.FindAccount("newbie2").password);
+            }
+        }
     }
 }
