@@ -214,7 +214,7 @@ namespace Game.Tests
                 Assert.Equal("18", Label(screen, Profile + "/lbLevel"));
                 // Second in the arena's order; the fighting power is the friend's lineup's.
                 Assert.Equal("2", Label(screen, Profile + "/lbRank"));
-                Assert.Equal(Socials.TeamFighting(friend).ToString(), Label(screen, Profile + "/headFighting"));
+                Assert.Equal(Socials.TeamFighting(servers.Store, friend).ToString(), Label(screen, Profile + "/headFighting"));
 
                 // A role of the friend's team, asked of the servers.
                 PlayerRole role = Socials.Team(friend)[0];
@@ -254,7 +254,7 @@ namespace Game.Tests
             using (var game = new GameSession("wds", servers.HostUrl))
             {
                 PlayerState me = servers.PlayerOf("social01");
-                game.EnterHome("social01");
+                string home = game.EnterHome("social01");
                 game.Press("ClickRankList");
                 string screen = game.WaitFor("goRankItem(Clone)", 30);
                 Assert.Equal("Team Rank", Label(screen, Ranks + "/rankTitle"));
@@ -267,6 +267,8 @@ namespace Game.Tests
                 screen = game.WaitFor("rankTitle [label \"Tournament Rank\"]", 30);
                 Assert.Equal(servers.Store.ArenaOrder().Take(10).Select(p => p.player.name), Column(screen, "ViewItems0"));
                 Assert.Equal(servers.Store.ArenaRank(me).ToString(), Label(screen, Ranks + "/laMyRank"));
+                // The team's fighting power as the main screen counts it (PlayerRoleInfo.FindAllFighting).
+                Assert.Equal(LabelAt(home, MainFlows.Main + "/fighting"), Label(screen, Ranks + "/MyRankList2"));
 
                 game.Run("tap " + Ranks + "/TabButtonList4");
                 screen = game.WaitFor("rankTitle [label \"Face Rank\"]", 30);
@@ -341,6 +343,17 @@ namespace Game.Tests
             var m = System.Text.RegularExpressions.Regex.Match(At(screen, path) ?? string.Empty, "\\[sprite ([^\\]]*)\\]");
             Assert.True(m.Success, "no sprite " + path + " on the screen:\n" + screen);
             return m.Groups[1].Value;
+        }
+
+        [Fact]
+        public void UnreadMailShowsTheMailButtonsRedPoint()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("social01");
+                game.WaitUntil(s => At(s, MainFlows.Main + "/mailBtn/RedPoint") != null, 30, "the mail button shows no red point");
+            }
         }
     }
 }

@@ -118,7 +118,7 @@ namespace GameServer
                 .Select(p => new OtherPlayer
                 {
                     playerId = p.player.playerId, name = p.player.name, sex = p.player.sex, vipLevel = p.player.vipLevel, level = p.player.level,
-                    fighting = Socials.TeamFighting(p), leagueName = "", faceLevel = p.player.faceLevel, head = p.player.head,
+                    fighting = Socials.TeamFighting(Store, p), leagueName = "", faceLevel = p.player.faceLevel, head = p.player.head,
                     list = Socials.Team(p).Select(Socials.Tiny).ToList(), petList = new List<PlayerPet>(), cardList = new List<bool>()
                 }).ToList();
         }

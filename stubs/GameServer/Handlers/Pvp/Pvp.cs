@@ -179,7 +179,7 @@ namespace GameServer
             {
                 playerId = p.player.playerId, name = p.player.name, score = p.player.score, level = p.player.level,
                 vipLevel = p.player.vipLevel, rank = rank, rankMax = p.arenaBest, head = p.player.head,
-                suit = team.Count > 0 ? team[0].suit : 0, totalFighting = Socials.TeamFighting(p), roles = team.Select(Socials.Tiny).ToList()
+                suit = team.Count > 0 ? team[0].suit : 0, totalFighting = Socials.TeamFighting(store, p), roles = team.Select(Socials.Tiny).ToList()
             };
         }
 

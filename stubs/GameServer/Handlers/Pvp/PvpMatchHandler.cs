@@ -184,7 +184,7 @@ namespace GameServer
             List<Fighter> team = room.teams[p.player.playerId];
             return new PvpMatchPlayer
             {
-                playerId = p.player.playerId, head = p.player.head, name = p.player.name, combatPower = Socials.TeamFighting(p), score = Store.MatchScore(p),
+                playerId = p.player.playerId, head = p.player.head, name = p.player.name, combatPower = Socials.TeamFighting(Store, p), score = Store.MatchScore(p),
                 vipLevel = p.player.vipLevel, faceLevel = p.player.faceLevel, sex = p.player.sex, dead = !team.Any(f => f.Alive),
                 rolesHpStr = string.Join(",", team.Select(f => Math.Max(0, f.hp))), rolesMaxHpStr = string.Join(",", team.Select(f => f.hpMax))
             };

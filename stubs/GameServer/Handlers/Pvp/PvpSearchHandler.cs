@@ -45,7 +45,7 @@ namespace GameServer
                 fightInfo = s.found.Select(id => Store.FindPlayerById(id)).Select(p => new PvpFightInfo
                 {
                     playerId = p.player.playerId, name = p.player.name, sex = p.player.sex, vipLevel = p.player.vipLevel,
-                    fighting = Socials.TeamFighting(p), level = p.player.level, leagueName = string.Empty, rank = Store.ArenaRank(p),
+                    fighting = Socials.TeamFighting(Store, p), level = p.player.level, leagueName = string.Empty, rank = Store.ArenaRank(p),
                     faceTotal = p.player.face, faceLevel = p.player.faceLevel, head = p.player.head,
                     list = Socials.Team(p).Select(Socials.Tiny).ToList(), petList = new List<PlayerPet>(), cardList = new List<bool>(),
                     pvpStatus = s.robbed.Contains(p.player.playerId) ? PvpFightInfo.PVP_STATUS_YET : PvpFightInfo.PVP_STATUS_NOT

@@ -27,7 +27,7 @@ namespace GameServer
         public object[] arenaRank(Session session)
         {
             return Ranks(session, Store.ArenaOrder(),
-                p => new ArenaRank { leagueName = string.Empty, fighting = Socials.TeamFighting(p), level = p.player.level });
+                p => new ArenaRank { leagueName = string.Empty, fighting = Socials.TeamFighting(Store, p), level = p.player.level });
         }
 
         /// <summary>The campaign's stars: normal and elite, over all gates.</summary>
@@ -107,7 +107,7 @@ namespace GameServer
             info.name = p.name;
             info.sex = p.sex;
             info.vipLevel = p.vipLevel;
-            info.fighting = Socials.TeamFighting(other);
+            info.fighting = Socials.TeamFighting(Store, other);
             info.level = p.level;
             info.leagueName = string.Empty;
             info.rank = Store.ArenaOrder().IndexOf(other) + 1;

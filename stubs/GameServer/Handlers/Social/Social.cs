@@ -103,6 +103,7 @@ namespace GameServer
                     PlayerState to = FindPlayerById(Named((string)m["to"]));
                     to.mails.Add(NewMail((string)m["sender"], (string)m["title"], (string)m["content"], (string)m["awards"],
                         Now - (int)m["daysAgo"] * 86400000L));
+                    to.extra.lastingInfo.redPointInfo.hasNewMail = RedPointInfo.POINT_SHOW;
                 }
                 foreach (JsonData r in rules["pvpRecords"])
                 {
@@ -276,10 +277,13 @@ namespace GameServer
                 .Select(id => p.extra.fighters.FirstOrDefault(r => r.roleId == id)).Where(r => r != null).ToList();
         }
 
-        /// <summary>The fighting power of the player's lineup.</summary>
-        public static int TeamFighting(PlayerState p)
+        /// <summary>
+        /// The fighting power of the player's lineup as the client counts it (PlayerRoleInfo.FindAllFighting):
+        /// each role's base attributes with the bonuses of the lineup's relations, truncated, summed.
+        /// </summary>
+        public static int TeamFighting(Store store, PlayerState p)
         {
-            return Team(p).Sum(Fighting);
+            return Team(p).Sum(r => Roles.FullAttr(store, p, r, r.basicAttr).fighting);
         }
 
         /// <summary>The other player as the friend lists show it, with the relation seen from the player.</summary>
