@@ -39,11 +39,18 @@ namespace Game.Tests
             return game.WaitFor("label_chapter [label \"Chapter ");
         }
 
-        /// <summary>The gate screen's arrow (OnClickLeftArrow, OnClickRightArrow) to that chapter ("Chapter 1").</summary>
+        /// <summary>
+        /// The gate screen's arrow (OnClickLeftArrow, OnClickRightArrow) to that chapter ("Chapter 1"),
+        /// pressed again while the last turn's slide still runs (the arrows take no press then).
+        /// </summary>
         public static string TurnChapter(this GameSession game, string arrow, string chapter)
         {
-            game.Run("send " + Gates + " " + arrow);
-            return game.WaitUntil(screen => Label(screen, Gates + "/label_chapter") == chapter);
+            return game.WaitUntil(screen =>
+            {
+                if (Label(screen, Gates + "/label_chapter") == chapter) return true;
+                game.Run("send " + Gates + " " + arrow);
+                return false;
+            });
         }
 
         /// <summary>A gate's detail panel: item is the gate's place in the list ("item_normal(Clone)#2", "item_boss(Clone)#1").</summary>

@@ -92,6 +92,11 @@ namespace Game.Tests
                 game.WaitFor("Prefab_TranscripSeason(Clone)");
                 game.Run("tap item(Clone)");
                 game.WaitUntil(s => s.Contains(Gates) && Label(s, Gates + "/label_chapter") == "Chapter 2");
+                // The right arrow turns to the last chapter, whose number is its count of gates, hides there, and turns back.
+                for (int chapter = 3; chapter <= 10; chapter++) gates = game.TurnChapter("OnClickRightArrow", "Chapter " + chapter);
+                Assert.Equal(10, gates.Split('\n').Count(l => l.Trim() == "item_normal(Clone)" || l.Trim() == "item_boss(Clone)"));
+                Assert.Null(Find(gates, Gates + "/obj_rightArrow"));
+                Assert.NotNull(Find(game.TurnChapter("OnClickLeftArrow", "Chapter 9"), Gates + "/obj_rightArrow"));
 
                 game.Run("send Prefab_StaticTop(Clone) BackHome");
                 game.WaitFor("Prefab_MainPage(Clone)", 30);
