@@ -54,10 +54,11 @@ namespace Game.Tests
                 Assert.Contains("两次输入的密码不一致", game.WaitFor("两次输入"));
                 game.Register("test01", "123456", "123456");
                 Assert.Contains("注册失败：账号已存在", game.WaitFor("注册失败"));
-                game.Register("newbie1", "123456", "123456");
+                // Letters, digits and the underscore, in the password and its confirmation alike.
+                game.Register("newbie1", "qwe_123", "qwe_123");
                 Assert.Contains("账号注册成功", game.WaitFor("账号注册成功"));
                 game.WaitFor("点击同意用户协议");
-                Assert.NotNull(servers.Store.FindAccount("newbie1"));
+                Assert.Equal("qwe_123", servers.Store.FindAccount("newbie1").password);
             }
         }
 
@@ -156,20 +157,6 @@ namespace Game.Tests
                 game.StartOn("三区 风暴之眼");
                 Assert.Contains("服务器维护中", game.WaitFor("服务器维护中"));
                 Assert.Empty(servers.Game.Sessions());
-            }
-        }
-
-        [Fact]
-        public void APasswordWithAnUnderscoreRegisters()
-        {
-            using (Servers servers = TestServers.Start())
-            using (var game = new GameSession("std", servers.HostUrl))
-            {
-                game.WaitFor("input_password");
-                game.Run("send Prefab_Load(Clone) OnClickRegisterButton");
-                game.Register("newbie2", "qwe_123", "qwe_123");
-                Assert.Contains("账号注册成功", game.WaitFor("账号注册成功"));
-                Assert.Equal("qwe_123", servers.Store.FindAccount("newbie2").password);
             }
         }
     }
