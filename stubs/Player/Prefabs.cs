@@ -88,6 +88,35 @@ namespace ConsolePlayer
             });
             // The profile's CD key panel carries its script.
             Add<ArmyInformationView>(view => view.panel_convertCode = Part<ConvertCode>(view, "panel_convertCode").gameObject);
+            // The gold and energy windows' counts: the code keeps the text up to its full-width colon
+            // and puts the counts after it.
+            Add<BuyGoldEnergyView>(view =>
+            {
+                view.lbBuyGlodTimes = Part<UILabel>(view, "lbBuyGlodTimes");
+                view.lbBuyGlodTimes.text = "今日摇钱次数：（0/0）";
+                view.lbBuyEnergyTimes = Part<UILabel>(view, "lbBuyEnergyTimes");
+                view.lbBuyEnergyTimes.text = "今日购买体力次数：（0/0）";
+            });
+            // The first charge's camera holds the role's place, which the code scales as its first child.
+            Add<FirstChargeView>(view =>
+            {
+                view.showCamera = Part<Camera>(view, "showCamera");
+                view.rolePos = view.showCamera.transform.Find("rolePos");
+            });
+            // Star PvE's four tips buttons: their sprites' names, which the buttons take as their normal
+            // sprite, end in the state that the code changes (1 normal, 2 chosen, 3 used).
+            Add<StarpveView>(view =>
+            {
+                Func<string, UIButton> button = name =>
+                {
+                    Part<UISprite>(view, name).spriteName = name + "1";
+                    return Part<UIButton>(view, name);
+                };
+                view.doubleBtn = button("doubleBtn");
+                view.resetBtn = button("resetBtn");
+                view.helpBtn = button("helpBtn");
+                view.clearBtn = button("clearBtn");
+            });
             RegisterDollHouse();
             RegisterLineups();
         }

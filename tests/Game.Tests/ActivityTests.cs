@@ -485,6 +485,7 @@ namespace Game.Tests
                 game.Run("send cardGo(Clone)#" + (fight + 1) + " BtnOnClick");
                 string friends = game.WaitFor("Label_Name [label \"[5d411d]林间小鹿\"]");
                 Assert.Contains("Label_Level [label \"[a36e1e]Lv45\"]", friends);
+                Assert.DoesNotContain("StarpveView.ChangeBtnEffect", game.Log);
                 before = state.extra.packList.First(p => p.goodsId == 6001).goodsCount;
                 game.Run("press Prefab_Starpve(Clone) HelpMeFight friendPanel/grid/" + servers.PlayerOf("act04").player.playerId);
                 game.WaitFor(BattleFlows.Battle, 60);

@@ -94,9 +94,15 @@ namespace Game.Tests
                 game.WaitFor("Prefab_BuyGoldEnergy(Clone)");
                 game.Run("press Prefab_BuyGoldEnergy(Clone) OnClickBuyButton panelEnergy/btnBuy");
                 game.WaitFor("energyLabel [label \"160 / 200\"]");
+                // The window closes; the gold one shows the day's purchases left and the next price.
+                game.Run("tap goEnergyBtnClose");
+                game.WaitUntil(s => !s.Contains("Prefab_BuyGoldEnergy(Clone)"));
                 game.Run("send Prefab_MainPage(Clone) OnClick_Gold");
+                string screen = game.WaitFor("lbBuyGlodTimes [label \"今日摇钱次数：（1/3）\"]");
+                Assert.Contains("lbBuyGlodCost [label \"40\"]", screen);
+                Assert.Contains("lbHaveGlod [label \"15000\"]", screen);
                 game.Run("press Prefab_BuyGoldEnergy(Clone) OnClickBuyButton panelGlod/btnShake");
-                string screen = game.WaitFor("lbBuyGlodTimes [label \"今日摇钱次数已用完\"]");
+                screen = game.WaitFor("lbBuyGlodTimes [label \"今日摇钱次数已用完\"]");
                 Assert.Contains("goldLabel [label \"20000\"]", screen);
                 Assert.Contains("diamondLabel [label \"10\"]", screen);
                 Assert.Contains("Label [label \"查看VIP\"]", screen);
@@ -162,6 +168,7 @@ namespace Game.Tests
                 Assert.Equal(2, servers.Hero().extra.vip.firstCharge);
                 Assert.Equal(55000, servers.Hero().player.gold);
                 Assert.Equal(5, servers.Hero().extra.packList.Single(p => p.goodsId == 603).goodsCount);
+                Assert.DoesNotContain("Exception", game.Log);
             }
         }
 
