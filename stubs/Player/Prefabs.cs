@@ -117,6 +117,14 @@ namespace ConsolePlayer
                 view.helpBtn = button("helpBtn");
                 view.clearBtn = button("clearBtn");
             });
+            // Fields that the prefabs leave empty, which the code sets when it has them: a battle's
+            // summoned role, its head items' and head bars' roles and the team's attacker (which
+            // nothing sets); the friend list's row that opened a profile.
+            Empty<Live>("summonChara");
+            Empty<Team>("currAttackCharactor");
+            Empty<BattleHeadItem>("chara");
+            Empty<HeadHpBar>("chara");
+            Empty<OtherPlayerInfoView>("friendsItem");
             RegisterDollHouse();
             RegisterLineups();
         }

@@ -37,6 +37,7 @@ namespace Game.Tests
                 Assert.Equal("无英雄阵亡", Label(victory, Victory + "/battleInfo"));
                 Assert.Equal("110", Label(victory, Victory + "/propGoldGrid/propGoldItem(Clone)/label_num"));
                 Assert.Contains("textureIco [texture 6001]", victory);
+                Assert.DoesNotContain("Exception", game.Log);
 
                 game.Run("send " + Victory + " NextClick");
                 string next = game.WaitUntil(screen => screen.Contains("Prefab_HelpBattle(Clone)") || screen.Contains(Battle), 30);
