@@ -435,5 +435,89 @@ namespace Game.Tests
                 Assert.Equal(2, Battles.Stars(state, 1, false));
             }
         }
+
+        // ---- the guide of gates 1-1-4, 1-1-8 and 1-1-10 fought the first time (big steps 17, 18, 19) ----
+
+        /// <summary>
+        /// The account's next gate fought the first time: the guide shows over the battle, which asks for
+        /// no wave until the guide's step begins it; it is played to its victory (a lost wave revived).
+        /// </summary>
+        private static string GuidedFirstFight(Servers servers, GameSession game, string account, string item, int gateId)
+        {
+            PlayerState state = State(servers, account);
+            game.EnterCampaign(account);
+            game.OpenGate(item);
+            game.StartGate();
+            game.WaitFor("点击开始战斗", 60);
+            game.Run("wait 2");
+            Assert.Null(state.battle.last);
+            game.Run("tap fingerBoxColl");
+            string victory = game.PlayToEnd(Victory, screen =>
+            {
+                if (state.battle.last != null && state.battle.last.revive) game.Run("send " + Battle + " OnClick_ReviveGoOn");
+            });
+            Assert.Equal(gateId, state.extra.career.maxGateId);
+            return victory;
+        }
+
+        /// <summary>The step saved, then the gate fought again from the gate screen: its battle begins (asks for its first wave) at once, without the guide.</summary>
+        private static void SavedAndFoughtAgainWithoutTheGuide(Servers servers, GameSession game, string account, string item, int big, int small)
+        {
+            PlayerState state = State(servers, account);
+            game.WaitUntil(_ => state.extra.playerGuide.bigStep == big && state.extra.playerGuide.smallStep == small, 30, "the step was not saved");
+            if (!game.Run("show").Contains(Gates)) game.Run("send " + Victory + " OnClickDataButton");
+            string gates = game.WaitFor("label_chapter [label \"Chapter ", 60);
+            if (Label(gates, Gates + "/label_chapter") != "Chapter 1") game.TurnChapter("OnClickLeftArrow", "Chapter 1");
+            game.OpenGate(item);
+            BattleProgress first = state.battle;
+            game.StartGate();
+            string battle = game.WaitUntil(_ => state.battle != first && state.battle.last != null, 60, "the battle did not begin");
+            Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", battle);
+        }
+
+        [Fact]
+        public void Gate4FoughtTheFirstTimeIsBegunByTheGuideWhichAfterTheVictoryLeadsBackToTheGates()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                GuidedFirstFight(servers, game, "knight02", "item_normal(Clone)#4", 4);
+                // Big step 17 goes on after the victory (BattleVictoryView.Guider at 17,0): its data button leaves for the gates.
+                game.WaitFor("胜利了！点击任意处继续", 30);
+                game.Run("tap bgBoxColl");
+                game.WaitFor("点击返回关卡");
+                game.Run("tap fingerBoxColl");
+                game.WaitFor(Gates, 60);
+                SavedAndFoughtAgainWithoutTheGuide(servers, game, "knight02", "item_normal(Clone)#4", 17, 2);
+            }
+        }
+
+        [Fact]
+        public void Gate8FoughtTheFirstTimeIsBegunByTheGuide()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                string victory = GuidedFirstFight(servers, game, "knight03", "item_normal(Clone)#7", 8);
+                Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", victory);
+                SavedAndFoughtAgainWithoutTheGuide(servers, game, "knight03", "item_normal(Clone)#7", 18, 0);
+            }
+        }
+
+        [Fact]
+        public void Gate10FoughtTheFirstTimeIsBegunByTheGuideWhoseLastStepFollowsTheVictory()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                // The forest's king is beyond the template's roles (newplayer.battle.json), which an account cannot raise: trained here.
+                foreach (PlayerRole role in State(servers, "knight04").extra.fighters) role.basicAttr.attack *= 3;
+                GuidedFirstFight(servers, game, "knight04", "item_boss(Clone)#2", 10);
+                game.WaitFor("胜利了！点击任意处继续", 30);
+                game.Run("tap bgBoxColl");
+                game.WaitUntil(s => !s.Contains("Prefab_NewbieGuide(Clone)"));
+                SavedAndFoughtAgainWithoutTheGuide(servers, game, "knight04", "item_boss(Clone)#2", 19, 0);
+            }
+        }
     }
 }
