@@ -369,5 +369,73 @@ namespace Game.Tests
                 game.WaitUntil(_ => player.extra.playerGuide.bigStep == 21 && player.extra.playerGuide.smallStep == 0, 30, "step 21,0 was not saved");
             }
         }
+
+        [Fact]
+        public void PhaseOneLeadsThroughTheFirstGateWithItsAttackToTheEquipmentAndResumesAtTheCampaignAfterARestart()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerState player = Player(servers, "phase01");
+                // The equipment's upgrade takes a piece below its role's level; the new players' roles are at level 1.
+                player.extra.fighters.Find(r => r.roleId == 1).level = 2;
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    // phase01 saved step 3,0, a key step: the guide resumes there, on the main screen.
+                    game.EnterMain("phase01", "123456");
+                    game.WaitFor("点击副本，开始冒险", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_TranscripSeason(Clone)") && s.Contains("点击第一章"));
+                    game.Run("tap fingerBoxColl");
+                    // The chapter's introduction moves the guide past 3,4 when the gates have come.
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击第一关"));
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击开始战斗");
+                    game.Run("tap fingerBoxColl");
+                    // The first attack waits for the guide: its lesson (3,7), then its click (3,8).
+                    game.WaitUntil(s =>
+                    {
+                        if (s.Contains("Prefab_BattleDialogue(Clone)")) game.Run("send Prefab_BattleDialogue(Clone) Next");
+                        return s.Contains(Battle) && s.Contains("伙伴会轮流出手攻击敌人");
+                    }, 120);
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击攻击");
+                    game.Run("tap fingerBoxColl");
+                    game.PlayToEnd(Victory);
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 3 && player.extra.playerGuide.smallStep == 8, 30, "step 3,8 was not saved");
+                    game.WaitFor("队伍升级了，点击关闭", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击确定，回到关卡");
+                    game.Run("tap fingerBoxColl");
+                    // Back on the gates, the guide leads to the first partner's equipment.
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击伙伴"), 60);
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_Role(Clone)") && s.Contains("点击第一位伙伴"));
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_RoleShow(Clone)") && s.Contains("点击装备"));
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击升级装备");
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(_ => player.extra.roleEquipList.Find(e => e.roleId == 1 && e.type == 1).level == 2, 30, "the equipment was not upgraded");
+                    game.WaitFor("装备升级了");
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击返回");
+                    game.Run("tap fingerBoxColl");
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("[label \"点击副本\"]"));
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 5 && player.extra.playerGuide.smallStep == 2, 30, "step 5,2 was not saved");
+                }
+                // After a restart the guide resumes at big step 5's key step, the campaign's button on the main screen.
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.EnterMain("phase01", "123456");
+                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
+                }
+            }
+        }
     }
 }
