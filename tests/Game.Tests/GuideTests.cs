@@ -109,6 +109,16 @@ namespace Game.Tests
             return screen;
         }
 
+        /// <summary>Runs the player commands given and waits for each guide's text given between them.</summary>
+        private static void Guided(GameSession game, params string[] steps)
+        {
+            foreach (string step in steps)
+            {
+                if (step.StartsWith("tap ") || step.StartsWith("wait ")) game.Run(step);
+                else game.WaitFor(step, 60);
+            }
+        }
+
         /// <summary>Waits until the partner's screen has handed itself to the guide (Shift2Over) for the nth time.</summary>
         private static void PartnerShown(GameSession game, int times)
         {
@@ -371,7 +381,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PhaseOneLeadsThroughTheFirstGateWithItsAttackToTheEquipmentAndResumesAtTheCampaignAfterARestart()
+        public void PhaseOneLeadsThroughItsGuidedBattlesAndPartnersToItsEndSavesEachStepAndResumesAfterARestart()
         {
             using (Servers servers = TestServers.Start())
             {
@@ -434,6 +444,30 @@ namespace Game.Tests
                 {
                     game.EnterMain("phase01", "123456");
                     game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
+                }
+                // phase02 saved step 7,2, gates 1 and 2 won: gate 3 with the guide's helper, the second partner's
+                // fashion, and home, where phase one ends (phaseOneEnd after step 9,0).
+                PlayerState second = Player(servers, "phase02");
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.EnterMain("phase02", "123456");
+                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
+                    Guided(game, "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击第三关"));
+                    Guided(game, "wait 1", "tap fingerBoxColl", "点击开始战斗", "tap fingerBoxColl", "好友可以助战", "tap bgBoxColl", "点击第一位助战伙伴", "tap fingerBoxColl");
+                    game.PlayToEnd(Victory);
+                    Guided(game, "胜利了", "tap bgBoxColl", "点击确定，回到关卡", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("伙伴可以换上时装"), 60);
+                    Guided(game, "tap bgBoxColl", "时装可以提升伙伴的属性", "tap bgBoxColl", "点击伙伴", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_Role(Clone)") && s.Contains("点击第二位伙伴"));
+                    Guided(game, "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_RoleShow(Clone)") && s.Contains("点击时装"));
+                    Guided(game, "wait 1", "tap fingerBoxColl", "点击购买时装", "wait 1", "tap fingerBoxColl", "点击关闭", "wait 1", "tap fingerBoxColl",
+                        "点击穿上时装", "wait 1", "tap fingerBoxColl", "点击回到主界面", "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(_ => second.guidePhaseOneEnded, 30, "phaseOneEnd was not sent");
+                    Assert.Contains(second.extra.roleGarmentList, g => g.roleId == 2 && g.garmentId == 20201);
+                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("新手引导的第一阶段完成了"), 60);
+                    game.WaitUntil(_ => second.extra.playerGuide.bigStep == 9 && second.extra.playerGuide.smallStep == 0, 30, "step 9,0 was not saved");
                 }
             }
         }
