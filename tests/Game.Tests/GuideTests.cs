@@ -109,6 +109,16 @@ namespace Game.Tests
             return screen;
         }
 
+        /// <summary>Runs the player commands given and waits for each guide's text given between them.</summary>
+        private static void Guided(GameSession game, params string[] steps)
+        {
+            foreach (string step in steps)
+            {
+                if (step.StartsWith("tap ") || step.StartsWith("wait ")) game.Run(step);
+                else game.WaitFor(step, 60);
+            }
+        }
+
         /// <summary>Waits until the partner's screen has handed itself to the guide (Shift2Over) for the nth time.</summary>
         private static void PartnerShown(GameSession game, int times)
         {
@@ -526,6 +536,98 @@ namespace Game.Tests
                     game.WaitFor("cardGo(Clone)", 30);
                     game.Run("wait 2");
                     Assert.DoesNotContain("Prefab_NewbieGuide(Clone)", game.Run("show"));
+                }
+            }
+        }
+
+        [Fact]
+        public void PhaseOneLeadsThroughItsGuidedBattlesAndPartnersToItsEndSavesEachStepAndResumesAfterARestart()
+        {
+            using (Servers servers = TestServers.Start())
+            {
+                PlayerState player = Player(servers, "phase01");
+                // The equipment's upgrade takes a piece below its role's level; the new players' roles are at level 1.
+                player.extra.fighters.Find(r => r.roleId == 1).level = 2;
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    // phase01 saved step 3,0, a key step: the guide resumes there, on the main screen.
+                    game.EnterMain("phase01", "123456");
+                    game.WaitFor("点击副本，开始冒险", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_TranscripSeason(Clone)") && s.Contains("点击第一章"));
+                    game.Run("tap fingerBoxColl");
+                    // The chapter's introduction moves the guide past 3,4 when the gates have come.
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击第一关"));
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击开始战斗");
+                    game.Run("tap fingerBoxColl");
+                    // The first attack waits for the guide: its lesson (3,7), then its click (3,8).
+                    game.WaitUntil(s =>
+                    {
+                        if (s.Contains("Prefab_BattleDialogue(Clone)")) game.Run("send Prefab_BattleDialogue(Clone) Next");
+                        return s.Contains(Battle) && s.Contains("伙伴会轮流出手攻击敌人");
+                    }, 120);
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击攻击");
+                    game.Run("tap fingerBoxColl");
+                    game.PlayToEnd(Victory);
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 3 && player.extra.playerGuide.smallStep == 8, 30, "step 3,8 was not saved");
+                    game.WaitFor("队伍升级了，点击关闭", 30);
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击确定，回到关卡");
+                    game.Run("tap fingerBoxColl");
+                    // Back on the gates, the guide leads to the first partner's equipment.
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击伙伴"), 60);
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_Role(Clone)") && s.Contains("点击第一位伙伴"));
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_RoleShow(Clone)") && s.Contains("点击装备"));
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitFor("点击升级装备");
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(_ => player.extra.roleEquipList.Find(e => e.roleId == 1 && e.type == 1).level == 2, 30, "the equipment was not upgraded");
+                    game.WaitFor("装备升级了");
+                    game.Run("tap bgBoxColl");
+                    game.WaitFor("点击返回");
+                    game.Run("tap fingerBoxColl");
+                    game.Run("wait 1");
+                    game.Run("tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("[label \"点击副本\"]"));
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 5 && player.extra.playerGuide.smallStep == 2, 30, "step 5,2 was not saved");
+                }
+                // After a restart the guide resumes at big step 5's key step, the campaign's button on the main screen.
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.EnterMain("phase01", "123456");
+                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
+                }
+                // phase02 saved step 7,2, gates 1 and 2 won: gate 3 with the guide's helper, the second partner's
+                // fashion, and home, where phase one ends (phaseOneEnd after step 9,0).
+                PlayerState second = Player(servers, "phase02");
+                using (var game = new GameSession("wds", servers.HostUrl))
+                {
+                    game.EnterMain("phase02", "123456");
+                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
+                    Guided(game, "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击第三关"));
+                    Guided(game, "wait 1", "tap fingerBoxColl", "点击开始战斗", "tap fingerBoxColl", "好友可以助战", "tap bgBoxColl", "点击第一位助战伙伴", "tap fingerBoxColl");
+                    game.PlayToEnd(Victory);
+                    Guided(game, "胜利了", "tap bgBoxColl", "点击确定，回到关卡", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("伙伴可以换上时装"), 60);
+                    Guided(game, "tap bgBoxColl", "时装可以提升伙伴的属性", "tap bgBoxColl", "点击伙伴", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_Role(Clone)") && s.Contains("点击第二位伙伴"));
+                    Guided(game, "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains("Prefab_RoleShow(Clone)") && s.Contains("点击时装"));
+                    Guided(game, "wait 1", "tap fingerBoxColl", "点击购买时装", "wait 1", "tap fingerBoxColl", "点击关闭", "wait 1", "tap fingerBoxColl",
+                        "点击穿上时装", "wait 1", "tap fingerBoxColl", "点击回到主界面", "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(_ => second.guidePhaseOneEnded, 30, "phaseOneEnd was not sent");
+                    Assert.Contains(second.extra.roleGarmentList, g => g.roleId == 2 && g.garmentId == 20201);
+                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("新手引导的第一阶段完成了"), 60);
+                    game.WaitUntil(_ => second.extra.playerGuide.bigStep == 9 && second.extra.playerGuide.smallStep == 0, 30, "step 9,0 was not saved");
                 }
             }
         }
