@@ -19,9 +19,20 @@ namespace Game.Tests
 
         public static Servers Start()
         {
-            var servers = new Servers { HttpPort = FreePort(), GamePort = FreePort() };
-            servers.Start();
-            return servers;
+            for (int attempt = 1; ; attempt++)
+            {
+                var servers = new Servers { HttpPort = FreePort(), GamePort = FreePort() };
+                try
+                {
+                    servers.Start();
+                    return servers;
+                }
+                // A port found free may be taken by another socket (a client's own end) before the servers bind it.
+                catch (Exception e) when (attempt < 5 && (e is SocketException || e is HttpListenerException))
+                {
+                    servers.Dispose();
+                }
+            }
         }
     }
 }
