@@ -598,19 +598,27 @@ namespace Game.Tests
                     game.Run("tap fingerBoxColl");
                     game.WaitUntil(s => s.Contains(Gates) && s.Contains("[label \"点击副本\"]"));
                     game.WaitUntil(_ => player.extra.playerGuide.bigStep == 5 && player.extra.playerGuide.smallStep == 2, 30, "step 5,2 was not saved");
+                    // Gate 2: a skill waits for the guide's click (5,6), then the team's level (5,7) and the first partner's skill (6-7).
+                    Guided(game, "wait 1", "tap fingerBoxColl", "点击第二关", "wait 1", "tap fingerBoxColl", "点击开始战斗", "tap fingerBoxColl");
+                    game.WaitUntil(s =>
+                    {
+                        if (s.Contains("Prefab_BattleDialogue(Clone)")) game.Run("send Prefab_BattleDialogue(Clone) Next");
+                        return s.Contains(Battle) && s.Contains("点击释放技能");
+                    }, 120);
+                    game.Run("tap fingerBoxColl");
+                    game.PlayToEnd(Victory);
+                    Guided(game, "队伍升级了，点击关闭", "tap fingerBoxColl", "点击确定，回到关卡", "tap fingerBoxColl");
+                    game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击伙伴"), 60);
+                    Guided(game, "wait 1", "tap fingerBoxColl", "点击第一位伙伴", "wait 1", "tap fingerBoxColl", "点击技能", "wait 1", "tap fingerBoxColl",
+                        "点击升级技能", "wait 1", "tap fingerBoxColl", "技能升级了", "tap bgBoxColl", "点击返回", "tap fingerBoxColl", "wait 1", "tap fingerBoxColl");
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 7 && player.extra.playerGuide.smallStep == 1, 30, "step 7,1 was not saved");
+                    Assert.Equal(2, player.extra.fighters.Find(r => r.roleId == 1).skill1Level);
                 }
-                // After a restart the guide resumes at big step 5's key step, the campaign's button on the main screen.
+                // After a restart the guide resumes at big step 7's key step, the campaign's button on the main screen:
+                // gate 3 with the guide's helper, the second partner's fashion, and home, where phase one ends (phaseOneEnd after step 9,0).
                 using (var game = new GameSession("wds", servers.HostUrl))
                 {
                     game.EnterMain("phase01", "123456");
-                    game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
-                }
-                // phase02 saved step 7,2, gates 1 and 2 won: gate 3 with the guide's helper, the second partner's
-                // fashion, and home, where phase one ends (phaseOneEnd after step 9,0).
-                PlayerState second = Player(servers, "phase02");
-                using (var game = new GameSession("wds", servers.HostUrl))
-                {
-                    game.EnterMain("phase02", "123456");
                     game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("[label \"点击副本\"]"), 30);
                     Guided(game, "wait 1", "tap fingerBoxColl");
                     game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击第三关"));
@@ -624,10 +632,10 @@ namespace Game.Tests
                     game.WaitUntil(s => s.Contains("Prefab_RoleShow(Clone)") && s.Contains("点击时装"));
                     Guided(game, "wait 1", "tap fingerBoxColl", "点击购买时装", "wait 1", "tap fingerBoxColl", "点击关闭", "wait 1", "tap fingerBoxColl",
                         "点击穿上时装", "wait 1", "tap fingerBoxColl", "点击回到主界面", "wait 1", "tap fingerBoxColl");
-                    game.WaitUntil(_ => second.guidePhaseOneEnded, 30, "phaseOneEnd was not sent");
-                    Assert.Contains(second.extra.roleGarmentList, g => g.roleId == 2 && g.garmentId == 20201);
+                    game.WaitUntil(_ => player.guidePhaseOneEnded, 30, "phaseOneEnd was not sent");
+                    Assert.Contains(player.extra.roleGarmentList, g => g.roleId == 2 && g.garmentId == 20201);
                     game.WaitUntil(s => s.Contains("Prefab_MainPage(Clone)") && s.Contains("新手引导的第一阶段完成了"), 60);
-                    game.WaitUntil(_ => second.extra.playerGuide.bigStep == 9 && second.extra.playerGuide.smallStep == 0, 30, "step 9,0 was not saved");
+                    game.WaitUntil(_ => player.extra.playerGuide.bigStep == 9 && player.extra.playerGuide.smallStep == 0, 30, "step 9,0 was not saved");
                 }
             }
         }
