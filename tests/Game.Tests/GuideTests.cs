@@ -232,7 +232,8 @@ namespace Game.Tests
                 game.WaitFor("点击保存");
                 // The guide's save (firstSavePetBattleArray) is the pets' own lineup.
                 game.Run("tap fingerBoxColl");
-                game.WaitUntil(s => player.extra.playerGuide.radar == 13, 30, "the radar's last step was not saved");
+                // Two requests: the guide's step (updateStep) may be answered before the lineup.
+                game.WaitUntil(s => player.extra.playerGuide.radar == 13 && player.extra.playerDefaultRole.pIds.Count > 0, 30, "the radar's last step or the lineup was not saved");
                 Assert.Equal(new[] { 0, 5, 0, 0 }, player.extra.playerDefaultRole.pIds);
                 game.WaitFor("growthLabelList1 [label \"小灵狐 ");
             }
