@@ -208,7 +208,8 @@ namespace GameServer
 
         /// <summary>
         /// A new player from data/newplayer.json, with its name and head; a player of accounts.json
-        /// may have a "state" that is merged into that template ({"player": ..., "extra": ...}).
+        /// may have a "state" that is merged into that template ({"player": ..., "extra": ...}),
+        /// whose roles stand in place of the template's roles of the same id.
         /// </summary>
         public PlayerState CreatePlayer(Account account, string name, int head, JsonData overlay = null)
         {
@@ -220,6 +221,7 @@ namespace GameServer
                 player = To<Player>(template["player"]),
                 extra = To<PlayerExtra>(template["extra"])
             };
+            state.extra.fighters = state.extra.fighters.GroupBy(r => r.roleId).Select(g => g.Last()).ToList();
             lock (sync)
             {
                 state.player.playerId = nextPlayerId++;

@@ -116,6 +116,9 @@ namespace ConsolePlayer
                 view.resetBtn = button("resetBtn");
                 view.helpBtn = button("helpBtn");
                 view.clearBtn = button("clearBtn");
+                // A friend's row of the helpers' list shows the friend's team on the six heads below its TeamIcon.
+                view.friendGo = Part<Transform>(view, "friendGo").gameObject;
+                Parts<HeadInfo>(Part<Transform>(view.friendGo.transform, "TeamIcon"), "head", 6);
             });
             // Fields that the prefabs leave empty, which the code sets when it has them: a battle's
             // summoned role, its head items' and head bars' roles and the team's attacker (which

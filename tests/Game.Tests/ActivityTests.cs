@@ -483,8 +483,12 @@ namespace Game.Tests
                 // friend picked, the guard is fought to the end for the card's pieces.
                 game.Run("send Prefab_Starpve(Clone) OnClickHelp");
                 game.Run("send cardGo(Clone)#" + (fight + 1) + " BtnOnClick");
-                string friends = game.WaitFor("Label_Name [label \"[5d411d]林间小鹿\"]");
+                // Both friends are listed, each with the heads of its team.
+                string friends = game.WaitFor("Label_Name [label \"[5d411d]云端邀请人\"]");
                 Assert.Contains("Label_Level [label \"[a36e1e]Lv45\"]", friends);
+                string second = RolesFlows.Part(friends, servers.PlayerOf("act02").player.playerId.ToString());
+                Assert.Contains("textureIcon [texture 1]", second);
+                Assert.Contains("textureIcon [texture 3]", second);
                 Assert.DoesNotContain("StarpveView.ChangeBtnEffect", game.Log);
                 before = state.extra.packList.First(p => p.goodsId == 6001).goodsCount;
                 game.Run("press Prefab_Starpve(Clone) HelpMeFight friendPanel/grid/" + servers.PlayerOf("act04").player.playerId);

@@ -516,8 +516,6 @@ namespace Game.Tests
             using (Servers servers = TestServers.Start())
             using (var game = new GameSession("wds", servers.HostUrl))
             {
-                // The forest's king is beyond the template's roles (newplayer.battle.json), which an account cannot raise: trained here.
-                foreach (PlayerRole role in State(servers, "knight04").extra.fighters) role.basicAttr.attack *= 3;
                 GuidedFirstFight(servers, game, "knight04", "item_boss(Clone)#2", 10);
                 game.WaitFor("胜利了！点击任意处继续", 30);
                 game.Run("tap bgBoxColl");

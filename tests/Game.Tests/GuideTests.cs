@@ -547,8 +547,6 @@ namespace Game.Tests
             using (Servers servers = TestServers.Start())
             {
                 PlayerState player = Player(servers, "phase01");
-                // The equipment's upgrade takes a piece below its role's level; the new players' roles are at level 1.
-                player.extra.fighters.Find(r => r.roleId == 1).level = 2;
                 using (var game = new GameSession("wds", servers.HostUrl))
                 {
                     // phase01 saved step 3,0, a key step: the guide resumes there, on the main screen.
@@ -590,7 +588,8 @@ namespace Game.Tests
                     game.WaitFor("点击升级装备");
                     game.Run("wait 1");
                     game.Run("tap fingerBoxColl");
-                    game.WaitUntil(_ => player.extra.roleEquipList.Find(e => e.roleId == 1 && e.type == 1).level == 2, 30, "the equipment was not upgraded");
+                    // Gate 1's experience brought the team and its roles to level 2, which the piece may reach.
+                    game.WaitFor("equipLevel [label \"LV2\"]", 30);
                     game.WaitFor("装备升级了");
                     game.Run("tap bgBoxColl");
                     game.WaitFor("点击返回");
@@ -611,7 +610,7 @@ namespace Game.Tests
                     Guided(game, "队伍升级了，点击关闭", "tap fingerBoxColl", "点击确定，回到关卡", "tap fingerBoxColl");
                     game.WaitUntil(s => s.Contains(Gates) && s.Contains("点击伙伴"), 60);
                     Guided(game, "wait 1", "tap fingerBoxColl", "点击第一位伙伴", "wait 1", "tap fingerBoxColl", "点击技能", "wait 1", "tap fingerBoxColl",
-                        "点击升级技能", "wait 1", "tap fingerBoxColl", "技能升级了", "tap bgBoxColl", "点击返回", "tap fingerBoxColl", "wait 1", "tap fingerBoxColl");
+                        "点击升级技能", "wait 1", "tap fingerBoxColl", "技能升级了", "lbLevel [label \"Lv 2\"]", "tap bgBoxColl", "点击返回", "tap fingerBoxColl", "wait 1", "tap fingerBoxColl");
                     game.WaitUntil(_ => player.extra.playerGuide.bigStep == 7 && player.extra.playerGuide.smallStep == 1, 30, "step 7,1 was not saved");
                     Assert.Equal(2, player.extra.fighters.Find(r => r.roleId == 1).skill1Level);
                 }

@@ -439,6 +439,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARoleWithoutAGarmentWornShowsItsModelInItsFirstGarment()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                // Role 1, of the new players' template, wears nothing: the role screen takes its suit-0 garment.
+                game.OpenRole("Role1");
+                game.WaitUntil(screen => RolesFlows.Part(screen, "modelPos").Contains("M1(Clone)"), 30);
+                Assert.DoesNotContain("NullReferenceException", game.Log);
+            }
+        }
+
+        [Fact]
         public void RebirthRaisesARolesRankForItsMaterials()
         {
             using (Servers servers = TestServers.Start())
