@@ -398,7 +398,7 @@ public class ActivityView : EasyBaseView<ActivityController>
     // 设置今天是否签到， 点击底图事件， 注册点击节点
     private void SetTodaySignIn(bool today, int count)
     {
-        if (_signInItemList == null || _signInItemList.Count <= 0) { return; }
+        if (_signInItemList == null || _signInItemList.Count <= 0 || count >= _signInItemList.Count) { return; }
         // Item number count is the next day to sign. Its click parameter is count + 1 because the
         // server uses 1-based days. Example: 4 signed days means item 4 and server day 5.
         UIButton btn = _signInItemList[count].GetComponent<UIButton>();
@@ -492,7 +492,8 @@ public class ActivityView : EasyBaseView<ActivityController>
         if (_canSigninCount <= 0)
         {
             Global.UserInstance.RedPoint.hasSignIn = 0;
-            _redPointBtnDict[1].SetRedPoint(false);
+            if (_redPointBtnDict.ContainsKey(1))
+                _redPointBtnDict[1].SetRedPoint(false);
         }
 
         List<Award> awards = new List<Award>();
@@ -1038,11 +1039,11 @@ public class ActivityView : EasyBaseView<ActivityController>
     {
         // Only switches dots on. Clearing is done by the claim callbacks when the counts reach
         // zero.
-        if (Global.UserInstance.RedPoint.hasFestivalAward == 1)
+        if (Global.UserInstance.RedPoint.hasFestivalAward == 1 && _redPointBtnDict.ContainsKey(5))
         {
             _redPointBtnDict[5].SetRedPoint(true);
         }
-        if (Global.UserInstance.RedPoint.hasSignIn == 1)
+        if (Global.UserInstance.RedPoint.hasSignIn == 1 && _redPointBtnDict.ContainsKey(1))
         {
             _redPointBtnDict[1].SetRedPoint(true);
         }
@@ -1053,7 +1054,7 @@ public class ActivityView : EasyBaseView<ActivityController>
                 _redPointBtnDict[3].SetRedPoint(true);
             }
         }
-        if (Global.UserInstance.RedPoint.hasLevelAward == 1)
+        if (Global.UserInstance.RedPoint.hasLevelAward == 1 && _redPointBtnDict.ContainsKey(2))
         {
             _redPointBtnDict[2].SetRedPoint(true);
         }
