@@ -13,6 +13,7 @@ public class AddItemToHouse : MonoBehaviour {
 	public GameObject obj_roleParetn;
 	public int isSaveTimes=1;
 	public int staticalCnt = 14;
+	private int baseStaticalCnt = -1;
 	
 	public void AddItemToPlane(AddItemToHouse addItem)
 	{
@@ -229,12 +230,14 @@ public class AddItemToHouse : MonoBehaviour {
        		return pos;
 		}
 		int x = 1;
+		if (baseStaticalCnt < 0) baseStaticalCnt = staticalCnt;
+		staticalCnt = baseStaticalCnt;
 		if(MangeDollHouse.addressId !=1)
 		{
 			x = MangeDollHouse.addressId == 2 ? 20:25;
 			recodeY = MangeDollHouse.addressId == 2 ? 20:35;
-			// staticalCnt grows by x on every call for addresses 2 and 3, so the scan range widens
-			// each time an item is added there.
+			// For addresses 2 and 3 staticalCnt is the base count plus x, so the scan covers the
+			// same number of indices from the later start.
 			staticalCnt += x;
 		}
 		return LoopCallGridFindTimes(x, recodeY);
@@ -254,14 +257,14 @@ public class AddItemToHouse : MonoBehaviour {
 		
 		Vector3 gridPos;
 		
+		//奇数列需要重新搞第几行
+		if (x == staticalCnt) 
+		{
+			DollHouseView.recordCloumn ++;
+			recodeY = DollHouseView.recordCloumn % 2 == 0 ? 8 - DollHouseView.recordCloumn/2 : 8 + DollHouseView.recordCloumn/2;
+		}
 		if (grid.GetGridPos(pos, out gridPos)) 
 		{
-			//奇数列需要重新搞第几行
-			if (x == staticalCnt) 
-			{
-				DollHouseView.recordCloumn ++;
-				recodeY = DollHouseView.recordCloumn % 2 == 0 ? 8 - DollHouseView.recordCloumn/2 : 8 + DollHouseView.recordCloumn/2;
-			}
 			// A cell is free only with no fitment on it and a zero occupancy value.
 			if (grid.gridList [gridPos].fi == null && grid.gridList [gridPos].fitemtValue == 0) 
 			{
@@ -304,7 +307,7 @@ public class AddItemToHouse : MonoBehaviour {
 
 	/// <summary>
 	/// Scans indices x..staticalCnt on row y; when all fail it restarts from 1 on the row recodeY
-	/// now holds, and this recursion does not end if no cell is ever free.
+	/// now holds, and returns Vector3.zero once that row is off the grid.
 	/// </summary>
 	private Vector3 LoopCallGridFindTimes(int x ,int y)
 	{
@@ -315,9 +318,17 @@ public class AddItemToHouse : MonoBehaviour {
 			if(isFit)
 				return   pos;
 			if (i == staticalCnt) 
-				return LoopCallGridFindTimes(1,recodeY);
+				return RowOnGrid(recodeY) ? LoopCallGridFindTimes(1,recodeY) : Vector3.zero;
 		}
 		pos = Vector3.zero;
 		return   pos;
+	}
+
+	private bool RowOnGrid(int y)
+	{
+		DollGrid grid = view.currHouseFloor.grid;
+		Vector3 gridPos;
+		Vector3 pos = grid.transform.TransformPoint(new Vector3(8 * grid.w, grid.transform.localPosition.y, y * grid.h));
+		return grid.GetGridPos(pos, out gridPos);
 	}
 }
