@@ -115,6 +115,9 @@ public class ArenaView : EasyBaseView<ArenaController>
 		}
 
 		// 竞技场奖励
+		if (ourAti == null) {
+			return;
+		}
 		bestRank.text = "第 " + ourAti.rankMax + " 名";
 		currRank.text = ourAti.rank + "";
 		string xmlname = string.Empty;
@@ -436,6 +439,7 @@ public class ArenaView : EasyBaseView<ArenaController>
 			battleRecodePanel.SetActive (true);
 			return;
 		}
+		NoRecodePnael.SetActive(false);
 		UserInstance.instance.RedPoint.hasNewArenaRecord = 0;
 		foreach (PvpArenaRecord par in list) {
 			GameObject go = NGUITools.AddChild (battleRecodeGrid.gameObject, battleRecodeItem);
