@@ -91,10 +91,10 @@ public class AttackEffect : Complex {
 	{
 		msg.Send ((short)attackerRoleId);
 		msg.Send ((short)defenceRoleId);
-		// This ORs into the field itself, so attackType keeps the flag bits after Write.
-		attackType |= this.attackLeft ? 1 << 15 : 0;
-		attackType |= this.defencerLeft ? 1 << 14 : 0;
-		msg.Send ((short)attackType);
+		// This ORs into a local copy, so attackType keeps only the type after Write.
+		int wireType = attackType | (this.attackLeft ? 1 << 15 : 0);
+		wireType |= this.defencerLeft ? 1 << 14 : 0;
+		msg.Send ((short)wireType);
 		msg.Send ((short)magicId);
 		msg.Send (hp);
 		msg.Send (buff);
