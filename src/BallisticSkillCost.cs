@@ -43,8 +43,8 @@ public class BallisticSkillCost : BaseSkillCost {
 					AttackEffect ae =r.battleLine.list.Find(a=>a.defenceRoleId == d.roleId && a.defencerLeft == d.isLeft && a.hp!= null && a.hp.Count>0 && a.hp[0] < 0);
 					if(ae!=null){
 						GameObject mGo = ballisticGos.Find(a=>a.name.Contains(ae.magicId.ToString()));
-						// If no projectile name matches, mGo is null and Instantiate receives
-						// null.
+						// If no projectile name matches, no projectile is shot at this defender.
+						if (mGo == null) continue;
 						GameObject go = Instantiate(mGo, chara.skillPos2.position, Quaternion.identity) as GameObject;
 						go.transform.LookAt(d.skillPos2.position);
 						go.transform.DOMove(d.skillPos2.position, flyTime).
