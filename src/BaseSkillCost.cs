@@ -961,9 +961,9 @@ public class RepeateSkillCost : BaseSkillCost
                     {
                        
                         Destroy(go);
-                        // One callback per defender per volley, so with two defenders hitNum rises
-                        // twice per volley.
-                        HitCallBack();
+                        // Only the first defender's projectile calls back, so hitNum rises once
+                        // per volley.
+                        if (item == defens[0]) HitCallBack();
 
                     }).SetEase(Ease.InQuart);
                     // A backup destroy 0.2 s after the flight in case the tween's OnComplete never
@@ -982,7 +982,7 @@ public class RepeateSkillCost : BaseSkillCost
                     {
                         
                         Destroy(go);
-                        HitCallBack();
+                        if (item == defens[0]) HitCallBack();
                     }).SetEase(Ease.InQuart);
                     go.AddComponent<Destroy>().lifetime = flyTime + 0.2f;
                 }
