@@ -131,8 +131,8 @@ public class BattleEndDataView : EasyBaseView<BattleEndDataControl>
 			itemGo.transform.localScale = Vector3.one * 0.64f;
 			itemGo.GetComponent<HtredItem>().die.gameObject.SetActive(false);
 			// Bars scale by square root, so small values stay visible: with a max of 400, a value
-			// of 100 gives 10/20 = 0.5 instead of 0.25. A max of 0 makes this 0/0, which is NaN.
-			itemGo.GetComponent<HtredItem>().htredBar.value = Mathf.Sqrt(curLeftData[i].value * 1.0f) / Mathf.Sqrt(maxValue * 1.0f);
+			// of 100 gives 10/20 = 0.5 instead of 0.25. A max of 0 leaves the bar empty.
+			itemGo.GetComponent<HtredItem>().htredBar.value = maxValue > 0 ? Mathf.Sqrt(curLeftData[i].value * 1.0f) / Mathf.Sqrt(maxValue * 1.0f) : 0f;
 			itemGo.SetActive(true);
 		}
 		leftgrid.GetComponent<UIGrid>().Reposition();
@@ -153,7 +153,7 @@ public class BattleEndDataView : EasyBaseView<BattleEndDataControl>
 			Vector3 v3 = itemGo.transform.localScale;
 			v3.x *= -1;
 			itemGo.transform.localScale = v3;
-			itemGo.GetComponent<HtredItem>().htredBar.value = Mathf.Sqrt(curRightData[i].value * 1.0f) / Mathf.Sqrt(maxValue * 1.0f);
+			itemGo.GetComponent<HtredItem>().htredBar.value = maxValue > 0 ? Mathf.Sqrt(curRightData[i].value * 1.0f) / Mathf.Sqrt(maxValue * 1.0f) : 0f;
 			itemGo.SetActive(true);
 		}
 		reghtgrid.GetComponent<UIGrid>().Reposition();
