@@ -132,6 +132,7 @@ public class ChangeLife : RoleTab, IRoleTab
         UIEventListener.Get(mask.gameObject).onClick = OnTouchHelpMask;
         // This hooks DoRefresh so the owned counts are re-read whenever the pack changes.
         // OnDestroy removes it.
+        GlobalManager.instance.eventController.PushPackUpdateEvent -= DoRefresh;
         GlobalManager.instance.eventController.PushPackUpdateEvent += DoRefresh;//刷新背包的时候更新 背包物品的个数
     }
 
