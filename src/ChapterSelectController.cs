@@ -26,7 +26,7 @@ public class ChapterSelectController : EasyBaseController<ChapterSelectView>
         UIManager.instance.LoadAudioSoundEffect("Main_background", true);
         if (view != null)
         {
-            view.InitChapterData();
+            view.StartCoroutine(view.InitChapterData());
         }
     }
 }
