@@ -327,14 +327,14 @@ public class Charactor : MonoBehaviour {
         var listener = roleModel.GetComponent<CharactorEventListener>();
         if (listener != null) {
             Transform t;
-            if (listener.bones.TryGetValue(this.name, out t)) {
+            if (listener.bones.TryGetValue(nameLike, out t)) {
                 return t;
             } else {
                 var childBones = roleModel.GetComponentsInChildren<Transform>();
                 for (var i = 0; i < childBones.Length; i++) {
                     var child = childBones[i];
-                    if (child.name == this.name) {
-                        listener.bones[this.name] = child;
+                    if (child.name == nameLike) {
+                        listener.bones[nameLike] = child;
                         return child;
                     }
                 }
