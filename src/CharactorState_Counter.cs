@@ -24,6 +24,8 @@ public class CharactorState_Counter : CharactorState {
 	}
 
 	void OnOver () {
+		chara.eventListener.onHit = null;
+		chara.eventListener.onOver = null;
 		CallRunnerSwitch ();
 		Destroy(this);
 	}
