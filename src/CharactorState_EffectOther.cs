@@ -11,7 +11,7 @@ public class CharactorState_EffectOther : MonoBehaviour
 	public Charactor chara;
 	public float singleTime = 0.1f;
 
-	void Statr()
+	void Start()
 	{
 		// Lifetime matches the sequence, e.g. 5 entries at 0.1 s give 0.5 s.
 		float executeTime = ae.hp.Count * singleTime;
