@@ -49,8 +49,8 @@ public class CharactorState_Skill : CharactorState
         {
             //第一次攻击播放出招动作
             attackState = AnimState.f_Buff;
-            // On the buff path OnOver is subscribed here and again by OnSkillBefore or OnSkill, so
-            // one over event may run OnOver twice.
+            // On the buff path OnOver is subscribed here; OnSkillBefore or OnSkill replaces this
+            // subscription rather than adding a second one.
             chara.eventListener.onOver += OnOver;
             chara.eventListener.onBuff += Buff;
         }
@@ -113,6 +113,7 @@ public class CharactorState_Skill : CharactorState
 
         if (baseSkillCost.sc.artPlayType == "9" || baseSkillCost.sc.artPlayType == "5")
         {
+            chara.eventListener.onOver -= OnOver;
             chara.eventListener.onOver += OnOver;
         }
 
@@ -130,6 +131,7 @@ public class CharactorState_Skill : CharactorState
     {
         if (baseSkillCost.sc.artPlayType != "9" && baseSkillCost.sc.artPlayType != "5")
         {
+            chara.eventListener.onOver -= OnOver;
             chara.eventListener.onOver += OnOver;
         }
 
