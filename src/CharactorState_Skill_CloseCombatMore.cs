@@ -91,9 +91,12 @@ public class CharactorState_Skill_CloseCombatMore : CharactorState_Skill
         {
             v3 = ScenePosField.Ins.leftSkillPos.position;
         }
-        // The hit effect spawns at the fixed skill point of the opposing side; hrutFxGo must be
-        // set or Instantiate throws.
-        GameObject _au = Instantiate(hrutFxGo, v3, Quaternion.identity) as GameObject;
+        // The hit effect spawns at the fixed skill point of the opposing side, when hrutFxGo is
+        // set.
+        if (hrutFxGo != null)
+        {
+            GameObject _au = Instantiate(hrutFxGo, v3, Quaternion.identity) as GameObject;
+        }
 
     }
 
