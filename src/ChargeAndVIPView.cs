@@ -108,7 +108,7 @@ public class ChargeAndVIPView : EasyBaseView<ChargeAndVIPController> {
     /// </summary>
     void UpdateTopVipInfo()
     {
-		btnFirstCharge.SetActive (_myVip.firstCharge == 0);
+		btnFirstCharge.SetActive (_myVip.firstCharge != 2);
 		if (_myVipLevel == MaxVipLevel)//满级的情况
 		{
 			vipExpLabel.text = UserInstance.UserData.player.sumCharge + "/" + _allVipInfo[_myVipLevel].totalRecharge;
