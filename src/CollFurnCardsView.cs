@@ -73,12 +73,12 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
         {
             GameObject go = NGUITools.AddChild(grid, item);
             go.SetActive(true);
+            go.name = itemBase.Key + string.Empty;
             Texture2D tempTexture = MangeDollHouse.Instance.GetCollTex(itemBase.Key.ToString());
             if (tempTexture != null)
             {
-                // The floor background is added only when a texture exists, and it is the only
-                // thing that renames the child to the floor key. Without it the child keeps the
-                // prefab name, and GetGround's int.Parse fails.
+                // The floor background is added only when a texture exists. The child is already
+                // named by the floor key above, so GetGround's int.Parse works either way.
                 GameObject tempGo = new GameObject();
                 tempGo.name = tempTexture.name;
                 tempGo.transform.parent = go.transform;
@@ -88,7 +88,6 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
                 tempGo.transform.transform.localScale = Vector3.one;
                 tempUITexture.SetDimensions(tempTexture.width, tempTexture.height);
                 tempUITexture.GetComponent<UIWidget>().depth = 7;
-                go.name = itemBase.Key + string.Empty;
             }
             List<HouseSet> houseList = itemBase.Value;
             foreach (HouseSet houseSet in houseList)
@@ -314,7 +313,7 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
     private void SetScrollPosition(bool isRight)
     {
         // clickIng is cleared by SetClickState after the slide. The early returns at the first and
-        // last floors leave it set, which blocks later paging.
+        // last floors clear it themselves.
         if (clickIng)
         {
             return;
@@ -325,6 +324,7 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
         {
             if (index == 1)
             {
+                clickIng = false;
                 return;
             }
             MoveItem(index - 2);
@@ -335,6 +335,7 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
         {
             if (index == GetController().tHouseSet.Count)
             {
+                clickIng = false;
                 return;
             }
             MoveItem(index);

@@ -211,6 +211,11 @@ namespace Game.Tests
                 Assert.Equal(diamonds + 50, state.player.diamond);
                 Assert.Equal(gold + 5000, state.player.gold);
                 Assert.Equal(1, state.extra.lastingInfo.houseCollectReceive);
+
+                // Paging: left of the first floor there is none, and right still turns to the second.
+                game.Run("send Prefab_CollFurnCards(Clone) OnClickLeftButton");
+                game.Run("send Prefab_CollFurnCards(Clone) OnClickRightButton");
+                game.WaitFor("label_name [label \"二楼·卧室\"]");
             }
         }
 
