@@ -129,8 +129,12 @@ public class DataHelper
         {
             listener.onClick = GlobalManager.instance.commTipsController.ShowTips;
         }
-        // Items send "itemId,1". Currencies send the negated type, e.g. type 3 gives "-3,1". a is
-        // dereferenced here even though it may be null.
+        // Items send "itemId,1". Currencies send the negated type, e.g. type 3 gives "-3,1". A
+        // null award sets no parameter.
+        if (a == null)
+        {
+            return;
+        }
         if (a.itemId != 0)
         {
             listener.parameter = a.itemId + ",1";
