@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -1197,7 +1198,7 @@ public class DollHouseFloor : MonoBehaviour
 
     /// <summary>
     /// An empty string gives zero. Otherwise there must be at least three comma-separated parts, or
-    /// indexing throws, and float.Parse follows the current culture's decimal separator.
+    /// indexing throws, and float.Parse always uses a dot as the decimal separator.
     /// </summary>
     public static Vector3 StringToVector3(string str)
     {
@@ -1209,9 +1210,9 @@ public class DollHouseFloor : MonoBehaviour
             return Vector3.zero;
         }
 
-        result.x = float.Parse(str1[0]);
-        result.y = float.Parse(str1[1]);
-        result.z = float.Parse(str1[2]);
+        result.x = float.Parse(str1[0], CultureInfo.InvariantCulture);
+        result.y = float.Parse(str1[1], CultureInfo.InvariantCulture);
+        result.z = float.Parse(str1[2], CultureInfo.InvariantCulture);
         return result;
     }
 
