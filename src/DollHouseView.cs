@@ -980,7 +980,14 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 				int key = System.Convert.ToInt32(item.name);
 				if(isAdd)
 				{
-					this.dollHouseAllData.Add(key,1);
+					if(this.dollHouseAllData.ContainsKey(key))
+					{
+						this.dollHouseAllData[key] += 1;
+					}
+					else
+					{
+						this.dollHouseAllData.Add(key,1);
+					}
 				}
 				else
 				{
@@ -996,7 +1003,10 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 	public void RemoveAll()
 	{
 		GlobalManager.instance.messageController.Show("移除家私","放入娃娃屋中的家私将全部回到仓库中,请确认操作!!!","确定","取消",
-		                                              delegate {
+		                                              RemoveAllToStore,null);
+	}
+	private void RemoveAllToStore()
+	{
 			if(this.currHouseFloor != null && this.currHouseFloor.itemList.Count > 0 )
 			{
 				this.isChange = true;
@@ -1054,7 +1064,6 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 			}
 			Instance.UpdataCurLoliOrOtherCnt(-1,false,true);
 			InitChildOrNot();
-		},null);
 	}
 	//移动暂时添加的家私提前
 	public void MoveTmpAddFurniture(bool isMoveAll = true)
@@ -1305,7 +1314,7 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 	private void BackToMainUIWithouSave()
 	{
 
-		RemoveAll();
+		RemoveAllToStore();
 		//移除所有家私到家私仓库
 		
 		//重新初始化场景中的数据
@@ -1532,6 +1541,7 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 	{
 		if(currHouseFloor != null)
 		{
+			dollHouseAllData.Clear();
 			if(!dollHouseAllData.ContainsKey(lastId))
 			{
 				dollHouseAllData.Add(lastId,0);
@@ -1902,6 +1912,12 @@ public class DollHouseView : EasyBaseView<DollHouseController> {
 	/// <param name="hdis">Hdis.</param>
 	private void SaveDollHouseByHeartBeatCallback(bool success,List<HouseDecorateInfo> hdis)
 	{
+		if(!success)
+		{
+			GlobalManager.instance.msgToastController.Show("家私保存失败!!!");
+			StartCoroutine(NeedSaveDollHouse());
+			return;
+		}
 		List<DollHouse> tmpList = new List<DollHouse>();
 		foreach (var item in hdis)
 		{
