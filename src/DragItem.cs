@@ -138,14 +138,15 @@ public class DragItem : MonoBehaviour
             mousePoint.z = 1;
             mousePoint = MangPrefight.Instacne.mainCamera.ScreenToWorldPoint(mousePoint);
             Vector3 dir = mousePoint - MangPrefight.Instacne.mainCamera.transform.position;
-            // Slot colliders are named by slot index; a hit on any other object makes
-            // Convert.ToInt32 throw.
+            // Slot colliders are named by slot index; a hit on any other object counts as no
+            // slot.
             ray = new Ray(MangPrefight.Instacne.mainCamera.transform.position, dir * 9999);
             RaycastHit hit;
             int hitPosIndex = -1;
-            if (Physics.Raycast(ray, out hit, 99999))
+            int parsedPosIndex;
+            if (Physics.Raycast(ray, out hit, 99999) && int.TryParse(hit.transform.name, out parsedPosIndex))
             {
-                hitPosIndex = System.Convert.ToInt32(hit.transform.name);
+                hitPosIndex = parsedPosIndex;
                 if (PreFightView.Instance.IsGuider)
                 {
                     // Tutorial targets: step 0 must land on slot 1, step 1 on slot 3, and the SiSi
