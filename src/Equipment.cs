@@ -84,6 +84,8 @@ public class Equipment : RoleTab, IRoleTab {
 			maxNum = pra.crit;
 		if(maxNum < pra.critRes)
 			maxNum = pra.critRes;
+		if(maxNum == 0)
+			maxNum = 1;
 
 		propertyList[4].value = (float)pra.hit / maxNum;
 		propertyList[5].value = (float)pra.hitRes / maxNum;
