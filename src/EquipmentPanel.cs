@@ -60,18 +60,14 @@ public class EquipmentPanel : MonoBehaviour
         roleConf = propertyPanel.playConfig;
         equipType = type;
 
-        // Stops before drawing when the current level or the next level has no config, so a capped
-        // item keeps its old contents.
+        // Stops before drawing when the current level has no config; a capped item shows its own
+        // values as the next level.
         curEquip = GetEquipInfo(type);
         if (curEquip == null)
         {
             return;
         }
         nextEquip = GetEquipInfo(type, curEquip.level + 1);
-        if (nextEquip == null)
-        {
-            return;
-        }
         GetIconName(roleConf.sex);
         InitPanel();
     }
@@ -191,8 +187,8 @@ public class EquipmentPanel : MonoBehaviour
     private void CallBackUpLevelAll(List<RoleEquip> equipList, List<Award> AwardList)
     {
         DataHelper.MergeEquip(equipList);
-        // Matches on type only, not role, so it can pick another role's item of the same type.
-        var tmp = Global.playerExtra.roleEquipList.Find(a => a.type == equipType);
+        // Matches on this role and the shown type.
+        var tmp = Global.playerExtra.roleEquipList.Find(a => a.roleId == roleConf.id && a.type == equipType);
         if (tmp != null)
         {
             curEquip = GetEquipInfo(tmp.type);
@@ -260,6 +256,7 @@ public class EquipmentPanel : MonoBehaviour
     {
         // The attribute pairs must match the icons in GetIconName, e.g. type 3 shows hp then crit
         // resistance.
+        RoleEquipConf nextEquip = this.nextEquip ?? curEquip;
         switch (curEquip.type)
         {
             case 1:
