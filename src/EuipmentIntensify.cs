@@ -38,6 +38,7 @@ public class EuipmentIntensify : EasyBaseView<EuipmentIntensifyController>
 
         level = GetController().level;
         typeId = GetController().typeId;
+        typeIdTemp = typeId;
         roleId = GetController().roleId;
         levelList = GetController().levelListTemp;
 
@@ -51,7 +52,7 @@ public class EuipmentIntensify : EasyBaseView<EuipmentIntensifyController>
             sprites[i].spriteName = "e" + (i + 1);
         }
 
-        DisplayCostAndStoneNum(typeId, level, GetUpgradeTime());
+        DisplayCostAndStoneNum(typeId, level, level + GetUpgradeTime());
     }
 
     /// <summary>
