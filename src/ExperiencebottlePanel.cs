@@ -198,12 +198,14 @@ public class ExperiencebottlePanel : MonoBehaviour {
 				bottleNum[i].text = NumList[i].ToString();
 				bottleMask[i].SetActive(false);
 				UIEventListener.Get(bottleItem[i]).onPress = GlobalManager.instance.goodsDetailsController.ShowDetails;
+				UIEventListener.Get(bottleItem[i]).onClick = null;
 			}
 			else
 			{
 				bottleNum[i].text = string.Empty;
 				bottleMask[i].SetActive(true);
 				UIEventListener.Get(bottleItem[i]).onClick = GlobalManager._instance.goodsDetailsGotController.ShowDetails;
+				UIEventListener.Get(bottleItem[i]).onPress = null;
 			}
 		}
 	}
