@@ -269,6 +269,7 @@ public class Fashion : RoleTab, IRoleTab
         _mFishModel.Add(obj);
         fishionName[index].text = garment.name;
         fishionFace[index].text = "+" + garment.face;
+        fishionFace[index].gameObject.SetActive(true);
         cost[index].text = garment.diamond + "";
         cost[index].gameObject.SetActive(true);
         fishionIsOwn[index].spriteName = "Did not have";
@@ -431,6 +432,8 @@ public class Fashion : RoleTab, IRoleTab
     public void Buy()
     {
         RoleGarmentConf garment = _thisRoleAllGarment[1];
+        _diamondCost = garment.diamond;
+        _currentFaceLevel = UserInstance.instance.USER_DATA.player.faceLevel;
         new ReqRole().BuyRoleGarment(BuyGarmentCallBackGuider, roleConfig.id, garment.suit);
     }
 
