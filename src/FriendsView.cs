@@ -183,9 +183,8 @@ public class FriendsView : EasyBaseView<FriendsController>
         goNoFriendPanel.SetActive( false );
         scrollViewPanel.GetComponent<UIPanel>().baseClipRegion = new Vector4( 0, 0, 754, 320 );
         grid.transform.localPosition = new Vector3( 0, 110, 0 );
-        // Shows at most 50 rows. If some friends had an sosStatus missing from tempList, tempList
-        // is shorter than count and tempList[i] goes out of range.
-        for (var i = 0; i < count && i < 50; i++)
+        // Shows at most 50 rows. Friends whose sosStatus is missing from tempList are not shown.
+        for (var i = 0; i < tempList.Count && i < 50; i++)
         {
             var item = NGUITools.AddChild( grid.gameObject, goPrefabItem );
             item.GetComponent<FriendsItem>().InitView( tempList[i], this, clickType );
