@@ -458,8 +458,8 @@ public class FxsLoader
     private void LoadAttackSync(ResDict dict, int modelId, bool isShift)
     {
         Debug.Log("LoadAttackSync modelId " + modelId + " isShift " + isShift);
-        // ac is looked up before the modelId > 2000 early return. For a modelId of 2000 or less
-        // that has no entry, ac is null at the artEffectA check.
+        // ac is looked up before the modelId > 2000 early return. A modelId with no entry keeps
+        // its own id for the effect folder.
         AttackConst ac = XmlSysConfig.AttackConstList.Find(delegate (AttackConst a)
         {
             return a.id == modelId;
@@ -467,7 +467,7 @@ public class FxsLoader
         // Model ids above 2000 get no attack effects.
         if (modelId > 2000)
             return;
-        if (ac.artEffectA != null && ac.artEffectA != string.Empty)
+        if (ac != null && ac.artEffectA != null && ac.artEffectA != string.Empty)
         {
             // When artEffectA is set, the effect folder comes from its last '_'-separated part.
             // That part must parse as an int, otherwise int.Parse throws.
@@ -496,7 +496,7 @@ public class FxsLoader
         {
             return a.id == modelId;
         });
-        if (ac.artEffectA != null && ac.artEffectA != string.Empty)
+        if (ac != null && ac.artEffectA != null && ac.artEffectA != string.Empty)
         {
             string[] info = ac.artEffectA.Split('_');
             modelId = int.Parse(info[info.Length - 1]);
