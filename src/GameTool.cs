@@ -323,7 +323,7 @@ public class GameTool : MonoBehaviour
 			// Reached when the file failed or gave no clip; the same name is then tried in
 			// Resources, and if that misses too the callback never runs.
 			Log.err("error:" + www.error);
-			audioClip = Resources.Load(fileName) as AudioClip;
+			audioClip = Resources.Load("Res/" + fileName) as AudioClip;
 			if (audioClip != null)
 			{
 				howToPlay(audioClip);
@@ -845,8 +845,8 @@ public class GameTool : MonoBehaviour
 		long lTimeCon = long.Parse(lTime + "0000000");
 		TimeSpan toNow = new TimeSpan(lTimeCon);
 		DateTime resultTime = startTime.Add(toNow);
-		// "hh" is the 12-hour clock with no AM/PM, so morning and evening times print the same.
-		string time = resultTime.ToString("yyyy年MM月dd日hh时mm分");
+		// "HH" is the 24-hour clock, so morning and evening times print differently.
+		string time = resultTime.ToString("yyyy年MM月dd日HH时mm分");
 		return time;
 	}
 }
