@@ -317,7 +317,10 @@ public class GateSlectView : EasyBaseView<GateSlectController>
         int index = 0;
         foreach (var item in GetController().gateDefineData)
         {
-            firstGateLv = item.level;
+            if (index == 0)
+            {
+                firstGateLv = item.level;
+            }
             GameObject go = item.doorType == 0 ? this.item_normal : this.item_boss;
 
             //如果是精英副本,将不会有宠物
@@ -385,7 +388,7 @@ public class GateSlectView : EasyBaseView<GateSlectController>
             index++;
         }
 
-        // firstGateLv holds the level of the last gate in the loop. The chapter shows as locked
+        // firstGateLv holds the level of the first gate in the loop. The chapter shows as locked
         // when the player is below that level.
         if (firstGateLv > UserInstance.UserData.level)
         {
