@@ -189,6 +189,7 @@ public class GetSingleRoleView : EasyBaseView<GetSingleRoleConroller>
             go.transform.localPosition = postion;
             // showZoom is a percentage, so 150 gives a scale of 1.5.
             go.transform.localScale = Vector3.one * (fitmentData.showZoom / 100f);
+            go.SetActive(true);
 
             StartCoroutine(RotationSlef(go));
         }
