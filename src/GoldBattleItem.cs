@@ -39,9 +39,9 @@ public class GoldBattleItem : MonoBehaviour
         title.spriteName = "checkpoint_word_0" + (index + 1);
         headFarme.spriteName = "sheadframe_0" + (index + 2);
         headBg.spriteName = "headframe_bg_0" + (index+2);
-        // The boss portrait comes from the NPC with npcType 1 on this gate and mode. cd is read
-        // here before the null check further down.
-        var npc = XmlSysConfig.NcpRoleList.Find(a => a.gateId == cd.gateId && a.mode == index && a.npcType == 1);
+        // The boss portrait comes from the NPC with npcType 1 on this gate and mode; without a
+        // challenge definition the prefab portrait stays.
+        var npc = cd == null ? null : XmlSysConfig.NcpRoleList.Find(a => a.gateId == cd.gateId && a.mode == index && a.npcType == 1);
         if (npc != null)
         {
             headIco.mainTextureLater = "Icos/BigHeadIco/" + npc.modelId;

@@ -33,17 +33,18 @@ public class GoldBattleView : EasyBaseView<GoldBattleController> {
     public override void InitView() {
         StaticModelController.Create();
         label_RemaiNum.text = "(每日零点重置)今日剩余次数 0/0";
-        // challengeDefine comes from the controller and is read for its name and advice before the
-        // null check further down, so a null here fails at the title line and never reaches
-        // ErrorInit.
+        // challengeDefine comes from the controller; when it is null the title and advice keep
+        // their prefab text and the screen falls back to ErrorInit.
         challengeDefine = GetController().challengeDefine;
 
-        title.text = challengeDefine.name;
+        if (challengeDefine != null) {
+            title.text = challengeDefine.name;
 
-        advicInfo.text = challengeDefine.advice;
+            advicInfo.text = challengeDefine.advice;
+        }
 
         //攻略
-        if (!string.IsNullOrEmpty(challengeDefine.roleAdvice)) {
+        if (challengeDefine != null && !string.IsNullOrEmpty(challengeDefine.roleAdvice)) {
             // roleAdvice is a comma-separated list of role ids; entries that do not parse as int
             // are skipped, so "101,,abc,102" yields two heads.
             string[] arr = challengeDefine.roleAdvice.Split(',');
@@ -81,10 +82,10 @@ public class GoldBattleView : EasyBaseView<GoldBattleController> {
         }
 
         //检查是否显示金币引导
-        if (challengeDefine.module == "Gold") {
+        if (challengeDefine != null && challengeDefine.module == "Gold") {
             UserInstance.CheckSubGuide(23);
         }
-        else if (challengeDefine.module == "Exp") { 
+        else if (challengeDefine != null && challengeDefine.module == "Exp") { 
             UserInstance.CheckSubGuide(24);
         }
 
