@@ -26,7 +26,7 @@ public class HeadLookAt : MonoBehaviour
         var oldRotation = head.rotation;
         var lookAt = Quaternion.Inverse(oldRotation);
 
-        head.localRotation = Quaternion.LookRotation(dir);
+        head.rotation = Quaternion.LookRotation(dir);
 
         var newRotation = Quaternion.LookRotation(dir);
 
