@@ -456,10 +456,12 @@ public class Live : MonoBehaviour
 		yield return new WaitForSeconds (1f);
 		// The summon is removed from the team before it is destroyed, so later lookups and team
 		// loops never meet a destroyed character.
-		summonChara.team.charactors.Remove (summonChara);
-		Destroy (summonChara.hpBarState.gameObject);
-		Destroy (summonChara.gameObject);
-		summonChara = null;
+		if (summonChara != null) {
+			summonChara.team.charactors.Remove (summonChara);
+			Destroy (summonChara.hpBarState.gameObject);
+			Destroy (summonChara.gameObject);
+			summonChara = null;
+		}
 	
 		Attacker summon = null;
 		// roundIndex still points at the summon line here; ToWaitNext at the end advances it.
@@ -1392,8 +1394,8 @@ public class Live : MonoBehaviour
 
 			AddBattleEndItem (i, BattleInstance.instance.BATTLE_FIELD.right.attackerSnap);
 		}
-		// Each call already fills both types, because the type is chosen by magicId (1001 and 1002
-		// go to type 3, anything else to type 1). Calling it twice counts every value twice.
+		// Each call fills only its own type, chosen by magicId (1001 and 1002 go to type 3,
+		// anything else to type 1).
 		CountBattleEnd (3);
 		CountBattleEnd (1);
 	}
@@ -1429,8 +1431,10 @@ public class Live : MonoBehaviour
 		foreach (var item in BattleInstance.instance.BATTLE_FIELD.record.list) {
 			foreach (var item2 in item.list) {
 				if (item2.magicId == 1001 || item2.magicId == 1002) {
-					UpdateBattleValue (item2, 3);
-				} else {
+					if (type == 3) {
+						UpdateBattleValue (item2, 3);
+					}
+				} else if (type == 1) {
 					UpdateBattleValue (item2, 1);
 				}
 			}
