@@ -572,6 +572,7 @@ public class MainDollHouseView : EasyBaseView<MainDollHouseController>
             // Casts from the camera through the point that DollHouseFloor.S2W returns for the
             // pointer.
             Ray f = new Ray(Camera.main.transform.position, direction * 9999f);
+            this.targetPos = CameraTouchMove.Instance.target.position;
             GuiderMouseDown();
             RaycastHit hit;
             if (Physics.Raycast(f, out hit, 99999f))
@@ -1038,7 +1039,7 @@ public class MainDollHouseView : EasyBaseView<MainDollHouseController>
             {
                 if (GuiderMove)                                                     //移动
                 {
-                    // targetPos is the local field, which is never assigned here. The step counts
+                    // targetPos holds the camera target from the start of the press. The step counts
                     // as done once the camera target is at least 0.3 units from it.
                     float dist = Vector3.Distance(targetPos, CameraTouchMove.Instance.target.position);
                     if (dist < 0.3)                                                 //如果没有移动一定距离，提示继续操作
