@@ -537,7 +537,7 @@ public class MapSelect : EasyBaseView<MapSelectController>
             }
             // A gate is hidden while its prerequisite gate has no stars. A prefix of 0 means the
             // gate has no prerequisite.
-            if (info.star == 0 && preGateId != 0)
+            if ((common ? info.star : info.eliteStar) == 0 && preGateId != 0)
             {
                 et.sprite_bottom.gameObject.SetActive(false);
             }
