@@ -352,7 +352,21 @@ public class AnswerQuestionView : EasyBaseView<AnswerQuestionController>
         // Marks the question as answered, so the restored question accepts no second choice and
         // allows Next.
         isAnswer = true;
-        GameObject representerObj = gridObj.transform.GetChild(selection - 1).gameObject;
+        GameObject representerObj = null;
+        for (int i = gridObj.transform.childCount - 1; i >= 0; i--)
+        {
+            GameObject child = gridObj.transform.GetChild(i).gameObject;
+            UIEventListener listener = child.GetComponent<UIEventListener>();
+            if (listener != null && object.Equals(listener.parameter, selection))
+            {
+                representerObj = child;
+                break;
+            }
+        }
+        if (representerObj == null)
+        {
+            return;
+        }
         string spriteName = result ? "correct" : "error";
         GameObject result_img = representerObj.transform.FindChild("result").gameObject;
         result_img.GetComponent<UISprite>().spriteName = spriteName;
@@ -610,6 +624,7 @@ public class AnswerQuestionView : EasyBaseView<AnswerQuestionController>
             // 1-based option chosen.
             if (info.lastChoose > 0)
                 ContinueAnswerQuestionState(info.questionId, info.lastResult, info.lastChoose);
+            gold = info.award;
             goldLabel.text = info.award.ToString();
         }
     }
