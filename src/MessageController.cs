@@ -45,9 +45,14 @@ public class MessageController
 	/// <param name="actionOK">Action ok.</param>
 	public void ShowPro(string content, Action actionOK)
 	{
-		// Unlike the other overloads, this one has no null check, so it throws when no UI window
+		// Like the other overloads, this one logs instead of showing when no UI window
 		// exists.
-		view.Show(string.Empty, content, actionOK,10);
+		if (view != null)
+		{
+			view.Show(string.Empty, content, actionOK,10);
+		}
+		else
+			Debug.Log(" MessagerView is null");
 	}
 	public void Show(string title, string content, Action actionOK)
 	{
