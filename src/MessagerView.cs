@@ -12,6 +12,7 @@ public class MessagerView : EasySmallView {
     public UIButton btnCancel;
     
     public UIGrid grid;
+    float gridBaseX = float.NaN;
     
     System.Action actionOK;
     System.Action actionNot;
@@ -57,6 +58,10 @@ public class MessagerView : EasySmallView {
 
         btnEnabled = true;
         InitWindow();
+        lbTitle.gameObject.SetActive(true);
+        lbcontent.gameObject.SetActive(true);
+        defaultPrompt.gameObject.SetActive(false);
+        grid.gameObject.SetActive(false);
 
         GlobalManager.instance.eventController.hideHenshinModelEvent();
 
@@ -115,16 +120,21 @@ public class MessagerView : EasySmallView {
         this.actionOK = actionOK;
 
         grid.gameObject.SetActive(true);
-        // For up to 4 items the grid shifts 32 units left per extra item, relative to its current
-        // x. With 3 items it moves -64. For 5 to 8 items it moves -100 and y is set to 30. Because
-        // each shift is added to the current x, showing the box again keeps moving the grid.
+        // For up to 4 items the grid shifts 32 units left per extra item, relative to the x it had
+        // when first shown. With 3 items it moves -64. For 5 to 8 items it moves -100 and y is set
+        // to 30. Because each shift is taken from that first x, showing the box again does not
+        // move the grid further.
+        if (float.IsNaN(gridBaseX))
+        {
+            gridBaseX = grid.transform.localPosition.x;
+        }
         if (list.Count <= 4)
         {
-            grid.transform.localPosition = new Vector3((-32) * ((list.Count - 1) % 4) + grid.transform.localPosition.x, 0, 0);
+            grid.transform.localPosition = new Vector3((-32) * ((list.Count - 1) % 4) + gridBaseX, 0, 0);
         }
         else if (list.Count <= 8)
         {
-            grid.transform.localPosition = new Vector3((-100) + grid.transform.localPosition.x, 30, 0);
+            grid.transform.localPosition = new Vector3((-100) + gridBaseX, 30, 0);
         }
         Debug.LogError(list.Count);
         bool isrole = false;
@@ -134,6 +144,14 @@ public class MessagerView : EasySmallView {
         string strFrame = string.Empty;
         int q = 0;
         string strTexture = string.Empty;
+        for (int c = grid.transform.childCount - 1; c >= 0; c--)
+        {
+            GameObject child = grid.transform.GetChild(c).gameObject;
+            if (child != goItem)
+            {
+                NGUITools.Destroy(child);
+            }
+        }
         for (int i = 0; i < list.Count; i++)
         {
             // Type 8 marks a role reward. Its role id is (itemId - 3000) / 10, so itemId 3125
@@ -336,18 +354,21 @@ public class MessagerView : EasySmallView {
     }
 
     /// <summary>
-    /// A click outside the box dismisses it only in the single-button layout. DoClickDelay runs
-    /// first and clears btnEnabled, so the ClickNot called here returns immediately.
+    /// A click outside the box dismisses it only in the single-button layout. ClickNot applies
+    /// the click delay itself; otherwise the delay is started here.
     /// </summary>
     public void ClickOut()
     {
         if(btnEnabled == false){
             return;
         }
-        DoClickDelay();
         if (btnKnow.gameObject.activeSelf)
         {
             ClickNot();
+        }
+        else
+        {
+            DoClickDelay();
         }
     }
 
