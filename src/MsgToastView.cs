@@ -51,6 +51,7 @@ public class MsgToastView : MonoBehaviour {
 
         ta.AddOnFinished(()=>
         {
+            if (back != null) back();
             Destroy(gameObject);
 
         }); //把资源清理工作委托出去。
