@@ -23,7 +23,6 @@ public class MyInvokeRepeate : MonoBehaviour
             // Zero space would fire on every frame, which is why it starts at 1.
             if (myTime > space)
             {
-                myTime = 0;
                 myTime -= space;
                 if(callback!=null)
                     callback();
