@@ -465,7 +465,7 @@ public class NewbieGuideView : MonoBehaviour
                 if (UserInstance.Guider.IsNotInGuide())
                 {
                     UserInstance.isShowActivity = true;
-                    StartCoroutine(DelayShowActivity());
+                    UIManager.instance.StartCoroutine(DelayShowActivity());
                 }
             }
         }
