@@ -16,8 +16,7 @@ public class OtherPlayerInfoController : EasySmallController<OtherPlayerInfoView
         ShowWindow();
     }
     /// <summary>
-    /// This overload only updates the team HP bars and does not query the player; _other stays
-    /// empty.
+    /// This overload also queries the player, then updates the team HP bars.
     /// </summary>
     public void ShowOtherPlayerInfo(long id,System.Collections.Generic.List<int> curHpList,System.Collections.Generic.List<int> maxHpList)
     {

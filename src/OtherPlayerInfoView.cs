@@ -40,13 +40,13 @@ public class OtherPlayerInfoView : EasySmallView {
         new ReqRank().QueryInfo(GetOtherPlayer, id);
     }
     /// <summary>
-    /// Nothing is loaded for _other here, so UpdateTeamBlood finds no roles and updates no bars.
+    /// Player info is loaded for _other first, then the team HP bars are updated.
     /// </summary>
     public void Init(long id, System.Collections.Generic.List<int> curHpList,System.Collections.Generic.List<int> maxHpList)
     {
         Instance = this;
         _playerId = id;
-        UpdateTeamBlood(curHpList, maxHpList);
+        new ReqRank().QueryInfo(op => { GetOtherPlayer(op); UpdateTeamBlood(curHpList, maxHpList); }, id);
     }
 
     void GetOtherPlayer(OtherPlayer op)
