@@ -902,7 +902,7 @@ public class PetPreFightView : EasyBaseView<PetPreFightController>
         if (petJoinList == null || petJoinList.Count <= 0) return;
         if (b)
         {
-            UserInstance.instance.playerExtra.playerDefaultRole.pIds = petJoinList;
+            UserInstance.instance.playerExtra.playerDefaultRole.pIds = new List<int>(petJoinList);
             SetAutoOnStageToPlayerPrefs();
             GlobalManager.instance.msgToastController.Show("Save Success!!!");
         }
