@@ -60,8 +60,9 @@ public class PreFightView : EasyBaseView<PreFightController>
         // Both values start equal, so the first InitScrollViewData shows a power change of zero.
         oldFighting = curFighting = PlayerRoleInfo.FindAllFighting(joinRoles);
         InitScrollViewData();
-        // Subscribed on every InitView; nothing shown removes it, so each re-init adds another
-        // DoRefresh handler.
+        // Subscribed on every InitView; any earlier handler is removed first, and OnDestroy
+        // removes it.
+        GlobalManager.instance.eventController.PushUpdatePlayerDefault -= DoRefresh;
         GlobalManager.instance.eventController.PushUpdatePlayerDefault += DoRefresh;
         SetGuiderInitData();
         AddClickEvent();
@@ -808,6 +809,14 @@ public class PreFightView : EasyBaseView<PreFightController>
         if (mangPrefight != null)
         {
             mangPrefight.SetActive(true);
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (GlobalManager.instance != null && GlobalManager.instance.eventController != null)
+        {
+            GlobalManager.instance.eventController.PushUpdatePlayerDefault -= DoRefresh;
         }
     }
 
