@@ -450,6 +450,7 @@ public class PropsView : EasyBaseView<PropsController>
                             tmpCnt = 1;
                         }
                     }, curPack.goodsId);
+                    return;
                 }
                 //角色经验卡
                 if (curPack.goodsId < 31000 && curPack.goodsId >= 30000)
