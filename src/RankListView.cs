@@ -99,6 +99,7 @@ public class RankListView : EasyBaseView<RankListController>
 		// Only LEVEl and PVP are requested here. Any other starting tab sets its toggle but loads
 		// nothing, and tab clicks stay unregistered because only those two callbacks run AddEvent.
 		yield return new WaitForEndOfFrame();
+		this.curClickType = type;
 		this.TabButtonList[(int)type].value = true;
 		Debug.LogError("RequestData:" + type);
 		if (type != RankListView.RankType.LEVEl)
@@ -493,6 +494,8 @@ public class RankListView : EasyBaseView<RankListController>
 			this.faceTitle.gameObject.SetActive(true);
 		}
 		// First page is min(10, count). With 7 cached rows, 7 are added and indexx ends at 7.
+		GameTool.DeleteGridChild(this.goGrid);
+		this.indexx = 0;
 		int count = Math.Min(this.preCount, itemList.Count);
 		int num = 0;
 		while (num < count)
