@@ -49,7 +49,7 @@ public class Message
 
     public  void Send(float data)
     {
-        Send(data.ToString());
+        Send(data.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
 	public  void Send(short data)	{

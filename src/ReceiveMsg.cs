@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using ConsoleApplication1;
 using System.Text;
+using System.Globalization;
 
 /// <summary>
 /// Reads typed values from one reply or push body in order, moving a shared cursor forward. Read
@@ -41,19 +42,19 @@ public class ReceiveMsg
     }
 
     /// <summary>
-    /// Floats and doubles travel as UTF-8 text with a length prefix, not as raw bytes. float.Parse
-    /// uses the current culture, so the decimal separator depends on the device.
+    /// Floats and doubles travel as UTF-8 text with a length prefix, not as raw bytes. Parsing
+    /// uses the invariant culture, so the decimal separator does not depend on the device.
     /// </summary>
     public float ReceiveFloat()
     {
         string str = ReceiveString();
-        return float.Parse(str);
+        return float.Parse(str, CultureInfo.InvariantCulture);
     }
 
     public double ReceiveDouble()
     {
         string str = ReceiveString();
-        return double.Parse(str);
+        return double.Parse(str, CultureInfo.InvariantCulture);
     }
 
     public short ReceiveShort()

@@ -96,6 +96,6 @@ public class RingPassiveSkill : Complex
 	public override void Write(Message msg)
 	{
 		msg.Send(effectId);
-		msg.Send(val.ToString());
+		msg.Send(val.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 }
