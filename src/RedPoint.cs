@@ -336,5 +336,9 @@ public class RedPoint
 		Global.UserInstance.RedPoint.hasNewRoleAward = 0;
 		Global.UserInstance.RedPoint.hasExchangeAward = 0;
 		Global.UserInstance.RedPoint.newDropActivity = 0;
+		Global.UserInstance.RedPoint.hasInvitationAward = 0;
+		Global.UserInstance.RedPoint.hasSOSFriend = 0;
+		Global.UserInstance.RedPoint.hasChargeGet = 0;
+		Global.UserInstance.RedPoint.hasChargeSign = 0;
 	}
 }
