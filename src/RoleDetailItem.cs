@@ -49,12 +49,14 @@ public class RoleDetailItem : MonoBehaviour
         RoleConfig roleDetail = XmlSysConfig.RoleList.Where(a => a.id == role.roleId).FirstOrDefault();
         sprite_class.spriteName = string.Empty;
 
+        sprite_type.spriteName = string.Empty;
+
         if (roleDetail != null)
         {
             sprite_class.spriteName = "class_" + roleDetail.roleClass;
+            // Reads roleDetail.element only when the config lookup found an entry.
+            sprite_type.spriteName = "element_" + roleDetail.element;
         }
-        // Reads roleDetail.element even when the config lookup returned null.
-        sprite_type.spriteName = "element_" + roleDetail.element;
         label_lv.text = "Lv." + role.level;
 
         texture_icon.mainTextureLater = "Icos/BigHeadIco/" + role.roleId;
