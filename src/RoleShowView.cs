@@ -452,8 +452,7 @@ public class RoleShowView : EasyBaseView<RoleShowController>
         }
         isHave = showRoleList[index].isHave > 0;
         setEquipmentClick();
-        // dict is only overwritten, never cleared, so slots the new hero lacks keep the previous
-        // hero's entries.
+        // dict is cleared and rebuilt, so slots the new hero lacks fall back to their defaults.
         InitEquipmentData();
         ShowModelInfo(isHave);
         SetModel(showRoleList[index].roleId);
@@ -664,6 +663,7 @@ public class RoleShowView : EasyBaseView<RoleShowController>
     public void InitEquipmentData()
     {
         // Fills dict by slot type. Entries whose config lookup returns null are skipped.
+        dict.Clear();
         List<RoleEquip> list = Global.playerExtra.roleEquipList.FindAll(a => a.roleId == showRoleList[index].roleId);
         foreach (RoleEquip item in list)
         {
