@@ -81,9 +81,8 @@ public class Runner_Attack : Runner
                 return;
             }
           
-            // A base attack is always added first; a matching artPlayType then adds another
-            // component and uses that one instead.
-            srsa.chssa = attacker.gameObject.AddComponent<CharactorState_Attack>();
+            // A matching artPlayType picks the attack component; otherwise a base attack is
+            // added.
             if (ac != null)
             {
                 switch (ac.artPlayType)
@@ -108,6 +107,8 @@ public class Runner_Attack : Runner
                         break;
                 }
             }
+            if (srsa.chssa == null)
+                srsa.chssa = attacker.gameObject.AddComponent<CharactorState_Attack>();
             srsa.chssa.attackState = srsa.state;
             srsa.chssa.target = srsp.charactor;
             srsa.chssa.ae = ae;
