@@ -84,8 +84,9 @@ public class Runner_Attack_Counter : Runner
         // back if it is dead.
         if (isDodgePro && isDodgeAtt)
         {
-            // This check runs on every callback after both flags are set, so a counter state may
-            // be added more than once.
+            // This check runs once after both flags are set; the flags are cleared so only one
+            // counter state is added.
+            isDodgeAtt = isDodgePro = false;
             if (subProtector.charactor.IsDead())
             {
                 isBackPro = true;
