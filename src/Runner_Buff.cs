@@ -15,6 +15,7 @@ public class Runner_Buff : Runner
 
     private static object o = new object();
     private int bufferCount = 0;
+    private int poisonCount = 0;
     private void Start()
     {
         srbp = new List<SubRunner_BuffProtector>();
@@ -41,6 +42,7 @@ public class Runner_Buff : Runner
                     srr.chsp = srr.charactor.gameObject.AddComponent<CharactorState_Protect>();
                     srr.chsp.protectState = srr.state;
                     srr.chsp.runner = this;
+                    poisonCount++;
                     break;
                 case SkillType.freeze:
                     // Freeze and chaos return to idle only on their last round; the runner ends
@@ -91,10 +93,10 @@ public class Runner_Buff : Runner
             lock (o)
             {
                 // Every callback from any buffed character counts, so the runner ends after as
-                // many callbacks as there are entries, which may not be one per character.
+                // many callbacks as there are poison entries, which may not be one per character.
                 bufferCount++;
             }
-            if(bufferCount == this.srbp.Count)
+            if(bufferCount == poisonCount)
             {
                 CallRunOver();
                 Destroy(this);
