@@ -88,7 +88,7 @@ public class CharactorState_Attack : CharactorState
 		CrossState(AnimState.f_Run.ToString());
 		// artPlayType "2" starts the pre-attack effect while running; other types start it on
 		// arrival.
-		if (bac.attackConst.artPlayType == "2")
+		if (bac.attackConst != null && bac.attackConst.artPlayType == "2")
 		{
 			bac.Before();
 		}
@@ -111,7 +111,7 @@ public class CharactorState_Attack : CharactorState
 	   
 		CrossState(attackState.ToString());
         Debug.Log("CrossState " + attackState.ToString());
-		if (bac.attackConst.artPlayType != "2")
+		if (bac.attackConst == null || bac.attackConst.artPlayType != "2")
 		{
             Debug.Log("bac.attackConst.artPlayType != 2 ");
 			bac.Before();
@@ -141,7 +141,10 @@ public class CharactorState_Attack : CharactorState
 			goff.transform.parent = target.transform;
 			GameObject.Destroy(goff, 3f);
 		}
-        AudioPlay.GetInstance().LoadEffectOnceWithAudioName("battleCommon/" + ac.soundEffect);
+        if (ac != null)
+        {
+            AudioPlay.GetInstance().LoadEffectOnceWithAudioName("battleCommon/" + ac.soundEffect);
+        }
 		
 		if (runner != null)
 		{

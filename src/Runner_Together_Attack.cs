@@ -55,8 +55,7 @@ public class Runner_Together_Attack : Runner
         {
 
             var attackConst = XmlSysConfig.AttackConstList.Where(a => a.id == srsa[i].charactor.roleInfo.modelId && a.shift == (srsa[i].charactor.IsShift ? 1 : 0)).FirstOrDefault();
-            // For an unknown artPlayType, or a missing config, chssa stays null and the
-            // assignments below then fail on it.
+            // For an unknown artPlayType, or a missing config, the plain attack state is used.
             if (attackConst != null)
             {
                 switch (attackConst.artPlayType)
@@ -82,6 +81,10 @@ public class Runner_Together_Attack : Runner
                     default:
                         break;
                 }
+            }
+            if (srsa[i].chssa == null)
+            {
+                srsa[i].chssa = srsa[i].charactor.gameObject.AddComponent<CharactorState_Attack>();
             }
             srsa[i].chssa.target = srsp.charactor;
             srsa[i].chssa.attackState = srsa[i].state;
