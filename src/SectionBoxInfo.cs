@@ -44,9 +44,8 @@ public class SectionBoxInfo : Complex
 	
 	public override void Write(Message msg)
 	{
-		// Repacks the byte and stores the packed value in chapterId itself.
-		chapterId = chapterId | (sectionId * 16);
-		msg.Send((byte)chapterId);
+		// Repacks the byte from chapterId and sectionId.
+		msg.Send((byte)(chapterId | (sectionId * 16)));
 		msg.Send((byte)award);
 	}
 }
