@@ -26,8 +26,8 @@ public class SectionInfo : Complex
 	
 	public override void Write(Message msg)
 	{
-		// Packs the values back together and stores the result in gateId itself.
-		gateId = gateId | (star * 16384) | (eliteStar * 4096);
-		msg.Send((short)gateId);
+		// Packs the values back together without changing gateId itself.
+		int packed = gateId | (star * 16384) | (eliteStar * 4096);
+		msg.Send((short)packed);
 	}
 }
