@@ -137,7 +137,7 @@ public class SelectServiceView : BeginGame
 
 		yield return www;
 
-		if( www.isDone )
+		if( string.IsNullOrEmpty(www.error) )
 		{
 			Log.b("www.text:"+ www.text);
 
@@ -757,7 +757,7 @@ public class SelectServiceView : BeginGame
 		
 		yield return www;
 		
-		if( www.isDone )
+		if( string.IsNullOrEmpty(www.error) )
 		{
 			Log.b("www.text:"+ www.text);
 
