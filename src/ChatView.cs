@@ -238,9 +238,9 @@ public class ChatView : EasyBaseView<ChatController>
 
     /// <summary>
     /// The customer service's answer to the player's feedback (PushFeedBack), a line of the
-    /// service conversation.
+    /// service conversation, kept by ChatHelper and shown at once when the chat screen is open.
     /// </summary>
-    public void AnnouceSupportBack(PlayerFeedbackInfo pfi)
+    public static void AnnouceSupportBack(PlayerFeedbackInfo pfi)
     {
         TalkPlayerInfo gm = new TalkPlayerInfo();
         gm.playerId = 1;
@@ -255,7 +255,10 @@ public class ChatView : EasyBaseView<ChatController>
         etm.sendTime = DateTime.Now;
         ChatHelper.instance.SetName(1, etm.playerName);
         ChatHelper.instance.Appender.Append(etm);
-        ShowTalkers();
+        if (instance != null)
+        {
+            instance.ShowTalkers();
+        }
     }
 
     void OnDestroy()

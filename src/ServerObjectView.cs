@@ -464,7 +464,7 @@ public class ServerObjectView : MonoBehaviour {
 
     private void PushFeedBack(PlayerFeedbackInfo pfi) {
         Log.i("广播 PlayerFeedbackInfo");
-        ChatView.instance.AnnouceSupportBack(pfi);
+        ChatView.AnnouceSupportBack(pfi);
     }
 
     // 新成就推送
