@@ -202,7 +202,7 @@ public class ShopMallView : EasyBaseView<ShopMallController>
         }
     }
     /// <summary>
-    /// Appends up to the next 9 house goods, starting at the index before the current child count.
+    /// Appends up to the next 9 house goods, starting at the index equal to the current child count.
     /// </summary>
     void AddItemToGrid()
     {
@@ -215,7 +215,7 @@ public class ShopMallView : EasyBaseView<ShopMallController>
             return;
         }
         Mall item = null;
-        for (int i = childCount - 1; i < childCount + 8; i++)
+        for (int i = childCount; i < childCount + 9; i++)
         {
             // Stops at the end of the list so the index never goes past houseItemList.
             if (i == count)
