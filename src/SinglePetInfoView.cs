@@ -140,7 +140,7 @@ public class SinglePetInfoView : EasyBaseView<SinglePetInfoController>
     {
         if (CheckIsPassGate(_gateIndex))
         {
-            if (PetPreFightView.Instance.goFight3D != null)
+            if (PetPreFightView.Instance != null && PetPreFightView.Instance.goFight3D != null)
             {
                 // The 3D fight preview object is destroyed before the screen changes to the radar.
                 Destroy(PetPreFightView.Instance.goFight3D);
