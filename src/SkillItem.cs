@@ -65,6 +65,7 @@ public class SkillItem : MonoBehaviour
     private float _nextTime;
     private bool _isPressing;
     private int _addLevel;
+    private int _pendingCost;
     private float _ptime;
     /// <summary>
     /// Records which hero a batched request was for, so a late reply can be dropped.
@@ -156,7 +157,7 @@ public class SkillItem : MonoBehaviour
         {
             // A fresh press starts counting from the real level; a repeat press-down continues
             // from the pending count.
-            if (!_isPressing)
+            if (!_isPressing && _addLevel == 0)
             {
                 _showLevel = _skillLevel;
             }
@@ -182,7 +183,7 @@ public class SkillItem : MonoBehaviour
         // Cost is for the level about to be bought. With not enough gold the hold stops, and
         // levels already counted are still sent.
         _skillCost = CostHelper.SkillCostByLevel(_showLevel);
-        if (_skillCost > UserInstance.UserData.gold)
+        if (_pendingCost + _skillCost > UserInstance.UserData.gold)
         {
             string str = "Your moon is not enough, go buy now!";
             GlobalManager.instance.messageController.Show(string.Empty, str, "购买", "取消", () =>
@@ -196,8 +197,8 @@ public class SkillItem : MonoBehaviour
 
         _showLevel++;
 
-        // _showLevel is over the cap by one here and is not rolled back, so the next press
-        // restarts from _skillLevel.
+        // _showLevel is over the cap by one here and is not rolled back; the next press restarts
+        // from _skillLevel once the pending batch has been sent.
         if (_showLevel > _maxLevel)
         {
             GlobalManager.instance.msgToastController.Show("Skill level should not exceed the current person level.");
@@ -205,6 +206,7 @@ public class SkillItem : MonoBehaviour
             return;
         }
         _addLevel++;
+        _pendingCost += _skillCost;
 
         lbLevel.text = "Lv " + _showLevel;
         lbCost.text = _skillCost.ToString();
@@ -262,6 +264,7 @@ public class SkillItem : MonoBehaviour
                 var t = _addLevel;
                 // Cleared before sending, so presses made during the request start a new batch.
                 _addLevel = 0;
+                _pendingCost = 0;
                 fxs.SetActive(false);
                 ReqRole req = new ReqRole();
                 req.SetContext(SimpleContext.GetDefault());
@@ -276,6 +279,7 @@ public class SkillItem : MonoBehaviour
         fxs.SetActive(false);
         ReqRole req = new ReqRole();
         req.SetContext(SimpleContext.GetDefault());
+        _reqRoleId = _roleId;
         req.UpSkillLevel(UpSkillCallBack, _roleId, _skillId, 1);
     }
 

@@ -381,8 +381,9 @@ namespace Game.Tests
                     game.Run("tap SkillList0/btnUpGrade");
                     game.WaitFor("lbLevel [label \"Lv " + level + "\"]");
                 }
+                // A press shows its level at once; the reply shows the next level's cost.
+                game.WaitUntil(screen => RolesFlows.Part(screen, "SkillList0").Contains("lbCost [label \"1750\"]"));
                 Assert.Equal(gold - (750 + 1000 + 1250 + 1500), servers.RolesPlayer().player.gold);
-                Assert.Contains("lbCost [label \"1750\"]", game.PartOf("SkillList0"));
                 game.Run("tap SkillList0/btnUpGrade");
                 game.WaitFor("Skill level should not exceed the current person level.");
                 Assert.Equal(5, servers.RolesPlayer().extra.fighters.First(r => r.roleId == 13).skill1Level);
