@@ -14,6 +14,7 @@ public class StartGameController<T> : BaseController where T : BaseView
 	public override void DoInit()
 	{
 		GameObject go = UIManager.instance.ShowPanel("StartGame/Prefab_UIStartGame", "001");
+		view = go.GetComponent<T>();
         view.InitView();
 		view.controller = this;
 		AfterShow();
