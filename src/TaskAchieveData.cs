@@ -372,8 +372,8 @@ public class AchievementData
         {
             AchieveList = new List<BaseTaskAchieveData>();
         }
-        // This flag is set once outside the loop. After one achievement has no definition for its
-        // phase, every later achievement is hidden too.
+        // This flag is reset for each achievement, so only an achievement with no definition for
+        // its phase is hidden.
         bool IsDisPlay = true;
         AchieveList.Clear();
 
@@ -383,6 +383,7 @@ public class AchievementData
         for (int i = 0; i < temp.Count; i++)
         {
             QuestDefine defin = temp[i];
+            IsDisPlay = true;
             var Temp = Progress.Find(a => a.id == temp[i].questId);
             if (Temp != null && Temp.phase != temp[i].phase)
             {
