@@ -141,6 +141,7 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
 
         int canGetCout = 0;
         goTaskFinish.SetActive(false);
+        goBottomBar.SetActive(true);
         GameTool.DeleteGridChild(taskGrid);
 
         //任务[1-开服庆典]调后面红点不显示
@@ -190,7 +191,7 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
 
 
         // When the finished count reaches the total, the bottom bar is hidden in favour of the
-        // finished banner. Nothing here turns the bar back on.
+        // finished banner. Each panel update shows the bar again before this check.
         if (myTaskData.curFineshCout >= myTaskData.totalCount)
         {
             goTaskFinish.SetActive(true);
@@ -205,6 +206,7 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
         int canGetCout = 0;
         GameTool.DeleteGridChild(taskGrid);
         goTaskFinish.SetActive(false);
+        goBottomBar.SetActive(true);
 
         // The grid is emptied before this null check, so an early return leaves a blank list
         // rather than the previous contents.
@@ -637,11 +639,12 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
     }
         
     /// <summary>
-    /// Push handler. If it fires before the first detail reply arrives, myTaskData is null and this
-    /// call throws.
+    /// Push handler. If it fires before the first detail reply arrives, myTaskData is null and the
+    /// push is ignored.
     /// </summary>
     private void DoRefreshTask(List<QuestProgress> list)
     {
+        if (myTaskData == null) { return; }
         myTaskData.RefreshTask(list);
 
         UpdatePanel();
@@ -649,6 +652,7 @@ public class TaskAchievementView : EasyBaseView<TaskAchievementController>
 
     private void DoRefreshAchie(List<QuestProgress> list)
     {
+        if (myAchieData == null) { return; }
         myAchieData.RefreshAchie(list);
 
         UpdatePanel();
