@@ -19,9 +19,13 @@ public class TaskAchievemrntActiveItem : MonoBehaviour
 
     public TaskAchievementView taskAchievementView;
 
+    private bool titlePosSaved;
+
+    private Vector3 titlePos;
+
     /// <summary>
     /// Fills only as many icon slots as both lists allow; extra awards beyond the slot count are
-    /// not shown, and unused slots keep their previous active state.
+    /// not shown, and unused slots are hidden.
     /// </summary>
     private void SetAwardListIcon(List<Award> list)
     {
@@ -47,10 +51,21 @@ public class TaskAchievemrntActiveItem : MonoBehaviour
             }
             this.awardList[i].gameObject.SetActive(true);
         }
+        for (int j = list.Count; j < this.awardList.Count; j++)
+        {
+            this.awardList[j].gameObject.SetActive(false);
+        }
     }
 
     public void InitActiveItem(TaskAchievementView.TabType type, ActiveData active, int curPoint)
     {
+        if (!this.titlePosSaved)
+        {
+            this.titlePos = this.lbTitle.transform.localPosition;
+            this.titlePosSaved = true;
+        }
+        // The title starts from its first position, so a reused row never keeps an earlier shift.
+        this.lbTitle.transform.localPosition = this.titlePos;
         // Both markers start hidden so a reused row never keeps the previous state.
         this.goGetted.SetActive(false);
         this.BtnGet.SetActive(false);
@@ -80,9 +95,9 @@ public class TaskAchievemrntActiveItem : MonoBehaviour
             if (type == TaskAchievementView.TabType.Task)
             {
                 Global.UserInstance.RedPoint.hasTaskAwardReceive = 1;
-                // The shift is additive, so calling this again on the same row moves the title a
-                // further 6 units left.
-                this.lbTitle.transform.localPosition += new Vector3(-6f, 0f, 0f);
+                // The shift is taken from the title's first position, so calling this again on the
+                // same row keeps the title in place.
+                this.lbTitle.transform.localPosition = this.titlePos + new Vector3(-6f, 0f, 0f);
                 this.taskStar.SetActive(true);
             }
             else
