@@ -36,11 +36,13 @@ public class TeamBattleExchangeView : EasySmallView
     private void SetPropItems(List<Mall> propList, List<int> broughtList)
     {
         this.mallList = propList;
-        // Destroy is deferred to the end of the frame, so the old children are still present when
-        // Reposition runs below.
-        for (int i = 0; i < this.goodsGrid.transform.childCount; i++)
+        // Destroy is deferred to the end of the frame, so the old children are detached first to keep
+        // them out of Reposition below.
+        for (int i = this.goodsGrid.transform.childCount - 1; i >= 0; i--)
         {
-            UnityEngine.Object.Destroy(this.goodsGrid.transform.GetChild(i).gameObject);
+            Transform child = this.goodsGrid.transform.GetChild(i);
+            child.parent = null;
+            UnityEngine.Object.Destroy(child.gameObject);
         }
         this.goodsGrid.repositionNow = true;
         foreach (Mall mall in propList)
