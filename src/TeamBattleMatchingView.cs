@@ -81,7 +81,8 @@ public class TeamBattleMatchingView : EasyBaseView<TeamBattleMatchingController>
     middleLabel.text = stateText[roomInfo.roomState];
     if (roomInfo.roomState == 2)
     {
-      DrawLine(roomInfo.fightState, iSelfInLeft);
+      if (!string.IsNullOrEmpty(roomInfo.fightState))
+        DrawLine(roomInfo.fightState, iSelfInLeft);
       watchBtn.SetActive(true);
       SetEnemyInfo(roomInfo);
       countFlag = true; //开启倒计时开关
@@ -145,6 +146,11 @@ public class TeamBattleMatchingView : EasyBaseView<TeamBattleMatchingController>
       Debug.LogError("GetRoom");
       PvpMatchRoom roomInfo = queueRoom.Dequeue();
       CheckData(roomInfo);
+      if (roomInfo.groupOne == null || roomInfo.groupSecond == null)
+      {
+        StartCoroutine(GetRoomInfoByQueue(BattleTime));
+        yield break;
+      }
       isSelfInLeft = CheckSelfPos(roomInfo);
       Debug.LogError("GetRoomInfoByQueue.isSelfInLeft=" + isSelfInLeft);
       // A countdown that was still running belongs to the previous fight, so it is stopped and
@@ -169,6 +175,10 @@ public class TeamBattleMatchingView : EasyBaseView<TeamBattleMatchingController>
           countFlag = true; //首场战斗秒回
           DrawLine(roomInfo.fightState, isSelfInLeft);
           lastFightPos = roomInfo.fightState;
+        }
+        else
+        {
+          StartCoroutine(GetRoomInfoByQueue(BattleTime));
         }
       }
       else
@@ -354,6 +364,7 @@ public class TeamBattleMatchingView : EasyBaseView<TeamBattleMatchingController>
     if (roomInfo == null || roomInfo.groupOne == null || roomInfo.groupSecond == null)
     {
       Debug.LogError("CheckSelfPos.roomInfo=" + roomInfo + ",groupOne=" + roomInfo.groupOne + ",groupSecond=" + roomInfo.groupSecond);
+      return true;
     }
     var players = new[] {
       roomInfo.groupOne.firstPlayer,
