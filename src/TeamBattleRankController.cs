@@ -5,12 +5,16 @@ public class TeamBattleRankController : EasySmallController<TeamBattleRankView>
   public void Show()
   {
     goView = CreateView();
+    if (goView == null)
+    {
+      return;
+    }
     goView.InitData();
     ShowWindow();
   }
 
   /// <summary>
-  /// Returns null when there is no UI root; Show then dereferences the result.
+  /// Returns null when there is no UI root; Show then returns without showing.
   /// </summary>
   public override TeamBattleRankView CreateView()
   {
