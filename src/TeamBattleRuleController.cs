@@ -21,6 +21,10 @@ public class TeamBattleRuleController : EasySmallController<TeamBattleRuleView>
   public void Show()
   {
     goView = CreateView();
+    if (goView == null)
+    {
+      return;
+    }
     goView.InitData();
     ShowWindow();
   }
