@@ -155,6 +155,12 @@ public class TenLuckyDrawView : EasyBaseView<TenLuckyDrawController>
             tcd.OnOver = () =>
             {
                 blueTime.text = LocalizationManager.GetInstance.Get("free");
+                blueOneBtn.transform.FindChild("gem").gameObject.SetActive(true);
+                blueOneBtn.transform.FindChild("Label").GetComponent<UILabel>().text = LocalizationManager.GetInstance.Get("free");
+                UIEventListener.Get(blueOneBtn.gameObject).onClick = (go) =>
+                {
+                    Buy(3, 2);
+                };
             };
         }
         else
