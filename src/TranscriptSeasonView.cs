@@ -87,7 +87,7 @@ public class TranscriptSeasonView : EasyBaseView<TranscriptSeasonController>
         // opens it (GuiderCallBack); gate 0 does not exist.
         GateDefine maxGateDefine = ChapterHelper.GetSingleGateDefine(System.Math.Max(1, UserInstance.instance.PlayerCareer.maxGateId));
 
-        Debug.Log(maxGateDefine.sectionId + " " + maxGateDefine.chapterId + " " + id);
+        if (maxGateDefine != null) Debug.Log(maxGateDefine.sectionId + " " + maxGateDefine.chapterId + " " + id);
 
         // In the player's current season, the stage list opens at the furthest section reached; an
         // earlier season opens at chapter 10.
@@ -101,7 +101,7 @@ public class TranscriptSeasonView : EasyBaseView<TranscriptSeasonController>
 
             UIManager.instance.NextMoudle(gateSlect);
         }
-        else if (id < maxGateDefine.chapterId)
+        else if (maxGateDefine != null && id < maxGateDefine.chapterId)
         {
             int star = ChapterHelper.FindGateStar(maxGateDefine.gateId, false);
             GateSlectController gateSlect = new GateSlectController();
