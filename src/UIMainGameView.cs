@@ -1363,6 +1363,11 @@ public class UIMainGameView : EasyBaseView<MainGameController>
         yield return new WaitForSeconds(0.8f);
         GameTool.PlaySoundEffect("uiCommon/FunctionOpen");
         Destroy(panel);
+        if (GetFuncBtnByName(func.iconName) == null)
+        {
+            CanClickRoleToRoleShow = true;
+            yield break;
+        }
         maskPanel.SetActive(true);
         GameObject moveObj = NGUITools.AddChild(GetFuncBtnByName(func.iconName).transform.parent.gameObject, moveEffect);
         moveObj.SetActive(true);
