@@ -282,7 +282,8 @@ public class UIManager : MonoBehaviour
 		// This starts at index 0, unlike the other loops, so the root is destroyed too.
 		for (int num = UIList.Count - 1; num >= 0; num--)
 		{
-			UIList[num].DoDestory();
+			if (UIList[num] != null)
+				UIList[num].DoDestory();
 			UIList.Remove(UIList[num]);
 		}
 		if (StaticModelController.staticModel != null)
@@ -441,7 +442,7 @@ public class UIManager : MonoBehaviour
 			// Only the topmost instance of each listed type is removed.
 			for (int num = UIList.Count - 1; num >= 0; num--)
 			{
-				if (UIList[num].GetType() == typeList[i])
+				if (UIList[num] != null && UIList[num].GetType() == typeList[i])
 				{
 					UIList[num].DoDestory();
 					UIList.Remove(UIList[num]);
@@ -451,7 +452,7 @@ public class UIManager : MonoBehaviour
 		}
 		for (int num2 = UIList.Count - 1; num2 >= 0; num2--)
 		{
-			if (UIList[num2].GetType() == nextType)
+			if (UIList[num2] != null && UIList[num2].GetType() == nextType)
 			{
 				UIList[num2].GetView().gameObject.SetActive(true);
 				UIList[num2].GetView().InitView();
@@ -524,10 +525,13 @@ public class UIManager : MonoBehaviour
 	public void HideBeforeAll(BaseController bc)
 	{
 		// FindIndex gives -1 when bc is not found, and then nothing is hidden.
-		int num = UIList.FindIndex((BaseController tbc) => tbc.Equals(bc));
+		int num = UIList.FindIndex((BaseController tbc) => tbc != null && tbc.Equals(bc));
 		for (int num2 = num; num2 >= 0; num2--)
 		{
-			UIList[num2].DoHide(false);
+			if (UIList[num2] != null)
+			{
+				UIList[num2].DoHide(false);
+			}
 		}
 	}
 
@@ -659,7 +663,7 @@ public class UIManager : MonoBehaviour
 	{
 		int num = UIList.FindIndex((BaseController tbc) => tbc != null && tbc.Equals(bc));
 		num--;
-		for (int num2 = num; num2 >= 0; num2--)
+		for (int num2 = num; num2 >= 0 && UIList[num2] != null; num2--)
 		{
 			if (UIList[num2].type != MoudleType.normal)
 			{
