@@ -30,8 +30,9 @@ public class UISwitch : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		sprite = gameObject.GetComponent<UISprite>();
-		// Start resets value to true, overriding whatever was set in the inspector.
+		// Start resets value to true, the state BattleView starts in, and shows its sprite.
 		value = true;
+		if(sprite != null) sprite.spriteName = trueSprite;
 	}
 	
 	public void OnClick() {
