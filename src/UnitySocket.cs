@@ -94,7 +94,14 @@ public class UnitySocket
         {
             Thread thread = new Thread(new ThreadStart(() =>
             {
-                socket.Connect(ipe);
+                try
+                {
+                    socket.Connect(ipe);
+                }
+                catch (Exception ex)
+                {
+                    Log.e(ex.ToString());
+                }
             }));
             thread.Start();
             // Waits at most 5 s. A connect that hangs leaves its thread running and returns false.
@@ -226,7 +233,12 @@ public class UnitySocket
 		// arrived.
 		while (rec < length)
 		{
-			rec += socket.Receive(buffer, rec, length - rec, SocketFlags.None);
+			int n = socket.Receive(buffer, rec, length - rec, SocketFlags.None);
+			if (n == 0)
+			{
+				throw new SocketConnectionReadException();
+			}
+			rec += n;
 		}
 		
 		return new ReceiveMsg(buffer); 
@@ -260,7 +272,12 @@ public class UnitySocket
 
             while (rec < size)
             {
-                rec += socket.Receive(buffer, rec, size - rec, SocketFlags.None);
+                int n = socket.Receive(buffer, rec, size - rec, SocketFlags.None);
+                if (n == 0)
+                {
+                    throw new SocketConnectionReadException();
+                }
+                rec += n;
             }
 
             ReceiveMsg receiveMsg = new ReceiveMsg(buffer);
@@ -272,7 +289,16 @@ public class UnitySocket
         byte[] buffer = new byte[4];
 
         // A single Receive can return fewer than 4 bytes.
-        socket.Receive(buffer);
+        int got = 0;
+        while (got < 4)
+        {
+            int n = socket.Receive(buffer, got, 4 - got, SocketFlags.None);
+            if (n == 0)
+            {
+                return 0;
+            }
+            got += n;
+        }
 
         int length = TypeConvert.getInt(buffer, false);
 
@@ -288,7 +314,12 @@ public class UnitySocket
         byte[] recvBytes = new byte[4];
         socket.BeginReceive(recvBytes, 0, recvBytes.Length, 0, new AsyncCallback((IAsyncResult ar) => {
             int bytes = socket.EndReceive(ar);
-            int length = TypeConvert.getInt(recvBytes, false);
+            while (bytes > 0 && bytes < 4)
+            {
+                int n = socket.Receive(recvBytes, bytes, 4 - bytes, SocketFlags.None);
+                bytes = n == 0 ? 0 : bytes + n;
+            }
+            int length = bytes == 0 ? 0 : TypeConvert.getInt(recvBytes, false);
             Log.i("readxlength:" + length);
 
             ReadInfo(length, msg);
