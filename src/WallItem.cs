@@ -338,7 +338,7 @@ public class WallItem : DollObjectItem, VectorPosAdvisor
         int currangle = GetWallItemGrid(wi, out currdir);
         wi.transform.position = temPos;
         GridDir temdir = GridDir.NONE;
-        int temangle = GetWallItemGrid(wi, out dir);
+        int temangle = GetWallItemGrid(wi, out temdir);
         dir = GridDir.NONE;
         Vector3 outPos;
         if (belongFloor.grid.GetGridPos(wi.transform.position, out outPos))
@@ -530,7 +530,7 @@ public class WallItem : DollObjectItem, VectorPosAdvisor
                     outPos = Vector3.zero;
                     return;
                 }
-                CheckWallItemIsInGrid(2, indexVec, out outPos);
+                CheckWallItemIsInGrid(time + 1, indexVec, out outPos);
             }
             else
             {
