@@ -20,7 +20,8 @@ public class ZipUtils {
 			return ;
 		}
 		var imgs = Directory.GetFiles(path);
-		// Integer division sets the files per archive, so 10 files with a count of 3 gives 3 each.
+		// Integer division sets the files per archive, so 10 files with a count of 3 gives 3 each,
+		// and the last archive also takes the remaining files.
 		// A count of 0 throws DivideByZeroException.
 		var num = imgs.Length/count;
 		var index = 0;
@@ -28,7 +29,7 @@ public class ZipUtils {
 		{
 			ZipOutputStream s = new ZipOutputStream(File.Create(path+"\\p"+i+".zip"));
 			var crc = new Crc32();
-			for(var j=index;j< num * (i+1);j++)
+			for(var j=index;j< (i == count - 1 ? imgs.Length : num * (i+1));j++)
 			{
 				if (index >= imgs.Length)
 				{
@@ -61,17 +62,25 @@ public class ZipUtils {
 	public static void ZipBySize(string path,int size)
 	{
 		ZipOutputStream s = new ZipOutputStream(File.Create(savepath+"\\p"+0+".zip"));
-		Compress(path,s,size);
+		int index=0;
+		CompressTo(path,ref s,size,ref index);
+		s.Finish();
+		s.Close();
 	}
 
 	public static void Compress(string source, ZipOutputStream s,int size,int index=0)
+	{
+		CompressTo(source,ref s,size,ref index);
+	}
+
+	private static void CompressTo(string source, ref ZipOutputStream s,int size,ref int index)
 	{
 		string[] fileOrDirectory = Directory.GetFileSystemEntries(source);
 		foreach (string var in fileOrDirectory)
 		{
 			if (Directory.Exists(var))
 			{
-				Compress(var, s,size,index);
+				CompressTo(var,ref s,size,ref index);
 			}
 			else
 			{
@@ -229,6 +238,10 @@ public class ZipUtils {
                 }
                 else{
                 FileStream fs=null;
+                string parentPath=Path.GetDirectoryName(path);
+                if(!Directory.Exists(parentPath)){
+                    Directory.CreateDirectory(parentPath);
+                }
                 if(File.Exists(path)){
                     File.Delete(path);
                 }
