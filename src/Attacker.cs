@@ -54,11 +54,11 @@ public class Attacker : Complex {
 		msg.Send (hp);
 		msg.Send (hpMax);
 		msg.Send (enmity);
-		// These ORs change the anger field itself, so after Write it still carries the flag bits.
-		anger |= isAlive ? 1 << 15 : 0;
-		anger |= isActive ? 1 << 14 : 0;
-		anger |= isLeft ? 1 << 13 : 0;
-		msg.Send ((short)anger);
+		// These ORs go into a local copy, so anger keeps only the anger value after Write.
+		int wireAnger = anger | (isAlive ? 1 << 15 : 0);
+		wireAnger |= isActive ? 1 << 14 : 0;
+		wireAnger |= isLeft ? 1 << 13 : 0;
+		msg.Send ((short)wireAnger);
 		msg.Send ((byte)pos);
 		msg.Send (buff);
 		msg.Send (roleInfo);

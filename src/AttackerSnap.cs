@@ -42,11 +42,11 @@ public class AttackerSnap : Complex {
 	{
 		msg.Send ((short)roleId);
 		msg.Send (hp);
-		// ORs into the stored anger value, so it keeps the flag bits after Write.
-		anger |= isAlive ? 1 << 15 : 0;
-		anger |= isLeft ? 1 << 14 : 0;
-		anger |= isHurt ? 1 << 13 : 0;
-		msg.Send ((short)anger);
+		// ORs into a local copy, so the stored anger value keeps no flag bits after Write.
+		int wireAnger = anger | (isAlive ? 1 << 15 : 0);
+		wireAnger |= isLeft ? 1 << 14 : 0;
+		wireAnger |= isHurt ? 1 << 13 : 0;
+		msg.Send ((short)wireAnger);
 		msg.Send (buff);
 		msg.Send ((short)skillId);
 	}
