@@ -886,9 +886,12 @@ public class PluralBallisticSkillCost : BaseSkillCost
 
                 r.ShowText(attackerSnap);
 
-                GameObject go = Instantiate(hitGo, HangFx(tempChara), Quaternion.identity) as GameObject;
-                go.transform.parent = tempChara.transform;
-                Destroy(go, 5);
+                if (hitGo != null)
+                {
+                    GameObject go = Instantiate(hitGo, HangFx(tempChara), Quaternion.identity) as GameObject;
+                    go.transform.parent = tempChara.transform;
+                    Destroy(go, 5);
+                }
             }
             if (backNum == 0)
             {
@@ -1020,9 +1023,12 @@ public class RepeateSkillCost : BaseSkillCost
                     component.protectState = ConfigClass.GetHurtAnim(sc.element);
                     r.ShowText(attackerSnap);
 
-                    GameObject go = Instantiate(hitGo, HangFx(tempChara), Quaternion.identity) as GameObject;
-                    go.transform.parent = tempChara.transform;
-                    Destroy(go, 5);
+                    if (hitGo != null)
+                    {
+                        GameObject go = Instantiate(hitGo, HangFx(tempChara), Quaternion.identity) as GameObject;
+                        go.transform.parent = tempChara.transform;
+                        Destroy(go, 5);
+                    }
                 }
 
                 hitNum++;
