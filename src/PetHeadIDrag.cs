@@ -123,7 +123,7 @@ public class PetHeadIDrag : MonoBehaviour {
             offsetPos = goPetRole.transform.position - v3;
         }
         // A ray is cast from the main camera through the release point; the object it hits must be
-        // named with an integer slot index, or Convert.ToInt32 throws.
+        // named with an integer slot index; a hit on any other object counts as no slot.
         if (Input.GetMouseButtonUp(0) && isStartMove)
         {
             Vector3 worldPos = Input.mousePosition;
@@ -133,9 +133,8 @@ public class PetHeadIDrag : MonoBehaviour {
             ray = new Ray(PetPreFight3D.Instance.mainCamera.transform.position, dir * 9999);
             RaycastHit hit;
             int index = -1;
-            if (Physics.Raycast(ray, out hit, 99999))
+            if (Physics.Raycast(ray, out hit, 99999) && int.TryParse(hit.transform.name, out index))
             {
-                index = System.Convert.ToInt32(hit.transform.name);
                 // In tutorial mode, a drop counts only on slot 1; drops on any other slot are
                 // ignored.
                 if (PetPreFightView.Instance.isNewbieGuidMode)
