@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,8 +55,8 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
         for (int i = 0; i < tmpPoints.Length - 1; i++)
         {
             string[] vector2 = tmpPoints[i].Split(',');
-            result[i].x = float.Parse(vector2[0].Trim());
-            result[i].y = float.Parse(vector2[1].Trim());
+            result[i].x = float.Parse(vector2[0].Trim(), CultureInfo.InvariantCulture);
+            result[i].y = float.Parse(vector2[1].Trim(), CultureInfo.InvariantCulture);
         }
 
         return result;
@@ -101,7 +102,7 @@ public class CollFurnCardsView : EasyBaseView<CollFurnCardsController>
                     UITexture tempUITexture = tempGo.AddComponent<UITexture>();
                     tempUITexture.mainTexture = texture;
                     tempGo.transform.parent = go.transform;
-                    Vector3 pos = new Vector3(float.Parse(houseSet.x), float.Parse(houseSet.y), 0);
+                    Vector3 pos = new Vector3(float.Parse(houseSet.x, CultureInfo.InvariantCulture), float.Parse(houseSet.y, CultureInfo.InvariantCulture), 0);
                     tempGo.transform.localPosition = pos;
                     tempGo.transform.transform.localScale = Vector3.one;
                     tempUITexture.SetDimensions(texture.width, texture.height);

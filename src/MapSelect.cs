@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
@@ -661,7 +662,7 @@ public class MapSelect : EasyBaseView<MapSelectController>
             }
             // This converts top-left pixel coordinates on a 960x540 map into centred local
             // coordinates. For example, "480,270" maps to (0,0) and "0,0" maps to (-480,270).
-            Vector3 tempPos = new Vector3((float.Parse(posList[2 * i]) - 480), 270 - float.Parse(posList[2 * i + 1]), 0);
+            Vector3 tempPos = new Vector3((float.Parse(posList[2 * i], CultureInfo.InvariantCulture) - 480), 270 - float.Parse(posList[2 * i + 1], CultureInfo.InvariantCulture), 0);
             circle01.transform.localPosition = tempPos;
         }
         if (isMax)
@@ -906,8 +907,8 @@ public class MapSelect : EasyBaseView<MapSelectController>
             obj_chests_map = sprite_chests.gameObject;
             obj_chests_map = NGUITools.AddChild(obj, obj_chests_map);
 
-            float x = float.Parse(posList[posList.Count - 2]);
-            float y = float.Parse(posList[posList.Count - 1]);
+            float x = float.Parse(posList[posList.Count - 2], CultureInfo.InvariantCulture);
+            float y = float.Parse(posList[posList.Count - 1], CultureInfo.InvariantCulture);
             Vector3 tempPos = new Vector3(x - 480, 270 - y, 0);
             obj_chests_map.transform.localPosition = tempPos;
             obj_chests_map.gameObject.SetActive(true);

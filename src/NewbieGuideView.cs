@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Tutorial overlay: one instance lives under the UI root, created by Open() and removed by
@@ -488,9 +489,9 @@ public class NewbieGuideView : MonoBehaviour
         Vector3 rotate = Vector3.zero;
         if (v.Length == 3)
         {
-            rotate.x = float.Parse(v[0]);
-            rotate.y = float.Parse(v[1]);
-            rotate.z = float.Parse(v[2]);
+            rotate.x = float.Parse(v[0], CultureInfo.InvariantCulture);
+            rotate.y = float.Parse(v[1], CultureInfo.InvariantCulture);
+            rotate.z = float.Parse(v[2], CultureInfo.InvariantCulture);
         }
 
         return rotate;
