@@ -10,6 +10,10 @@ public class CoinTreeController : EasySmallController<CoinTreeView>
     public void Show()
     {
         goView = CreateView();
+        if (goView == null)
+        {
+            return;
+        }
         goView.InitData();
 
         ShowWindow();
@@ -19,7 +23,7 @@ public class CoinTreeController : EasySmallController<CoinTreeView>
     {
         GameObject goParent = UIManager.getGameObject();
 
-        // With no UI root the view is null and the InitData call in Show throws.
+        // With no UI root the view is null and Show returns without showing.
         if (goParent == null)
         {
             return null;

@@ -91,6 +91,10 @@ public class CommTipsController : EasySmallController<CommTipsView>
             GameObject.Destroy(goView.gameObject);
         }
         goView = CreateView();
+        if (goView == null)
+        {
+            return;
+        }
         Log.L("nowpos：" + goView.transform.localPosition);
         ShowWindow();
         goView.Init(id, type, offsetX);

@@ -5,6 +5,8 @@ public class DollhouseRuleController : EasySmallController<DollhouseRuleView>
 	public void Show()
 	{
 		goView = CreateView();
+		if (goView == null)
+			return;
 		goView.InitData();
 		ShowWindow();
 	}
@@ -12,7 +14,7 @@ public class DollhouseRuleController : EasySmallController<DollhouseRuleView>
 	public override DollhouseRuleView CreateView()
 	{
 		GameObject parent = UIManager.getGameObject();
-		// Without the UI root no view is made, and Show then calls InitData on null.
+		// Without the UI root no view is made, and Show then returns without showing.
 		if (parent == null)
 			return null;
 		var original = GameTool.LoadPrefabByPath("UIPrefab/DollHouse/Prefab_Rule");

@@ -18,7 +18,11 @@ public class GoodsDetailsGotController : EasySmallController<GoodsDetailsGotView
     public void ShowDetails(GameObject go)
     {
         int goodsId = (int)UIEventListener.Get(go).parameter;
-        CreateView().Init(goodsId);
+        if (CreateView() == null)
+        {
+            return;
+        }
+        goView.Init(goodsId);
         ShowWindow();
     }
 
@@ -40,7 +44,11 @@ public class GoodsDetailsGotController : EasySmallController<GoodsDetailsGotView
 
     public void GuiderShowDetails(int itemId)
     {
-        CreateView().Init(itemId);
+        if (CreateView() == null)
+        {
+            return;
+        }
+        goView.Init(itemId);
         ShowWindow();
     }
 }

@@ -10,12 +10,16 @@ public class SweepLogController : EasySmallController<SweepLogView>
     public void Show()
     {
         goView = CreateView();
+        if (goView == null)
+        {
+            return;
+        }
         goView.InitData();
         ShowWindow();
     }
 
     /// <summary>
-    /// Returns null when there is no UI root; Show then fails when it calls InitData.
+    /// Returns null when there is no UI root; Show then returns without showing.
     /// </summary>
     public override SweepLogView CreateView()
     {

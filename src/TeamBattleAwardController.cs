@@ -12,12 +12,16 @@ public class TeamBattleAwardController : EasySmallController<TeamBattleAwardView
     public void Show()
     {
         this.goView = this.CreateView();
+        if (this.goView == null)
+        {
+            return;
+        }
         this.goView.InitData();
         this.ShowWindow();
     }
 
     /// <summary>
-    /// Returns null when there is no UI root, which Show does not check before calling InitData.
+    /// Returns null when there is no UI root; Show then returns without showing.
     /// </summary>
     public override TeamBattleAwardView CreateView()
     {

@@ -12,6 +12,10 @@ public class TeamBattleExchangeController : EasySmallController<TeamBattleExchan
     public void Show()
     {
         this.goView = this.CreateView();
+        if (this.goView == null)
+        {
+            return;
+        }
         this.goView.InitData();
         this.ShowWindow();
     }
