@@ -943,5 +943,10 @@ public class RoleShowView : EasyBaseView<RoleShowController>
             NewbieGuideView.Instance.roleShowView = this;
         }
     }
+
+    void OnDestroy()
+    {
+        GlobalManager.instance.eventController.PushFighterUpdateEvent -= DoRefresh;
+    }
     
 }
