@@ -393,13 +393,14 @@ public class ArenaView : EasyBaseView<ArenaController>
 	public void GetArenaMall (List<Mall> list, List<int> boughtList)
 	{
 		mallList = list;
-		// Destroy takes effect at the end of the frame, which is why repositionNow is set and
-		// Reposition is called again after adding items.
+		// Destroy takes effect at the end of the frame, so the old items are detached to keep them
+		// out of Reposition.
 		for (int i = 0; i < goodsGrid.transform.childCount; i++)
 		{
 			GameObject child = goodsGrid.transform.GetChild(i).gameObject;
 			Destroy (child);
 		}
+		goodsGrid.transform.DetachChildren();
 		goodsGrid.repositionNow = true;
 		
 		foreach (Mall m in list) {
