@@ -251,6 +251,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFunctionWithoutAButtonOnTheMainScreenIsAnnouncedAndLeavesTheScreenUsable()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.EnterHome("main01");
+                Player player = servers.PlayerOf("main01").player;
+                player.level = 5;
+                servers.Game.SessionOf(servers.PlayerOf("main01")).Push("PushPlayerInfo", player);
+                game.WaitFor("levelTo [label \"5\"]");
+                game.WaitFor("playerLV [label \"5\"]");
+                game.Run("send Prefab_TeamLevelUp(Clone) Close");
+
+                // Compound (level 5) has no button of its own to fly to: its announcement ends
+                // without the flight, and the input mask is off again once ranking's has landed.
+                game.Press("OnClick_Friends");
+                game.WaitFor("Prefab_Friends(Clone)");
+                game.Run("send Prefab_StaticTop(Clone) TurnBack");
+                game.WaitFor("ShowFunctionPanelPrefab(Clone)\n          Text [sprite compound]");
+                game.WaitUntil(screen => !screen.Contains("ShowFunctionPanelPrefab(Clone)") && !screen.Contains("maskPanel"), 30, "the input mask stayed on");
+                Assert.DoesNotContain("NullReferenceException", game.Log);
+            }
+        }
+
+        [Fact]
         public void TheProfileShowsTheAvatarIdVipFaceAndTitles()
         {
             using (Servers servers = TestServers.Start())

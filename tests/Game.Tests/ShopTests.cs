@@ -153,6 +153,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePremiumDrawIsFreeOnceItsWaitEndsWhileTheShopIsOpen()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                servers.Hero().player.diamond = 1000;
+                game.EnterMain("hero01", "123456");
+                servers.Hero().extra.lastingInfo.premiumOneFreeTime = Store.Now + 3000;
+                game.Run("send Prefab_MainPage(Clone) OnClick_Magic");
+                game.WaitFor("blueTime [label \"0:");
+                game.WaitFor("blueTime [label \"免费\"]");
+                game.Run("tap blueOneBtn");
+                game.WaitFor("leave");
+                Assert.Equal(1000, servers.Hero().player.diamond);
+                Assert.True(servers.Hero().extra.lastingInfo.premiumOneFreeTime > Store.Now);
+            }
+        }
+
+        [Fact]
         public void TheFirstChargeAwardIsClaimedAfterCharging()
         {
             using (Servers servers = TestServers.Start())
