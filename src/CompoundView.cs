@@ -466,7 +466,7 @@ public class CompoundView : EasyBaseView<CompoundController>
     /// </summary>
     public void OnClickOpenProtectedButton()
     {
-        if (UserInstance.UserData.itemLockState == 0)//0为开户锁 1为没开启
+        if (UserInstance.UserData.itemLockState == 0)//0为没开启 1为已开启保护锁
         {
             // Item 20 is the protection lock, and at least one is needed to turn protection on.
             int cnt = TryGetCount(20);
