@@ -31,7 +31,7 @@ public class ChargeAndVIPView : EasyBaseView<ChargeAndVIPController> {
 
 	GameObject _oldVipItem;
 
-	PanelType _curPanl;
+	PanelType _nextPanel;
 	Vip _myVip;
 	List<VipConst> _allVipInfo;
 	List<Mall> _mMallInfo;
@@ -51,7 +51,7 @@ public class ChargeAndVIPView : EasyBaseView<ChargeAndVIPController> {
 	public override void InitView ()
     {
 		Instance = this;
-        _curPanl = GetController ().gotoPanel;
+        _nextPanel = GetController ().gotoPanel;
         _allVipInfo = XmlSysConfig.GetXmlListByName<VipConst> ();
 		// The panels are filled only once the order and mall reply comes back.
 		new ReqOrder().QueryOrderMall(CallBackMallData);
@@ -64,7 +64,7 @@ public class ChargeAndVIPView : EasyBaseView<ChargeAndVIPController> {
 		_myVip = vip;
 
         InitTopVipInfo ();
-        // Passing null flips _curPanl, so the starting panel is the opposite of gotoPanel.
+        // Passing null flips _nextPanel, so the starting panel is the opposite of gotoPanel.
         OnClickSwitchVipAndCharge(null);
 	}
     void OnEnable()
@@ -271,20 +271,20 @@ public class ChargeAndVIPView : EasyBaseView<ChargeAndVIPController> {
 
 	public void DoRefresh()
 	{
-		_curPanl = PanelType.CHARGE;
+		_nextPanel = PanelType.CHARGE;
 		new ReqOrder ().QueryOrderMall (CallBackMallData);
 	}
 
 	/// <summary>
-	/// _curPanl names the panel the button switches to next, not the one on show.
+	/// _nextPanel names the panel the button switches to next, not the one on show.
 	/// </summary>
 	void OnClickSwitchVipAndCharge(GameObject go)
 	{
-		if(_curPanl == PanelType.CHARGE)
+		if(_nextPanel == PanelType.CHARGE)
 		{
 			ChargePanel.SetActive(true);
 			VIPPanel.SetActive(false);
-			_curPanl = PanelType.VIP;
+			_nextPanel = PanelType.VIP;
 			btnChargeText.spriteName = "VIP";
             btnChargeTextLable.text="VIP";
             UpdateChargePanel ();
@@ -293,7 +293,7 @@ public class ChargeAndVIPView : EasyBaseView<ChargeAndVIPController> {
 		{
 			ChargePanel.SetActive(false);
 			VIPPanel.SetActive(true);
-			_curPanl = PanelType.CHARGE;
+			_nextPanel = PanelType.CHARGE;
             btnChargeText.spriteName = "recharge";
             btnChargeTextLable.text = "recharge";
 			// The VIP page starts at level 1 or more; level 0 has no page.

@@ -259,7 +259,7 @@ public class DollHouseFloor : MonoBehaviour
 
     /// <summary>
     /// The angle between world forward and the camera direction, flattened onto the floor, picks
-    /// which walls are hidden. 'cross' actually holds the dot product: positive means the camera is
+    /// which walls are hidden. 'dot' is the dot product: positive means the camera is
     /// on the +Z side. 'z', the Y part of the cross product, tells left from right. For example,
     /// with the camera offset at (1,0,1) the dot is 1 and the angle is acos(1/√2) = 45°, so the
     /// left/right branch runs, not the front one.
@@ -274,16 +274,16 @@ public class DollHouseFloor : MonoBehaviour
         // The 45° and 135° limits split the circle into four quadrants. The narrow bands inside
         // them (0–10°, 86–90°, 90–100°, 170–180°) are views almost straight along an axis, where
         // only one wall is hidden.
-        float cross = Vector3.Dot(v3_baseDir, v3_dir);
+        float dot = Vector3.Dot(v3_baseDir, v3_dir);
 
         float z = Vector3.Cross(v3_baseDir, v3_dir).y;
-        float angle = cross / (v3_baseDir.magnitude * v3_dir.magnitude);
+        float angle = dot / (v3_baseDir.magnitude * v3_dir.magnitude);
         // 57.29578 converts radians to degrees. Acos returns 0–180°, so the side must come from
         // the sign of z.
         angle = 57.29578f * Mathf.Acos(angle);
 
         // 角色朝向正前方
-        if (cross > 0 && angle < 45)
+        if (dot > 0 && angle < 45)
         {
             SetGOAcive(0, false);
             SetGOAcive(1, true);
@@ -320,7 +320,7 @@ public class DollHouseFloor : MonoBehaviour
 
         }
         // 角色朝向左侧
-        else if (cross > 0 && angle >= 45)
+        else if (dot > 0 && angle >= 45)
         {
 
             if (z > 0)
@@ -373,7 +373,7 @@ public class DollHouseFloor : MonoBehaviour
         }
 
         // 角色朝向正后
-        else if (cross <= 0 && angle > 135)
+        else if (dot <= 0 && angle > 135)
         {
             SetGOAcive(0, true);
             SetGOAcive(1, false);
@@ -409,7 +409,7 @@ public class DollHouseFloor : MonoBehaviour
 
         }
         // 角色朝向右侧
-        else if (cross <= 0 && angle <= 135)
+        else if (dot <= 0 && angle <= 135)
         {
             if (z > 0)
             {
