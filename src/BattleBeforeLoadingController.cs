@@ -18,7 +18,7 @@ public class BattleBeforeLoadingController : EasyBaseController<BattleBeforeLoad
         // The fight is loaded through the "Loading" scene; this controller is passed on as the
         // next module, so its view runs once loading starts.
         UIManager.instance.CrossScenceLoading(llc => {
-            UIManager.CCNOW = DateTime.Now;
+            UIManager.sceneLoadStartTime = DateTime.Now;
             UIManager.NowTime("CrossScenceLoading start");
             // An empty handler is set instead of leaving startLoading unset.
             llc.startLoading = delegate(LandLoadingView a) { };

@@ -85,7 +85,7 @@ public class BattleEndDataView : EasyBaseView<BattleEndDataControl>
 	/// <param name="a"></param>
 	/// <param name="b"></param>
 	/// <returns></returns>
-	int Com(BattleEndData a, BattleEndData b)
+	int CompareByValueDesc(BattleEndData a, BattleEndData b)
 	{
 		// Returns -1 when a is larger, so List.Sort puts the highest value first.
 		if (a.value > b.value)
@@ -107,8 +107,8 @@ public class BattleEndDataView : EasyBaseView<BattleEndDataControl>
 	/// </summary>
 	private void RevetOrderData()
 	{
-		curLeftData.Sort(Com);
-		curRightData.Sort(Com);	
+		curLeftData.Sort(CompareByValueDesc);
+		curRightData.Sort(CompareByValueDesc);	
 	}
 
 	void updateBattleEndDate()

@@ -26,7 +26,7 @@ public class EquipmentItem : MonoBehaviour {
 	string str;
 	
 	public List<GameObject> objPos;
-	EuipmentIntensifyController eic1 = new EuipmentIntensifyController();
+	EuipmentIntensifyController intensifyController = new EuipmentIntensifyController();
 	
 	public void Init(RoleEquip re, Equipment equipment)
 	{
@@ -54,7 +54,7 @@ public class EquipmentItem : MonoBehaviour {
 			{
 				index = 0;
 				go.GetComponentInChildren<UILabel>().text = str;
-				MM(index);
+				AdjustTipHeight(index);
 				label.text = "LV：" + listTemp[i].level;
 			}
 		}
@@ -70,7 +70,7 @@ public class EquipmentItem : MonoBehaviour {
 			if (coroutine != null)
 				StopCoroutine(coroutine);
 			if(Time.time - time < 1)
-				UIManager.instance.NextMoudle(eic1);
+				UIManager.instance.NextMoudle(intensifyController);
 			time = 0;
 			coroutine = null;
 			// Releasing within 1 s means go was never created for this press.
@@ -78,7 +78,7 @@ public class EquipmentItem : MonoBehaviour {
 		}
 	}
 	
-	void MM(int _index)
+	void AdjustTipHeight(int _index)
 	{
 		// Height grows 10 per index above 4, e.g. index 6 gives 170. Index 4 or below leaves the
 		// height unchanged.

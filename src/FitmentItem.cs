@@ -31,7 +31,7 @@ public class FitmentItem : DollObjectItem
 
 	private bool isMoveBonsai;
 
-	private bool fff;
+	private bool hasPressedWhileSelected;
 
 	public void Start()
 	{
@@ -748,13 +748,13 @@ public class FitmentItem : DollObjectItem
 		if (selected && Input.GetMouseButtonDown(0))
 		{
 			isScale = false;
-			fff = true;
+			hasPressedWhileSelected = true;
 			Vector3 position = UnityEngine.Camera.main.WorldToScreenPoint(base.transform.position);
 			Vector3 position2 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, position.z);
 			position2 = UnityEngine.Camera.main.ScreenToWorldPoint(position2);
 			offsetPos = base.transform.position - position2;
 		}
-		if (DollHouseInfo.IsSelectUi || !selected || !Input.GetMouseButton(0) || !fff)
+		if (DollHouseInfo.IsSelectUi || !selected || !Input.GetMouseButton(0) || !hasPressedWhileSelected)
 		{
 			return;
 		}

@@ -149,14 +149,14 @@ public class GoodsAttribute : EasySmallView{
         {
             string[] tmp = args[i].Split(',');
             Award award = new Award();
-            award.type = sti(tmp[0]);
-            award.itemId = sti(tmp[1]);
-            award.num = sti(tmp[2]);
+            award.type = ParseIntOrZero(tmp[0]);
+            award.itemId = ParseIntOrZero(tmp[1]);
+            award.num = ParseIntOrZero(tmp[2]);
             temp.Add(award);
         }
         return temp;
     }
-    static int sti(string s)
+    static int ParseIntOrZero(string s)
     {
         if (s == string.Empty)
         {

@@ -925,18 +925,18 @@ public class Live : MonoBehaviour
 			
 				if (bl.subAttacker != null && bl.subAttacker.Count > 0) {
 					logText += " 协同 ";
-					foreach (AttackerSnap asaa in bl.subAttacker) {
-						if (asaa != null) {
+					foreach (AttackerSnap subAttacker in bl.subAttacker) {
+						if (subAttacker != null) {
 							logText += "[BUFF";
-							foreach (RoleBuffEffectSnap rbi in asaa.buff) {
+							foreach (RoleBuffEffectSnap rbi in subAttacker.buff) {
 								logText += "(" + rbi.effectType + "|" + rbi.ups + "|" + rbi.downs + ")";
 							}
 						}
 						logText += "]";
-						logText += asaa.isAlive ? "" : "[挂了]";
-						logText += asaa.isLeft ? "左边的" : "右边的";
-						logText += asaa.roleId;
-						logText += " HP={" + asaa.hp + "}";
+						logText += subAttacker.isAlive ? "" : "[挂了]";
+						logText += subAttacker.isLeft ? "左边的" : "右边的";
+						logText += subAttacker.roleId;
+						logText += " HP={" + subAttacker.hp + "}";
 					}
 				}
 			
@@ -957,32 +957,32 @@ public class Live : MonoBehaviour
 
 			logText += "  结果为： ";
 
-			foreach (AttackerSnap aksa in bl.defencers) {
-				if (aksa != null) {
+			foreach (AttackerSnap defender in bl.defencers) {
+				if (defender != null) {
 					logText += "[BUFF";
-					foreach (RoleBuffEffectSnap rbi in aksa.buff) {
+					foreach (RoleBuffEffectSnap rbi in defender.buff) {
 						logText += "(" + rbi.effectType + "|" + rbi.ups + "|" + rbi.downs + ")";
 					}
 				}
 				logText += "]";
-				logText += (aksa.isLeft ? "左边的" : "右边的") + aksa.roleId + ",";
+				logText += (defender.isLeft ? "左边的" : "右边的") + defender.roleId + ",";
 			
-				if (aksa == null) {
+				if (defender == null) {
 					Debug.Log ("aks---------------------------------");
 				}
 			
-				Charactor chara = GetChara (aksa);
+				Charactor chara = GetChara (defender);
 			
 				if (chara == null) {
-					Debug.Log ("chara is null --------------------------aks:" + aksa.roleId);
+					Debug.Log ("chara is null --------------------------aks:" + defender.roleId);
 				}
 			
 			
-				logText += " 剩余血量： " + aksa.hp;
-				logText += "/" + GetChara (aksa).hpMax;
-				logText += " 活着： " + aksa.isAlive;
-				logText += " 怒气:" + aksa.anger;
-				logText += "是否受伤｛" + aksa.isHurt + "｝";
+				logText += " 剩余血量： " + defender.hp;
+				logText += "/" + GetChara (defender).hpMax;
+				logText += " 活着： " + defender.isAlive;
+				logText += " 怒气:" + defender.anger;
+				logText += "是否受伤｛" + defender.isHurt + "｝";
 			}
 
 			foreach (AttackEffect ae in bl.list) {

@@ -522,20 +522,20 @@ public class PreFightView : EasyBaseView<PreFightController>
     /// <param name="tmpData"></param>
     private void SortNonJoinTeamData(List<PlayerRole> tmpData)
     {
-        PlayerRole tmpTmp;
+        PlayerRole lowestRebirthRole;
         for (int k = 0; k < tmpData.Count; k++)
         {
             int pos = k;
-            tmpTmp = tmpData[k];
+            lowestRebirthRole = tmpData[k];
             for (int i = k + 1; i < tmpData.Count; i++)
             {
-                tmpTmp = tmpData[i].rebirth > tmpTmp.rebirth ? tmpTmp : tmpData[i];
-                pos = tmpData[i].rebirth > tmpTmp.rebirth ? pos : i;
+                lowestRebirthRole = tmpData[i].rebirth > lowestRebirthRole.rebirth ? lowestRebirthRole : tmpData[i];
+                pos = tmpData[i].rebirth > lowestRebirthRole.rebirth ? pos : i;
             }
             if (pos != k)
             {
                 PlayerRole tmpChange = tmpData[k];
-                tmpData[k] = tmpTmp;
+                tmpData[k] = lowestRebirthRole;
                 tmpData[pos] = tmpChange;
             }
         }

@@ -124,9 +124,9 @@ public class StrongView : EasyBaseView<StrongController> {
                 temp.transform.localPosition = new Vector3(-53, 129 - (i * 110) - 40, 0); 
             }
             temp.SetActive(true);
-            StrongItem youxia = temp.transform.GetComponent<StrongItem>();
-            youxia.view = this;
-            youxia.Init(sit);
+            StrongItem strongItem = temp.transform.GetComponent<StrongItem>();
+            strongItem.view = this;
+            strongItem.Init(sit);
            
         } 
     }

@@ -31,7 +31,7 @@ public class TranscriptDescription : BaseView
     /// Each loop pass overwrites the same labels, so only the last gate and its last item stay
     /// visible; the parameter is not read.
     /// </summary>
-    private void Fun(List<GateDefine> gamDefines)
+    private void ShowGateInfo(List<GateDefine> gamDefines)
     {
         for (int i = 0; i < XmlSysConfig.GateDefine.Count; i++)
         {

@@ -33,9 +33,9 @@ public class UIManager : MonoBehaviour
 
 	public static bool isAudioPlay = true;
 
-	public static DateTime CCNOW;
+	public static DateTime sceneLoadStartTime;
 
-	public static DateTime VVNOW;
+	public static DateTime startTime;
 
 	public static bool isFirstEnter = true;
 
@@ -71,11 +71,11 @@ public class UIManager : MonoBehaviour
 
 	private void Start()
 	{
-		VVNOW = DateTime.Now;
+		startTime = DateTime.Now;
 		if (Log.business)
 		{
 			Log.b("UIManager start");
-			UnityEngine.Debug.LogError("Before Scence time: " + (VVNOW - CCNOW).TotalMilliseconds + " ms");
+			UnityEngine.Debug.LogError("Before Scence time: " + (startTime - sceneLoadStartTime).TotalMilliseconds + " ms");
 			UnityEngine.Debug.LogError("LoadFileTotal: " + ABHleper.rfMilli + " ms LoadCBTotal: " + ABHleper.cbMilli + " ms LoadABTotal: " + ABHleper.laMilli + " ms");
 		}
 		Global.loginStrategy.Init();
