@@ -278,9 +278,8 @@ public class DollHouseFloor : MonoBehaviour
 
         float z = Vector3.Cross(v3_baseDir, v3_dir).y;
         float angle = dot / (v3_baseDir.magnitude * v3_dir.magnitude);
-        // 57.29578 converts radians to degrees. Acos returns 0–180°, so the side must come from
-        // the sign of z.
-        angle = 57.29578f * Mathf.Acos(angle);
+        // Acos returns 0–180°, so the side must come from the sign of z.
+        angle = Mathf.Rad2Deg * Mathf.Acos(angle);
 
         // 角色朝向正前方
         if (dot > 0 && angle < 45)

@@ -35,7 +35,7 @@ public class TestScript : MonoBehaviour
         float cosVal = dot / (mod1 * mod2);
         Debug.Log("cos:"+cosVal);
 
-        float angle = Mathf.Acos(cosVal) * 57.29578f;
+        float angle = Mathf.Acos(cosVal) * Mathf.Rad2Deg;
 
         Debug.Log("角度为：" + angle);
 
