@@ -16,8 +16,6 @@ public class BuyDollHouseView : EasyBaseView<BuyDollHouseController>
 
     private int addressId;
 
-    static System.Action ajd;
-
 	void Start()
 	{
 	

@@ -27,7 +27,6 @@ public class MangeDollHouse : MonoBehaviour
     public Dictionary<int, List<int>> RoomWallAFloorTex = new Dictionary<int, List<int>>();
     public GameObject dollhouseParent;
     public Camera cameraLj;
-    private static Action akt;
     public float colorF = 0.48f;
     public bool isEditorWall = true;
 
