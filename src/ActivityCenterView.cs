@@ -771,8 +771,8 @@ public class ActivityCenterView : EasyBaseView<ActivityCenterController>
                 }
                 else
                 {
-                    int as2 = awardConfType == 9 ? UserInstance.UserData.level : info.serverBaughtFundCount;
-                    awardPack.status = as2 >= awardList[i].subType ? 1 : 0;
+                    int reached = awardConfType == 9 ? UserInstance.UserData.level : info.serverBaughtFundCount;
+                    awardPack.status = reached >= awardList[i].subType ? 1 : 0;
                 }
                 if (awardPack.status == 1)
                 {
@@ -1804,8 +1804,8 @@ public class ActivityCenterView : EasyBaseView<ActivityCenterController>
     public static DateTime getDate(long time)
     {
         System.DateTime startTime1 = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        long ll = long.Parse(time + "0000");
-        System.TimeSpan toNow = new System.TimeSpan(ll);
+        long ticks = long.Parse(time + "0000");
+        System.TimeSpan toNow = new System.TimeSpan(ticks);
         DateTime dt_2 = startTime1.Add(toNow);
         return dt_2;
     }
@@ -2636,14 +2636,14 @@ public class ActivityCenterView : EasyBaseView<ActivityCenterController>
     static string SetActivityTime(long startTime, long endTime)
     {
         System.DateTime startTime1 = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        long ll = long.Parse(startTime + "0000");
-        System.TimeSpan toNow = new System.TimeSpan(ll);
+        long startTicks = long.Parse(startTime + "0000");
+        System.TimeSpan toNow = new System.TimeSpan(startTicks);
         startTime1 = startTime1.Add(toNow);
         DateTime sTime = startTime1;
 
         System.DateTime endTime1 = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        long ll2 = long.Parse(endTime + "0000");
-        System.TimeSpan toNow2 = new System.TimeSpan(ll2);
+        long endTicks = long.Parse(endTime + "0000");
+        System.TimeSpan toNow2 = new System.TimeSpan(endTicks);
         endTime1 = endTime1.Add(toNow2);
         DateTime eTime = endTime1;
         return "活动时间：" + sTime.ToString("yyyy年MM月dd日HH:mm") + "-" + eTime.ToString("MM月dd日HH:mm");

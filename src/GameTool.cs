@@ -87,10 +87,10 @@ public class GameTool : MonoBehaviour
 
 	public static Vector3 ClickPos2UIPos(Vector3 v3)
 	{
-		var v32 = v3;
-		v32 = UICamera.mainCamera.ScreenToWorldPoint(v32);
-		v32 = UICamera.mainCamera.transform.InverseTransformPoint(v32);
-		return v32;
+		var pos = v3;
+		pos = UICamera.mainCamera.ScreenToWorldPoint(pos);
+		pos = UICamera.mainCamera.transform.InverseTransformPoint(pos);
+		return pos;
 	}
 
 	public static Vector3 FxWorldPos(Vector3 pos, Camera cam3d, Camera camfx, int z = 40)
@@ -103,19 +103,19 @@ public class GameTool : MonoBehaviour
 
 	public static Vector3 WorldTransScreen(Vector3 vWorld, Camera cam3d, Camera cam2d)
 	{
-		var v32 = cam3d.WorldToScreenPoint(vWorld);
-		var v33 = cam2d.ScreenToWorldPoint(v32);
-		v33.z = 0f;
-		return v33;
+		var screenPos = cam3d.WorldToScreenPoint(vWorld);
+		var worldPos = cam2d.ScreenToWorldPoint(screenPos);
+		worldPos.z = 0f;
+		return worldPos;
 	}
 
-	public static Vector3 ScreenTransWorld(Vector3 vScreen, Camera cam3d, Camera cam2d)
+	public static Vector3 ScreenTransWorld(Vector3 uiWorldPos, Camera cam3d, Camera cam2d)
 	{
 		// Takes a point already in the 2D camera's world space, not a screen position, and maps it
 		// into the 3D camera's world through the shared screen.
-		var v32 = cam2d.WorldToScreenPoint(vScreen);
-		var v33 = cam3d.ScreenToWorldPoint(v32);
-		return v33;
+		var screenPos = cam2d.WorldToScreenPoint(uiWorldPos);
+		var worldPos = cam3d.ScreenToWorldPoint(screenPos);
+		return worldPos;
 	}
 
 	public static void ReplaceGameObject(ref GameObject oldGo, ref GameObject newGo)

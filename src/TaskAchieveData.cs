@@ -384,10 +384,10 @@ public class AchievementData
         {
             QuestDefine defin = temp[i];
             IsDisPlay = true;
-            var Temp = Progress.Find(a => a.id == temp[i].questId);
-            if (Temp != null && Temp.phase != temp[i].phase)
+            var progress = Progress.Find(a => a.id == temp[i].questId);
+            if (progress != null && progress.phase != temp[i].phase)
             {
-                var phaseDefine = XmlSysConfig.AchieDefineList.Find(a1 => a1.questId == temp[i].questId && a1.phase == Temp.phase);
+                var phaseDefine = XmlSysConfig.AchieDefineList.Find(a1 => a1.questId == temp[i].questId && a1.phase == progress.phase);
                 if (phaseDefine != null)
                 {
                     defin = phaseDefine;
@@ -405,10 +405,10 @@ public class AchievementData
             achieve.Name = defin.name;
             achieve.Describe = defin.description;
             achieve.Icon = defin.icon;
-            achieve.CurProgess = Temp != null ? Temp.progress : 0;
+            achieve.CurProgess = progress != null ? progress.progress : 0;
             achieve.TotalProgess = defin.target;
             achieve.JumpModule = defin.jumpModule;
-            achieve.state = Temp != null ? Temp.status : 0;
+            achieve.state = progress != null ? progress.status : 0;
             achieve.IsDisplay = IsDisPlay;
             // Each definition needs at least one award. The second award is optional and null when
             // missing.

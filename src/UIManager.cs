@@ -956,18 +956,18 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	private static void AdaptiveUI()
 	{
-		int num = 960;
-		int num2 = 540;
+		int designWidth = 960;
+		int designHeight = 540;
 		UIRoot uIRoot = UnityEngine.Object.FindObjectOfType<UIRoot>();
 		if (uIRoot != null)
 		{
-			if ((float)Screen.height / (float)Screen.width > (float)num2 / (float)num)
+			if ((float)Screen.height / (float)Screen.width > (float)designHeight / (float)designWidth)
 			{
-				uIRoot.manualHeight = Mathf.RoundToInt((float)num / (float)Screen.width * (float)Screen.height);
+				uIRoot.manualHeight = Mathf.RoundToInt((float)designWidth / (float)Screen.width * (float)Screen.height);
 			}
 			else
 			{
-				uIRoot.manualHeight = num2;
+				uIRoot.manualHeight = designHeight;
 			}
 		}
 	}
