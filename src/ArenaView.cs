@@ -395,13 +395,7 @@ public class ArenaView : EasyBaseView<ArenaController>
 		mallList = list;
 		// Destroy takes effect at the end of the frame, so the old items are detached to keep them
 		// out of Reposition.
-		for (int i = 0; i < goodsGrid.transform.childCount; i++)
-		{
-			GameObject child = goodsGrid.transform.GetChild(i).gameObject;
-			Destroy (child);
-		}
-		goodsGrid.transform.DetachChildren();
-		goodsGrid.repositionNow = true;
+		GameTool.DeleteGridChild(goodsGrid.gameObject);
 		
 		foreach (Mall m in list) {
 			GameObject go = NGUITools.AddChild (goodsGrid.gameObject, goodsItem);

@@ -38,13 +38,7 @@ public class TeamBattleExchangeView : EasySmallView
         this.mallList = propList;
         // Destroy is deferred to the end of the frame, so the old children are detached first to keep
         // them out of Reposition below.
-        for (int i = this.goodsGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Transform child = this.goodsGrid.transform.GetChild(i);
-            child.parent = null;
-            UnityEngine.Object.Destroy(child.gameObject);
-        }
-        this.goodsGrid.repositionNow = true;
+        GameTool.DeleteGridChild(this.goodsGrid.gameObject);
         foreach (Mall mall in propList)
         {
             GameObject gameObject = NGUITools.AddChild(this.goodsGrid.gameObject, this.goodsItem);
