@@ -231,14 +231,9 @@ public class UnitySocket
 		
 		// Receive can return fewer bytes than asked for, so it loops until the whole body has
 		// arrived.
-		while (rec < length)
+		if (!ReceiveRest(buffer, rec))
 		{
-			int n = socket.Receive(buffer, rec, length - rec, SocketFlags.None);
-			if (n == 0)
-			{
-				throw new SocketConnectionReadException();
-			}
-			rec += n;
+			throw new SocketConnectionReadException();
 		}
 		
 		return new ReceiveMsg(buffer); 
@@ -270,14 +265,9 @@ public class UnitySocket
 
             int rec = socket.Receive(buffer, size, SocketFlags.None);
 
-            while (rec < size)
+            if (!ReceiveRest(buffer, rec))
             {
-                int n = socket.Receive(buffer, rec, size - rec, SocketFlags.None);
-                if (n == 0)
-                {
-                    throw new SocketConnectionReadException();
-                }
-                rec += n;
+                throw new SocketConnectionReadException();
             }
 
             ReceiveMsg receiveMsg = new ReceiveMsg(buffer);
@@ -289,20 +279,32 @@ public class UnitySocket
         byte[] buffer = new byte[4];
 
         // A single Receive can return fewer than 4 bytes.
-        int got = 0;
-        while (got < 4)
+        if (!ReceiveRest(buffer, 0))
         {
-            int n = socket.Receive(buffer, got, 4 - got, SocketFlags.None);
-            if (n == 0)
-            {
-                return 0;
-            }
-            got += n;
+            return 0;
         }
 
         int length = TypeConvert.getInt(buffer, false);
 
         return length;
+    }
+
+    /// <summary>
+    /// Receives until the buffer is full, after the first 'received' bytes; false when the
+    /// connection closes first.
+    /// </summary>
+    private bool ReceiveRest(byte[] buffer, int received)
+    {
+        while (received < buffer.Length)
+        {
+            int n = socket.Receive(buffer, received, buffer.Length - received, SocketFlags.None);
+            if (n == 0)
+            {
+                return false;
+            }
+            received += n;
+        }
+        return true;
     }
 
     /// <summary>
@@ -314,12 +316,7 @@ public class UnitySocket
         byte[] recvBytes = new byte[4];
         socket.BeginReceive(recvBytes, 0, recvBytes.Length, 0, new AsyncCallback((IAsyncResult ar) => {
             int bytes = socket.EndReceive(ar);
-            while (bytes > 0 && bytes < 4)
-            {
-                int n = socket.Receive(recvBytes, bytes, 4 - bytes, SocketFlags.None);
-                bytes = n == 0 ? 0 : bytes + n;
-            }
-            int length = bytes == 0 ? 0 : TypeConvert.getInt(recvBytes, false);
+            int length = bytes > 0 && ReceiveRest(recvBytes, bytes) ? TypeConvert.getInt(recvBytes, false) : 0;
             Log.i("readxlength:" + length);
 
             ReadInfo(length, msg);
