@@ -208,12 +208,11 @@ public class BattleInstance
             tpi2.attackers.Add(atc);
         }
 
-        // enemyPetId is read from the left side's pet, even though the field name says enemy.
-        if (bf.left != null)
+        if (bf.right != null)
         {
-            if (bf.left.pet != null)
+            if (bf.right.pet != null)
             {
-                bpi.enemyPetId = bf.left.pet.roleId;//把敌人出战精灵id记录下来，如果是式神就显示式神
+                bpi.enemyPetId = bf.right.pet.roleId;//把敌人出战精灵id记录下来，如果是式神就显示式神
             }
         }
 
