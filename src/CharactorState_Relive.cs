@@ -17,8 +17,8 @@ public class CharactorState_Relive : CharactorState
         CallRunnerSwitch();
         UnityEngine.Object.Destroy(this);
 
-        // Destroy is deferred to the end of the frame, so this flip to a mirrored scale still
+        // Destroy is deferred to the end of the frame, so this reset to the unmirrored scale still
         // runs.
-        transform.localScale = new Vector3(-1, 1, 1);
+        transform.localScale = Vector3.one;
     }
 }
