@@ -175,8 +175,8 @@ public class ChaterOrGateItem : MonoBehaviour
         sprite_base.spriteName = strImg;
         // Clones the arrow under this item. During the newbie guide the clone stays hidden.
         GameObject objArrow=GameObject.Instantiate(obj_arrow);
-        objArrow.transform.localPosition = obj_arrow.transform.localPosition;
         objArrow.transform.parent = this.transform;
+        objArrow.transform.localPosition = obj_arrow.transform.localPosition;
         objArrow.transform.localScale = Vector3.one;
 
         bool state =GateSlectView.Instacne.isGuider==false ? true : false;
