@@ -758,7 +758,7 @@ public class BattleVictoryView : EasyBaseView<BattleVictoryController>
 
             case RoleExecuteType.PVE_CHALLENGE:
                 // Challenge gates 10002 and 10001 are reported as experience and gold stages. Any
-                // other challenge gate stays at None.
+                // other challenge gate stays at None, which goes unreported.
                 if (BattleInstance.instance.CURR_BATTLE_GATEID == 10002) type = DataEyeController.ProduceSource.ExpLevels;
                 if (BattleInstance.instance.CURR_BATTLE_GATEID == 10001) type = DataEyeController.ProduceSource.GoldLevels;
                 break;
@@ -784,12 +784,14 @@ public class BattleVictoryView : EasyBaseView<BattleVictoryController>
             if (award.type == (int)ItemType.PROP)
             {
                 InitRewadPropData(award);
-                GlobalManager.instance.dataEyeController.ItemGet(award, type);
+                if (type != DataEyeController.ProduceSource.None)
+                    GlobalManager.instance.dataEyeController.ItemGet(award, type);
             }
             else if (award.type == 3)
             {
                 totalGold += award.num;
-                GlobalManager.instance.dataEyeController.Gain(award, type);
+                if (type != DataEyeController.ProduceSource.None)
+                    GlobalManager.instance.dataEyeController.Gain(award, type);
             }
             else if (award.type == 1)
             {
