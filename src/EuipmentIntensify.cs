@@ -56,8 +56,8 @@ public class EuipmentIntensify : EasyBaseView<EuipmentIntensifyController>
     }
 
     /// <summary>
-    /// Folds newer into old by itemId, adding counts for matching ids and appending the rest; old
-    /// is changed in place and newer's objects may end up in it.
+    /// Folds newer into old by itemId, adding counts for matching ids and appending copies of the
+    /// rest; old is changed in place, newer's objects (the config's own) never.
     /// </summary>
     private void Merge(List<Award> old, List<Award> newer)
     {
@@ -75,7 +75,7 @@ public class EuipmentIntensify : EasyBaseView<EuipmentIntensifyController>
             }
             if (!rs)
             {
-                old.Add(newAward);
+                old.Add(new Award { type = newAward.type, itemId = newAward.itemId, num = newAward.num });
             }
         }
     }
