@@ -45,9 +45,9 @@ public class PropItem : MonoBehaviour
     public void Init(Award i)
     {
         icon.spriteName = ChapterHelper.AwardToImg(i);
-        // Only values above 99999 are abbreviated, to their first two digits plus "W": 123456
-        // shows "12W", but 1234567 also shows "12W" because only two digits are kept.
-        num.text = (i.num > 99999 ? i.num.ToString().Substring(0, 2) + "W" : i.num.ToString());
+        // Only values above 99999 are abbreviated, to whole ten-thousands plus "W": 123456 shows
+        // "12W" and 1234567 "123W".
+        num.text = (i.num > 99999 ? i.num / 10000 + "W" : i.num.ToString());
     }
 
     public void InitTexture(Mall mall)
