@@ -28,4 +28,16 @@ public class NetWorkDictionary
 			handlerMap.Remove (id);
 		}
 	}
+
+	/// <summary>
+	///  The response handler registered for the id, or null.
+	/// </summary>
+	public static RemoteHandler GetHandler(int id)
+	{
+		RemoteHandler rh = null;
+		lock (locker) {
+			handlerMap.TryGetValue (id, out rh);
+		}
+		return rh;
+	}
 }

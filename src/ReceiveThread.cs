@@ -179,8 +179,7 @@ public class ReceiveThread
                 object srr = msg.ReceiveList(typeof(PushContent));
                 List<PushContent> pushList = (List<PushContent>)srr;
                 HandlePushList(pushList);
-                RemoteHandler h = null;
-                NetWorkDictionary.handlerMap.TryGetValue(msgId, out h);
+                RemoteHandler h = NetWorkDictionary.GetHandler(msgId);
                 if (h != null)
                 {
                     h.CallBack(msg, isOk);

@@ -241,9 +241,7 @@ public class InnerSender
 
             new Thread(new ThreadStart(() =>
             {
-                // Dictionary.Add throws if the id is still registered, and that exception happens
-                // on this background thread.
-                NetWorkDictionary.handlerMap.Add(msg.msgId, h);
+                NetWorkDictionary.AddToHandlerMap(msg.msgId, h);
                 SendThread.AddMsg(msg);
                 h.CheckWait();
             })).Start();

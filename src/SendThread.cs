@@ -127,12 +127,11 @@ public class SendThread
     /// </summary>
     void SendFailed(Message m)
     {
-        RemoteHandler h = null;
-        NetWorkDictionary.handlerMap.TryGetValue(m.msgId, out h);
+        RemoteHandler h = NetWorkDictionary.GetHandler(m.msgId);
         if (h != null)
         {
             h.SendConnectionFailed(m);
-            NetWorkDictionary.handlerMap.Remove(m.msgId);
+            NetWorkDictionary.Remove(m.msgId);
         }
     }
 

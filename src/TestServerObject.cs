@@ -82,7 +82,7 @@ public class TestServerObject : MonoBehaviour
             {
                 msg.Send(k);
             }
-            NetWorkDictionary.handlerMap.Add(outMsg.msgId, outMsg.h);
+            NetWorkDictionary.AddToHandlerMap(outMsg.msgId, outMsg.h);
             SendThread.AddMsg(msg);
 
             outMsg.h.CheckWait();
