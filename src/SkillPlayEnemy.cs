@@ -79,7 +79,7 @@ public class SkillPlayEnemy : SkillPlay
         {
             if (sc.targetCount == 1)
             {
-                AddOneFx(buffs[0], st.targetRole.gameObject);
+                AddOneFx(buffs[0], st.targetRole.gameObject, true);
             }
             else if (sc.targetCount == 2)
             {
@@ -91,7 +91,7 @@ public class SkillPlayEnemy : SkillPlay
                     {
                         return;
                     }
-                    AddOneFx(buffs[i], st.targetFriendRoles[i].gameObject);
+                    AddOneFx(buffs[i], st.targetFriendRoles[i].gameObject, true);
                 }
             }
             else
@@ -99,7 +99,7 @@ public class SkillPlayEnemy : SkillPlay
                 // Group buffs use only buffs[0], and targetRole gets none.
                 for (int i = 0; i < st.targetFriendRoles.Count; i++)
                 {
-                    AddOneFx(buffs[0], st.targetFriendRoles[i].gameObject);
+                    AddOneFx(buffs[0], st.targetFriendRoles[i].gameObject, true);
                 }
             }
         }

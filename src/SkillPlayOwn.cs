@@ -50,7 +50,7 @@ public class SkillPlayOwn : SkillPlay
         { 
             if (sc.targetCount == 1)
             {
-                AddOneFx(buffs[0], st.friendRoles[0].gameObject);
+                AddOneFx(buffs[0], st.friendRoles[0].gameObject, true);
             }
             else if (sc.targetCount == 2)
             {
@@ -60,7 +60,7 @@ public class SkillPlayOwn : SkillPlay
                     {
                         return;
                     }
-                    AddOneFx(buffs[i], st.friendRoles[i].gameObject);
+                    AddOneFx(buffs[i], st.friendRoles[i].gameObject, true);
                 }
             }
             else
@@ -69,9 +69,9 @@ public class SkillPlayOwn : SkillPlay
                 // friendRoles needs at least that many entries.
                 for (int i = 0; i < st.targetFriendRoles.Count; i++)
                 {
-                    AddOneFx(buffs[0], st.friendRoles[i].gameObject);
+                    AddOneFx(buffs[0], st.friendRoles[i].gameObject, true);
                 }
-                AddOneFx(buffs[0], st.fireRole.gameObject);
+                AddOneFx(buffs[0], st.fireRole.gameObject, true);
             }
         }
     }

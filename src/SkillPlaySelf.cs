@@ -22,7 +22,7 @@ public class SkillPlaySelf : SkillPlay
     {
         if (buffs != null && buffs.Count > 0)
         {
-            AddOneFx(buffs[0].gameObject, st.fireRole.gameObject);
+            AddOneFx(buffs[0].gameObject, st.fireRole.gameObject, true);
         }
     }
 
