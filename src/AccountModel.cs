@@ -107,8 +107,8 @@ public class AccountModel : Complex
             string key = ACCOUNT_FLAG + i;
             if (PlayerPrefs.HasKey(key))
             {
-                float _accountId = (long)PlayerPrefs.GetFloat(key);
-                if (_accountId == accountId)
+                string _accountId = PlayerPrefs.GetString(key + "accountId");
+                if (_accountId == accountId.ToString())
                 {
                     hasUser = true;
                     PlayerPrefs.SetString(key + "token", token);
@@ -134,7 +134,7 @@ public class AccountModel : Complex
             PlayerPrefs.SetFloat(ACCOUNT_FLAG + index, accountId);
             
             PlayerPrefs.SetString(key + "serverId", serverId);
-            PlayerPrefs.SetFloat(key + "accountId", accountId);
+            PlayerPrefs.SetString(key + "accountId", accountId.ToString());
             PlayerPrefs.SetString(key + "token", token);
             PlayerPrefs.SetString(key + "username", username);
             PlayerPrefs.SetString(key + "password", password);
