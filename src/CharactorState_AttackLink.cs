@@ -49,8 +49,9 @@ public class CharactorState_AttackLink : CharactorState_Attack
             }
         }
         // Damage is applied immediately; the beam only stays visible for moveTime before the state
-        // ends.
+        // ends, so the animation's own end (which Hit listens for) does not end it.
         Hit();
+        this.chara.eventListener.onOver -= Over;
         this.runner.live.StartCoroutine(DelyExecute());
     }
     IEnumerator DelyExecute()
