@@ -373,10 +373,10 @@ public partial class DollObjectItem : MonoBehaviour
 				v = t.rotation.eulerAngles;
 			}
 		}
-		// Yaw within 5 degrees of 0, 90 or 180 maps to FRONT, LEFT or BEHIND; every other yaw,
-		// including near 270, counts as RIGHT.
+		// Yaw within 5 degrees of 0 (or 360), 90 or 180 maps to FRONT, LEFT or BEHIND; every other
+		// yaw, including near 270, counts as RIGHT.
 		float angle = 5;
-		if (v.y >= 0 - angle && v.y <= 0 + angle)
+		if (v.y >= 0 - angle && v.y <= 0 + angle || v.y >= 360 - angle)
 		{
 			dir = GridDir.FRONT;
 		}

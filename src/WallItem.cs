@@ -63,7 +63,7 @@ public class WallItem : DollObjectItem, VectorPosAdvisor
         GridDir dir = GridDir.NONE;
         Vector3 v = transform.rotation.eulerAngles;
         float angle = 5;
-        if (v.y >= 0 - angle && v.y <= 0 + angle)
+        if (v.y >= 0 - angle && v.y <= 0 + angle || v.y >= 360 - angle)
         {
             dir = GridDir.LEFT;
         }
