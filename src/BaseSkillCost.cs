@@ -645,7 +645,7 @@ public class BaseSkillCost : MonoBehaviour
         List<AttackerSnap> defCare = new List<AttackerSnap>();
         foreach (var defAks in bl.defencers)
         {
-            AttackEffect temp = bl.list.Find(a => a.defenceRoleId == defAks.roleId && IsRealDefencer(a));
+            AttackEffect temp = bl.list.Find(a => a.defenceRoleId == defAks.roleId && a.defencerLeft == defAks.isLeft && IsRealDefencer(a));
             if (temp != null)
             {
                 defCare.Add(defAks);

@@ -42,7 +42,7 @@ public class Runner : MonoBehaviour
             if (ae.attackType == 201)
             {
                 srIntervene.intervene = live.GetChara(ae);
-                srIntervene.aks = battleLine.defencers.Where(a => a.roleId == ae.defenceRoleId).FirstOrDefault();
+                srIntervene.aks = battleLine.defencers.Where(a => a.roleId == ae.defenceRoleId && a.isLeft == ae.defencerLeft).FirstOrDefault();
                 checkCount++;
             }
             if (ae.attackType == 200)
@@ -99,10 +99,11 @@ public class Runner : MonoBehaviour
     /// </summary>
     /// <param name="roleId"></param>
     /// <returns></returns>
-    public List<int> GetSlefDamages(int roleId)
+    public List<int> GetSlefDamages(int roleId, bool isLeft)
     {
-        // Type 7 entries are skipped, so their hp never counts as damage taken.
-        List<AttackEffect> aes = battleLine.list.Where(a => a.defenceRoleId == roleId).ToList();
+        // Type 7 entries are skipped, so their hp never counts as damage taken. The side is
+        // matched too, since the same role id can exist on each side.
+        List<AttackEffect> aes = battleLine.list.Where(a => a.defenceRoleId == roleId && a.defencerLeft == isLeft).ToList();
         List<int> damages = new List<int>();
         foreach (var ae in aes)
         {

@@ -69,7 +69,7 @@ public class Runner_Attack : Runner
             srsp.charactor = defencers[0];
             srsp.state = state;
             srsp.damage = ae.hp[0];
-            srsp.damages =  GetSlefDamages(battleLine.defencers[0].roleId);
+            srsp.damages =  GetSlefDamages(battleLine.defencers[0].roleId, battleLine.defencers[0].isLeft);
             //自己打自己
             if (srsa.charactor == srsp.charactor)
             {

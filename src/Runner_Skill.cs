@@ -116,7 +116,7 @@ public class Runner_Skill : Runner
             srsp.aks = aks;
             // The caster is never added as its own target, even if it appears among the defenders.
             if (srsp.charactor == subRunSkilDis.charactor) { continue; }
-            var atks = battleLine.list.Where(a => a.defenceRoleId == aks.roleId).ToList();
+            var atks = battleLine.list.Where(a => a.defenceRoleId == aks.roleId && a.defencerLeft == aks.isLeft).ToList();
             
             var losList = new List<int>();
             bool isAttack = true;

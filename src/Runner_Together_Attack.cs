@@ -101,7 +101,7 @@ public class Runner_Together_Attack : Runner
         int total = 0;
         foreach (var item in battleLine.list)
         {
-            if (item.defenceRoleId == battleLine.defencers[0].roleId)
+            if (item.defenceRoleId == battleLine.defencers[0].roleId && item.defencerLeft == battleLine.defencers[0].isLeft)
             {
                 foreach (var item1 in item.hp)
                 {
@@ -130,7 +130,7 @@ public class Runner_Together_Attack : Runner
         {
             ShowText(1);
             InterveneProtect();
-            var temp = battleLine.list.Where(a => a.defenceRoleId == srsp.charactor.roleId).ToList();
+            var temp = battleLine.list.Where(a => a.defenceRoleId == srsp.charactor.roleId && a.defencerLeft == srsp.charactor.isLeft).ToList();
             var los = new List<int>();
             foreach (var item in temp)
             {
