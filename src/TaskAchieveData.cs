@@ -33,8 +33,7 @@ public class BaseTaskAchieveData
 
 
 /// <summary>
-/// A point milestone reward. IsComplete holds only when the current points are strictly greater
-/// than point.
+/// A point milestone reward. IsComplete holds when the current points reach point.
 /// </summary>
 public class ActiveData
 {
@@ -170,9 +169,8 @@ public class TaskData
                 active.point = temp[i].point;
                 active.description = temp[i].description;
                 active.awardList = temp[i].award;
-                // The test is strictly greater: with pointCount 60 and a milestone at point 60,
-                // the milestone is not complete yet.
-                active.IsComplete = pointCount > active.point;
+                // With pointCount 60 a milestone at point 60 is complete, as the server holds it.
+                active.IsComplete = pointCount >= active.point;
                 active.isGet = activeProgress.Contains(temp[i].id);
                 TaskActiveList.Add(active);
             }
@@ -436,9 +434,8 @@ public class AchievementData
                 active.point = temp[i].point;
                 active.description = temp[i].description;
                 active.awardList = temp[i].award;
-                // Reached means strictly greater than the milestone's point, the same rule as for
-                // tasks.
-                active.IsComplete = pointCount > active.point;
+                // Reached means the milestone's point is met, the same rule as for tasks.
+                active.IsComplete = pointCount >= active.point;
                 active.isGet = activeProgress.Contains(temp[i].id);
                 AchieveActiveList.Add(active);
             }
