@@ -214,12 +214,16 @@ namespace Game.Tests
                 Assert.Equal(1, state.extra.dailyInfo.searchPetCount);
                 Assert.NotEmpty(state.extra.petPlace.petInfoList);
                 Assert.Equal(1000, state.player.diamond);
-                // The next is paid, once a boss left on the radar is given up (the code asks then).
+                // The next is paid, once a boss left on the radar is given up (the code asks then) and the
+                // first paid search is confirmed; the search is waited for, so the button is not pressed again.
                 for (int i = 0; i < 30 && state.player.diamond == 1000; i++)
                 {
                     game.Run("tap searchBtn");
                     game.Run("wait 1");
-                    if (game.Run("show").Contains("还有Boss灵宠未捕捉，是否继续进行探索？")) game.Run("send Prefab_Messager(Clone) ClickOK");
+                    if (!game.Run("show").Contains("还有Boss灵宠未捕捉，是否继续进行探索？")) continue;
+                    game.Run("send Prefab_Messager(Clone) ClickOK");
+                    if (game.WaitUntil(s => s.Contains("花费20钻石搜索？") || state.player.diamond != 1000).Contains("花费20钻石搜索？")) game.Run("send Prefab_Messager(Clone) ClickOK");
+                    game.WaitUntil(() => state.player.diamond != 1000);
                 }
                 Assert.Equal(980, state.player.diamond);
                 Assert.Equal(1, state.extra.dailyInfo.searchPetCount);
