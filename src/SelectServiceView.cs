@@ -465,10 +465,19 @@ public class SelectServiceView : BeginGame
 		{
 			ServerObjectView sov = ServerObjectView.instance;
 
-			// Waits frame by frame until the server object's route is initialized; there is no
-			// timeout.
+			// Waits frame by frame until the server object's route is initialized, or stops when
+			// the route has no connection, since a route that could not connect never initializes.
 			while (sov == null || sov.GetRoute == null || !sov.GetRoute.IsInited())
 			{
+				if (sov != null && sov.GetRoute != null && sov.GetRoute.GetConnection() == null)
+				{
+					UILoading.Close(0);
+
+					GlobalManager.instance.messageController.Show(LocalizationManager.GetInstance.Get("CanntConnectHost"));
+
+					yield break;
+				}
+
 				yield return new WaitForEndOfFrame();
 			}
 			

@@ -159,5 +159,26 @@ namespace Game.Tests
                 Assert.Empty(servers.Game.Sessions());
             }
         }
+
+        [Fact]
+        public void AServerThatCannotBeReachedSaysSoAndCanBeTriedAgain()
+        {
+            using (Servers servers = TestServers.Start())
+            using (var game = new GameSession("wds", servers.HostUrl))
+            {
+                game.YoLogin("hero01", "123456");
+                game.TakeUpdate();
+                game.YoLogin("hero01", "123456");
+                servers.Game.Stop();
+                game.StartOn("一区 冰雪之城");
+                Assert.DoesNotContain("Mask(Clone)", game.WaitFor("无法连接服务器，请检查网络后重试"));
+                game.Run("send Prefab_Messager(Clone) ClickOK");
+                servers.Game.Start();
+                // A start within 5 seconds of the last one is refused.
+                game.Run("wait 5");
+                game.Run("send Prefab_SelectServiece(Clone) OnClickStartGameButton");
+                game.WaitFor("Prefab_MainPage(Clone)", 20);
+            }
+        }
     }
 }
